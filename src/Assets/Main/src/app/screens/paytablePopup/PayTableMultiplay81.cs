@@ -1,0 +1,67 @@
+using Facebook.Unity;
+using Assets.Main.src.app.model;
+using Assets.Main.src.app.components;
+using Assets.Main.src.app.screens.levelScreen;
+
+namespace Assets.Main.src.app.screens.paytablePopup
+{
+    /// <summary>
+    /// Same symbols and multipliers as the jewellery table; the two must be edited separately to
+    /// stay alike.
+    /// </summary>
+    public class PayTableMultiplay81 : PayTable
+    {
+        public PayTableWinText Ceresna1;
+        public PayTableWinText Ceresna2;
+
+        public PayTableWinText Citron1;
+        public PayTableWinText Citron2;
+
+        public PayTableWinText Pomaranc1;
+        public PayTableWinText Pomaranc2;
+
+        public PayTableWinText Slivka1;
+        public PayTableWinText Slivka2;
+
+        public PayTableWinText Hrozno1;
+        public PayTableWinText Hrozno2;
+
+        public PayTableWinText Melon1;
+        public PayTableWinText Melon2;
+
+        public PayTableWinText Sedma1;
+        public PayTableWinText Sedma2;
+
+        public override void Init(string levelId)
+        {
+            // Engine bet replaces this level-based fallback whenever a game is active.
+            long bet = ProfileHelper.GetMaxBetByPlayerLevel(ProfileHelper.GetPlayerLevel(), LevelScreenView.Instance._CurrentSlotsDefinition._SlotId);
+            if (LevelScreenView.Instance.CurrentLevelEngine != null)
+            {
+                bet = LevelScreenView.Instance.CurrentLevelEngine.Bet;
+            }
+            
+            // Low fruits pay 1 and 2 times the bet, grapes and melon 2 and 4, sevens 5 and 10.
+            Ceresna1.SetValues(bet, 1);
+            Ceresna2.SetValues(bet, 2);
+
+            Citron1.SetValues(bet, 1);
+            Citron2.SetValues(bet, 2);
+
+            Pomaranc1.SetValues(bet, 1);
+            Pomaranc2.SetValues(bet, 2);
+
+            Slivka1.SetValues(bet, 1);
+            Slivka2.SetValues(bet, 2);
+
+            Hrozno1.SetValues(bet, 2);
+            Hrozno2.SetValues(bet, 4);
+
+            Melon1.SetValues(bet, 2);
+            Melon2.SetValues(bet, 4);
+
+            Sedma1.SetValues(bet, 5);
+            Sedma2.SetValues(bet, 10);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Ionic.Zip
+{
+    internal enum AddOrUpdateAction
+    {
+        /// <summary>
+        /// AddOnly is 0, the value of any unset field.
+        /// </summary>
+        AddOnly,
+        AddOrUpdate,
+    }
+}
