@@ -1,15 +1,12 @@
 using System.Runtime.CompilerServices;
 using DG.Tweening;
-using Structs;
 using strange.extensions.signal.impl;
 using UnityEngine;
 using Assets.Scripts.Core.EditorUtils.EditorAtributes;
 using Assets.Main.src.app.model;
 using Assets.External_Assets.Utils;
-using Assets.Main.src.app.definition;
 using Assets.External_Assets.Utils.extensions;
 using Assets.External_Assets.DORDELIX.core;
-using App;
 
 public class Building : BuildingObject, IInspectable
 {

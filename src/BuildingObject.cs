@@ -9,9 +9,9 @@ public class BuildingObject : MonoBehaviour
 	private float 			m_LogicPositionX;
 	private bool 			m_TweeningEnable;
 
-	public void SetOnlyLogicPosition(bool enabled)
+	public void SetOnlyLogicPosition(bool enable)
 	{
-		m_SetOnlyLogicPosition = enabled;
+		m_SetOnlyLogicPosition = enable;
 	}
 
 	public void MakeDefaultPosition()
@@ -21,10 +21,10 @@ public class BuildingObject : MonoBehaviour
 		m_PositionXDefault = m_LogicPositionX = gameObject.transform.localPosition.x;
 	}
 
-	public void SetPositionToDefault(bool tweening = true)
+	public void SetPositionToDefault(bool endlessChanges = true)
 	{
 		m_LogicPositionX = PositionXDefault();
-		m_TweeningEnable = tweening;
+		m_TweeningEnable = endlessChanges;
 		if (!m_TweeningEnable)
 		{
 			var localPosition = gameObject.transform.localPosition;
@@ -67,11 +67,11 @@ public class BuildingObject : MonoBehaviour
 		return m_SetOnlyLogicPosition ? m_LogicPositionX : gameObject.transform.localPosition.x;
 	}
 
-	public void SetPositionX(float positionX, bool tweening = true)
+	public void SetPositionX(float positionX, bool endlessChanges = true)
 	{
-		m_TweeningEnable = tweening;
+		m_TweeningEnable = endlessChanges;
 		m_LogicPositionX = positionX;
-		if (!tweening)
+		if (!endlessChanges)
 		{
 			var localPosition = gameObject.transform.localPosition;
 			localPosition.x = positionX;

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using Assets.Main.src.app.model;
-using Assets.Main.src.app.model.loader;
 using Assets.Main.src.app.screens.cityBuilder.popUp;
 using Assets.Scripts.Core.EditorUtils.EditorAtributes;
 using Assets.External_Assets.Utils.extensions;
-using Main.src.app.model;
 using UnityEngine;
 using UnityEngine.UI;
 

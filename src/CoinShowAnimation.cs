@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Main.app.utils.extensions;
 
 public class CoinShowAnimation : MonoBehaviour
 {

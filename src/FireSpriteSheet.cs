@@ -1,19 +1,15 @@
 using System;
 using Assets.External_Assets.DORDELIX.core;
-using Assets.Scripts.Core.Entities.ArtifactModule;
-using Assets.Scripts.Core.EntityComponents;
-using Assets.Scripts.Core.Interfaces;
 using Assets.Scripts.Core.EditorUtils.EditorAtributes;
 using UnityEngine;
 using UnityEngine.UI;
 #if UNITY_EDITOR
 using Assets.Scripts.Core.EditorUtils;
 using UnityEditor;
-using UnityEngine.SceneManagement;
 #endif
 [Serializable]
 [ExecuteInEditMode]
-public class FireSpriteSheet2 : MonoBehaviour, IAnimToolCylinder, IInspectable, IConfigurable  , ISwitchable
+public class FireSpriteSheet : MonoBehaviour, IAnimToolCylinder, IInspectable, IConfigurable  , ISwitchable
 {
     public FireSpriteSheetSo ConfigOverride;
     public Settings Config;
@@ -278,5 +274,5 @@ public class FireSpriteSheet2 : MonoBehaviour, IAnimToolCylinder, IInspectable, 
 [CreateAssetMenu(menuName = "AnimPresets/FireSpriteSheet")]
 public class FireSpriteSheetSo : ScriptableData
 {
-    public FireSpriteSheet2.Settings Settings;
+    public FireSpriteSheet.Settings Settings;
 }

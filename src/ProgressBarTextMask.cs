@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Scripts.Core.EditorUtils.EditorAtributes;
-using Assets.Scripts.Core.EditorUtils.StringHelpers;
 using Assets.Main.src.app.screens.levelScreen;
 using DG.Tweening;
 

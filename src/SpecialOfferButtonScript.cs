@@ -1,4 +1,4 @@
-using UnityEngine;using System.Collections;using System.Collections.Generic;using System;using Assets.Main.src.app.model.user;using Assets.External_Assets.Utils;using Assets.Main.src.app.screens.shop;using Assets.Main.src.app.model.shop;using Assets.Main.src.app.model.levelVo;using DG.Tweening;namespace Assets.Main.src.app.components{public class SpecialOfferButtonScript : UpdateInEditor {
+using UnityEngine;using System.Collections;using System.Collections.Generic;using System;using Assets.Main.src.app.model.user;using Assets.External_Assets.Utils;using Assets.Main.src.app.screens.shop;using DG.Tweening;namespace Assets.Main.src.app.components{public class SpecialOfferButtonScript : UpdateInEditor {
 	
 	
 

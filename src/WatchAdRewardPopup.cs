@@ -7,7 +7,6 @@ using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.payments;
 using Assets.Main.src.app.screens;
 using Assets.Main.src.app.screens.shop.purchaseRewardPopup;
-using Assets.Main.src.app.states;
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
@@ -65,7 +64,7 @@ public class WatchAdRewardPopup : ScreenView
 				// gives nothing.
 				ProfileHelper.AddSoftCurrency(reward, "WATCH_AD_MAIN_MENU");
 			}
-		}, "POSITION_WATCH_AD_COINS");
+		}, "POSITION_WATCH_AD_COINS", 1f);
 	}
 
 	private long GetDoubleReward()

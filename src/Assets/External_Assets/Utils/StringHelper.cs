@@ -64,6 +64,11 @@ namespace Assets.External_Assets.Utils
             return result.Length > 0 ? !char.IsNumber(result, 0) : false;
         }
 
+        public static string FormatNumberToShortString(this long value)
+        {
+            return FormatNumberToShortString((double)value);
+        }
+
         public static string FormatNumberToShortString(double value)
         {
             if (value >= 1000000000)

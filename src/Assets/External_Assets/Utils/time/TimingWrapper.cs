@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Assets.Scripts.External_Assets.Engine_overrides.BaseClasses;
 using Assets.Scripts.Core.EditorUtils.EditorAtributes;
 using strange.extensions.signal.impl;
 
@@ -20,7 +19,8 @@ namespace Assets.External_Assets.Utils.time
             COS,
             DIGITAL,
             LINEAR,
-            OUT_QUINT
+            OUT_QUINT,
+            DEFAULT
         }
 
         public enum START_TIME
@@ -142,6 +142,7 @@ namespace Assets.External_Assets.Utils.time
                         return Mathf.Sin(t * 1.57079f);
                     }
                 case ANIMATION_TYPE.LINEAR:
+                case ANIMATION_TYPE.DEFAULT:
                     {
                         return t;
                     }

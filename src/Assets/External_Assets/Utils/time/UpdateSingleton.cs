@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Assets.External_Assets.Utils.time.timeoutManager;
-using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine;
 
 namespace Assets.External_Assets.Utils.time

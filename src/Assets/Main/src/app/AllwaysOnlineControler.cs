@@ -1,6 +1,5 @@
 using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.time;
-using Assets.Main.src.app.Raptor.Localization;
 using Assets.Main.src.app.screens;
 using UnityEngine;
 

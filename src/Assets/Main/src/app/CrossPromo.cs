@@ -1,12 +1,9 @@
-using Assets.Main.src.external.library.Firebase;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.model.server;
 using Assets.Main.src.app.screens;
-using Assets.Main.src.app.screens.main;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.External_Assets.Utils.language;
 using Assets.External_Assets.Utils.time;
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.screens.shop.purchaseRewardPopup;

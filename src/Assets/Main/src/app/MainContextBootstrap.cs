@@ -1,11 +1,9 @@
-using Assets.External_Assets.Physics2D;
 using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.extensions;
 using Assets.External_Assets.Utils.LoopScrollRect.Scripts.Component;
 using Assets.External_Assets.Utils.time;
 using Assets.External_Assets.Utils.time.timeManager;
 using Assets.NordeDor.Unity.Framework.MonoBehaviours;
-using Assets.NordeDor.Unity.Framework.MonoBehaviours.View;
 using Facebook.Unity;
 using DG.Tweening;
 using Newtonsoft.Json;
@@ -15,7 +13,6 @@ using UnityEngine;
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.components.ads;
 using Assets.Main.src.app.model;
-using Assets.Main.src.app.model.config;
 using Assets.Main.src.app.model.server;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.screens;
@@ -27,7 +24,6 @@ using Assets.Main.src.game.common;
 using Assets.Main.src.game.engines.Social;
 using Assets.Main.src.app.loadGame;
 using Assets.Main.src.app.payments;
-using Assets.External_Assets.Libraries.ShovelTool;
 using Assets.External_Assets.Utils.pool.gameObject;
 using UTNotifications;
 

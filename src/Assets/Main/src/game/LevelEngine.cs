@@ -18,14 +18,13 @@ using Assets.Main.src.app.screens.doubleWinCardsPopup;
 using Assets.Main.src.app.screens.levelScreen;
 using Assets.Main.src.app.screens.levleUpPopup;
 using Assets.Main.src.game.common;
-using Assets.Main.src.game.common.WinPrototypes;
+using static Assets.Main.src.game.common.WinPrototypes;
 using Assets.Main.src.game.components;
 using Assets.Main.src.game.components.simulator;
 using Assets.Main.src.game.engines;
 using Assets.Main.src.game.engines.sizzling;
 using Assets.Scripts.Core.EditorUtils.EditorAtributes;
 using DG.Tweening;
-using GeneratedStores.Base;
 using strange.extensions.signal.impl;
 using UnityEngine;
 
@@ -429,7 +428,7 @@ namespace Assets.Main.src.game {
         public void LevelUpUnlockSlotComplete() {
             int startLevel = ProfileHelper.LastLevelUpInfo.FirstLevel;
             int lastLevel = ProfileHelper.LastLevelUpInfo.LastLevel;
-            List<BuildingDefinition> newUnlockeBuilding = BuildingFactory.GetUnlockedBuildings(startLevel, lastLevel);
+            List<BuildingDefinition> newUnlockeBuilding = BuildingFactory.GetUnlockedBuildings(startLevel, lastLevel, true, true);
 
             // When new buildings unlock, autoplay stays paused behind their popup and
             // LevelUpUnlockBuildingComplete resumes it. Otherwise a pending restart resumes it

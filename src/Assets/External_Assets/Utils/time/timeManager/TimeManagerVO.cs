@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.External_Assets.Engine_overrides.BaseClasses;
 
 
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.External_Assets.Engine_overrides.BaseClasses;
 using UnityEngine;
 
 

@@ -16,8 +16,6 @@ using Assets.External_Assets.Utils.time;
 using Assets.Main.src.app.screens.levelScreen;
 using Assets.Main.src.app.screens.cityBuilder.popUp.shop;
 using Assets.Main.src.game.engines.Social;
-using JackpotSlot = Assets.Main.src.app.definitions.AllDefinitions.JackpotSlot;
-using Economy = Assets.Main.src.app.definitions.AllDefinitions.Economy;
 
 namespace Assets.Main.src.app.components
 {
@@ -28,6 +26,8 @@ namespace Assets.Main.src.app.components
     public class AnalyticsWrapper : MonoBehaviour
     {
         public static bool TrackToInfinario = false;
+        static JackpotSlot JackpotSlot => AllDefinitions.JackpotSlot;
+        static Economy Economy => AllDefinitions.Economy;
 
         private void Start () 
         {
@@ -328,14 +328,14 @@ namespace Assets.Main.src.app.components
 
             // Each jackpot counter is divided by its capacity for one bet level, giving fill
             // progress per level.
-            float progressMinor1 = UserModel.Instance.UserProfileVo.SizzlingJackpotMinorCounter / JackpotSlot.SIZZLING_JACKPOT_MINOR_CAPACITY_MIN_BET;
-            float progressMinor2 = UserModel.Instance.UserProfileVo.SizzlingJackpotMinorCounter / JackpotSlot.SIZZLING_JACKPOT_MINOR_CAPACITY_MID_BET;
-            float progressMinor3 = UserModel.Instance.UserProfileVo.SizzlingJackpotMinorCounter / JackpotSlot.SIZZLING_JACKPOT_MINOR_CAPACITY_MAX_BET;
+            float progressMinor1 = UserModel.Instance.UserProfileVo.SizzlingJackpotMinorCounter / AllDefinitions.JackpotSlot.SIZZLING_JACKPOT_MINOR_CAPACITY_MIN_BET;
+            float progressMinor2 = UserModel.Instance.UserProfileVo.SizzlingJackpotMinorCounter / AllDefinitions.JackpotSlot.SIZZLING_JACKPOT_MINOR_CAPACITY_MID_BET;
+            float progressMinor3 = UserModel.Instance.UserProfileVo.SizzlingJackpotMinorCounter / AllDefinitions.JackpotSlot.SIZZLING_JACKPOT_MINOR_CAPACITY_MAX_BET;
             
-            float progressMajor1 = UserModel.Instance.UserProfileVo.SizzlingJackpotMajorCounter / JackpotSlot.SIZZLING_JACKPOT_MAJOR_CAPACITY_MID_BET;
-            float progressMajor2 = UserModel.Instance.UserProfileVo.SizzlingJackpotMajorCounter / JackpotSlot.SIZZLING_JACKPOT_MAJOR_CAPACITY_MAX_BET;
+            float progressMajor1 = UserModel.Instance.UserProfileVo.SizzlingJackpotMajorCounter / AllDefinitions.JackpotSlot.SIZZLING_JACKPOT_MAJOR_CAPACITY_MID_BET;
+            float progressMajor2 = UserModel.Instance.UserProfileVo.SizzlingJackpotMajorCounter / AllDefinitions.JackpotSlot.SIZZLING_JACKPOT_MAJOR_CAPACITY_MAX_BET;
 
-            float progressGrand = UserModel.Instance.UserProfileVo.SizzlingJackpotGrandCounter / JackpotSlot.SIZZLING_JACKPOT_GRAND_CAPACITY_MAX_BET;
+            float progressGrand = UserModel.Instance.UserProfileVo.SizzlingJackpotGrandCounter / AllDefinitions.JackpotSlot.SIZZLING_JACKPOT_GRAND_CAPACITY_MAX_BET;
 
             InfinarioTrack("jackpot_won",
                 new Dictionary<string, object>
@@ -734,14 +734,14 @@ namespace Assets.Main.src.app.components
             {
                 m_reported = 1;
                 
-                float progressMinor1 = UserModel.Instance.UserProfileVo.SizzlingJackpotMinorCounter / JackpotSlot.SIZZLING_JACKPOT_MINOR_CAPACITY_MIN_BET;
-                float progressMinor2 = UserModel.Instance.UserProfileVo.SizzlingJackpotMinorCounter / JackpotSlot.SIZZLING_JACKPOT_MINOR_CAPACITY_MID_BET;
-                float progressMinor3 = UserModel.Instance.UserProfileVo.SizzlingJackpotMinorCounter / JackpotSlot.SIZZLING_JACKPOT_MINOR_CAPACITY_MAX_BET;
+                float progressMinor1 = UserModel.Instance.UserProfileVo.SizzlingJackpotMinorCounter / AllDefinitions.JackpotSlot.SIZZLING_JACKPOT_MINOR_CAPACITY_MIN_BET;
+                float progressMinor2 = UserModel.Instance.UserProfileVo.SizzlingJackpotMinorCounter / AllDefinitions.JackpotSlot.SIZZLING_JACKPOT_MINOR_CAPACITY_MID_BET;
+                float progressMinor3 = UserModel.Instance.UserProfileVo.SizzlingJackpotMinorCounter / AllDefinitions.JackpotSlot.SIZZLING_JACKPOT_MINOR_CAPACITY_MAX_BET;
                 
-                float progressMajor1 = UserModel.Instance.UserProfileVo.SizzlingJackpotMajorCounter / JackpotSlot.SIZZLING_JACKPOT_MAJOR_CAPACITY_MID_BET;
-                float progressMajor2 = UserModel.Instance.UserProfileVo.SizzlingJackpotMajorCounter / JackpotSlot.SIZZLING_JACKPOT_MAJOR_CAPACITY_MAX_BET;
+                float progressMajor1 = UserModel.Instance.UserProfileVo.SizzlingJackpotMajorCounter / AllDefinitions.JackpotSlot.SIZZLING_JACKPOT_MAJOR_CAPACITY_MID_BET;
+                float progressMajor2 = UserModel.Instance.UserProfileVo.SizzlingJackpotMajorCounter / AllDefinitions.JackpotSlot.SIZZLING_JACKPOT_MAJOR_CAPACITY_MAX_BET;
 
-                float progressGrand = UserModel.Instance.UserProfileVo.SizzlingJackpotGrandCounter / JackpotSlot.SIZZLING_JACKPOT_GRAND_CAPACITY_MAX_BET;
+                float progressGrand = UserModel.Instance.UserProfileVo.SizzlingJackpotGrandCounter / AllDefinitions.JackpotSlot.SIZZLING_JACKPOT_GRAND_CAPACITY_MAX_BET;
 
 
                 InfinarioTrack("spinning_end",
@@ -916,7 +916,7 @@ namespace Assets.Main.src.app.components
             });
         }
 
-        public static void TrackException(string messsage, bool tractExponea)
+        public static void TrackException(string messsage, bool tractExponea = false)
         {
 			// The extra tracker is optional. The console log and the Firebase event always happen.
 			if (tractExponea) InfinarioTrack("error", new Dictionary<string, object>{
@@ -1076,25 +1076,25 @@ namespace Assets.Main.src.app.components
 
             // The bands split on the multiplier, not on coins. Fire, big and mega each include
             // their lower bound. A multiplier of 0 or below counts as "lose".
-            if (totalWinMultiplier > 0 && totalWinMultiplier < Economy.FIRE_WIN_MULTIPLIER_MIN)
+            if (totalWinMultiplier > 0 && totalWinMultiplier < AllDefinitions.Economy.FIRE_WIN_MULTIPLIER_MIN)
             {
                 wins_low++;
                 g_wins_low++;
                 last_spin = "win";
             }
-            else if (totalWinMultiplier >= Economy.FIRE_WIN_MULTIPLIER_MIN && totalWinMultiplier < Economy.BigWinMultiplierMinAnalytics)
+            else if (totalWinMultiplier >= AllDefinitions.Economy.FIRE_WIN_MULTIPLIER_MIN && totalWinMultiplier < AllDefinitions.Economy.BigWinMultiplierMinAnalytics)
             {
                 wins_fire++;
                 g_wins_fire++;
                 last_spin = "fire";
             }
-            else if (totalWinMultiplier >= Economy.BigWinMultiplierMinAnalytics && totalWinMultiplier < Economy.MegaWinMultiplierMinAnalytics)
+            else if (totalWinMultiplier >= AllDefinitions.Economy.BigWinMultiplierMinAnalytics && totalWinMultiplier < AllDefinitions.Economy.MegaWinMultiplierMinAnalytics)
             {
                 wins_big++;
                 g_wins_big++;
                 last_spin = "big";
             }
-            else if (totalWinMultiplier >= Economy.MegaWinMultiplierMinAnalytics)
+            else if (totalWinMultiplier >= AllDefinitions.Economy.MegaWinMultiplierMinAnalytics)
             {
                 wins_mega++;
                 g_wins_mega++;

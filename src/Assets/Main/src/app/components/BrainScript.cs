@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using App.Level;
 using Assets.External_Assets.Utils.time.timeManager;
 using Assets.Main.src.app.components.ride;
 using Assets.Main.src.app.definitions;

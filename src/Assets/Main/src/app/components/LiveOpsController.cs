@@ -5,7 +5,6 @@ using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.screens.cityBuilder.defSlots;
 using Assets.Main.src.app.screens.levelScreen;
-using Assets.Main.src.app.screens.profile.shield.defShield;
 using Assets.Main.src.app.screens.roullete.quest;
 using Assets.Main.src.app.screens.roullete.quest.system;
 using strange.extensions.signal.impl;
@@ -13,6 +12,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using Assets.Main.src.app.screens;
 
 namespace Assets.Main.src.app.components {
 

@@ -2,7 +2,6 @@ using System;
 using Assets.Main.src.app.definitions;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.popup;
-using LoadGame.ExperienceSystem;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -122,7 +122,7 @@ namespace Assets.Main.src.app.components
                 UserModel.Instance.UserProfileVo.TutorialFirstSpin = true;
                 // The flag and tutorial bet are set before the roulette hint is shown, and the
                 // save at the end stores the flag.
-                LevelEngine.Instance.betOperations.AddPlayerBetTutorial();
+                RouletteEngine.Roulette.betOperations.AddPlayerBetTutorial();
                 ShowTutorialGameObject("Prefabs/Tutorial/TutorialFirstSpinRoulette");
             }
             
@@ -251,7 +251,7 @@ namespace Assets.Main.src.app.components
                 // save below.
                 UserModel.Instance.UserProfileVo.TutorialSelectColorRoulette = true; ;
                 UserModel.Instance.UserProfileVo.TutorialFirstSpinRoulette = true;
-                LevelEngine.Instance.SpinButtonClick(0.5f);
+                RouletteEngine.Roulette.SpinButtonClick(0.5f);
             }
 
             // Runs after every tap, whichever step it was, so profile flags set above are kept.

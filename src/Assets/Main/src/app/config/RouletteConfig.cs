@@ -1,7 +1,7 @@
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.screens.roullete.quest.system;
-using Assets.Main.src.app.screens.roullete.quest.system.RouletteConditions;
+using static Assets.Main.src.app.screens.roullete.quest.system.RouletteConditions;
 using UnityEngine;
 
 namespace Assets.Main.src.app.config {

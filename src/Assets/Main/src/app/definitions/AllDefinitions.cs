@@ -1,10 +1,7 @@
 using Assets.External_Assets.Utils;
-using Assets.Main.src.app.model.config;
 using Assets.Main.src.app.model.user;
 
 using Assets.Main.src.app.definitions.Default;
-using Assets.External_Assets.Utils.json;
-using Assets.Main.src.app.services;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.server;
 using Assets.Main.src.app.components;

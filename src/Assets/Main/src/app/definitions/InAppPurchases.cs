@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using App;
 using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.extensions;
 using Assets.Main.src.app.model.server.bets;
@@ -13,10 +12,7 @@ using Assets.Main.src.app.screens.luckyWheel;
 using Assets.Main.src.app.screens.specialOffer.condition;
 using Assets.Main.src.app.screens.specialOffer.popUp;
 using Assets.Main.src.app.screens.startScreen;
-using Assets.Main.src.app.screens.themeChanger;
 using Assets.Main.src.app.specialOffer;
-using Core;
-using Core.richPresence;
 
 namespace Assets.Main.src.app.definitions
 {
@@ -304,7 +300,7 @@ namespace Assets.Main.src.app.definitions
                 _specialOfferDefinitionsList.Add(new SpecialOfferDefinition("JokerFriend", 
                     new List<Condition>
                         {
-                            new ConditionJokerFriend(),
+                            new ConditionJokerFriend(false, false, false),
                             new ConditionBasic(int.MaxValue, 2)
                         },
                     typeof(SpecialOfferJokerFriendView)));

@@ -1,4 +1,3 @@
-using Assets.Main.src.app.loadGame.gdd;
 using System;
 using System.Collections.Generic;
 

@@ -59,6 +59,22 @@ namespace Assets.Main.src.app.model
 		}
 
 		/// <summary>
+		/// The price as an extension: see Currency.CanBuy.
+		/// </summary>
+		public static bool CanBuy(this List<Currency> price)
+		{
+			return Currency.CanBuy(price);
+		}
+
+		/// <summary>
+		/// The price as an extension: see Currency.Buy.
+		/// </summary>
+		public static void Buy(this List<Currency> price)
+		{
+			Currency.Buy(price);
+		}
+
+		/// <summary>
 		/// A missing currency id reads as 0; with duplicates only the first match counts.
 		/// </summary>
 		public static long CurrencyGetValue(this List<Currency> currencies, int currencyId)

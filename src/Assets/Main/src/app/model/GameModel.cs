@@ -1,4 +1,3 @@
-using com.eldetec.storageanalytics;
 using strange.extensions.signal.impl;
 using System;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using com.eldetec.Utils.code;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

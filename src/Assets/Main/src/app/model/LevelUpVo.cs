@@ -1,5 +1,3 @@
-using Assets.Main.src.app.controller.price;
-using com.eldetec.ApiLevelUp;
 using System;
 using System.Collections.Generic;
 

@@ -379,7 +379,7 @@ namespace Assets.Main.src.app.model
             }
         }
 
-        public static List<long> GetBetListConfig(string slotDefinitionId)
+        public static List<long> GetBetListConfig(string slotDefinitionId = "default")
         {
             return GetBetList(AllDefinitions.Economy.GetBetsConfigList(slotDefinitionId));
         }
@@ -644,7 +644,7 @@ namespace Assets.Main.src.app.model
 
         #region Bet
 
-        public static List<long> GetAcutalBetListWithoutSuperBet(int playerLevel, long currency, string slotDefinitionId)
+        public static List<long> GetAcutalBetListWithoutSuperBet(int playerLevel, long currency, string slotDefinitionId = "default")
         {
             List<long> allBets = GetBetListConfig(slotDefinitionId);
             long minBetOnLeveL = GetMinBetByPlayerLevel(playerLevel, slotDefinitionId);
@@ -659,7 +659,7 @@ namespace Assets.Main.src.app.model
         /// Uses the last config entry whose Level is at most playerLevel. If none qualifies, it
         /// falls back to entry 0, not to 50. This assumes entries are ordered by Level.
         /// </summary>
-        public static long GetMaxBetByPlayerLevel(int playerLevel, string slotDefinitionId)
+        public static long GetMaxBetByPlayerLevel(int playerLevel, string slotDefinitionId = "default")
         {
             if (AllDefinitions.Economy.GetBetsConfigList(slotDefinitionId).Any())
             {
@@ -678,7 +678,7 @@ namespace Assets.Main.src.app.model
             return 50;
         }
 
-        public static long GetMinBetByPlayerLevel(int playerLevel, string slotDefinitionId)
+        public static long GetMinBetByPlayerLevel(int playerLevel, string slotDefinitionId = "default")
         {
             if (AllDefinitions.Economy.GetBetsConfigList(slotDefinitionId).Any())
             {

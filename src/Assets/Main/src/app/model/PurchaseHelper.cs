@@ -139,7 +139,7 @@ namespace Assets.Main.src.app.model
 					multiply = AllDefinitions.InAppPurchases.PURCHASE_TIER_MULTIPLIER_BUILDING_OFFER;
 					add = AllDefinitions.InAppPurchases.PURCHASE_TIER_ADD_BUILDING_OFFER;
 					break;
-				case ProductCategoryIds.CATEGORY_OFFER_GEMS:
+				case ProductCategoryIds.CATEGORY_OFFER_EXTRA_CURRENCY:
 					multiply = AllDefinitions.InAppPurchases.PURCHASE_TIER_MULTIPLIER_EXTRA_CURRENCY_OFFER;
 					add = AllDefinitions.InAppPurchases.PURCHASE_TIER_ADD_EXTRA_CURRENCY_OFFER;
 					break;
@@ -542,7 +542,7 @@ namespace Assets.Main.src.app.model
 			} 
 			
 			// Gems give currency id 1 by player level instead of coins.
-			if (gameProduct.CategoryId == ProductCategoryIds.CATEGORY_OFFER_GEMS) {
+			if (gameProduct.CategoryId == ProductCategoryIds.CATEGORY_OFFER_EXTRA_CURRENCY) {
 				creditPurchased = 0;
 				extraCurrency1Purchased = IntervalHelper.GetBaseValue<int>(ProfileHelper.GetPlayerLevel(), AllDefinitions.Economy.EXTRA_CURRENCY_OFFER_CURRENCY_BY_LEVEL);
 				

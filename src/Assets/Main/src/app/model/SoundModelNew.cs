@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.External_Assets.Utils.extensions;
-using Assets.Main.src.app.vo;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 namespace Assets.Main.src.app.model
 {

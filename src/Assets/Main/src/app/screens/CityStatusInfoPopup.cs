@@ -1,7 +1,6 @@
 using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.EditorAtributes;
 using Assets.Main.src.app.definitions;
-using Assets.Main.src.app.managersAndData;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.screens.cityBuilder.def;

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using Assets.External_Assets.Utils.EditorAtributes;
 using Assets.External_Assets.Utils.extensions;
 
@@ -23,7 +24,7 @@ namespace Assets.Main.src.app.screens
         private string _pathCache = string.Empty;
         
         //Constructor
-        public ScreenItem(ScreenView screen,bool isPopup, bool hideScreensUnder,bool initPreloader, bool firstTimePreloader)
+        public ScreenItem(ScreenView screen,bool isPopup = false, bool hideScreensUnder = false,bool initPreloader = false, bool firstTimePreloader = false)
         {
             Screen = screen;
             IsPopup = isPopup;

@@ -4,11 +4,11 @@ using Assets.External_Assets.Utils.EditorAtributes;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.External_Assets.Utils;
-using Assets.Main.src.app.states;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.screens.shop.purchaseRewardPopup;
 using Assets.Main.src.app.screens.components;
 using Assets.Main.src.app.model.server;
+using Assets.Main.src.app.model;
 using DG.Tweening;
 
 

@@ -4,11 +4,11 @@ using Assets.External_Assets.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Main.src.app.screens.luckyWheel;
-using Assets.Main.src.app.states;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.screens.shop.purchaseRewardPopup;
 using Assets.Main.src.app.screens.components;
 using Assets.Main.src.app.model.server;
+using Assets.Main.src.app.model;
 using DG.Tweening;
 
 

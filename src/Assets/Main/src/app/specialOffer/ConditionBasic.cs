@@ -1,4 +1,3 @@
-using Assets.Main.src.app.screens.cityBuilder.defNotChippy;
 using Assets.Main.src.app.screens.specialOffer.condition;
 
 namespace Assets.Main.src.app.specialOffer

@@ -1,4 +1,3 @@
-using Assets.External_Assets.Scripts.Core;
 using Assets.External_Assets.Utils.time.timeManager;
 using Assets.Main.src.app.screens.specialOffer.condition;
 using Assets.Main.src.app.model.user;

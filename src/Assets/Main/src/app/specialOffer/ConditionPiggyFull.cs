@@ -1,9 +1,5 @@
 using Assets.Main.src.app.model.user;
-using Assets.Main.src.app.screens.cityBuilder.defNotChippy;
 using Assets.Main.src.app.screens.specialOffer.condition;
-using Assets.Main.src.app.specialOffer.components;
-using EditorAtributes;
-using Slot.model.payment;
 using UnityEngine;
 
 namespace Assets.Main.src.app.specialOffer

@@ -1,4 +1,3 @@
-using Slot.model.proto;
 
 namespace Assets.Main.src.app.specialOffer
 {

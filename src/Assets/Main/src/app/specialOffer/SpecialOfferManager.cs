@@ -751,7 +751,7 @@ namespace Assets.Main.src.app.specialOffer
      {
          // CONTAINS fails when no slot view is loaded, while the exclusion case below passes when
          // there is none.
-         if (condition._CondtionType == ConditionSlotDefinition.ConditionType.CONTAINS)
+         if (condition._CondtionType == ConditionSlotDefinition.ConditionType.PREREQUISITE)
          {
              if (LevelScreenView.Instance.IsNullOrDestroyed() || LevelScreenView.Instance._CurrentSlotsDefinition.IsNullOrDestroyed())
              {
@@ -933,7 +933,7 @@ namespace Assets.Main.src.app.specialOffer
 
          // MORE means at least _Bought purchases and LIMIT means fewer than _Bought; for example
          // with _Bought 2, one purchase passes LIMIT and fails MORE.
-         if (condition._CondtionType == ConditionProduct.ConditionType.MORE && products.Count >= condition._Bought)
+         if (condition._CondtionType == ConditionProduct.ConditionType.PREREQUISITE && products.Count >= condition._Bought)
          {
              return true;
          }

@@ -1,4 +1,3 @@
-using Assets.External_Assets.Common.model;
 using Assets.Main.src.app.model;
 using Assets.External_Assets.Utils;
 

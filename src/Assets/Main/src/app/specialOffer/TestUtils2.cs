@@ -1,12 +1,9 @@
 using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.time;
-using Assets.Main.src.app.localizations;
-using Assets.Main.src.app.SceneLoader;
 using Assets.Main.src.app.screens;
 using Assets.Main.src.app.screens.levleUpPopup;
 using Assets.Main.src.app.tutorial;
 using Assets.Scripts.Core.EditorUtils.EditorAtributes;
-using Assets.Scripts.GlobalResources;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,7 +3,6 @@ using Assets.Main.src.game.common;
 using Assets.Main.src.game.engines;
 using Assets.Main.src.app.model;
 using System.Security.Cryptography;
-using Assets.Main.src.app.languages;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

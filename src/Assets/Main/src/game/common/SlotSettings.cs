@@ -51,6 +51,11 @@ namespace Assets.Main.src.game.common
         public List<int> SymbolTypes;
         public List<Parameter> Parameters;
 
+        public static class BreinType
+        {
+            public const int FeatureMultiplierBrain = WinExpectationVo.WIN_EXPECTATION_BRAIN_FEATURE_GAME;
+        }
+
         public WinPrototypeVo()
         {
             SymbolTypes = new List<int>();

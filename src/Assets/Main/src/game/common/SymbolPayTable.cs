@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using UnityEngine;
-using ESlotTableItem = Assets.Main.src.game.quest.manager.ESlotTableItem;
 using ESymbolType = Assets.Main.src.game.common.ESymbolType;
 
 namespace Assets.Main.src.game.common

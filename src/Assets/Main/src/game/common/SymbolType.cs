@@ -2,7 +2,6 @@ using System;
 using Assets.Main.src.game.common;
 using Assets.Main.src.game.engines;
 using Assets.Main.src.app.definitions;
-using Assets.Main.src.app.languages;
 
 namespace Assets.Main.src.game.common
 {

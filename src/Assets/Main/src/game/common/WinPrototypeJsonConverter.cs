@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using SrvSpinResultClassLibrary;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -2,15 +2,10 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Main.src.app.model.settings;
 using UnityEngine;
 using Assets.Scripts.Core.EditorUtils.EditorAtributes;
-using UnityEngine.SceneManagement;
 using Assets.Main.src.app.components;
-using Assets.Main.src.app.controller;
 using Assets.Main.src.app.model.user;
-using Assets.Main.src.app.model.utils;
-using Assets.Main.src.app.signals;
 using System.Reflection;
 using Newtonsoft.Json;
 using Random = UnityEngine.Random;
@@ -53,6 +48,19 @@ namespace Assets.Main.src.game.common
         public const string WIN_DATA = "WinData";
         public const string LOSE_DATA = "LoseData";
         public const string PAY_TABLE = "PayTable";
+
+        public enum WinBrainType
+        {
+            FeatureGame = WinExpectationVo.WIN_EXPECTATION_BRAIN_FEATURE_GAME
+        }
+
+        /// <summary>
+        /// Prototype parameter keys of the regular game's modes.
+        /// </summary>
+        public static class REGULAR_GAME_MODS
+        {
+            public const int FREE_SPINS = 1002;
+        }
 
         public static WinPrototypes Instance;
 
@@ -560,7 +568,7 @@ namespace Assets.Main.src.game.common
         /// win or a loss outcome. InitWinData must have run for levelId, or the dictionary lookup
         /// throws.
         /// </summary>
-        public WinPrototypeVo GetPrototypeByBrainType(int brainType, string levelId, bool isLastSpin)
+        public WinPrototypeVo GetPrototypeByBrainType(int brainType, string levelId, bool isLastSpin = false)
         {
             float winMultiplier = GetWinMultiplierByBrainType(brainType, levelId);
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using strange.extensions.command.impl;
 using strange.extensions.signal.impl;
 
 namespace Assets.Main.src.game.components
@@ -48,7 +47,7 @@ namespace Assets.Main.src.game.components
         /// State is dispatched before activation, so listeners see the change even when the object
         /// is being hidden.
         /// </summary>
-        public void SetActiveRiskButton(bool enable)
+        public void SetActiveRiskButton(bool enable = true)
         {
             OnRiskButtonChangeState.Dispatch(enable ? ButtonState.Enable : ButtonState.Disable);
             gameObject.SetActive(enable);

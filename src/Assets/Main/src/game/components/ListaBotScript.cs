@@ -94,7 +94,7 @@ namespace Assets.Main.src.game.components
             this.LevelEngine.OnSpinStart.AddListener((type) => { this.FreeSpinsRefresh(true); });
             // While the gamble button is active the counter is hidden, and it comes back when the
             // button is disabled. Other button states leave the counter as it is.
-            this.RiskButton.OnRiskButtonChangeState.AddListener((state) => { if (state == GambleButtonScript.ButtonState.Activate) { this.FreeSpinsRefresh(false); } if (state == GambleButtonScript.ButtonState.Disable) { this.FreeSpinsRefresh(true); } });
+            this.RiskButton.OnRiskButtonChangeState.AddListener((state) => { if (state == GambleButtonScript.ButtonState.Enable) { this.FreeSpinsRefresh(false); } if (state == GambleButtonScript.ButtonState.Disable) { this.FreeSpinsRefresh(true); } });
 
 
             LevelEngine.OnWin.AddListener((winInfo) =>
@@ -227,7 +227,7 @@ namespace Assets.Main.src.game.components
         /// Nastavi na labely sumy WIN
         /// </summary>
 
-        public void RefreshWin(bool withAnimation, float timeAnim = 0.4f)
+        public void RefreshWin(bool withAnimation = true, float timeAnim = 0.4f)
         {
             if (withAnimation)
             {

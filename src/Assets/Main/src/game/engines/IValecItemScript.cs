@@ -1,5 +1,4 @@
 using Assets.Main.src.app.definitions;
-using LoadGame.LevelDefinitions;
 using UnityEngine;
 
 namespace Assets.Main.src.game.engines

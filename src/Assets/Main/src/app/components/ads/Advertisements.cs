@@ -157,7 +157,7 @@ namespace Assets.Main.src.app.components.ads
 			if(placementZone=="POSITION_INTERESTIAL_TEST")
 			{
 				// The test placement uses a fixed 5-unit cooldown so it can be exercised quickly.
-				dly=5f;
+				dly=5;
 			}
 			
 			if(Randomizer.SanceInTime (UNIQ_TIME_ID, dly, 1f, true))

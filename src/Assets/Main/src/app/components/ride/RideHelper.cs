@@ -6,7 +6,6 @@ namespace Assets.Main.src.app.components.ride
     using Assets.External_Assets.Utils.time.timeManager;
     using Assets.Main.src.app.model;
     using Assets.Main.src.app.model.user;
-    using Assets.Scripts.src.game.components.server_sync;
 
     public static class RideHelper
     {

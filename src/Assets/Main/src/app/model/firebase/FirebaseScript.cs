@@ -411,7 +411,7 @@ namespace Assets.Main.src.app.model.firebase
         /// under 10 character value gives a null profile, while cancel, fault or a parse error skip
         /// the callback.
         /// </summary>
-        public void ReadUserProfile(string userId, bool isFromCookie)
+        public void ReadUserProfile(string userId, bool isFromCookie = false)
         {
             FirebaseDatabase.DefaultInstance
                 .GetReference("users")

@@ -1,6 +1,5 @@
 using System;
 using Assets.Scripts.Core.EditorUtils.EditorAtributes;
-using Assets.Scripts.Utils;
 using Newtonsoft.Json;
 using strange.extensions.signal.impl;
 using UnityEngine;

@@ -476,7 +476,7 @@ namespace Assets.Main.src.app.model.user
             _isProfileInitialized = true;
 
             ProfileHelper.SIGNAL_USER_PROFILE_CHANGED.Dispatch();
-            ProfileHelper.SIGNAL_SOFTCURRENCY_BALANCE_CHANGED.Dispatch(0, "DEFAULT");
+            ProfileHelper.SIGNAL_SOFTCURRENCY_BALANCE_CHANGED.Dispatch(0, "DEFAULT", false, 0.4f);
             ScreenHolder.Instance.HideLoading();
             AllDefinitions.Init();
             TimeManager.Init(UserProfileVo.TimeManagerState, InternetChecker.Instance.ServerTimeUtc);
@@ -567,7 +567,7 @@ namespace Assets.Main.src.app.model.user
             // profile is written once through FirebaseScript.ClearProfile instead.
             m_lastSavedProfileVersion = long.MaxValue;
             ProfileHelper.SIGNAL_USER_PROFILE_CHANGED.Dispatch();
-            ProfileHelper.SIGNAL_SOFTCURRENCY_BALANCE_CHANGED.Dispatch(0, "DEFAULT");
+            ProfileHelper.SIGNAL_SOFTCURRENCY_BALANCE_CHANGED.Dispatch(0, "DEFAULT", false, 0.4f);
         }
 
         /// <summary>

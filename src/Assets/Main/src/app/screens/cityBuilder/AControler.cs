@@ -2,7 +2,6 @@ using Assets.Main.src.app.model;
 using Assets.Main.src.app.screens.cityBuilder.def;
 using Assets.Main.src.app.screens.cityBuilder.storage;
 using Assets.Main.src.app.screens.cityBuilder.view;
-using Assets.Main.src.app.screens.playScreen;
 using Assets.Main.src.app.screens.startScreen;
 using Assets.Main.src.app.screens.cityBuilder.custom;
 using System;

@@ -121,7 +121,7 @@ namespace Assets.Main.src.app.screens.cityBuilder
 				_InComeRewardText.text =
 					StringHelper.FormatCurrency(CityHelper.GetIncomeBuilding(m_BuildingUniqId, false), false);
 				_AddUpgradeCoins.text = StringHelper.FormatCurrency(
-					CityHelper.GetIncerementIncomeBuilding(vo, false), false);
+					CityHelper.GetIncerementIncomeBuilding(vo, false, IncomeLevel.CURRENT, false), false);
 			}
 			// At or above max level there is nothing left to upgrade, so the pop-up closes and the
 			// celebration view opens instead.

@@ -66,9 +66,9 @@ namespace Assets.Main.src.app.screens.coupons
                 {
                     var value = long.Parse(param1);
 
-                    ProfileHelper.AddCurrencyById((long) ProfileHelper.CurrencyTypes.Soft, value);
-                    ProfileHelper.AddCurrencyById((long) ProfileHelper.CurrencyTypes.Hard, value);
-                    ProfileHelper.AddCurrencyById((long) ProfileHelper.CurrencyTypes.ServiceKey, value);
+                    ProfileHelper.AddCurrencyById(CurrencyID.CURRENCY_COINS, value);
+                    ProfileHelper.AddCurrencyById(CurrencyID.EXTRA_CURRENCY_1, value);
+                    ProfileHelper.AddCurrencyById(CurrencyID.EXTRA_CURRENCY_2, value);
                     UserModel.Instance.SaveUserProfile();
                     MessageText.text = string.Format("<color=#FF0000FF> Set Currencies {0}</color>", value);
                     AnalyticsWrapper.TrackTester();

@@ -1,8 +1,6 @@
-using Assets.Gamelogic.Utils;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using Assets.Main.src.app.model.dotween;
 using Assets.Main.src.app.model;
 
 namespace Assets.Main.src.app.screens.doubleWinCardsPopup {

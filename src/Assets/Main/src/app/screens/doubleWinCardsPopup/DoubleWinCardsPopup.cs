@@ -1,20 +1,17 @@
 using System;
 using System.Collections.Generic;
-using Assets.External_Assets.EventSystem.Event;
 using Assets.External_Assets.Utils;
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.screens.levelScreen;
 using Assets.Main.src.game.components.simulator;
-using Assets.NordeDor.Unity.Framework.Events;
 using Assets.NordeDor.Unity.Framework.UI.Tricks;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Assets.External_Assets.Utils.EditorAtributes;
-using Assets.External_Assets.VoLib.Bundle;
 using Assets.Main.src.app.definitions;
 using Assets.NordeDor.Unity.Framework.MonoBehaviours;
 

@@ -1,8 +1,6 @@
-using Assets.External_Assets.EventSystem.Event;
 using Assets.External_Assets.Utils.EditorAtributes;
 using Assets.External_Assets.Utils.extensions;
 using Assets.Main.src.app.components;
-using Assets.Main.src.app.components.sessionEvents.events;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
 using DG.Tweening;

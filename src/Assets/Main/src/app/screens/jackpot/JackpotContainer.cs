@@ -51,7 +51,7 @@ namespace Assets.Main.src.app.screens.jackpot
 			RefreshView(true, false);
 		}
 
-		public void SetSize(float current, float total, float sizeOverride, float count, bool animate, bool delay)
+		public void SetSize(float current, float total, float sizeOverride, float count, bool animate = true, bool delay = false)
 		{
 			_Current = current;
 			_Total = total;

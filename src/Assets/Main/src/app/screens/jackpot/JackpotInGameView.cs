@@ -2,7 +2,6 @@ using Assets.External_Assets.Utils.time;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.screens.levelScreen;
-using Assets.Main.src.app.screens.popup;
 using Assets.Scripts.Core.EditorUtils.EditorAtributes;
 using DG.Tweening;
 using UnityEngine;

@@ -5,7 +5,6 @@ using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.screens.inGameNotification;
 using Assets.Main.src.app.screens.levelScreen;
-using Assets.Main.src.app.screens.popup;
 using Assets.Main.src.game;
 using System;
 using System.Collections.Generic;

@@ -1,8 +1,6 @@
 using Assets.External_Assets.Utils;
 using Assets.Main.src.app.definitions;
-using Assets.Main.src.app.definitions.wheel;
 using Assets.Main.src.app.model;
-using Assets.Main.src.app.model.freespin;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -61,7 +61,7 @@ namespace Assets.Main.src.app.screens.levleUpPopup
 
             if (m_DispatchToLevelEngine)
             {
-                LevelEngine.Instance.JackpotWinComplete(m_AddCurrency);
+                LevelEngine.Instance.JackpotWinComplete(m_AddCurrency, 0);
             }
         }
 

@@ -1,6 +1,3 @@
-using Assets.External_Assets.Utils.clickController;
-using Assets.Main.src.app.model.dotween;
-using Assets.Main.src.app.model.lobby;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.specialOffer;
@@ -16,7 +13,6 @@ using System;
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.definitions;
 using Assets.Main.src.app;
-using Assets.Main.src.app.model.layout;
 using System.Linq;
 using Assets.External_Assets.Utils.time;
 using Assets.Main.src.game;

@@ -1,4 +1,3 @@
-using Assets.External_Assets.EventSystem.Event;
 using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.EditorAtributes;
 using Assets.Main.src.app.components;

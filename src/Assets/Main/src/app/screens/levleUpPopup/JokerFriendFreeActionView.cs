@@ -1,7 +1,6 @@
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.model;
 using Assets.External_Assets.Utils.EditorAtributes;
-using Assets.External_Assets.Utils.time.time_data;
 using Assets.External_Assets.Utils.time.timeManager;
 using DG.Tweening;
 using UnityEngine;

@@ -4,7 +4,6 @@ using Assets.Main.src.app.model;
 using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.EditorAtributes;
 using Assets.External_Assets.Utils.time;
-using Assets.External_Assets.Utils.time.time_data;
 using Assets.External_Assets.Utils.time.timeManager;
 using DG.Tweening;
 using TMPro;

@@ -1,7 +1,6 @@
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.screens.levelScreen;
-using Assets.Main.src.app.screens.machineSpecifics;
 using DG.Tweening;
 using UnityEngine;
 

@@ -5,10 +5,8 @@ using Assets.Main.src.app.screens.levelScreen;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Main.src.app.screens.HUD;
 using Assets.External_Assets.Utils;
 using Facebook.Unity;
-using Assets.Main.src.app.screens.giftScreenPopup;
 using System.Reflection;
 
 namespace Assets.Main.src.app.screens.paytablePopup

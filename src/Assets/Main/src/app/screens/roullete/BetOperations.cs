@@ -77,7 +77,7 @@ namespace Assets.Main.src.app.screens.roullete
             // Completing the sequence runs its remaining callbacks at once, so payout finishing is
             // reached here too; the reset and onPayoutFinish below then run again.
             DOTween.Complete(ClearChipsRouletteTweensId);
-            DOTween.Complete(RouletteEngine.LevelEngineTweensId, true);
+            DOTween.Complete(RouletteEngine.TweensId, true);
 
             rouletteEngine.IsMouseEventsDisabled = false;
 
@@ -312,7 +312,7 @@ namespace Assets.Main.src.app.screens.roullete
                 {
                     // Finishes pending chip tweens before ClearHistoryAndSaveBets releases chips
                     // back to the pool.
-                    DOTween.Complete(RouletteEngine.LevelEngineTweensId, true);
+                    DOTween.Complete(RouletteEngine.TweensId, true);
                     rouletteEngine.IsMouseEventsDisabled = false;
                     this.ClearHistoryAndSaveBets();
                     onPayoutFinish();
@@ -388,7 +388,7 @@ namespace Assets.Main.src.app.screens.roullete
             this.totalBet = 0;
             this.history.Clear();
 
-            DOTween.Complete(RouletteEngine.LevelEngineTweensId, true);
+            DOTween.Complete(RouletteEngine.TweensId, true);
 
             foreach (BetPlace betPlace in betPlaces)
             {

@@ -7,11 +7,8 @@ using Facebook.Unity;
 using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.storage;
 using Assets.Main.src.app.model;
-using Assets.Main.src.app.controller.actions;
 using Assets.Main.src.app.screens.levelScreen;
-using Assets.Main.src.app.screens.popups;
 using Assets.Main.src.app.screens.roullete;
-using Assets.Main.src.app.screens.dialogScreens;
 
 namespace Assets.Main.src.app.screens.roullete
 {
@@ -128,7 +125,7 @@ namespace Assets.Main.src.app.screens.roullete
                               {
                                   RefreshChips();
                                   chipsConfig.chipsPool.Release(img);
-                              }).SetId(RouletteEngine.LevelEngineTweensId);
+                              }).SetId(RouletteEngine.TweensId);
         }
 
         public void AddBet(long bet)
@@ -192,7 +189,7 @@ namespace Assets.Main.src.app.screens.roullete
                                      .OnComplete(() =>
                                      {
                                          chipsConfig.chipsPool.Release(img);
-                                     }).SetId(RouletteEngine.LevelEngineTweensId);
+                                     }).SetId(RouletteEngine.TweensId);
 
             // True when the place has no chips left.
             return bets.Count == 0;
@@ -208,7 +205,7 @@ namespace Assets.Main.src.app.screens.roullete
         {
             if (selectionHighlight)
             {
-                DOTween.Sequence().SetId(RouletteEngine.LevelEngineTweensId).Append(selectionHighlight.DOFade(1, 0.5f)).Append(selectionHighlight.DOFade(0, 0.5f));
+                DOTween.Sequence().SetId(RouletteEngine.TweensId).Append(selectionHighlight.DOFade(1, 0.5f)).Append(selectionHighlight.DOFade(0, 0.5f));
             }
         }
 

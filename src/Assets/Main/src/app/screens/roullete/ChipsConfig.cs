@@ -1,7 +1,6 @@
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.screens.levelScreen;
 using Assets.Main.src.app.screens.roullete;
-using RouletteEngine;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -50,7 +49,7 @@ namespace Assets.Main.src.app.screens.roullete
             // an empty bet list makes that read throw.
             RefreshBets();
 
-            chipsPool = new SimpleMonoPool<Image>(playerMoneyChips, Roulette.table, 10, 1);
+            chipsPool = new SimpleMonoPool<Image>(playerMoneyChips, RouletteEngine.Roulette.table, 10, 1);
             chipsPool.SetCommonInitFunctions((commonInit) =>
             {
                 commonInit.transform.position = playerMoneyChips.transform.position;

@@ -2,7 +2,6 @@ using Assets.External_Assets.Utils;
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.config;
 using Assets.Main.src.app.model;
-using RouletteEngine;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -37,7 +36,7 @@ namespace Assets.Main.src.app.screens.roullete
         /// </summary>
         public int GetFinalRouletteNumber(float? rouletteBrainOverride = null)
         {
-            long regulatedBetForRide = Roulette.betOperations.GetRegulatedBetForRide();
+            long regulatedBetForRide = RouletteEngine.Roulette.betOperations.GetRegulatedBetForRide();
             BrainScript.Instance.GetWinPrototypeBeforeSpin(regulatedBetForRide, "Levels/Roulette", ProfileHelper.GetSoftCurrency(), ProfileHelper.GetPlayerLevel());
 
             return GetFinalRouletteNumber(BrainScript.Instance.GetRideControler().GetBrain(), rouletteBrainOverride);
@@ -106,7 +105,7 @@ namespace Assets.Main.src.app.screens.roullete
             {
                 var cbInfo = new CombinationBetInfoAI { number = i };
             
-                foreach (var betPlace in Roulette.betOperations.betPlaces)
+                foreach (var betPlace in RouletteEngine.Roulette.betOperations.betPlaces)
                     cbInfo.totalCombinatedWin += betPlace.GetWin(i);
 
                 winNumbers.Add(cbInfo);

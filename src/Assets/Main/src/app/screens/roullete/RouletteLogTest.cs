@@ -1,17 +1,10 @@
 using Assets.External_Assets.Utils.time.timeManager;
 using Assets.External_Assets.Utils.components;
 using Assets.Main.src.app.components;
-using Assets.Main.src.app.components.controllers.apis;
 using Assets.Main.src.app.model;
-using Assets.Main.src.app.model.ConfigRequirements;
-using Assets.Main.src.app.net.server;
 using Assets.Main.src.app.screens.components;
 using Assets.Main.src.app.screens.levelScreen;
-using Assets.Main.src.app.screens.messages;
 using Assets.Main.src.app.screens.roullete.quest.system;
-using Assets.Main.src.app.screens.roullete.room;
-using Assets.Main.src.core.utils.animations;
-using Assets.Main.src.core.utils.localization;
 using Assets.Main.src.game.components.simulator;
 using Assets.Scripts.Core.EditorUtils.EditorAtributes;
 using System;

@@ -5,8 +5,6 @@ namespace Assets.Main.src.app.screens.roullete
     using Assets.Main.src.app.model;
     using Assets.Main.src.app.components.ride;
     using Assets.Main.src.app.screens.components;
-    using Assets.Main.src.app.screens.inGame;
-    using Assets.Main.src.app.screens.inGame.components;
     using Assets.Main.src.app.screens.kolesoStastia;
 
     public static class RouletteTest

@@ -142,7 +142,7 @@ namespace Assets.Main.src.app.screens.slotGamesScroller
 
         private void OnCloseButtonClicked()
         {
-            ScreenHolder.Instance.CloseLastPopup(fade: false);
+            ScreenHolder.Instance.CloseLastPopup(forceClose: false);
         }
     }
 }

@@ -16,7 +16,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Main.src.game.engines.Social;
-using Assets.Main.src.game.commons;
 using System.Collections.Generic;
 using static Assets.Main.src.game.engines.Social.SocialDefinitions;
 
@@ -142,7 +141,7 @@ namespace Assets.Main.src.app.screens.slotGamesScroller
         }
         private void OnCloseButtonClicked()
         {
-            ScreenHolder.Instance.CloseLastPopup(fade: false);
+            ScreenHolder.Instance.CloseLastPopup(forceClose: false);
         }
     }
 }

@@ -1,7 +1,5 @@
 using System;
 using Assets.External_Assets.Utils;
-using Assets.External_Assets.Utils.gui;
-using Assets.External_Assets.Utils.gui.typeText;
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.screens.cityBuilder.defSlots;
 using Assets.Main.src.app.screens.jackpot;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.External_Assets.Scripts.Core;
 using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.EditorAtributes;
 using Assets.External_Assets.Utils.time.timeManager;
@@ -9,10 +8,6 @@ using Assets.Main.src.app.components;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.screens.cityBuilder.defSlots;
 using Assets.Main.src.app.screens.slotGamesScroller;
-using Assets.Main.src.game.engines.localization;
-using EditorAtributes;
-using Facebook.MiniJSON;
-using Slot.model;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Scripts.Core.EditorUtils.EditorAtributes;

@@ -2,19 +2,12 @@ using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.time.timeManager;
 using Assets.Main.src.app.screens.cityBuilder.def;
 using Assets.Main.src.app.screens.cityBuilder.view;
-using Assets.Main.src.app.screens.cityBuilder.view.movingWithObject;
-using Assets.Main.src.app.screens.cityBuilder.view.worldSpace;
-using Assets.Main.src.app.screens.cityBuilder.view.worldSpace.amination;
-using Assets.Main.src.app.screens.cityBuilder.view.worldSpace.buildingInfoView;
-using Assets.Main.src.app.screens.cityBuilder.view.worldSpace.evolutionBar;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;
 using Assets.External_Assets.Utils.extensions;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.screens.cityBuilder;
-using Assets.Main.src.app.screens.cityBuilder.view.resourcesCache;
-using Assets.Main.src.app.screens.cityBuilder.view.worldSpace.rewardClick;
 using Assets.Main.src.app.model.user;
 
 namespace Assets.Main.src.app.screens.startScreen

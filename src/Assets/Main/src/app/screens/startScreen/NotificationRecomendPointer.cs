@@ -1,10 +1,5 @@
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.screens.cityBuilder;
-using Assets.Main.src.app.screens.cityBuilder.view.movingWithObject;
-using Assets.Main.src.app.screens.cityBuilder.view.resourcesCache;
-using Assets.Main.src.app.screens.cityBuilder.view.worldSpace;
-using Assets.Main.src.app.screens.cityBuilder.view.worldSpace.amination;
-using Assets.Main.src.app.screens.cityBuilder.view.worldSpace.rewardClick;
 using System.Collections.Generic;
 using UnityEngine;
 

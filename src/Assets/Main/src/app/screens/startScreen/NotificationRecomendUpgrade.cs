@@ -44,7 +44,7 @@ namespace Assets.Main.src.app.screens.startScreen
 
             // Read once so every building is checked against the same coin total; the total is not
             // reduced as items are added.
-            long coinsValue = (long)ProfileHelper.GetCurrencyById(CurrencyType.Coin, false);
+            long coinsValue = (long)ProfileHelper.GetCurrencyById(CurrencyID.CURRENCY_COINS, false);
             for (int i = 0; i < BuildingFactory.m_BuildingVOs.Count; i++)
             {
                 BuildingVO building = BuildingFactory.m_BuildingVOs[i];
@@ -60,7 +60,7 @@ namespace Assets.Main.src.app.screens.startScreen
 
                     // Repairs are priced by the full building price and are not counted toward the
                     // cap of five.
-                    if (coinsValue < definition.GetBuildingPrice().CurrencyGetValue(CurrencyType.Coin))
+                    if (coinsValue < definition.GetBuildingPrice().CurrencyGetValue(CurrencyID.CURRENCY_COINS))
                         continue;
 
                     _AllRecomendUpgrades.Add(building.UniqId);
@@ -72,7 +72,7 @@ namespace Assets.Main.src.app.screens.startScreen
 
                     // The current level is passed for both arguments, so this is the coin price of
                     // the next single step.
-                    if (coinsValue < definition.GetBuildingUpgradePrice(building.CurrentBuildingLevel, building.CurrentBuildingLevel).CurrencyGetValue(CurrencyType.Coin))
+                    if (coinsValue < definition.GetBuildingUpgradePrice(building.CurrentBuildingLevel, building.CurrentBuildingLevel).CurrencyGetValue(CurrencyID.CURRENCY_COINS))
                         continue;
 
                     // Caps upgrades at five, but a repair found later is still added, so the list

@@ -14,7 +14,6 @@ using Assets.Main.src.app.screens.levelScreen;
 using Assets.Main.src.game.components.simulator;
 using Assets.Main.src.app.model;
 using Assets.Main.src.game;
-using Assets.External_Assets.Utils.tween;
 using System.Reflection;
 using Assets.Main.src.app.definitions;
 

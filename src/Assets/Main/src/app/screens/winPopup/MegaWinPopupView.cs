@@ -5,7 +5,6 @@ using Assets.External_Assets.Utils.EditorAtributes;
 using Assets.External_Assets.Utils.extensions;
 using Assets.External_Assets.Utils.time;
 using Assets.Main.src.app.components;
-using Assets.Main.src.app.components.assets;
 using Assets.Main.src.app.definitions;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.screens.levelScreen;
@@ -27,7 +26,7 @@ namespace Assets.Main.src.app.screens.winPopup
         public GameObject Panel;
         public TextHelper CoinsText;
         public TextHelper CoinsTextFinal;
-        public components.AnimationBasic Animations;
+        public AnimationBasic Animations;
         public Button SkipButton;
         public Button CollectButton;
         public Button DoubleButton;

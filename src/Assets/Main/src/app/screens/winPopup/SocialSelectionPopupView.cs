@@ -5,15 +5,9 @@ namespace Assets.Main.src.app.screens.winPopup
     using DG.Tweening;
     using Assets.Main.src.app.model;
     using Assets.Main.src.app.components;
-    using Assets.Main.src.game.factories;
-    using Assets.External_Assets.Utils.systems.screen;
     using Facebook.Unity;
     using Assets.Main.src.game.common;
     using Assets.External_Assets.Utils.EditorAtributes;
-    using Assets.Main.src.game.ui.widgets.viewElements;
-    using Assets.Main.src.game.ui.widgets;
-    using Assets.Main.src.game.ui.listItems.roundLevels;
-    using Assets.Firebase_Analytics;
     using Assets.Main.src.game.engines.Social;
 
     /// <summary>

@@ -1,17 +1,9 @@
 using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.EditorAtributes;
 using Assets.External_Assets.Utils.extensions;
-using Assets.External_Assets.Utils.FuiElements.Buttons;
-using Assets.External_Assets.Utils.FuiElements.Models;
-using Assets.External_Assets.Utils.FuiElements.PopupParts;
 using Assets.Main.src.app.model;
-using Assets.Main.src.app.services.ServicesManager.Requests;
-using Assets.Main.src.app.services.UILogger.Tools;
-using Assets.Main.src.app.tools;
-using Assets.Main.src.app.tools.loadSpritesheetTool;
 using Assets.Scripts;
 using Assets.NordeDor.Unity.Framework.MonoBehaviours;
-using com.selvitra.security;
 using DG.Tweening;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,7 +14,6 @@ using Assets.Main.src.app.components;
 using System;
 using Assets.Main.src.app.screens.components;
 using Assets.Main.src.game.engines.Social;
-using Assets.Main.src.game.screens.Level.Scripts.GameManagers.SocialTournament;
 
 namespace Assets.Main.src.app.screens.winPopup
 {

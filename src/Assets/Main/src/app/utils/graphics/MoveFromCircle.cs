@@ -1,9 +1,7 @@
 using strange.extensions.signal.impl;
 using UnityEngine;
 using Assets.External_Assets.Utils.pool.gameObject;
-using Assets.Main.src.app.utils.managers.loaderManager;
 using Assets.External_Assets.Utils;
-using Assets.Main.src.app.utils.managers.sound;
 
 namespace Assets.Main.src.app.utils.graphics
 {

@@ -1,17 +1,13 @@
 using System.Collections.Generic;
 using System.Linq;
-using Assets.External_Assets.Scripts;
 using Assets.External_Assets.Utils;
 using Assets.Main.src.app.components;
-using Assets.Main.src.app.frameworks;
 using Assets.Main.src.app.model;
-using Assets.Main.src.app.res;
 using Assets.Main.src.app.screens.levelScreen;
 using Assets.Main.src.game.common;
 using Assets.Main.src.game.engines.generic;
 using Assets.Main.src.game.components.simulator;
 using Assets.Main.src.game.engines.hunters;
-using Assets.Main.src.app.model.helpers;
 using Assets.Scripts;
 using Assets.Scripts.Core.EditorUtils.EditorAtributes;
 using DG.Tweening;

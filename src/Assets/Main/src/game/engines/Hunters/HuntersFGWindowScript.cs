@@ -2,7 +2,6 @@ using DG.Tweening;
 using Assets.External_Assets.DORDELIX.core;
 using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.screenshot;
-using Assets.Main.external_libraries;
 using Assets.Main.src.app.components;
 using Assets.Main.src.game.engines.Hunters;
 using Assets.Main.src.app.model;

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using Assets.External_Assets.Utils;
-using Assets.Main.external_libraries;
 using Assets.Main.src.app.components;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,4 @@
 using System;
-using Assets.Main.external_libraries;
-using Assets.Main.src.app.Interface;
-using Assets.Main.src.app.Interface.MVC;
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.model;
 using UnityEngine;

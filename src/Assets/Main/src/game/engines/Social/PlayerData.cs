@@ -25,20 +25,20 @@ namespace Assets.Main.src.game.engines.Social
         public float ActiveTime;
         public float FromTime;
 
-        public PlayerData(long initialValue, float initialDifficulty, long defBet, SocialDefinitions.EAiTypes initialEAi, float startTime = -1, float timeActive = -1, bool player = false, bool repeatingNames = false) {
-            IsPlayer = player;
+        public PlayerData(long score, float difficulty, long currentBet, SocialDefinitions.EAiTypes aiType, float startTime = -1, float endTime = -1, bool realPlayer = false, bool repeatingNames = false) {
+            IsPlayer = realPlayer;
             Step = 0;
-            Value = initialValue;
+            Value = score;
             // Only the real player gets a name here; opponents start with an empty nick.
-            Nick = !player ? string.Empty : OponentsHelper.Instance().GetPlayerName();
-            Difficulty = initialDifficulty;
-            CurrentBet = defBet;
+            Nick = !realPlayer ? string.Empty : OponentsHelper.Instance().GetPlayerName();
+            Difficulty = difficulty;
+            CurrentBet = currentBet;
             TotalBet = 0;
-            CurrentEAi = initialEAi;
+            CurrentEAi = aiType;
             // Values in 0..1 are used as given; anything outside, including the default -1, is
             // replaced by the manager's curve value.
             FromTime = startTime < 0 || startTime > 1 ? SocialManager.GetRegistrationCurve(startTime) : startTime;
-            ActiveTime = timeActive < 0 || timeActive > 1 ? SocialManager.GetExpirationCurve(timeActive) : timeActive;
+            ActiveTime = endTime < 0 || endTime > 1 ? SocialManager.GetExpirationCurve(endTime) : endTime;
 
             // The constructor already does one step, so a new opponent starts at Step 1 with one
             // bet counted.

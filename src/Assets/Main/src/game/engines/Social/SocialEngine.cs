@@ -8,7 +8,6 @@ using Assets.Main.src.game.common;
 using Assets.Main.src.game.components.simulator;
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.components.ride;
-using Assets.Main.src.app.components.popups;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

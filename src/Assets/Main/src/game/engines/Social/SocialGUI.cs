@@ -3,14 +3,9 @@ using System.Collections.Generic;
 using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.extensions;
 using Assets.External_Assets.Utils.time.timeManager;
-using Assets.Main.src.game.core.engines.slotController;
-using Assets.Main.src.game.engines.Jackpot;
-using Assets.Scripts.Core.CachingSystem;
 using Assets.Scripts.Core.EditorUtils.EditorAtributes;
-using Assets.Scripts.Core.EditorUtils.EditorPaths;
 using Assets.NordeDor.Unity.Framework.MonoBehaviours;
 using DG.Tweening;
-using NordeDor.UnityElements.UI.Buttons;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -33,7 +33,7 @@ namespace Assets.Main.src.game.engines.Social {
 
         private float jackpotPercentPerPlayer = 0.017f;
 
-        private ETournamentType currentTournament = ETournamentType.GOLD;
+        private ETournamentType currentTournament = ETournamentType.JUNIOR;
 
         private Dictionary<int, float> JackpotWinTables = new Dictionary<int, float>();
 
@@ -815,7 +815,7 @@ namespace Assets.Main.src.game.engines.Social {
                     // Check if all tournaments were finished
                     bool allFinished = true;
                     foreach (KeyValuePair<ETournamentType, TournamentData> inner in tournaments) {
-                        if (inner.Value.GetCurrentState() == ETournamentState.IDLE) {
+                        if (inner.Value.GetCurrentState() == ETournamentState.RUNNING) {
                             allFinished = false;
                             break;
                         }
@@ -1117,9 +1117,9 @@ namespace Assets.Main.src.game.engines.Social {
             int[] count = new int[total];
 
             count[(int)EPlayerGroup.SOLID] = PlayerGroups[EPlayerGroup.SOLID].Count;
-            count[(int)EPlayerGroup.DIFFICULTY] = Mathf.RoundToInt((float)(totalPlayers - 1 - count[(int)EPlayerGroup.SOLID]) * difficulty);
-            count[(int)EPlayerGroup.MID] = Mathf.RoundToInt((float)(totalPlayers - 1 - count[(int)EPlayerGroup.SOLID] - count[(int)EPlayerGroup.DIFFICULTY]) / 2f);
-            count[(int)EPlayerGroup.EASY] = totalPlayers - 1 - count[(int)EPlayerGroup.SOLID] - count[(int)EPlayerGroup.DIFFICULTY] - count[(int)EPlayerGroup.MID];
+            count[(int)EPlayerGroup.COMPETITION] = Mathf.RoundToInt((float)(totalPlayers - 1 - count[(int)EPlayerGroup.SOLID]) * difficulty);
+            count[(int)EPlayerGroup.AFK] = Mathf.RoundToInt((float)(totalPlayers - 1 - count[(int)EPlayerGroup.SOLID] - count[(int)EPlayerGroup.COMPETITION]) / 2f);
+            count[(int)EPlayerGroup.VATA] = totalPlayers - 1 - count[(int)EPlayerGroup.SOLID] - count[(int)EPlayerGroup.COMPETITION] - count[(int)EPlayerGroup.AFK];
 
             for (int g = 0; g < total; g++) {
                 int listIndex = 0;

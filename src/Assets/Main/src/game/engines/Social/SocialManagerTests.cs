@@ -6,7 +6,6 @@ namespace Assets.Main.src.game.engines.Social
     using Assets.Main.src.app.model;
     using Assets.Main.src.app.model.user;
     using Assets.Main.src.game.components.simulator;
-    using Assets.Main.src.game.tools;
     using Assets.Scripts.Core.EditorUtils.EditorAtributes;
     using System.Collections.Generic;
     using System.Linq;

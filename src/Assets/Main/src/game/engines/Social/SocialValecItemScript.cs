@@ -2,7 +2,6 @@ namespace Assets.Main.src.game.engines.Social
 {
     using Assets.Main.src.app.components;
     using Assets.Main.src.app.model;
-    using Assets.Main.src.game.factories;
     using DG.Tweening;
     using UnityEngine;
 

@@ -4,10 +4,7 @@ using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.time.timeManager;
 using UnityEngine;
 using System.Collections.Generic;
-using Assets.Main.src.app.screens.hud;
 using Assets.Main.src.app.screens.levelScreen;
-using Assets.Main.src.app.screens.winnings;
-using com.selvitra.security;
 
 namespace Assets.Main.src.game.engines.Social
 {

@@ -2,14 +2,9 @@ using Assets.Scripts.Core.EditorUtils.EditorAtributes;
 using Assets.External_Assets.Utils;
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Main.src.controllers.user;
 using Assets.Main.src.app.utils;
-using Assets.Main.src.app.commands.analytics;
 using Firebase.Database;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Assets.External_Assets.Firebase;
-using Assets.Main.src.app.commands.analytics.events;
-using Assets.Main.src.app.model.serverTime;
 
 namespace Assets.Main.src.game.engines.Social
 {

@@ -59,29 +59,29 @@ namespace Assets.Main.src.game.engines.angel
             _type = type;
             switch (type)
             {
-                case (int) SlotAngel.Symbol1:
+                case AngelSymbols.Symbol1:
                     ImageRenderer.sprite = Symbol1Sprite;
                     break;
-                case (int)SlotAngel.Symbol2:
+                case AngelSymbols.Symbol2:
                     ImageRenderer.sprite = Symbol2Sprite;
                     break;
-                case (int)SlotAngel.Symbol3:
+                case AngelSymbols.Symbol3:
                     ImageRenderer.sprite = Symbol3Sprite;
                     break;
-                case (int)SlotAngel.Symbol4:
+                case AngelSymbols.Symbol4:
                     ImageRenderer.sprite = Symbol4Sprite;
                     break;
-                case (int)SlotAngel.Symbol5:
+                case AngelSymbols.Symbol5:
                     Symbol5SpecialSprite.SetActive(true);
                     ImageRenderer.sprite = Symbol5Sprite;
                     break;
-                case (int)SlotAngel.Symbol6:
+                case AngelSymbols.Symbol6:
                     ImageRenderer.sprite = Symbol6Sprite;
                     break;
-                case (int)SlotAngel.Symbol7:
+                case AngelSymbols.Symbol7:
                     ImageRenderer.sprite = Symbol7Sprite;
                     break;
-                case (int)SlotAngel.Symbol8:
+                case AngelSymbols.Symbol8:
                     Symbol8SpecialSprite.SetActive(true);
                     ImageRenderer.sprite = Symbol8Sprite;
                     break;
@@ -142,18 +142,18 @@ namespace Assets.Main.src.game.engines.angel
                 // Types not listed here play nothing.
                 switch (type)
                 {
-                    case (int)SlotAngel.Symbol1:
-                    case (int)SlotAngel.Symbol2:
-                    case (int)SlotAngel.Symbol3:
-                    case (int)SlotAngel.Symbol4:
+                    case AngelSymbols.Symbol1:
+                    case AngelSymbols.Symbol2:
+                    case AngelSymbols.Symbol3:
+                    case AngelSymbols.Symbol4:
                         SoundManager.PlaySFX(SoundModel.Instance.SlotHeaven.AngelThunder);
                         break;
-                    case (int)SlotAngel.Symbol5:
-                    case (int)SlotAngel.Symbol6:
-                    case (int)SlotAngel.Symbol7:
+                    case AngelSymbols.Symbol5:
+                    case AngelSymbols.Symbol6:
+                    case AngelSymbols.Symbol7:
                         SoundManager.PlaySFX(SoundModel.Instance.SlotHeaven.AngelThunder);
                         break;
-                    case (int)SlotAngel.Symbol8:
+                    case AngelSymbols.Symbol8:
                         SoundManager.PlaySFX(SoundModel.Instance.SlotHeaven.AngelThunder);
                         break;
                 }

@@ -64,35 +64,35 @@ namespace Assets.Main.src.game.engines.books
             _type = type;
             switch (type)
             {
-                case (int)SlotBooks.ACKO:
+                case BooksSymbols.Acko:
                     ImageRenderer.sprite = isF ? AckoSpriteF : AckoSprite;
                     break;
-                case (int)SlotBooks.KACKO:
+                case BooksSymbols.Kacko:
                     ImageRenderer.sprite = isF ? KackoSpriteF : KackoSprite;
                     break;			
-                case (int)SlotBooks.QCKO:
+                case BooksSymbols.Qcko:
                     ImageRenderer.sprite = isF ? QckoSpriteF : QckoSprite;
                     break;
-                case (int)SlotBooks.JECKO:
+                case BooksSymbols.Jecko:
                     ImageRenderer.sprite = isF ? JeckoSpriteF : JeckoSprite;
                     break;
-                case (int)SlotBooks.DESINA:
+                case BooksSymbols.Desina:
                     ImageRenderer.sprite = isF ? DesinaSpriteF : DesinaSprite;
                     break;
-                case (int)SlotBooks.VTAK:
+                case BooksSymbols.Vtak:
                     ImageRenderer.sprite = isF ? VtakSpriteF : VtakSprite;
                     break;
-                case (int)SlotBooks.SCARABEUS:
+                case BooksSymbols.Scarabeus:
                     ImageRenderer.sprite = isF ? ScarabeusSpriteF : ScarabeusSprite;
                     break;
-                case (int)SlotBooks.TYPEK:
+                case BooksSymbols.Typek:
                     ImageRenderer.sprite = isF ? TypekSpriteF : TypekSprite;
                     break;
-                case (int)SlotBooks.SFINGA:
+                case BooksSymbols.Sfinga:
                     ImageRenderer.sprite = isF ? SfingaSpriteF : SfingaSprite;
                     break;
                 // The book has a single sprite and ignores the featured flag.
-                case (int)SlotBooks.KNIHA:
+                case BooksSymbols.Kniha:
                     ImageRenderer.sprite = KnihaSprite;
                     break;
 				// An unknown type leaves the previous sprite in place.
@@ -106,8 +106,8 @@ namespace Assets.Main.src.game.engines.books
            ChangeColor(lineColor);          
         	
 			// ak je kniha
-			if(_type == (int)SlotBooks.KNIHA)
-               symbolType = (int)SlotBooks.KNIHA;
+			if(_type == BooksSymbols.Kniha)
+               symbolType = BooksSymbols.Kniha;
 
 			_tweenSequence = DOTween.Sequence();
             _tweenSequence.target = Image;
@@ -115,7 +115,7 @@ namespace Assets.Main.src.game.engines.books
           
             SetIsDisabled(false, -1);
           
-            var settings = GetAnimSettingsFinal(winMultiplier , symbolType);
+            var settings = GetAnimSettingsFinal(winMultiplier , symbolType, CylinderItemAnimData.AnimType.Normal);
             // No settings for this multiplier and symbol means no effects; the colour change and
             // enable above still apply.
             if (settings == null) return;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Main.src.app.model;
 using Assets.Main.src.game.common;
-using Assets.Main.src.game.common.WinPrototypes;
+using static Assets.Main.src.game.common.WinPrototypes;
 using UnityEngine;
 
 namespace Assets.Main.src.game.engines.books

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Assets.Main.src.game.common;
-using Assets.Main.src.game.common.WinPrototypes;
+using static Assets.Main.src.game.common.WinPrototypes;
 using UnityEngine;
 
 namespace Assets.Main.src.game.engines.books
@@ -38,7 +38,7 @@ namespace Assets.Main.src.game.engines.books
 				line._lineNumber = i;
 				line._symbolType = featuredSymbol;
 
-				float lineWinMultiplier = WinCounter.CountLineMultiplier(line,  payTable);
+				float lineWinMultiplier = WinCounter.CountLineMultiplier(line,  payTable, null);
 
 				// Lines paying nothing are omitted, so line numbers in the result can have gaps.
 				if (lineWinMultiplier <= 0)

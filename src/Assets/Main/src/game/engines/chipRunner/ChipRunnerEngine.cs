@@ -107,7 +107,7 @@ namespace Assets.Main.src.game.engines.chipRunner
 
             float timeDecrement = 0f;
             this.SpinSequence = DOTween.Sequence();
-            this.SpinSequence.SetId(this.TweensId);
+            this.SpinSequence.SetId(TweensId);
             // Stops land at 0.8 s, 1.0 s and 1.2 s. The third reel has to stop last, because its
             // stop is what triggers win calculation.
             timeDecrement += 0.8f;
@@ -411,7 +411,7 @@ namespace Assets.Main.src.game.engines.chipRunner
         protected override void ShowWinCombinations()
         {
             this.WinAnimationSequence = DOTween.Sequence();
-            this.WinAnimationSequence.SetId(this.TweensId);
+            this.WinAnimationSequence.SetId(TweensId);
 
             // The first line plays at 0.2 s. Each line then takes 1 s plus an extra that depends
             // on its type. For example, type 1 then type 7 play at 0.2 s and 1.4 s, and the
@@ -617,7 +617,7 @@ namespace Assets.Main.src.game.engines.chipRunner
         {
             this.AfterEverySpinActions(
                 this._isChipChance,
-                this._isChipChance);
+                this._isChipChance, false);
             // This is cleared only after AfterEverySpinActions has seen it, so the wheel-specific
             // path runs this one time.
             this._isChipChance = false;

@@ -7,6 +7,7 @@ using Assets.Main.src.app.screens.levelScreen;
 using Assets.Main.src.game.common;
 using Assets.Main.src.game.components.simulator;
 using Assets.Scripts.Core.EditorUtils;
+using EditorAtributes = Assets.Scripts.Core.EditorUtils.EditorAtributes;
 using DG.Tweening;
 using System.Collections.Generic;
 using System.Linq;
@@ -552,7 +553,7 @@ namespace Assets.Main.src.game.engines.deepSea
             {
                 ShowWinCombinations();
                 PrepareRiskButton();
-                OnWin.Dispatch(new WinInfo(TotalWin, TotalWinMultiplier, IsFeatureSpin ? WinInfo.Type.Feature : WinInfo.Type.Win));
+                OnWin.Dispatch(new WinInfo(TotalWin, TotalWinMultiplier, IsFeatureSpin ? WinInfo.Type.Feature : WinInfo.Type.Normal));
                 return;
             }
             
@@ -901,7 +902,7 @@ namespace Assets.Main.src.game.engines.deepSea
                     CurrentWin += (long)(Bet * (double)(decimal)winLine._betWinMultiplier);
                 }
 
-                ListaBot.RefreshWin(isJustVisualEffect: true, countingTime: animTime);
+                ListaBot.RefreshWin(withAnimation: true, timeAnim: animTime);
 
                 if (TotalWinMultiplier > 0f)
                 {
@@ -1007,7 +1008,7 @@ namespace Assets.Main.src.game.engines.deepSea
                 IsWin = true;
                 if (!IsAutoSpin)
                 {
-                    ListaBot.SpinButtonScript.SetState(SpinButtonStates.Win);
+                    ListaBot.SpinButtonScript.SetState(SpinButtonState.Collect);
                 }
                
                 ListaBot.RiskButton.SetActiveRiskButton(true);

@@ -19,6 +19,25 @@ namespace Assets.Main.src.game.engines.deepSea
 
         public const int Scatter = 10;
 
+        /// <summary>
+        /// The same ids by picture: six low and middle items, the big item, the viper, the shell
+        /// treasure that pays from two, and the scatter. Empty (0) is no symbol.
+        /// </summary>
+        public enum Type
+        {
+            Empty = 0,
+            LowItem1 = Symbol1,
+            LowItem2 = Symbol2,
+            LowItem3 = Symbol3,
+            MiddleItem1 = Symbol4,
+            MiddleItem2 = Symbol5,
+            MiddleItem3 = Symbol6,
+            BigItem1 = Symbol7,
+            Viper = Symbol8,
+            ShellTresure = Symbol9,
+            ScatterItem = Scatter
+        }
+
         public static String GetSymbolString(int symbol)
         {
             switch (symbol)

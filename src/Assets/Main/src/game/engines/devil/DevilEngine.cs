@@ -1,4 +1,3 @@
-using Assets.External_Assets.SporSoundManager;
 using Assets.External_Assets.Utils.extensions;
 using Assets.External_Assets.Utils.time;
 using Assets.Main.src.app.components;
@@ -74,7 +73,7 @@ namespace Assets.Main.src.game.engines.devil
                 {
                     ScreenHolder.Instance.ShowScreen(delegate (DevilPlayView popup)
                     {
-                        popup.SetParams(isGameOpenedFromStart: true);
+                        popup.SetParams(loadGame: true);
                     });
                     Bet = UserModel.Instance.UserProfileVo.DevilBankrotBet;
                 }
@@ -611,7 +610,7 @@ namespace Assets.Main.src.game.engines.devil
                 {
                     foreach (IValecItemScript valecItem in cylinder._valecItems)
                     {
-                        valecItem.Item.GetComponent<DevilValecItemScript>().SetIsDisabled(disabled: true);
+                        valecItem.Item.GetComponent<DevilValecItemScript>().SetIsDisabled(isDisabled: true);
                     }
                 }
             }
@@ -686,7 +685,7 @@ namespace Assets.Main.src.game.engines.devil
                 UserModel.Instance.UserProfileVo.Save();
                 ScreenHolder.Instance.ShowScreen(delegate (DevilPlayView popup)
                 {
-                    popup.SetParams(isGameOpenedFromStart: false);
+                    popup.SetParams(loadGame: false);
                 });
             }
             // IsCountingWin was cleared above, so this enables every item again. It must stay
@@ -747,7 +746,7 @@ namespace Assets.Main.src.game.engines.devil
                 // Input and back are blocked until the life bar animation ends, so the player
                 // cannot leave between the HP decrement and the KillDevil check.
                 CanvasScalerCustom.Instance.DisableMouseEvents(isDisabled: true);
-                ScreenHolder.Instance.DisableBackButton(isDisabled: true);
+                ScreenHolder.Instance.DisableBackButton(disableBackButton: true);
                 UserModel.Instance.UserProfileVo.DevilHPCurrent--;
                 UserModel.Instance.UserProfileVo.Save();
                 DevilCharacterAnimation.ShowHitAnimation();
@@ -755,7 +754,7 @@ namespace Assets.Main.src.game.engines.devil
                 DevilLifeComponent.Set(UserModel.Instance.UserProfileVo.DevilHPCurrent, delegate
                 {
                     CanvasScalerCustom.Instance.DisableMouseEvents(isDisabled: false);
-                    ScreenHolder.Instance.DisableBackButton(isDisabled: false);
+                    ScreenHolder.Instance.DisableBackButton(disableBackButton: false);
                     if (UserModel.Instance.UserProfileVo.DevilHPCurrent <= 0)
                     {
                         KillDevil();

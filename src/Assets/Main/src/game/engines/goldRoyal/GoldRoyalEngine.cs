@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.External_Assets.Utils.extensions;
 using Assets.Main.src.app.components;
-using Assets.Main.src.app.components.pigWars;
 using Assets.Main.src.app.components.ride;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.screens.components;

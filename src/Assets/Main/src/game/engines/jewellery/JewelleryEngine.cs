@@ -885,7 +885,7 @@ namespace Assets.Main.src.game.engines.jewellery
 				IsWin = true;
 				if (!IsAutoSpin)
 				{
-					ListaBot.SpinButtonScript.SetState(SpinButton.ButtonState.CollectState);
+					ListaBot.SpinButtonScript.SetState(SpinButtonState.Collect);
 				}
 
 				ListaBot.RiskButton.SetActiveRiskButton(true);

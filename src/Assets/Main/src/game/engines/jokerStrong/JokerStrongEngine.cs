@@ -149,7 +149,7 @@ namespace Assets.Main.src.game.engines.jokerStrong
             this.Valec5.Rotate(rotateHorSpeed);
             float num = 0.0f;
             this.SpinSequence = DOTween.Sequence();
-            this.SpinSequence.SetId(this.TweensId);
+            this.SpinSequence.SetId(TweensId);
             float num1 = num + 0.8f;
             this.SpinSequence.InsertCallback(( float ) num1, (TweenCallback) (() => this.Valec1.Stop()));
             float num2 = num1 + 0.2f;
@@ -893,7 +893,7 @@ namespace Assets.Main.src.game.engines.jokerStrong
         {
             this.HighlightWinItems();
             this.WinAnimationSequence = DOTween.Sequence();
-            this.WinAnimationSequence.SetId(this.TweensId);
+            this.WinAnimationSequence.SetId(TweensId);
             float num1 = 0.2f;
             bool flag = false;
             for (int index = 0; index < this._vyherneKombinacie.Count; ++index)

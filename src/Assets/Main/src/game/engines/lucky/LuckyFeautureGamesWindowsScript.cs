@@ -1,13 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Assets.Main.src.core.view.utils;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.components;
-using Assets.Main.src.core.view;
 using Assets.External_Assets.Utils;
 using Assets.External_Assets.DORDELIX.core;
-using Assets.External_Assets.Publisher.IronSource;
 using Assets.External_Assets.Utils.screenshot;
 
 namespace Assets.Main.src.game.engines.lucky

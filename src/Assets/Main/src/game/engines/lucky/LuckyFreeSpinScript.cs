@@ -2,9 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Assets.External_Assets.Utils;
 using DG.Tweening;
-using Assets.Main.src.core.notifications;
 using Assets.Main.src.app.components;
-using Assets.Main.src.core.consts;
 
 namespace Assets.Main.src.game.engines.lucky
 {

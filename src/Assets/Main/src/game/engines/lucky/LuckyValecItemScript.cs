@@ -1,16 +1,8 @@
 using UnityEngine;
 using System;
-using Assets.Main.src.core.view.utils;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.components;
-using Assets.Main.src.core.view;
-using Assets.Main.src.app.components.sprite;
-using Assets.Main.src.app.commands;
 using DG.Tweening;
-using Assets.Main.src.core;
-using Assets.Main.src.app.notifications;
-using Assets.Main.src.core.notifications;
-using Assets.Main.src.app.utils.filters;
 
 
 namespace Assets.Main.src.game.engines.lucky

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Main.src.core;
 
 
 namespace Assets.Main.src.game.engines.lucky

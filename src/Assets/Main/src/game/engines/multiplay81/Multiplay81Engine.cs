@@ -94,7 +94,7 @@ namespace Assets.Main.src.game.engines.multiplay81
 
             float delay = 0;
             this.SpinSequence = DOTween.Sequence();
-            this.SpinSequence.SetId(this.TweensId);
+            this.SpinSequence.SetId(TweensId);
 
             // Reels stop 0.8 s after the spin starts, then every 0.15 s. The last stop is at 1.25
             // s.
@@ -547,7 +547,7 @@ namespace Assets.Main.src.game.engines.multiplay81
         protected override void ShowWinCombinations()
         {
             this.WinAnimationSequence = DOTween.Sequence();
-            this.WinAnimationSequence.SetId(this.TweensId);
+            this.WinAnimationSequence.SetId(TweensId);
             float delay = 0.2f;
             
             for (int i = 0; i < this._vyherneKombinacie.Count; i++)

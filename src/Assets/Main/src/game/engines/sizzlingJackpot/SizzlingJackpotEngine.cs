@@ -551,11 +551,11 @@ namespace Assets.Main.src.game.engines.sizzlingJackpot
         {
             // Each reel's item prefab and height must match _itemHeight, because item lookups and
             // line drawing assume that size.
-            Valec1.Init("ValecItems/SizzlingJackpotValecItem", _itemHeight, maximumRotationStep: 3, reverseRotation: false, isGeneratorMode: isGeneratorMode);
-            Valec2.Init("ValecItems/SizzlingJackpotValecItem", _itemHeight, maximumRotationStep: 3, reverseRotation: false, isGeneratorMode: isGeneratorMode);
-            Valec3.Init("ValecItems/SizzlingJackpotValecItem", _itemHeight, maximumRotationStep: 3, reverseRotation: false, isGeneratorMode: isGeneratorMode);
-            Valec4.Init("ValecItems/SizzlingJackpotValecItem", _itemHeight, maximumRotationStep: 3, reverseRotation: false, isGeneratorMode: isGeneratorMode);
-            Valec5.Init("ValecItems/SizzlingJackpotValecItem", _itemHeight, maximumRotationStep: 3, reverseRotation: false, isGeneratorMode: isGeneratorMode);
+            Valec1.Init("ValecItems/SizzlingJackpotValecItem", _itemHeight, maximumRotationStep: 3, showClipingBar: false, isGeneratorMode: isGeneratorMode);
+            Valec2.Init("ValecItems/SizzlingJackpotValecItem", _itemHeight, maximumRotationStep: 3, showClipingBar: false, isGeneratorMode: isGeneratorMode);
+            Valec3.Init("ValecItems/SizzlingJackpotValecItem", _itemHeight, maximumRotationStep: 3, showClipingBar: false, isGeneratorMode: isGeneratorMode);
+            Valec4.Init("ValecItems/SizzlingJackpotValecItem", _itemHeight, maximumRotationStep: 3, showClipingBar: false, isGeneratorMode: isGeneratorMode);
+            Valec5.Init("ValecItems/SizzlingJackpotValecItem", _itemHeight, maximumRotationStep: 3, showClipingBar: false, isGeneratorMode: isGeneratorMode);
 
             foreach (ValecScript valec in Cylinders)
             {
@@ -2743,17 +2743,17 @@ namespace Assets.Main.src.game.engines.sizzlingJackpot
             if (wheelDefinitions[item.Value - 1]._JackpotId == "JackpotMinor") //minor dame jackpot
             {
                 //dame mu aktualny jackpot
-                multiplier = JackpotManazer.Instance.GetJackpot("JackpotMinor", "SlotDefSizzlingJackpot", Bet) / Bet;
+                multiplier = (float)(JackpotManazer.Instance.GetJackpot("JackpotMinor", "SlotDefSizzlingJackpot", Bet) / Bet);
             }
             if (wheelDefinitions[item.Value - 1]._JackpotId == "JackpotMajor") //major dame jackpot
             {
                 //dame mu aktualny jackpot
-                multiplier = JackpotManazer.Instance.GetJackpot("JackpotMajor", "SlotDefSizzlingJackpot", Bet) / Bet;
+                multiplier = (float)(JackpotManazer.Instance.GetJackpot("JackpotMajor", "SlotDefSizzlingJackpot", Bet) / Bet);
             }
             if (wheelDefinitions[item.Value - 1]._JackpotId == "JackpotGrand") //grand dame jackpot
             {
                 //dame mu aktualny jackpot
-                multiplier = JackpotManazer.Instance.GetJackpot("JackpotGrand", "SlotDefSizzlingJackpot", Bet) / Bet;
+                multiplier = (float)(JackpotManazer.Instance.GetJackpot("JackpotGrand", "SlotDefSizzlingJackpot", Bet) / Bet);
             }
             return multiplier;
         }

@@ -1,4 +1,3 @@
-using Assets.Main.src.app.events;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.screens;
 using Assets.Main.src.app.model.user;
@@ -6,7 +5,6 @@ using Assets.External_Assets.Utils;
 using UnityEngine;
 using DG.Tweening;
 using Assets.Main.src.app.utils;
-using Assets.Main.src.app.model.config;
 
 namespace Assets.Main.src.game.engines.tigers
 {

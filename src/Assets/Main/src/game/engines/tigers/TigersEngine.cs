@@ -1392,7 +1392,7 @@ namespace Assets.Main.src.game.engines.tigers
             {
                 IsWin = true;
                 if (!IsAutoSpin)
-                    ListaBot.SpinButtonScript.SetState(SpinButtonType.WIN);
+                    ListaBot.SpinButtonScript.SetState(SpinButtonState.Collect);
                 ListaBot.RiskButton.SetActiveRiskButton(true);
             }
 

@@ -1,4 +1,3 @@
-using Assets.External_Assets.Utils.math;
 using Assets.External_Assets.Utils.time;
 
 using DG.Tweening;
@@ -6,66 +5,25 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Assets.External_Assets.Utils;
-using Assets.External_Assets.Utils.math;
 using Assets.External_Assets.Utils.screenshot;
 using Assets.External_Assets.DORDELIX.core;
 using Assets.External_Assets.Utils.time;
 
 using Assets.Main.src.app.components;
-using Assets.Main.src.app.components.uPopup;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.screens.components;
-using Assets.Main.src.app.utils.Server;
-using Assets.Main.src.app.utils.socket;
-using Assets.Main.src.app.utils.socket.vo.responses.user;
-using Assets.Main.src.app.view.popups;
-using Assets.Main.src.app.view.popups.components.rewardPopup;
-using Assets.Main.src.app.view.screens;
-using Assets.Main.src.app.view.screens.shop;
-using Assets.Main.src.app.view.screens.shop.components.shopOttButton;
 using Assets.Main.src.game.components;
-using Assets.Main.src.game.components.effects;
 using Assets.Main.src.game.components.simulator;
-using Assets.Main.src.game.components.tweening;
-using Assets.Main.src.game.engines.australia;
-using Assets.Main.src.game.engines.bananas;
-using Assets.Main.src.game.wof.engines.dolphin;
-using Assets.Main.src.game.engines.feijoadagrande;
-using Assets.Main.src.game.engines.luckycarousel;
-using Assets.Main.src.game.engines.pyramids;
-using Assets.Main.src.game.engines.wonka;
 using Assets.Main.src.game.engines.tigers;
-using Assets.Main.src.game.engines.yakuza;
-using Assets.Main.src.game.components.debug;
 
 using Assets.Main.src.app.components;
-using Assets.Main.src.app.components.uPopup;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.screens.components;
-using Assets.Main.src.app.utils.Server;
-using Assets.Main.src.app.utils.socket;
-using Assets.Main.src.app.utils.socket.vo.responses.user;
-using Assets.Main.src.app.view.popups;
-using Assets.Main.src.app.view.popups.components.rewardPopup;
-using Assets.Main.src.app.view.screens;
-using Assets.Main.src.app.view.screens.shop;
-using Assets.Main.src.app.view.screens.shop.components.shopOttButton;
 using Assets.Main.src.game.components;
-using Assets.Main.src.game.components.effects;
 using Assets.Main.src.game.components.simulator;
-using Assets.Main.src.game.components.tweening;
-using Assets.Main.src.game.engines.australia;
-using Assets.Main.src.game.engines.bananas;
-using Assets.Main.src.game.wof.engines.dolphin;
-using Assets.Main.src.game.engines.feijoadagrande;
-using Assets.Main.src.game.engines.luckycarousel;
-using Assets.Main.src.game.engines.pyramids;
-using Assets.Main.src.game.engines.wonka;
 using Assets.Main.src.game.engines.tigers;
-using Assets.Main.src.game.engines.yakuza;
-using Assets.Main.src.game.components.debug;
 
 namespace Assets.Main.src.game.engines.tigers
 {

@@ -167,7 +167,7 @@ namespace Assets.Main.src.app.screens.cityBuilder.custom
         /// Despite taking one uniqId, this collects from every expired income building in the
         /// scene. The uniqId only guards against a destroyed building. userClick is not used.
         /// </summary>
-        public bool TryToGetReward(string uniqId, bool userClick)
+        public bool TryToGetReward(string uniqId, bool userClick = true)
         {
             BuildingVO vo = BuildingFactory.GetVO<BuildingVO>(uniqId);
 

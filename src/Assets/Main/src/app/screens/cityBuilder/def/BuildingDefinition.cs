@@ -1,4 +1,4 @@
-using LayerDimension;
+using static LayerDimension;
 
 using Assets.External_Assets.Utils;
 using Assets.Main.src.app.model;
@@ -91,11 +91,11 @@ namespace Assets.Main.src.app.screens.cityBuilder.def
             _BuildingBasePrice = new List<Currency>();
             if(extraCurrency1 != 0)
             {
-                _BuildingBasePrice.Add(new Currency(CurrencyId.HARD, extraCurrency1));
+                _BuildingBasePrice.Add(new Currency(CurrencyID.EXTRA_CURRENCY_1, extraCurrency1));
             }
             if (extraCurrency2 != 0)
             {
-                _BuildingBasePrice.Add(new Currency(CurrencyId.PREMIUM, extraCurrency2));
+                _BuildingBasePrice.Add(new Currency(CurrencyID.EXTRA_CURRENCY_2, extraCurrency2));
             }
 
             _DynamicPrice = dynamicPrice;
@@ -119,7 +119,7 @@ namespace Assets.Main.src.app.screens.cityBuilder.def
             List<Currency> buildingBasePrice = _BuildingBasePrice;
             List<Currency> buildingCurrentPrice = new List<Currency>();
 
-            long basePrice = buildingBasePrice.CurrencyGetValue(CurrencyId.HARD);
+            long basePrice = buildingBasePrice.CurrencyGetValue(CurrencyID.EXTRA_CURRENCY_1);
             double _estimatedPrice = 0;
 
             // With _BaseLevel at 0 or below the loop never runs and the price is 0.
@@ -129,7 +129,7 @@ namespace Assets.Main.src.app.screens.cityBuilder.def
             }
 
             _estimatedPrice = (long)MathHelper.RoundToSignificantDigits(_estimatedPrice, 2);
-            buildingCurrentPrice.Add(new Currency(CurrencyId.HARD, (long) _estimatedPrice));
+            buildingCurrentPrice.Add(new Currency(CurrencyID.EXTRA_CURRENCY_1, (long) _estimatedPrice));
             
             return buildingCurrentPrice;
         }
@@ -145,12 +145,12 @@ namespace Assets.Main.src.app.screens.cityBuilder.def
             List<Currency> buildingCurrentPrice = new List<Currency>();
 
             double _upgradeMultiplicator = Math.Pow(_MultiplicatorCoef, _BaseLevel + buidingCurrentLevel - 1);
-            long _price = (long)Math.Round(buildingBasePrice.CurrencyGetValue(CurrencyId.HARD) *  _upgradeMultiplicator); 
+            long _price = (long)Math.Round(buildingBasePrice.CurrencyGetValue(CurrencyID.EXTRA_CURRENCY_1) *  _upgradeMultiplicator); 
 
             // The floor of 100 is applied before rounding, so no upgrade price is below 100.
             _price = (long)MathHelper.RoundToSignificantDigits(Math.Max(100, _price), 2);
 
-            buildingCurrentPrice.Add(new Currency(CurrencyId.HARD, _price));
+            buildingCurrentPrice.Add(new Currency(CurrencyID.EXTRA_CURRENCY_1, _price));
 
             return buildingCurrentPrice;
         }

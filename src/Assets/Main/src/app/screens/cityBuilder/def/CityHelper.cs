@@ -2,20 +2,14 @@ using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.time.timeManager;
 using Assets.External_Assets.Utils.extensions;
 using Assets.Main.src.app.definitions;
-using Assets.Main.src.app.definitions.gameModes.mode1;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.screens.cityBuilder.def;
 using Assets.Main.src.app.screens.cityBuilder.storage;
-using Assets.Main.src.app.screens.cityBuilder.pointer;
-using Assets.Main.src.app.screens.cityBuilder.view.movingWithObject;
-using Assets.Main.src.app.screens.cityBuilder.view.worldSpace;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;
-using Assets.Main.src.app.screens.cityBuilder.view.resourcesCache;
 using Assets.Main.src.app.screens.cityBuilder.view.buildingNotification;
-using Assets.Main.src.app.screens.cityBuilder.view.worldSpace.amination;
 
 namespace Assets.Main.src.app.screens.cityBuilder.def
 {

@@ -1,14 +1,9 @@
 using System;
-using Assets.External_Assets.UIPrefabs.UIParticles.Scripts;
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.definitions;
 using Assets.Main.src.app.model;
-using Assets.Main.src.app.model.sound;
-using Assets.Main.src.app.screens.cityBuilder.popUp.view;
 using Assets.Main.src.app.screens.cityBuilder.view.components;
-using cerutil;
 using DG.Tweening;
-using Main.src.app.model;
 using strange.extensions.signal.impl;
 using TMPro;
 using UnityEngine;

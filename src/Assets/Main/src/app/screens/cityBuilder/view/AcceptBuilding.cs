@@ -1,4 +1,3 @@
-using Assets.Main.src.app.screens.cityBuilder.popUp.view;
 using Assets.Main.src.app.definitions;
 using Firebase.Analytics;
 using strange.extensions.signal.impl;

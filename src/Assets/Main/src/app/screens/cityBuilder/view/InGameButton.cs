@@ -3,7 +3,6 @@ using Assets.Main.src.app.utils;
 using UnityEngine;
 using UnityEngine.UI;
 using Color = UnityEngine.Color;
-using UnityEngine.Serialization;
 
 namespace Assets.Main.src.app.screens.cityBuilder.view
 {

@@ -8,7 +8,6 @@ using Assets.Main.src.app.screens.cityBuilder.custom;
 using Assets.Main.src.app.screens.cityBuilder.def;
 using Assets.Main.src.app.screens.cityBuilder.storage;
 using Assets.Main.src.app.screens.needLevelPopUp;
-using Assets.Main.src.app.service;
 using Assets.Main.src.app.utils;
 using System;
 using UnityEngine;
@@ -108,7 +107,7 @@ namespace Assets.Main.src.app.screens.cityBuilder.view
             
             if (m_BuildingVo.IsDestoroyed)
             {
-                _PriceExtraCurrencyText.text = StringHelper.FormatCurrency(this.m_BuildingDefinition.GetBuildingPrice().CurrencyGetValue());
+                _PriceExtraCurrencyText.text = StringHelper.FormatCurrency(this.m_BuildingDefinition.GetBuildingPrice().CurrencyGetValue(1));
                 _PriceExtraCurrencyText.transform.parent.gameObject.SetActive(true);
                 _UpgradeInfoText.gameObject.SetActive(false);
             }

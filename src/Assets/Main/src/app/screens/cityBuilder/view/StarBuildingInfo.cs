@@ -2,8 +2,6 @@ using Assets.External_Assets.Utils;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.popup;
 using Assets.Scripts.Core.EditorUtils.EditorAtributes;
-using Main.src.app.model;
-using strange.extensions.injector.impl;
 using UnityEngine;
 
 namespace Assets.Main.src.app.screens.cityBuilder.view

@@ -4,7 +4,7 @@ using Assets.Main.src.app.definitions;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.screens.components;
 using Assets.Main.src.app.screens.inGameNotification;
-using Assets.Main.src.app.screens.inGameNotification.NotificationVo;
+using static Assets.Main.src.app.screens.inGameNotification.NotificationVo;
 using Assets.External_Assets.Utils.EditorAtributes;
 using DG.Tweening;
 using Assets.Main.src.game;

@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.screenshot;
 using Assets.External_Assets.Utils.time;
-using Assets.External_Assets.ViewAnimators.EntranceAnimators;
 using Assets.External_Assets.DORDELIX.core;
 using Assets.External_Assets.Utils.EditorAtributes;
 using Assets.Main.src.app.model;
+using Assets.Main.src.app.screens.levelScreen;
 using Assets.Main.src.game;
 using Assets.Main.src.game.components.simulator;
 #pragma warning disable CS0618 // Type or member is obsolete
@@ -13,7 +13,6 @@ using Assets.Main.src.game.components.simulator;
 using Assets.Main.src.game.engines.megaJoker;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 
 namespace Assets.Main.src.app.screens.miniGames.kosiky

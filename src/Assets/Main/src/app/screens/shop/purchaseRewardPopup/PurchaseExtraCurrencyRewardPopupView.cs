@@ -5,7 +5,6 @@ using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.payments;
 using DG.Tweening;
-using strange.extensions.pool.api;
 using UnityEngine;
 using UnityEngine.UI;
 

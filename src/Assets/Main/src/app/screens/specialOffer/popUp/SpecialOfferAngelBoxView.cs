@@ -116,7 +116,7 @@ namespace Assets.Main.src.app.screens.specialOffer.popUp
                     // A new random multiplier is stored in the game state after each purchase, and
                     // the state is saved right away.
                     GameModel.Instance._GameState.SpecialOfferAngelBoxCurrentRandomBonusMultiplier = UnityEngine.Random.Range(AllDefinitions.AngelSlot.ANGEL_BOX_OFFER_RANDOM_MIN_MULTIPLIER, AllDefinitions.AngelSlot.ANGEL_BOX_OFFER_RANDOM_MAX_MULTIPLIER); 
-                    GameModel.Instance.Save(save_fs: false);
+                    GameModel.Instance.Save(instantSave: false);
                     AnalyticsWrapper.TrackOfferConversion(GetType().Name,productId,"buy");
                 }
             });

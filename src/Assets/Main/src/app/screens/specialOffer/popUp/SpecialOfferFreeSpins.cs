@@ -88,7 +88,7 @@ namespace Assets.Main.src.app.screens.specialOffer.popUp
             // The spin count comes from the interval band that holds this number of hours.
             int freeSpinsCount = IntervalHelper.GetBaseValue<int>(freeSpinsViewTime, AllDefinitions.InAppPurchases.FreeSpinsCount());
 
-            ProfileHelper.FreeSpinsAdd(slotId, freeSpinsCount, freeSpinsActualBet);
+            ProfileHelper.FreeSpinsAdd(slotId, freeSpinsCount, freeSpinsActualBet, true);
 
             SlotGameItem.OpenSlot(slotId);
         }

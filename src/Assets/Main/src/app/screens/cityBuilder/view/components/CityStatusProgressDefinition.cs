@@ -1,7 +1,6 @@
 using Assets.Main.src.app.definitions;
 using System;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 namespace Assets.Main.src.app.screens.cityBuilder.view.components
 {

@@ -1,12 +1,10 @@
 using Assets.Main.src.app.screens.components;
-using Assets.Main.src.app.screens.popups;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using Assets.Main.src.app.components;
-using Assets.Main.src.core.utils.animations;
 
 namespace Assets.Main.src.app.screens.roullete.quest.system
 {

@@ -1,0 +1,5 @@
+namespace Assets.External_Assets.Utils.extensions {
+	public enum AnchorPresets {
+		StretchAll
+	}
+}

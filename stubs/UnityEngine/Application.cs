@@ -1,0 +1,47 @@
+// Stand-in for the Unity engine (UnityEngine.Application): only what the game calls. The player runs as an Android device.
+using System;
+using System.Globalization;
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform { OSXPlayer = 1, IPhonePlayer = 8, Android = 11 }
+
+    public enum NetworkReachability { NotReachable = 0, ReachableViaLocalAreaNetwork = 2 }
+
+    public enum SystemLanguage { Czech = 7, English = 10, French = 14, German = 15, Italian = 21, Polish = 27, Portuguese = 28, Russian = 30, Slovak = 35, Spanish = 34 }
+
+    public static class Application
+    {
+        /// <summary>The folder named by GAME_DATA_DIR, else data/ under the current folder; made on first use.</summary>
+        public static string persistentDataPath
+        {
+            get
+            {
+                string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+                if (string.IsNullOrEmpty(dir)) dir = Path.Combine(Directory.GetCurrentDirectory(), "data");
+                Directory.CreateDirectory(dir);
+                return dir;
+            }
+        }
+
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static string identifier { get { return "com.example.game"; } }
+        public static bool isEditor { get { return false; } }
+        public static bool isPlaying { get { return true; } }
+        public static bool runInBackground { get; set; }
+        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+
+        public static SystemLanguage systemLanguage
+        {
+            get
+            {
+                string lang = new CultureInfo(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName).EnglishName;
+                return Enum.TryParse(lang, out SystemLanguage l) ? l : SystemLanguage.English;
+            }
+        }
+
+        public static void OpenURL(string url) { Debug.Log("[Application] OpenURL " + url); }
+        public static void Quit() { Debug.Log("[Application] Quit"); }
+    }
+}

@@ -1,0 +1,254 @@
+// Stand-in for the Unity engine's player loop: one RunFrame call runs one frame.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public static class EngineLoop
+    {
+        static readonly List<GameObject> sceneObjects = new List<GameObject>();
+        static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        static readonly List<Invocation> invokes = new List<Invocation>();
+        static readonly List<KeyValuePair<Object, double>> pendingDestroys = new List<KeyValuePair<Object, double>>();
+        static readonly MainThreadScheduler scheduler = new MainThreadScheduler();
+
+        class Invocation
+        {
+            public MonoBehaviour owner;
+            public string method;
+            public double due;
+            public float repeat;
+        }
+
+        /// <summary>Fired each frame after coroutines, invokes and LateUpdate, before the deferred destroys (the tween stand-in runs here).</summary>
+        public static event Action TweenUpdate;
+        /// <summary>Fired last in each frame.</summary>
+        public static event Action FrameEnd;
+
+        /// <summary>The active scene's root objects, in the order they came in.</summary>
+        public static IReadOnlyList<GameObject> Roots { get { return sceneObjects.Where(go => !go.destroyed && go.transform.parent == null).ToList(); } }
+
+        /// <summary>Runs one frame of the given length: Time, queued tasks, Start, FixedUpdate, Update, coroutines, invokes,
+        /// LateUpdate, TweenUpdate, WaitForEndOfFrame, deferred destroys, FrameEnd. Inside it TaskScheduler.Current is the loop's scheduler.</summary>
+        public static void RunFrame(float seconds)
+        {
+            RunOnLoop(() =>
+            {
+                Time.Advance(seconds);
+                scheduler.RunQueued();
+                behaviours.RemoveAll(b => b.destroyed);
+                MonoBehaviour[] list = behaviours.ToArray();
+                foreach (MonoBehaviour mb in list)
+                    if (!mb.started && Runs(mb)) { mb.started = true; Messages.Send(mb, "Start"); }
+                foreach (MonoBehaviour mb in list)
+                    if (mb.started && Runs(mb)) Messages.Send(mb, "FixedUpdate");
+                foreach (MonoBehaviour mb in list)
+                    if (mb.started && Runs(mb)) Messages.Send(mb, "Update");
+                StepCoroutines(false);
+                RunInvokes();
+                foreach (MonoBehaviour mb in list)
+                    if (mb.started && Runs(mb)) Messages.Send(mb, "LateUpdate");
+                TweenUpdate?.Invoke();
+                StepCoroutines(true);
+                RunDestroys();
+                FrameEnd?.Invoke();
+            });
+        }
+
+        static bool Runs(MonoBehaviour mb) { return !mb.destroyed && mb.isEnabled && mb.gameObjectRef.activeInHierarchy; }
+
+        static void RunOnLoop(Action body)
+        {
+            scheduler.loopThread = Thread.CurrentThread.ManagedThreadId;
+            Task frame = new Task(body);
+            frame.RunSynchronously(scheduler);
+            if (frame.IsFaulted) ExceptionDispatchInfo.Capture(frame.Exception.InnerException).Throw();
+        }
+
+        public static void SendApplicationFocus(bool hasFocus) { Broadcast("OnApplicationFocus", hasFocus); }
+        public static void SendApplicationPause(bool pauseStatus) { Broadcast("OnApplicationPause", pauseStatus); }
+
+        static void Broadcast(string message, object arg)
+        {
+            RunOnLoop(() =>
+            {
+                foreach (MonoBehaviour mb in behaviours.ToArray())
+                    if (Runs(mb)) Messages.Send(mb, message, arg);
+            });
+        }
+
+        /// <summary>For tests: destroys every object, drops coroutines, invokes, queued tasks and the Resources cache, and sets Time back to 0.</summary>
+        public static void Reset()
+        {
+            foreach (GameObject go in sceneObjects.ToArray())
+                if (go.transform.parent == null) DestroyNow(go);
+            Resources.ClearCache();
+            sceneObjects.Clear();
+            behaviours.Clear();
+            coroutines.Clear();
+            invokes.Clear();
+            pendingDestroys.Clear();
+            scheduler.Clear();
+            Time.Reset();
+        }
+
+        internal static void Register(GameObject go) { sceneObjects.Add(go); }
+        internal static GameObject[] SceneObjects() { return sceneObjects.ToArray(); }
+        internal static void AddBehaviour(MonoBehaviour mb) { behaviours.Add(mb); }
+
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            Coroutine c = new Coroutine(owner, routine);
+            coroutines.Add(c);
+            c.Step();
+            return c;
+        }
+
+        internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
+        {
+            foreach (Coroutine c in coroutines.ToArray())
+                if (c.owner == (object)owner && !c.done && which(c)) c.Stop();
+        }
+
+        static void StepCoroutines(bool endOfFrame)
+        {
+            foreach (Coroutine c in coroutines.ToArray())
+            {
+                if (c.done) continue;
+                if (c.owner.destroyed || !c.owner.gameObjectRef.activeInHierarchy) { c.Stop(); continue; }
+                bool ready;
+                try { ready = c.Ready(endOfFrame); }
+                catch (Exception ex) { Debug.LogException(ex); c.Stop(); continue; }
+                if (ready) Step(c);
+            }
+            coroutines.RemoveAll(c => c.done);
+        }
+
+        /// <summary>Steps a coroutine; when it ends, the coroutines that yielded it go on at once.</summary>
+        static void Step(Coroutine c)
+        {
+            c.Step();
+            if (!c.done) return;
+            foreach (Coroutine w in coroutines.ToArray())
+                if (!w.done && w.waitingFor == c) Step(w);
+        }
+
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+        {
+            invokes.Add(new Invocation { owner = owner, method = method, due = Time.timeDouble + time, repeat = repeat });
+        }
+        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        {
+            invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
+        }
+        internal static bool IsInvoking(MonoBehaviour owner, string method)
+        {
+            return invokes.Any(i => i.owner == (object)owner && (method == null || i.method == method));
+        }
+
+        static void RunInvokes()
+        {
+            foreach (Invocation i in invokes.ToArray())
+            {
+                if (!invokes.Contains(i) || Time.timeDouble + 1e-5 < i.due) continue;
+                if (i.repeat > 0f) i.due += i.repeat; else if (i.repeat < 0f) invokes.Remove(i);
+                if (i.owner.destroyed) { invokes.Remove(i); continue; }
+                System.Reflection.MethodInfo m = Messages.Find(i.owner.GetType(), i.method, 0);
+                if (m == null) { Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called."); continue; }
+                Messages.Send(i.owner, i.method);
+            }
+        }
+
+        internal static void ScheduleDestroy(Object obj, double at)
+        {
+            pendingDestroys.Add(new KeyValuePair<Object, double>(obj, at));
+        }
+
+        static void RunDestroys()
+        {
+            for (int round = 0; round < 100; round++)
+            {
+                var due = pendingDestroys.Where(p => Time.timeDouble + 1e-5 >= p.Value).ToList();
+                if (due.Count == 0) return;
+                pendingDestroys.RemoveAll(due.Contains);
+                foreach (var p in due) DestroyNow(p.Key);
+            }
+        }
+
+        /// <summary>OnDisable for what was enabled, OnDestroy for what had woken, then the object (and its children) compare null.</summary>
+        internal static void DestroyNow(Object obj)
+        {
+            if (ReferenceEquals(obj, null) || obj.destroyed) return;
+            if (obj is GameObject go)
+            {
+                if (go.activeInHierarchy) Messages.HierarchyActiveChanged(go, false);
+                if (go.destroyed) return;
+                foreach (Transform t in go.GetComponentsInChildren<Transform>(true).Reverse())
+                    DestroyTree(t.gameObject);
+                Transform tr = go.transformComponent;
+                if (tr.parentRef != null) { tr.parentRef.children.Remove(tr); tr.parentRef = null; }
+            }
+            else if (obj is Transform)
+            {
+                Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
+            }
+            else if (obj is Component c)
+            {
+                if (c is MonoBehaviour mb) DestroyBehaviour(mb);
+                c.gameObjectRef?.components.Remove(c);
+                c.destroyed = true;
+            }
+            else obj.destroyed = true;
+        }
+
+        static void DestroyTree(GameObject go)
+        {
+            if (go.destroyed) return;
+            foreach (Component c in go.components.ToArray())
+            {
+                if (c is MonoBehaviour mb) DestroyBehaviour(mb);
+                c.destroyed = true;
+            }
+            go.destroyed = true;
+            sceneObjects.Remove(go);
+        }
+
+        static void DestroyBehaviour(MonoBehaviour mb)
+        {
+            if (mb.destroyed) return;
+            StopCoroutines(mb, x => true);
+            CancelInvoke(mb, null);
+            Messages.Disable(mb);
+            if (mb.awoken) Messages.Send(mb, "OnDestroy");
+            mb.destroyed = true;
+        }
+
+        /// <summary>The loop's TaskScheduler: tasks queued to it (e.g. a ContinueWith called inside a frame) run on the loop in the next frame.</summary>
+        sealed class MainThreadScheduler : TaskScheduler
+        {
+            readonly List<Task> queue = new List<Task>();
+            internal int loopThread;
+
+            protected override void QueueTask(Task task) { lock (queue) queue.Add(task); }
+            protected override bool TryExecuteTaskInline(Task task, bool taskWasPreviouslyQueued)
+            {
+                return Thread.CurrentThread.ManagedThreadId == loopThread && TryExecuteTask(task);
+            }
+            protected override IEnumerable<Task> GetScheduledTasks() { lock (queue) return queue.ToArray(); }
+
+            internal void RunQueued()
+            {
+                Task[] tasks;
+                lock (queue) { tasks = queue.ToArray(); queue.Clear(); }
+                foreach (Task t in tasks) TryExecuteTask(t);
+            }
+            internal void Clear() { lock (queue) queue.Clear(); }
+        }
+    }
+}

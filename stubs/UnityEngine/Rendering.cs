@@ -1,0 +1,189 @@
+// Stand-in for the Unity engine (UnityEngine renderers, Camera, ParticleSystem, Animation, 2D colliders/physics): only what the game calls. Nothing is drawn or simulated.
+using System;
+
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        Material m_Material;
+        bool m_Defaulted;
+        // Not carried over by Instantiate: the copy shares this material until it asks for its own.
+        [NonSerialized] bool m_Instanced;
+
+        public bool enabled { get; set; } = true;
+        public int sortingOrder { get; set; }
+        public int sortingLayerID { get; set; }
+
+        // A renderer of a prefab carries its material; the plain one here gets a default one.
+        public Material sharedMaterial
+        {
+            get
+            {
+                if (!m_Defaulted) { m_Defaulted = true; m_Material = new Material(Shader.Find("Sprites/Default")) { name = "Sprites-Default" }; }
+                return m_Material;
+            }
+            set { m_Defaulted = true; m_Material = value; m_Instanced = false; }
+        }
+
+        // As in Unity, reading it gives this renderer its own copy of the shared material.
+        public Material material
+        {
+            get
+            {
+                Material shared = sharedMaterial;
+                if (!m_Instanced && shared != null)
+                {
+                    m_Material = new Material(shared) { name = shared.name + " (Instance)" };
+                    m_Instanced = true;
+                }
+                return m_Material;
+            }
+            set { sharedMaterial = value; }
+        }
+
+        public Material[] materials
+        {
+            get { Material m = material; return m == null ? new Material[0] : new[] { m }; }
+            set { sharedMaterial = value != null && value.Length > 0 ? value[0] : null; }
+        }
+    }
+
+    public enum SpriteDrawMode { Simple, Sliced, Tiled }
+
+    public class SpriteRenderer : Renderer
+    {
+        Vector2? m_Size;
+
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+
+        public Vector2 size
+        {
+            get
+            {
+                if (m_Size.HasValue) return m_Size.Value;
+                Sprite s = sprite;
+                return s == null ? Vector2.zero : new Vector2(s.rect.width / s.pixelsPerUnit, s.rect.height / s.pixelsPerUnit);
+            }
+            set { m_Size = value; }
+        }
+    }
+
+    public class LineRenderer : Renderer
+    {
+        Vector3[] m_Positions = new Vector3[0];
+
+        public int positionCount
+        {
+            get { return m_Positions.Length; }
+            set { Array.Resize(ref m_Positions, Math.Max(0, value)); }
+        }
+
+        public void SetPosition(int index, Vector3 position) => m_Positions[index] = position;
+
+        public void SetPositions(Vector3[] positions)
+        {
+            for (int i = 0; i < positions.Length && i < m_Positions.Length; i++) m_Positions[i] = positions[i];
+        }
+
+        public Color startColor { get; set; } = Color.white;
+        public Color endColor { get; set; } = Color.white;
+        public AnimationCurve widthCurve { get; set; } = AnimationCurve.Linear(0f, 1f, 1f, 1f);
+        public float widthMultiplier { get; set; } = 1f;
+    }
+
+    public class ParticleSystemRenderer : Renderer { }
+
+    // Simulates no particles: it keeps whether it emits and until when the particles sent out would
+    // live, with Unity's defaults (plays on awake, loops, 5 s lifetime).
+    public class ParticleSystem : Component
+    {
+        const float StartLifetime = 5f;
+        bool m_Playing = true;
+        float m_ParticlesUntil = float.NegativeInfinity;
+
+        Vector3 m_ShapeScale = Vector3.one;
+
+        public struct EmitParams { }
+
+        public struct ShapeModule
+        {
+            readonly ParticleSystem m_System;
+            internal ShapeModule(ParticleSystem system) { m_System = system; }
+            public Vector3 scale { get { return m_System.m_ShapeScale; } set { m_System.m_ShapeScale = value; } }
+        }
+
+        public ShapeModule shape => new ShapeModule(this);
+
+        public void Play() { m_Playing = true; }
+
+        public void Stop()
+        {
+            if (m_Playing) m_ParticlesUntil = Math.Max(m_ParticlesUntil, Time.time + StartLifetime);
+            m_Playing = false;
+        }
+
+        public void Clear() { m_ParticlesUntil = Time.time; }
+
+        public void Emit(EmitParams emitParams, int count)
+        {
+            if (count > 0) m_ParticlesUntil = Math.Max(m_ParticlesUntil, Time.time + StartLifetime);
+        }
+
+        public bool IsAlive() => m_Playing || Time.time < m_ParticlesUntil;
+    }
+
+    // A placeholder prefab carries no clips, so Play finds nothing to play, as Unity's does then.
+    public class Animation : Behaviour
+    {
+        public bool Play() => false;
+        public bool Play(string animation) => false;
+        public void Stop() { }
+    }
+
+    public class AnimationClip : Object
+    {
+        public float length { get; set; }
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public Vector2 offset { get; set; }
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size { get; set; } = Vector2.one;
+    }
+
+    public struct RaycastHit2D
+    {
+        public Vector2 point { get; set; }
+        public Collider2D collider { get; set; }
+    }
+
+    // No physics runs, so casts hit nothing.
+    public static class Physics2D
+    {
+        public static RaycastHit2D[] CircleCastAll(Vector2 origin, float radius, Vector2 direction, float distance = float.PositiveInfinity) => new RaycastHit2D[0];
+    }
+
+    // Maps screen points to the world as an orthographic camera does; it renders nothing.
+    public class Camera : Behaviour
+    {
+        // The first camera on an active object.
+        public static Camera main => FindObjectOfType<Camera>();
+
+        const float OrthographicSize = 5f;
+        public RenderTexture targetTexture { get; set; }
+
+        public void Render() { }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            float halfH = OrthographicSize, halfW = halfH * Screen.width / Screen.height;
+            var local = new Vector3((position.x / Screen.width * 2f - 1f) * halfW, (position.y / Screen.height * 2f - 1f) * halfH, position.z);
+            return transform.position + transform.rotation * local;
+        }
+    }
+}
