@@ -31,10 +31,12 @@ namespace GameHost
             return 0;
         }
 
-        /// <summary>The scene: a CanvasMain with a Canvas, and the object carrying MainContextBootstrap.</summary>
+        /// <summary>The scene: a camera, a CanvasMain with a Canvas, an EventSystem, and the object carrying MainContextBootstrap.</summary>
         public static MainContextBootstrap CreateScene()
         {
-            var canvas = new GameObject("CanvasMain", typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler), typeof(GraphicRaycaster));
+            var canvas = new GameObject("CanvasMain", typeof(RectTransform), typeof(Canvas), typeof(CanvasScalerCustom));
+            new GameObject("Main Camera", typeof(Camera));
+            new GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem));
             var context = new GameObject("MainContext");
             // Unity sets a scene object's fields before its Awake runs.
             context.SetActive(false);
@@ -73,7 +75,6 @@ namespace GameHost
                     var input = field == null ? null : field.GetComponent<InputField>();
                     if (input == null) return "no input field " + nameAndText[0];
                     input.text = nameAndText.Length > 1 ? nameAndText[1] : "";
-                    input.onEndEdit.Invoke(input.text);
                     EngineLoop.RunFrame(FRAME);
                     return "typed into " + nameAndText[0];
                 case "focus":

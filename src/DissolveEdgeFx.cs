@@ -3,13 +3,13 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Dissolves the graphic of its object with a glowing edge: the material's _Progress runs from 0
-/// (whole) to 1 (gone).
+/// Dissolves the graphic of its object with a glowing edge: the material's _Progress is 1 for
+/// whole and 0 for gone.
 /// </summary>
 public class DissolveEdgeFx : MonoBehaviour
 {
 	private Material m_Material;
-	private float m_Progress;
+	private float m_Progress = 1f;
 
 	private Material GetMaterial()
 	{
@@ -42,7 +42,7 @@ public class DissolveEdgeFx : MonoBehaviour
 	/// </summary>
 	public void Animate(float duration)
 	{
-		AnimateProgress(0f, 1f, duration);
+		AnimateProgress(1f, 0f, duration);
 	}
 
 	public void AnimateProgress(float from, float to, float duration)

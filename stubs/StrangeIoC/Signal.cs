@@ -25,6 +25,10 @@ namespace strange.extensions.signal.impl {
 			m_Once.Clear();
 		}
 
+		public void RemoveListenerAll() {
+			RemoveAllListeners();
+		}
+
 		protected void Fire(Action<TAction> call) {
 			var once = m_Once.ToArray();
 			m_Once.Clear();

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
-    public enum FilterMode { Point, Bilinear, Trilinear }
     public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
     public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7 }
     public enum SpriteMeshType { FullRect, Tight }
@@ -14,8 +13,8 @@ namespace UnityEngine
     {
         protected int m_Width, m_Height;
 
-        public virtual int width { get { return m_Width; } set { m_Width = value; } }
-        public virtual int height { get { return m_Height; } set { m_Height = value; } }
+        public int width => m_Width;
+        public int height => m_Height;
         public TextureWrapMode wrapMode { get; set; }
     }
 
@@ -36,7 +35,6 @@ namespace UnityEngine
             m_Width = width; m_Height = height;
             m_Pixels = new Color[Math.Max(0, width * height)];
         }
-
 
         public static Texture2D whiteTexture
         {
@@ -144,7 +142,7 @@ namespace UnityEngine
         }
     }
 
-    // Keeps the properties that are set, so that they read back; nothing is drawn.
+    // Keeps the properties that are set; nothing is drawn.
     public class Material : Object
     {
         Dictionary<string, object> m_Props = new Dictionary<string, object>();

@@ -12,7 +12,6 @@ namespace UnityEngine
 
         public Vector2 position { get { return new Vector2(x, y); } set { x = value.x; y = value.y; } }
 
-
         public override string ToString() => string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
     }
 
@@ -30,8 +29,6 @@ namespace UnityEngine
     public class AnimationCurve
     {
         List<Keyframe> m_Keys = new List<Keyframe>();
-
-
 
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {

@@ -88,36 +88,42 @@ namespace UnityEngine
         }
 
         /// <summary>As a prefab's serialized state has them: null fields of Unity object types get a blank object named after the field;
-        /// lists and arrays are empty, strings "", serializable plain objects new.</summary>
-        static void Fill(Component c, int depth)
+        /// lists and arrays are empty, strings "", serializable plain objects and structs new or kept, with blank art. Of the engine's own fields only a RectTransform (a ScrollRect's content) is filled.</summary>
+        static void Fill(Component c, int depth) { Fill(c, c, depth); }
+
+        static void Fill(object target, Component owner, int depth)
         {
-            if (c == null || depth > 4) return;
-            foreach (FieldInfo f in Cloner.SerializedFields(c.GetType()))
+            if (target == null || depth > 4) return;
+            foreach (FieldInfo f in Cloner.SerializedFields(target.GetType()))
             {
                 Type ft = f.FieldType;
                 string ns = f.DeclaringType.Namespace ?? "";
-                if (f.GetValue(c) != null || ns.StartsWith("UnityEngine") || ns.StartsWith("TMPro")) continue;
-                if (ft == typeof(string)) { f.SetValue(c, ""); continue; }
-                if (ft.IsArray) { f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
-                if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(c, Activator.CreateInstance(ft)); continue; }
+                if (f.GetValue(target) != null || ns.StartsWith("UnityEngine") || ns.StartsWith("TMPro")) continue;
+                if (ft == typeof(string)) { f.SetValue(target, ""); continue; }
+                if (ft.IsArray) { f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
+                if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(target, Activator.CreateInstance(ft)); continue; }
                 if (!typeof(Object).IsAssignableFrom(ft))
                 {
                     if (ft.IsClass && !ft.IsAbstract && ft.IsDefined(typeof(SerializableAttribute), false) && !(ft.Namespace ?? "").StartsWith("System"))
-                        f.SetValue(c, Cloner.NewPlain(ft));
+                    {
+                        object plain = Cloner.NewPlain(ft);
+                        f.SetValue(target, plain);
+                        Fill(plain, owner, depth + 1);
+                    }
                     continue;
                 }
                 if (ft.IsAbstract || ft == typeof(Object)) continue;
                 if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
                 {
                     GameObject child = new GameObject(f.Name, true, true);
-                    child.transformComponent.parentRef = c.transform;
-                    c.transform.children.Add(child.transformComponent);
-                    if (ft == typeof(GameObject)) f.SetValue(c, child);
-                    else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(c, child.transform);
+                    child.transformComponent.parentRef = owner.transform;
+                    owner.transform.children.Add(child.transformComponent);
+                    if (ft == typeof(GameObject)) f.SetValue(target, child);
+                    else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(target, child.transform);
                     else
                     {
                         Component added = child.AddComponent(ft);
-                        f.SetValue(c, added);
+                        f.SetValue(target, added);
                         Fill(added, depth + 1);
                     }
                 }
@@ -125,7 +131,7 @@ namespace UnityEngine
                 {
                     Object blank = typeof(ScriptableObject).IsAssignableFrom(ft) ? ScriptableObject.CreateInstance(ft) : (Object)Cloner.NewPlain(ft);
                     blank.name = f.Name;
-                    f.SetValue(c, blank);
+                    f.SetValue(target, blank);
                 }
             }
         }

@@ -1,6 +1,5 @@
 using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.extensions;
-using Assets.External_Assets.Utils.LoopScrollRect.Scripts.Component;
 using Assets.External_Assets.Utils.time;
 using Assets.External_Assets.Utils.time.timeManager;
 using Assets.NordeDor.Unity.Framework.MonoBehaviours;

@@ -26,8 +26,6 @@ namespace Assets.Main.src.app.components
     public class AnalyticsWrapper : MonoBehaviour
     {
         public static bool TrackToInfinario = false;
-        static JackpotSlot JackpotSlot => AllDefinitions.JackpotSlot;
-        static Economy Economy => AllDefinitions.Economy;
 
         private void Start () 
         {

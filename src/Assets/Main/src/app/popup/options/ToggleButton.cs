@@ -23,6 +23,14 @@ namespace Assets.Main.src.app.popup.options
             }
         }
 
+        /// <summary>
+        /// The first sprite shows the "on" state. Nothing is animated, so both forms set it at once.
+        /// </summary>
+        public void SetState(bool isOn, bool animate)
+        {
+            SetIsFirstStateActive(isOn);
+        }
+
         public void SetIsFirstStateActive(bool isFirstStateActive)
         {
             if (isFirstStateActive)

@@ -2,7 +2,6 @@ using System.Reflection;
 using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.EditorAtributes;
 using Assets.External_Assets.Utils.extensions;
-using Assets.External_Assets_P.aio.managers;
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.model;
 using DG.Tweening;

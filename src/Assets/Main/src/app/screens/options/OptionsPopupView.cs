@@ -2,7 +2,7 @@ using System;
 using System.Reflection;
 using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.EditorAtributes;
-using Assets.External_Assets_P.aio.managers;
+using Assets.Main.src.app.popup.options;
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.server;
@@ -63,7 +63,7 @@ namespace Assets.Main.src.app.screens.options
             // the game state is saved afterwards.
             var currentState = !UTNotifications.Manager.Instance.NotificationsEnabled();
             UTNotifications.Manager.Instance.SetNotificationsEnabled(currentState);
-            NotifButton.gameObject.GetComponent<ToggleButtonBezec>().SetState(currentState, true);
+            NotifButton.gameObject.GetComponent<ToggleButton>().SetState(currentState, true);
             AnalyticsWrapper.TrackButtonClick(GetType().Name + "/" + MethodInfo.GetCurrentMethod().Name);
             GameModel.Instance.Save();
         }
@@ -85,7 +85,7 @@ namespace Assets.Main.src.app.screens.options
             SoundModel.Instance.SetIsMusicEnabled(GameModel.Instance._GameState.IsSoundEnabled);
             // The button reads the flag back from the game state rather than using a local copy,
             // so it shows what was actually stored.
-            SoundButton.gameObject.GetComponent<ToggleButtonBezec>().SetState(GameModel.Instance._GameState.IsSoundEnabled, true);
+            SoundButton.gameObject.GetComponent<ToggleButton>().SetState(GameModel.Instance._GameState.IsSoundEnabled, true);
         }
 
         private void CloseButtonClick()
@@ -154,8 +154,8 @@ namespace Assets.Main.src.app.screens.options
 
         private void Refresh()
         {
-            NotifButton.gameObject.GetComponent<ToggleButtonBezec>().SetState(UTNotifications.Manager.Instance.NotificationsEnabled(), false);
-            SoundButton.gameObject.GetComponent<ToggleButtonBezec>().SetState(GameModel.Instance._GameState.IsSoundEnabled, false);
+            NotifButton.gameObject.GetComponent<ToggleButton>().SetState(UTNotifications.Manager.Instance.NotificationsEnabled(), false);
+            SoundButton.gameObject.GetComponent<ToggleButton>().SetState(GameModel.Instance._GameState.IsSoundEnabled, false);
             // An app version A and a server config version B are shown as "version A.B".
             VersionText.text = "version " + SettingsConstats.APP_VERSION + "." + ServerModel.Instance.CurrentServerConfig.Version;
             GUIDText.text = "UID:" + GetInfo();

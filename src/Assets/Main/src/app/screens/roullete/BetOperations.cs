@@ -1,6 +1,5 @@
 using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.storage;
-using MEC;
 using System;
 using System.Collections.Generic;
 using System.Linq;

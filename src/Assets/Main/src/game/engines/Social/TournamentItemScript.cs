@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Assets.Main.src.app.utils;
 using Firebase.Database;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 namespace Assets.Main.src.game.engines.Social
 {

@@ -457,7 +457,7 @@ namespace Assets.Main.src.game.engines.angel
             {
                 IsWaitingToStartAutoSpin = false;
                 IsAutoSpin = true;
-                ListaBot.SpinButtonScript.SetState(ButtonState.Stop);
+                ListaBot.SpinButtonScript.SetState(SpinButtonState.AutoPlayActive);
                 RefreshTimeScale(false);
             }
         }
@@ -679,11 +679,11 @@ namespace Assets.Main.src.game.engines.angel
             RefreshButtons();
             if (IsAutoSpin || IsWaitingToStartAutoSpin)
             {
-                ListaBot.SpinButtonScript.SetState(ButtonState.Stop);
+                ListaBot.SpinButtonScript.SetState(SpinButtonState.AutoPlayActive);
             }
             else
             {
-                ListaBot.SpinButtonScript.SetState(ButtonState.Play);
+                ListaBot.SpinButtonScript.SetState(SpinButtonState.AutoplayNotActive);
             }
 
             if (IsAutoSpin)

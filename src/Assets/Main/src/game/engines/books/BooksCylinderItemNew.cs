@@ -1,5 +1,4 @@
 using Assets.Main.src.game.components.AnimationTool;
-using Assets.Main.src.model;
 using DG.Tweening;
 using UnityEngine;
 

@@ -14,7 +14,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Main.src.app.components;
-using Assets.Main.src.app.screens.components.slotTutorial;
 using UnityEngine;
 
 namespace Assets.Main.src.game.engines.jewellery

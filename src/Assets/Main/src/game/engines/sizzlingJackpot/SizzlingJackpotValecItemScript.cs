@@ -1,5 +1,4 @@
 using Assets.Main.src.app.components;
-using Assets.Main.src.app.interfaces;
 using Assets.Main.src.app.model;
 using DG.Tweening;
 using UnityEngine;

@@ -10,7 +10,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Assets.External_Assets.Utils.extensions;
 using UnityEngine.EventSystems;
-using Vectrosity;
 
 using Random = UnityEngine.Random;
 
