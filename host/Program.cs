@@ -65,8 +65,10 @@ namespace GameHost
                 case "click":
                     var target = FindActive(arg);
                     var button = target == null ? null : target.GetComponent<Button>();
-                    if (button == null || !button.IsInteractable()) return "no active button " + arg;
-                    button.onClick.Invoke();
+                    if (button != null && button.IsInteractable()) EngineLoop.RunInput(button.onClick.Invoke);
+                    // A tap on an object with a collider reaches its OnMouseDown/OnMouseUp.
+                    else if (target != null && button == null && target.GetComponent<Collider2D>() != null) EngineLoop.SendMouseTap(target);
+                    else return "no active button " + arg;
                     EngineLoop.RunFrame(FRAME);
                     return "clicked " + arg;
                 case "type":
@@ -74,7 +76,7 @@ namespace GameHost
                     var field = FindActive(nameAndText[0]);
                     var input = field == null ? null : field.GetComponent<InputField>();
                     if (input == null) return "no input field " + nameAndText[0];
-                    input.text = nameAndText.Length > 1 ? nameAndText[1] : "";
+                    EngineLoop.RunInput(() => input.text = nameAndText.Length > 1 ? nameAndText[1] : "");
                     EngineLoop.RunFrame(FRAME);
                     return "typed into " + nameAndText[0];
                 case "focus":
@@ -103,6 +105,7 @@ namespace GameHost
             if (tmp != null && !string.IsNullOrEmpty(tmp.text)) text.Append(" \"").Append(tmp.text).Append('"');
             var button = node.GetComponent<Button>();
             if (button != null) text.Append(button.IsInteractable() ? " [button]" : " [button, not interactable]");
+            else if (node.GetComponent<Collider2D>() != null) text.Append(" [tap]");
             text.AppendLine();
             for (var i = 0; i < node.childCount; i++) Print(node.GetChild(i), depth + 1, text);
         }

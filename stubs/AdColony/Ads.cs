@@ -41,6 +41,8 @@ namespace AdColony
         public static event Action<InterstitialAd> OnExpiring;
         public static event Action<string, bool, string, int> OnRewardGranted;
 
+        static Ads() { EngineLoop.Resetting += () => { OnRequestInterstitial = null; OnExpiring = null; OnRewardGranted = null; }; }
+
         public static void Configure(string appId, AppOptions appOptions, params string[] zoneIds)
         {
             Debug.Log("[AdColony] Configure " + appId + " zones " + string.Join(",", zoneIds));

@@ -61,7 +61,13 @@ namespace Facebook.Unity
     {
         internal const string UserKey = "FB.UserId";
 
-        public static bool IsInitialized { get; private set; }
+        static string initializedFor;
+
+        /// <summary>Kept for the data folder it was made in, so that a test starting the game afresh in a new folder starts the SDK again.</summary>
+        public static bool IsInitialized
+        {
+            get { return initializedFor == Application.persistentDataPath; }
+        }
 
         /// <summary>The login is kept in PlayerPrefs, as the SDK keeps its token between runs.</summary>
         public static bool IsLoggedIn
@@ -73,7 +79,7 @@ namespace Facebook.Unity
         {
             Firebase.StubFrames.Later(() =>
             {
-                IsInitialized = true;
+                initializedFor = Application.persistentDataPath;
                 onInitComplete?.Invoke();
             });
         }

@@ -36,7 +36,12 @@ namespace Firebase
                 foreach (var p in pending) if (p.Key < now) due.Add(p.Value);
                 pending.RemoveAll(p => p.Key < now);
             }
-            foreach (var action in due) action();
+            // As on a device, a callback that throws is logged and the others still run.
+            foreach (var action in due)
+            {
+                try { action(); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
         }
 
         public static Task<T> Complete<T>(Func<T> result)

@@ -120,6 +120,8 @@ namespace GoogleMobileAds.Api
     public class RewardBasedVideoAd
     {
         static RewardBasedVideoAd instance;
+
+        static RewardBasedVideoAd() { EngineLoop.Resetting += () => instance = null; }
         bool loaded;
 
         public event EventHandler<Reward> OnAdRewarded;

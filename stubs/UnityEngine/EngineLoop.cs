@@ -71,6 +71,23 @@ namespace UnityEngine
             if (frame.IsFaulted) ExceptionDispatchInfo.Capture(frame.Exception.InnerException).Throw();
         }
 
+        /// <summary>Runs the host's input (a tap, typed text) on the loop, as the EventSystem does within a frame; an exception is logged.</summary>
+        public static void RunInput(Action input)
+        {
+            RunOnLoop(() => { try { input(); } catch (Exception ex) { Debug.LogException(ex); } });
+        }
+
+        /// <summary>A tap on an object with a collider, as Unity sends it: OnMouseDown, then OnMouseUp, to its running behaviours.</summary>
+        public static void SendMouseTap(GameObject go)
+        {
+            RunInput(() =>
+            {
+                foreach (string message in new[] { "OnMouseDown", "OnMouseUp" })
+                    foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+                        if (Runs(mb)) Messages.Send(mb, message);
+            });
+        }
+
         public static void SendApplicationFocus(bool hasFocus) { Broadcast("OnApplicationFocus", hasFocus); }
         public static void SendApplicationPause(bool pauseStatus) { Broadcast("OnApplicationPause", pauseStatus); }
 
@@ -86,6 +103,7 @@ namespace UnityEngine
         /// <summary>For tests: destroys every object, drops coroutines, invokes, queued tasks and the Resources cache, and sets Time back to 0.</summary>
         public static void Reset()
         {
+            Resetting?.Invoke();
             foreach (GameObject go in sceneObjects.ToArray())
                 if (go.transform.parent == null) DestroyNow(go);
             Resources.ClearCache();
@@ -97,6 +115,9 @@ namespace UnityEngine
             scheduler.Clear();
             Time.Reset();
         }
+
+        /// <summary>Raised by Reset, so that stand-ins of outside SDKs drop what the previous game registered with them.</summary>
+        internal static event Action Resetting;
 
         internal static void Register(GameObject go) { sceneObjects.Add(go); }
         internal static GameObject[] SceneObjects() { return sceneObjects.ToArray(); }

@@ -74,66 +74,125 @@ namespace UnityEngine
         static GameObject Placeholder(string path, string name, Type asked)
         {
             GameObject go = new GameObject(name, true, false);
+            List<Type> types = Listed(path);
+            if (typeof(Component).IsAssignableFrom(asked) && !asked.IsAbstract && !types.Any(asked.IsAssignableFrom)) types.Insert(0, asked);
+            foreach (Type t in types) Fill(go.AddComponent(t), path, 0);
+            return go;
+        }
+
+        /// <summary>The components that prefabs.json lists for a prefab path, or for a part of it named by its fields (path/field/field).</summary>
+        static List<Type> Listed(string path)
+        {
             var types = new List<Type>();
             if (Prefabs().TryGetValue(path, out string[] names))
-                foreach (string n in names)
+                foreach (string n in names.Where(n => !n.Contains('*')))
                 {
                     Type t = TypeByName(n);
                     if (t == null) Debug.LogWarning("prefabs.json: no component class " + n + " for " + path);
                     else types.Add(t);
                 }
-            if (typeof(Component).IsAssignableFrom(asked) && !asked.IsAbstract && !types.Any(asked.IsAssignableFrom)) types.Insert(0, asked);
-            foreach (Type t in types) Fill(go.AddComponent(t), 0);
-            return go;
+            return types;
         }
 
         /// <summary>As a prefab's serialized state has them: null fields of Unity object types get a blank object named after the field;
-        /// lists and arrays are empty, strings "", serializable plain objects and structs new or kept, with blank art. Of the engine's own fields only a RectTransform (a ScrollRect's content) is filled.</summary>
-        static void Fill(Component c, int depth) { Fill(c, c, depth); }
+        /// lists and arrays of art hold one blank piece, other lists and arrays are empty, strings "", serializable plain objects and structs new or kept, with blank art. Of the engine's own fields only a RectTransform (a ScrollRect's content) is filled.</summary>
+        static void Fill(Component c, string path, int depth) { Fill(c, c, path, depth); }
 
-        static void Fill(object target, Component owner, int depth)
+        static void Fill(object target, Component owner, string path, int depth)
         {
             if (target == null || depth > 4) return;
             foreach (FieldInfo f in Cloner.SerializedFields(target.GetType()))
             {
                 Type ft = f.FieldType;
                 string ns = f.DeclaringType.Namespace ?? "";
-                if (f.GetValue(target) != null || ns.StartsWith("UnityEngine") || ns.StartsWith("TMPro")) continue;
+                object v = f.GetValue(target);
+                if ((v != null && !ft.IsValueType && ListSize(path, f.Name) == 0) || ((ns.StartsWith("UnityEngine") || ns.StartsWith("TMPro")) && ft != typeof(RectTransform))) continue;
                 if (ft == typeof(string)) { f.SetValue(target, ""); continue; }
-                if (ft.IsArray) { f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
-                if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(target, Activator.CreateInstance(ft)); continue; }
+                Type et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+                if (et != null)
+                {
+                    bool art = typeof(Object).IsAssignableFrom(et) && !typeof(Component).IsAssignableFrom(et) && et != typeof(GameObject) && !et.IsAbstract && et != typeof(Object);
+                    int size = ListSize(path, f.Name);
+                    var items = Array.CreateInstance(et, size > 0 ? size : art ? 1 : 0);
+                    if (art) items.SetValue(BlankAsset(et, f.Name), 0);
+                    for (int i = 0; i < size && !art; i++)
+                    {
+                        bool plain = !typeof(Object).IsAssignableFrom(et);
+                        object item = plain ? Cloner.NewPlain(et) : Child(et, f.Name + i, owner, path + "/" + f.Name, depth);
+                        if (plain) Fill(item, owner, path + "/" + f.Name, depth + 1);
+                        items.SetValue(item, i);
+                    }
+                    f.SetValue(target, ft.IsArray ? items : Activator.CreateInstance(ft, items));
+                    continue;
+                }
                 if (!typeof(Object).IsAssignableFrom(ft))
                 {
-                    if (ft.IsClass && !ft.IsAbstract && ft.IsDefined(typeof(SerializableAttribute), false) && !(ft.Namespace ?? "").StartsWith("System"))
+                    string tns = ft.Namespace ?? "";
+                    if (!ft.IsAbstract && !ft.IsEnum && ft.IsDefined(typeof(SerializableAttribute), false) && !tns.StartsWith("System") && (ft.IsClass || !tns.StartsWith("UnityEngine")))
                     {
-                        object plain = Cloner.NewPlain(ft);
+                        object plain = v ?? Cloner.NewPlain(ft);
+                        Fill(plain, owner, path, depth + 1);
                         f.SetValue(target, plain);
-                        Fill(plain, owner, depth + 1);
                     }
                     continue;
                 }
                 if (ft.IsAbstract || ft == typeof(Object)) continue;
                 if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
                 {
-                    GameObject child = new GameObject(f.Name, true, true);
-                    child.transformComponent.parentRef = owner.transform;
-                    owner.transform.children.Add(child.transformComponent);
+                    // A part that the prefab's root carries (a child's link back to its engine) is that root part.
+                    Component up = ft == typeof(GameObject) || owner.GetType() == ft || (ft.Namespace ?? "").StartsWith("UnityEngine") || (ft.Namespace ?? "").StartsWith("TMPro") ? null : owner.transform.root.GetComponent(ft);
+                    if (up != null) { f.SetValue(target, up); continue; }
+                    // A prefab of the owner's own kind is an asset: an inactive object outside the hierarchy.
+                    bool asset = ft == owner.GetType();
+                    GameObject child = new GameObject(f.Name, true, !asset);
+                    if (!asset)
+                    {
+                        child.transformComponent.parentRef = owner.transform;
+                        owner.transform.children.Add(child.transformComponent);
+                    }
                     if (ft == typeof(GameObject)) f.SetValue(target, child);
                     else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(target, child.transform);
                     else
                     {
                         Component added = child.AddComponent(ft);
                         f.SetValue(target, added);
-                        Fill(added, depth + 1);
+                        Fill(added, path + "/" + f.Name, depth + 1);
                     }
+                    foreach (Type t in Listed(path + "/" + f.Name))
+                        if (child.GetComponent(t) == null) Fill(child.AddComponent(t), path + "/" + f.Name, depth + 1);
                 }
                 else
                 {
-                    Object blank = typeof(ScriptableObject).IsAssignableFrom(ft) ? ScriptableObject.CreateInstance(ft) : (Object)Cloner.NewPlain(ft);
-                    blank.name = f.Name;
-                    f.SetValue(target, blank);
+                    f.SetValue(target, BlankAsset(ft, f.Name));
                 }
             }
+        }
+
+        /// <summary>The length of a list or array of parts that prefabs.json gives for a prefab path as "field*N" (0 when none).</summary>
+        static int ListSize(string path, string field)
+        {
+            string entry = Prefabs().TryGetValue(path, out string[] names) ? names.FirstOrDefault(n => n.StartsWith(field + "*")) : null;
+            return entry == null ? 0 : int.Parse(entry.Substring(field.Length + 1));
+        }
+
+        /// <summary>A child object of the owner carrying a blank component of TYPE (or the object itself for GameObject).</summary>
+        static object Child(Type type, string name, Component owner, string path, int depth)
+        {
+            GameObject child = new GameObject(name, true, true);
+            child.transformComponent.parentRef = owner.transform;
+            owner.transform.children.Add(child.transformComponent);
+            foreach (Type t in Listed(path)) Fill(child.AddComponent(t), path, depth + 1);
+            if (type == typeof(GameObject)) return child;
+            Component added = child.GetComponent(type) ?? child.AddComponent(type);
+            Fill(added, path, depth + 1);
+            return added;
+        }
+
+        static Object BlankAsset(Type type, string name)
+        {
+            Object blank = typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : (Object)Cloner.NewPlain(type);
+            blank.name = name;
+            return blank;
         }
 
         static Dictionary<string, string[]> Prefabs()

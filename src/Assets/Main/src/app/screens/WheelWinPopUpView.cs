@@ -44,7 +44,7 @@ namespace Assets.Main.src.app.screens
 			AnalyticsWrapper.TrackButtonClick(GetType().Name + "/" + System.Reflection.MethodBase.GetCurrentMethod().Name);
 			// Closes this popup and then the one below it, the wheel popup that opened it.
 			ScreenHolder.Instance.CloseLastPopup(false);
-			ScreenHolder.Instance.CloseLastPopup();
+			ScreenHolder.Instance.CloseLastPopup(true);
 			// Only spin and respin lead to an action afterwards; a deal-of-fun win stops here.
 			if (m_WheelType == LuckyWheelPopUpView.SPIN)
 				JokerFriendScript.Instance.ActionAfterSpin();

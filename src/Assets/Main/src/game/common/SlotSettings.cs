@@ -9,7 +9,7 @@ namespace Assets.Main.src.game.common
     public class SlotSettings
     {
         //  Serializable
-        public Vector2IntSer Size;
+        public Vector2IntSer Size = new Vector2IntSer();
         /// <summary>
         /// Stored as the enum name in JSON, so renaming an ELinesDefinitions member breaks saved
         /// setups while reordering does not.

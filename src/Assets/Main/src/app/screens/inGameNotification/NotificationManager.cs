@@ -95,6 +95,7 @@ namespace Assets.Main.src.app.screens.inGameNotification
 			notification.StayTime = stayTime;
 			notification.SaveToProfile = saveToProfile;
 			notification.AllowedLevelIds = allowedLevelIds;
+			notification.AllowedScreens = allowedScreens;
 			GetAllNotifications().Add(notification);
 			ON_NOTIFICATION_QUEUED.Dispatch(notification);
 			// Saves on every queue; only items with SaveToProfile set are written.
@@ -274,7 +275,7 @@ namespace Assets.Main.src.app.screens.inGameNotification
 			// checked.
 			if(levelScreen._CurrentSlotsDefinition == null || screenHolder._currentScreenItem.IsScreen<LevelScreenView>())
 			{
-				return notification.AllowedScreens.Contains(screenHolder._currentScreenItem.GetType());
+				return notification.AllowedScreens.Exists(screenHolder._currentScreenItem.IsScreen);
 			}
 
 			// The level list and the screen list are combined with the code below: exactly one of

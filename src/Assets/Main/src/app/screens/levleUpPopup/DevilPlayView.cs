@@ -385,14 +385,14 @@ namespace Assets.Main.src.app.screens.levleUpPopup
             // nothing beyond the sound and tracking.
             if (m_DevilNumber > m_PlayerNumber)
             {
-                ScreenHolder.Instance.CloseLastPopup();
+                ScreenHolder.Instance.CloseLastPopup(true);
                 (LevelEngine.Instance as DevilEngine).DevilGameComplete(false);
                 DevilWinAnimation.SetActive(true);
                 OkButton.gameObject.SetActive(true);
             }
             else if (m_DevilNumber < m_PlayerNumber)
             {
-                ScreenHolder.Instance.CloseLastPopup();
+                ScreenHolder.Instance.CloseLastPopup(true);
                 (LevelEngine.Instance as DevilEngine).DevilGameComplete(true);
                 PlayerWinAnimation.SetActive(true);
                 OkButton.gameObject.SetActive(true);

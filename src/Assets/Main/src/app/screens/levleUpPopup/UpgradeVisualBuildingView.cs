@@ -60,7 +60,7 @@ namespace Assets.Main.src.app.screens.levleUpPopup
             Building building = CityBuilderScreenView.Instance.CityBuilderGameLogic.m_BuildingOperations.GetBuilding(m_BuildingVO.UniqId);
             CityBuilderScreenView.Instance.CityBuilderGameLogic._CityBuilderScene.ShowBuilding(building);
             CallBackManager.Instance.AddCallBack(0.15f, CityStatusProgressSingleton.Instance._CityStatusProgress.AnimateBuildingCollect);
-            ScreenHolder.Instance.CloseLastPopup();
+            ScreenHolder.Instance.CloseLastPopup(true);
         }
 
 
