@@ -5,6 +5,11 @@ using System.Linq;
 using System.Reflection;
 using Assets.Main.src.app;
 using Assets.Main.src.app.screens;
+using Assets.Main.src.app.model.user;
+using Assets.External_Assets.Utils.time.timeManager;
+using Assets.Main.src.app.screens.cityBuilder.custom;
+using Assets.Main.src.app.screens.cityBuilder.storage;
+using Assets.External_Assets.Utils.storage;
 using GameHost;
 using UnityEngine;
 
@@ -28,6 +33,8 @@ namespace Tests
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir ?? NewDataDir());
             EngineLoop.Reset();
             ClearDeadStatics();
+            // LocalStorage keeps the first run's folder: a new player starts with it empty.
+            LocalStorage.ClearAll();
             var bootstrap = Program.CreateScene();
             if (!RunUntil(() => IsShown<MainMenuScreenView>(), 60f))
             {
@@ -36,14 +43,59 @@ namespace Tests
             return bootstrap;
         }
 
-        /// <summary>What a restart of the app clears and EngineLoop.Reset does not: the static references to objects of
-        /// an earlier run (set to null, so singletons are made again) and the listeners that those objects left on
-        /// static signals and events. Call it after EngineLoop.Reset.</summary>
+        /// <summary>A second session of a player who went through the onboarding and spun the hourly wheel in the first one. The stand-ins take a new data folder for a new process, so the restart runs on a copy of the first folder.</summary>
+        public static void StartReturningPlayer(Action<UserProfileVo> firstSession = null)
+        {
+            var dir = GameBoot.NewDataDir();
+            StartToMainMenu(dir);
+            UserModel.Instance.UserProfileVo.TutorialFirstSpin = UserModel.Instance.UserProfileVo.TutorialSelectColorRoulette = UserModel.Instance.UserProfileVo.TutorialFirstSpinRoulette = true;
+            UserModel.Instance.UserProfileVo.TutorialShowRepair = UserModel.Instance.UserProfileVo.TutorialShowRepairSaloon = UserModel.Instance.UserProfileVo.TutorialShowRepairChurch = UserModel.Instance.UserProfileVo.TutorialShowRepairStore = true;
+            UserModel.Instance.UserProfileVo.TutorialBuyBuilding = UserModel.Instance.UserProfileVo.TutorialCollectBuildingCoins = true;
+            TimeManager.Instance.CreateTimer("LuckySpinTimerId", 3600);
+            firstSession?.Invoke(UserModel.Instance.UserProfileVo);
+            UserModel.Instance.UserProfileVo.Save();
+            Program.Wait(2f);
+            var again = GameBoot.NewDataDir();
+            foreach (var file in System.IO.Directory.GetFiles(dir, "*", System.IO.SearchOption.AllDirectories))
+            {
+                var copy = System.IO.Path.Combine(again, System.IO.Path.GetRelativePath(dir, file));
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(copy));
+                System.IO.File.Copy(file, copy);
+            }
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", again);
+            EngineLoop.Reset();
+            ClearDeadStatics();
+            Program.CreateScene();
+            // An anonymous player below the Facebook skip level goes on as a guest.
+            if (!RunUntil(() => Program.FindActive("GuestButton") != null, 20f)) throw new Exception("no login screen:\n" + Program.Screen());
+            Click("GuestButton");
+            if (!RunUntil(() => IsShown<MainMenuScreenView>(), 60f)) throw new Exception("the main menu was not reached:\n" + Program.Screen());
+        }
+
+
+        /// <summary>What a restart of the app clears and EngineLoop.Reset does not: the game's own statics go back to
+        /// their first values (classes with read-only statics aside); other static references to objects of an earlier
+        /// run are set to null, and the listeners that those objects left on static signals and events are dropped;
+        /// the SDK stand-ins' process state is cleared. Call it after EngineLoop.Reset.</summary>
         public static void ClearDeadStatics()
         {
             const BindingFlags any = BindingFlags.Static | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
             foreach (var type in typeof(MainContextBootstrap).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
             {
+                // The game's own classes get their statics as a new process has them: default, then the class initializer.
+                var statics = type.GetFields(any & ~BindingFlags.Instance).Where(f => !f.IsLiteral).ToList();
+                if ((type.Namespace == null || type.Namespace.StartsWith("Assets.")) && !type.Name.StartsWith("<") && statics.Count > 0 && !statics.Any(f => f.IsInitOnly))
+                {
+                    statics.ForEach(f => f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null));
+                    if (type.TypeInitializer == null) continue;
+                    // A class initializer runs once a process; called as a plain method it runs again.
+                    var rerun = new System.Reflection.Emit.DynamicMethod("cctor", null, Type.EmptyTypes, type.Module, true);
+                    var il = rerun.GetILGenerator();
+                    il.Emit(System.Reflection.Emit.OpCodes.Call, type.TypeInitializer);
+                    il.Emit(System.Reflection.Emit.OpCodes.Ret);
+                    rerun.Invoke(null, null);
+                    continue;
+                }
                 foreach (var field in type.GetFields(any & ~BindingFlags.Instance).Where(f => !f.IsLiteral))
                 {
                     var value = field.GetValue(null);
@@ -60,6 +112,16 @@ namespace Tests
                     }
                 }
             }
+            // Singletons of plain classes and the SDKs' own state, which a new process would not have either.
+            typeof(Assets.Main.src.app.screens.jackpot.JackpotManazer).GetField("m_Instance", any).SetValue(null, null);
+            typeof(UTNotifications.Manager).GetField("instance", any).SetValue(null, null);
+            typeof(GoogleMobileAds.Api.RewardBasedVideoAd).GetField("instance", any).SetValue(null, null);
+            foreach (var field in typeof(AdColony.Ads).GetFields(any & ~BindingFlags.Instance).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType))) field.SetValue(null, null);
+            // The city's catalogue is built once a process.
+            typeof(BuildingFactory).GetField("m_AllDefinitions", any).SetValue(null, null);
+            BuildingFactory.m_IncomeVo = new System.Collections.Generic.List<IncomeBuildingVO>();
+            typeof(BuildingDefinitionManazer).GetField("m_Instance", any).SetValue(null, null);
+            typeof(UnityEngine.Advertisements.Advertisement).GetProperty("isInitialized").GetSetMethod(true).Invoke(null, new object[] { false });
         }
 
         private static bool Dead(Delegate listener)

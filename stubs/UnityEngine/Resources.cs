@@ -95,7 +95,7 @@ namespace UnityEngine
         }
 
         /// <summary>As a prefab's serialized state has them: null fields of Unity object types get a blank object named after the field;
-        /// lists and arrays of art hold one blank piece, other lists and arrays are empty, strings "", serializable plain objects and structs new or kept, with blank art. Of the engine's own fields only a RectTransform (a ScrollRect's content) is filled.</summary>
+        /// lists and arrays of art hold one blank piece, other lists and arrays are empty unless prefabs.json gives "field*N" for the path (then N blank parts), strings "", serializable plain objects and structs new or kept, with blank art. Of the engine's own fields only a RectTransform (a ScrollRect's content) is filled.</summary>
         static void Fill(Component c, string path, int depth) { Fill(c, c, path, depth); }
 
         static void Fill(object target, Component owner, string path, int depth)

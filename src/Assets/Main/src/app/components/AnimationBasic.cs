@@ -59,6 +59,14 @@ namespace Assets.Main.src.app.components {
             }
         }
 
+        /// <summary>
+        /// As the object's Animation plays automatically, clip 0 starts whenever the object is
+        /// enabled; popups that only wait for the completed signal rely on it.
+        /// </summary>
+        private void OnEnable() {
+            PlayOnIndex(0, true);
+        }
+
         private void Update() {
             if (m_CurrentIndex < 0) {
                 return;

@@ -60,7 +60,7 @@ namespace Assets.Main.src.app.screens
         protected virtual void ClosePopUp()
         {
             SoundManager.PlaySFX(SoundModel.Instance.CommonSounds.ButtonClick);
-            ScreenHolder.Instance.CloseLastPopup();
+            ScreenHolder.Instance.CloseLastPopup(true);
         }
 
         public override void FadeIn()

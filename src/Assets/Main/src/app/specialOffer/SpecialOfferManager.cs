@@ -78,6 +78,7 @@ namespace Assets.Main.src.app.specialOffer
         private List<TimeoutElement> _waitingActions = new List<TimeoutElement>();
 
         private List<string> m_OffersInQueue = new List<string>();
+        private List<Condition> m_AllowedConditions = new List<Condition>();
         
         public SpecialOfferManager()
         {
@@ -228,7 +229,8 @@ namespace Assets.Main.src.app.specialOffer
              return true;
          }
          
-         return GetFirstAllowConditions(definition._Condition, specialOfferId).Count > 0;
+         m_AllowedConditions = GetFirstAllowConditions(definition._Condition, specialOfferId);
+         return m_AllowedConditions.Count > 0;
      }
 
      /// <summary>
@@ -355,7 +357,7 @@ namespace Assets.Main.src.app.specialOffer
          // Cooldowns are taken from the group that allowed the offer, so an offer with several
          // groups starts only the timers of the group that actually matched.
          List<ConditionBasic> conditions =
-             Condition.GetConditions<ConditionBasic>(GetFirstAllowConditions(definition._Condition, specialOfferId));
+             Condition.GetConditions<ConditionBasic>(m_AllowedConditions);
 
          conditions.ForEach((basicCondition =>
          {

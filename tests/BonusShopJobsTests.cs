@@ -1,0 +1,495 @@
+using System;
+using System.Linq;
+using Assets.Main.src.app;
+using Assets.Main.src.app.model;
+using Assets.Main.src.app.model.user;
+using Assets.Main.src.app.screens;
+using Assets.Main.src.app.screens.cityBuilder.defSlots;
+using Assets.Main.src.app.screens.jackpot;
+using Assets.Main.src.app.screens.levelScreen;
+using Assets.Main.src.app.screens.slotGamesScroller;
+using Assets.Main.src.app.definitions;
+using Assets.Main.src.app.components;
+using Assets.Main.src.app.screens.luckyWheel;
+using Assets.Main.src.app.screens.startScreen;
+using Assets.Main.src.app.screens.shop;
+using Assets.Main.src.app.specialOffer;
+using Assets.Main.src.app.payments;
+using Assets.Main.src.app.tutorial;
+using Assets.Main.src.game.engines.Social;
+using Assets.Main.src.app.screens.roullete;
+using Assets.Main.src.app.utils;
+using Assets.Main.src.app.model.server;
+using Assets.Main.src.app.screens.specialOffer.popUp;
+using Assets.Main.src.app.screens.shop.purchaseRewardPopup;
+using Assets.External_Assets.Utils.time.timeManager;
+using GameHost;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	public class BonusShopJobsTests : IDisposable
+	{
+		public void Dispose() { EngineLoop.Reset(); }
+
+		static UserProfileVo Profile { get { return UserModel.Instance.UserProfileVo; } }
+
+		[Fact]
+		public void JackpotSlotOpensThroughEntryPopupAtChosenBetWhileJackpotsGrow()
+		{
+			GameBoot.StartToMainMenu();
+			// A jackpot tile as SlotsFactory would list it; the lobby tile's play button opens the entry popup.
+			var def = new SlotsDefinition(SlotsFactory.SlotDefSizzlingJackpot, "Levels/SizzlingJackpot", "Paytables/PayTableSizzlingJackpot", 0, "", "", "JACKPOT", "Slot", 1,
+				SlotsDefinition.SIZE_2x4, 0, 1, ESlotCategory.Classic, true,
+				new JackpotDefinition { _MinorJackpot = JackpotManazer.JACKPOT_MINOR, _MajorJackpot = JackpotManazer.JACKPOT_MAJOR, _GrantJackpot = JackpotManazer.JACKPOT_GRAND });
+			// SlotsFactory lists only the lobby's slots on purpose; this entry is added to its catalogue as Init adds one.
+			var catalogue = (System.Collections.Generic.List<SlotsDefinition>)typeof(SlotsFactory).GetField("DefinitionsList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+			catalogue.Add(def);
+			var tile = EngineLoop.Roots.SelectMany(r => r.GetComponentsInChildren<SlotGameItem>(false)).First();
+			tile.SetDefinition(def);
+			tile._PlayButton.CLICK.Dispatch();
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<EnterToJackpotPopupView>(), 2f));
+
+			var major = JackpotManazer.Instance.GetJackpotVO(JackpotManazer.JACKPOT_MAJOR);
+			double before = major.CurrentJackpot;
+			Assert.InRange(before, 72, 82);
+			Program.Wait(10f);
+			// Major grows (146 - 72) / 2160 per second of play.
+			Assert.InRange(major.CurrentJackpot - before, 9 * 74.0 / 2160, 11 * 74.0 / 2160);
+			var popup = ScreenHolder.Instance.GetScreenById<EnterToJackpotPopupView>().Screen as EnterToJackpotPopupView;
+			long maxBet = AllDefinitions.Economy.GetBetsConfigList(SlotsFactory.SlotDefSizzlingJackpot)[0].MaxBet;
+			// The counter shows the jackpot at the button's bet, trailing by its one-second count-up.
+			double shown = JackpotManazer.Instance.GetJackpot(JackpotManazer.JACKPOT_MAJOR, SlotsFactory.SlotDefSizzlingJackpot, maxBet);
+			Assert.InRange(popup.JackpotMajor._JackPotText._currentNumber, shown * 0.999, shown);
+
+			// The level's settings asset (SlotSettings) is engine data that is not here: its values are set on what InitWinData loads.
+			Assets.Main.src.game.common.WinPrototypes.Instance.InitWinData(def._LevelPrefabId);
+			var settings = Assets.Main.src.game.common.WinPrototypes.Instance.SlotsData[def._LevelPrefabId].SlotStettings;
+			settings.Size = new Assets.Main.src.game.common.Vector2IntSer { x = 5, y = 3 };
+			settings.LineDefinition = Assets.Main.src.game.ELinesDefinitions.Lines5;
+			GameBoot.Click("PlayMajorButton");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<LevelScreenView>(), 5f));
+			Assert.False(GameBoot.IsShown<EnterToJackpotPopupView>());
+			Assert.Same(def, LevelScreenView.Instance._CurrentSlotsDefinition);
+			Assert.Equal(maxBet, GameModel.Instance._GameState.CurrentSelectedBet);
+		}
+
+		[Fact]
+		public void JackpotPastItsEndValueStartsAgainAndUnlistedBetsTakeTheTopMultiplier()
+		{
+			GameBoot.StartToMainMenu();
+			var minor = JackpotManazer.Instance.GetJackpotVO(JackpotManazer.JACKPOT_MINOR);
+			minor.CurrentJackpot = minor.EndJackpot - 0.01;
+			Program.Wait(2f);
+			Assert.InRange(minor.CurrentJackpot, 72, 82 + 0.2);
+			Assert.InRange(minor.EndJackpot, 100, 146);
+			// Listed: 10000 x3, 100000 x2, 1000000 x1.1; any other bet takes the largest bet's multiplier.
+			Assert.Equal(2, JackpotManazer.Instance.GetMultiplier(JackpotManazer.JACKPOT_MINOR, SlotsFactory.SlotDefSizzlingJackpot, 100000));
+			Assert.Equal(1.1, JackpotManazer.Instance.GetMultiplier(JackpotManazer.JACKPOT_MINOR, SlotsFactory.SlotDefSizzlingJackpot, 5000));
+			Assert.Equal(1, JackpotManazer.Instance.GetMultiplier(JackpotManazer.JACKPOT_MINOR, SlotsFactory.SlotDefSizzling, 5000));
+		}
+
+		/// <summary>The hourly wheel button sits on the city screen; its button is pressed as the tutorial presses it.</summary>
+		static LuckyWheelButtonScript OpenCityWheelButton()
+		{
+			ScreenHolder.Instance.ShowScreen<CityBuilderScreenView>();
+			Program.Wait(1f);
+			Assert.NotNull(LuckyWheelButtonScript.Instance);
+			return LuckyWheelButtonScript.Instance;
+		}
+
+		[Fact]
+		public void HourlyWheelPaysTheTableRowItStopsOnAndRestartsItsTimer()
+		{
+			GameBoot.StartToMainMenu();
+			var wheelButton = OpenCityWheelButton();
+			Assert.True(LuckyWheelButtonScript.IsReady());
+			long credits = ProfileHelper.GetSoftCurrency();
+			int scheduled = UTNotifications.Manager.Instance.Scheduled.Count;
+
+			wheelButton.SpinButton.onClick.Invoke();
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<LuckyWheelPopUpView>(), 2f));
+			Assert.False(LuckyWheelButtonScript.IsReady());
+			// The first reminder comes when the bonus is ready again, then one per gap of the list.
+			Assert.Equal(scheduled + 11, UTNotifications.Manager.Instance.Scheduled.Count);
+			Program.Wait(2.5f);
+			GameBoot.Click("SpinButton");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<WheelWinPopUpView>(), 15f));
+			// The first spin of a new player is fixed to id 1, the largest prize.
+			long prize = ProfileHelper.GetIncomeCreditsLuckyWheelById(1);
+			Assert.True(prize > 0);
+			Assert.Equal(1, Profile.SpinCollected);
+
+			GameBoot.Click("_Collect");
+			Assert.True(GameBoot.RunUntil(() => ProfileHelper.GetSoftCurrency() == credits + prize, 5f));
+			Assert.False(GameBoot.IsShown<LuckyWheelPopUpView>());
+			Assert.False(GameBoot.IsShown<WheelWinPopUpView>());
+		}
+
+		[Fact]
+		public void PaidRespinSpinsOnlyAfterTheStoreApprovesThePurchase()
+		{
+			GameBoot.StartReturningPlayer();
+			var wheelButton = OpenCityWheelButton();
+			// After the hourly spin the wheel waits for its timer and the button offers a paid respin.
+			Assert.Equal(LuckyWheelButtonScript.STATE_RESPIN, wheelButton.GetState());
+			long credits = ProfileHelper.GetSoftCurrency();
+
+			wheelButton.RespinButton.onClick.Invoke();
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<LuckyWheelPopUpView>(), 2f));
+			Program.Wait(2.5f);
+			GameBoot.Click("SpinButton");
+			Program.Wait(10f);
+			// The store declines by default: no spin, no prize, no bought product.
+			Assert.False(GameBoot.IsShown<WheelWinPopUpView>());
+			Assert.Equal(0, Profile.SpinCollected);
+			Assert.Empty(Profile.ProductsOwnedList);
+			try
+			{
+				UnityEngine.Purchasing.StandInStore.ApprovePurchases = true;
+				GameBoot.Click("SpinButton");
+				Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<WheelWinPopUpView>(), 15f));
+			}
+			finally { UnityEngine.Purchasing.StandInStore.ApprovePurchases = false; }
+			Assert.Equal("LUCKY_WHEEL_RESPIN_1", Profile.ProductsOwnedList.Single().GameProductId);
+			Assert.True(TimeManager.Instance.IsRunning(LuckyWheelButtonScript.DEAL_OF_FUN_TIMER_ID));
+			long prize = ProfileHelper.GetIncomeCreditsLuckyWheelById(1);
+			GameBoot.Click("_Collect");
+			Assert.True(GameBoot.RunUntil(() => ProfileHelper.GetSoftCurrency() == credits + prize, 5f));
+			Assert.False(GameBoot.IsShown<LuckyWheelPopUpView>());
+		}
+
+		[Fact]
+		public void DailyShopBonusPaysOnceAndRestartsItsTimer()
+		{
+			GameBoot.StartToMainMenu();
+			GameBoot.Click("BuyCreditsButton");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<ShopPopupView>(), 2f));
+			Assert.True(DailyShopBonusScript.IsReady());
+			long credits = ProfileHelper.GetSoftCurrency();
+			long bonus = ProfileHelper.GetIncomecDailyBonussBasic();
+
+			GameBoot.Click("CollectButton");
+			Assert.True(GameBoot.RunUntil(() => ProfileHelper.GetSoftCurrency() == credits + bonus, 5f));
+			Assert.Equal(1, Profile.ShopBonusCollected);
+			Assert.False(DailyShopBonusScript.IsReady());
+			Assert.InRange(DailyShopBonusScript.GetTimerFloat(), AllDefinitions.Economy.GetShopDailyBonusSeconds() - 10, AllDefinitions.Economy.GetShopDailyBonusSeconds());
+		}
+
+		[Fact]
+		public void ShopSellsTheChosenCoinPackOnlyWhenTheStoreApproves()
+		{
+			GameBoot.StartToMainMenu();
+			GameBoot.Click("BuyCreditsButton");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<ShopPopupView>(), 2f));
+			var shop = ShopPopupView.Instance;
+			long credits = ProfileHelper.GetSoftCurrency();
+			GameBoot.Click("CurrencyPack2ShopItem/Button");
+			string product = shop.CurrencyPack2ShopItem.GameProductId;
+			Assert.Equal(PurchaseHelper.GetActualShopProductList()[1].GameProductId, product);
+
+			GameBoot.Click("BuyButton");
+			Program.Wait(1f);
+			Assert.Equal(credits, ProfileHelper.GetSoftCurrency());
+			Assert.Empty(Profile.ProductsOwnedList);
+			Assert.True(shop.RemoveAdsInfo.activeSelf);
+			try
+			{
+				UnityEngine.Purchasing.StandInStore.ApprovePurchases = true;
+				GameBoot.Click("BuyButton");
+				Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<PurchaseRewardPopupView>(), 2f));
+			}
+			finally { UnityEngine.Purchasing.StandInStore.ApprovePurchases = false; }
+			Assert.Equal(credits + PurchaseHelper.GetCreditsValueByGameProductId(product), ProfileHelper.GetSoftCurrency());
+			Assert.Equal(product, Profile.ProductsOwnedList.Single().GameProductId);
+			// A payer sees no ads, so the shop drops its remove-ads note.
+			Assert.False(shop.RemoveAdsInfo.activeSelf);
+			// The claim button waits for the reward's count-up.
+			Assert.True(GameBoot.RunUntil(() => Program.FindActive("ClaimButton").GetComponent<UnityEngine.UI.Button>().interactable, 4f));
+			GameBoot.Click("ClaimButton");
+			Program.Wait(1f);
+			Assert.False(GameBoot.IsShown<PurchaseRewardPopupView>());
+			Assert.False(GameBoot.IsShown<ShopPopupView>());
+		}
+
+		[Fact]
+		public void ClosingTheShopShowsOneTimedOfferAndItsGroupCooldownHoldsTheOthers()
+		{
+			GameBoot.StartReturningPlayer();
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<WelcomeBonusPopupView>(), 3f));
+			GameBoot.Click("_Collect");
+			// With this seed the deal of fun, the first offer tried, passes its one-in-three roll.
+			UnityEngine.Random.InitState(4);
+			var offers = new[] { SpecialOfferManager.DEAL_OF_FUN, SpecialOfferManager.SPECIAL_OFFER_BIG, SpecialOfferManager.SPECIAL_OFFER };
+
+			GameBoot.Click("BuyCreditsButton");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<ShopPopupView>(), 2f));
+			GameBoot.Click("CloseButton");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<DealOfFunPopUpView>(), 2f));
+			Assert.Equal(SpecialOfferManager.DEAL_OF_FUN, SpecialOfferManager.Instance.m_lastTimeOfferCreated);
+			Assert.InRange(SpecialOfferManager.Instance.GetTimeLeftTimeOfferFloat(SpecialOfferManager.DEAL_OF_FUN), 1790, 1800);
+			Assert.Equal(1, Profile.SpecialOffers.Single(o => o._SpecialOfferId == SpecialOfferManager.DEAL_OF_FUN)._Impresions);
+			// The offers share one time group: while the shown one's cool-down runs no other one is made.
+			Assert.All(offers.Skip(1), o => Assert.False(SpecialOfferManager.Instance.CanCreate(o)));
+
+			// The offer is a paid wheel: the store's approval spins it, and the prize is the table row it stops on.
+			long credits = ProfileHelper.GetSoftCurrency();
+			Program.Wait(2f);
+			try
+			{
+				UnityEngine.Purchasing.StandInStore.ApprovePurchases = true;
+				GameBoot.Click("SpinButton");
+				Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<WheelWinPopUpView>(), 15f));
+			}
+			finally { UnityEngine.Purchasing.StandInStore.ApprovePurchases = false; }
+			Assert.Equal(PurchaseHelper.GetActualDealOfFunProducts()[0].GameProductId, Profile.ProductsOwnedList.Single().GameProductId);
+			GameBoot.Click("_Collect");
+			Assert.True(GameBoot.RunUntil(() => ProfileHelper.GetSoftCurrency() == credits + ProfileHelper.GetIncomeCreditsDealOfFunById(1), 5f));
+			Assert.False(GameBoot.IsShown<DealOfFunPopUpView>());
+		}
+
+		[Fact]
+		public void BoughtSpecialOfferPaysItsCoinsAndEndsItsTimer()
+		{
+			// From level 16 on no welcome bonus comes first, so the start offers the timed special offer.
+			GameBoot.StartReturningPlayer(profile => profile.PlayerLevel = 20);
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<SpecialOfferView>(), 3f));
+			Assert.True(SpecialOfferManager.Instance.IsRunning(SpecialOfferManager.SPECIAL_OFFER));
+			string product = PurchaseHelper.GetActualSpecialOfferProducts("CATEGORY_OFFER_SPECIAL")[0].GameProductId;
+			long credits = ProfileHelper.GetSoftCurrency();
+			Program.Wait(1f);
+
+			GameBoot.Click("BuyButton");
+			Program.Wait(1f);
+			Assert.True(GameBoot.IsShown<SpecialOfferView>());
+			Assert.True(SpecialOfferManager.Instance.IsRunning(SpecialOfferManager.SPECIAL_OFFER));
+			try
+			{
+				UnityEngine.Purchasing.StandInStore.ApprovePurchases = true;
+				GameBoot.Click("BuyButton");
+				Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<PurchaseRewardPopupView>(), 2f));
+			}
+			finally { UnityEngine.Purchasing.StandInStore.ApprovePurchases = false; }
+			Assert.Equal(credits + PurchaseHelper.GetCreditsValueByGameProductId(product), ProfileHelper.GetSoftCurrency());
+			Assert.Equal(product, Profile.ProductsOwnedList.Single().GameProductId);
+			// A bought timed offer does not come back.
+			Assert.False(SpecialOfferManager.Instance.IsRunning(SpecialOfferManager.SPECIAL_OFFER));
+		}
+
+		[Fact]
+		public void WelcomeBonusIsCountedAsFreeCreditWhenCollected()
+		{
+			// A returning player whose hourly wheel is not ready gets the welcome bonus at the start.
+			GameBoot.StartReturningPlayer();
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<WelcomeBonusPopupView>(), 3f));
+			long credits = ProfileHelper.GetSoftCurrency();
+			long free = Profile.PlayerRideVO.CreditFree;
+			GameBoot.Click("_Collect");
+			Program.Wait(0.5f);
+			Assert.False(GameBoot.IsShown<WelcomeBonusPopupView>());
+			Assert.Equal(1, Profile.WelcomeBonusCollected);
+			// As its comment says, the popup only tracks the amount as free credit; the balance stays.
+			Assert.Equal(free + AllDefinitions.Onboarding.WELCOME_BONUS, Profile.PlayerRideVO.CreditFree);
+			Assert.Equal(credits, ProfileHelper.GetSoftCurrency());
+
+		}
+
+		[Fact]
+		public void ARequiredUpdateIsOfferedOnANewSessionAndSendsThePlayerToTheStore()
+		{
+			GameBoot.StartReturningPlayer(profile => profile.PlayerLevel = 20);
+			// Remote config asks for a newer version; the next session start offers the update before any offer.
+			var config = ServerConfingVO.GetDefaultConfig();
+			config.UpdateRequiredVersion = SettingsConstats.APP_VERSION + 1;
+			config.UpdateUrlPicture = "";
+			config.UpdateReward = 3;
+			ServerModel.Instance.UpdateConfig(Newtonsoft.Json.JsonConvert.SerializeObject(config));
+			GameActionListenerManager.Instance.ActionStartApplicationVirtual();
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<UpdateVersionPopupView>(), 3f));
+			Program.Wait(1f);
+			GameBoot.Click("UpdateButton");
+			Program.Wait(0.5f);
+			Assert.False(GameBoot.IsShown<UpdateVersionPopupView>());
+			// The reward waits for a start of that version.
+			Assert.Equal(SettingsConstats.APP_VERSION + 1, Profile.UpdateCanBeRewardedVersion);
+			Assert.False(Assets.Main.src.app.checkUpdate.UpdateMediator.Instance.TryToShowRewardFromUpdate());
+		}
+		[Fact]
+		public void PiggyFillsFromSpinsUpToItsCapAndBreaksOnlyWhenBought()
+		{
+			GameBoot.StartToMainMenu();
+			long floor = PiggyBankHelper.GetCreditsInPiggy();
+			var piggy = PiggyBankHelper.GetCurrentPiggyDefinition();
+			long cap = floor / piggy.StartCredits * piggy.CapCredits;
+			// Every spin debits its bet as a SLOT_SPIN change, and a share of it goes into the piggy.
+			ProfileHelper.AddSoftCurrency(-1000, CurrencyDispatcher.SLOT_SPIN);
+			Assert.InRange(Profile.CreditsInPiggyBank - floor, (long)(1000 * piggy.StartPercent) - 1, (long)(1000 * piggy.StartPercent));
+			for (int spins = 0; spins < 10000 && !PiggyBankHelper.IsPiggyBankFull(); spins++)
+				ProfileHelper.AddSoftCurrency(-1000, CurrencyDispatcher.SLOT_SPIN);
+			Assert.Equal(cap, Profile.CreditsInPiggyBank);
+			ProfileHelper.AddSoftCurrency(-1000, CurrencyDispatcher.SLOT_SPIN);
+			Assert.Equal(cap, Profile.CreditsInPiggyBank);
+			long credits = ProfileHelper.GetSoftCurrency();
+
+			GameBoot.Click("PigyButton");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<PigyFullPopupView>(), 2f));
+			Program.Wait(1f);
+			GameBoot.Click("BuyButton");
+			Program.Wait(1f);
+			Assert.Equal(cap, Profile.CreditsInPiggyBank);
+			try
+			{
+				UnityEngine.Purchasing.StandInStore.ApprovePurchases = true;
+				GameBoot.Click("BuyButton");
+				Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<PigyCrashView>(), 2f));
+			}
+			finally { UnityEngine.Purchasing.StandInStore.ApprovePurchases = false; }
+			Assert.Equal(credits + cap, ProfileHelper.GetSoftCurrency());
+			Assert.Equal("PIGGY_BANK_BREAK1", Profile.ProductsOwnedList.Single().GameProductId);
+			// The broken piggy starts again from its floor.
+			Assert.Equal(floor, PiggyBankHelper.GetCreditsInPiggy());
+		}
+
+		[Fact]
+		public void BoughtJokerFriendReadiesTheWheelShortensItsTimerAndAddsABonusAfterTheSpin()
+		{
+			GameBoot.StartReturningPlayer();
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<WelcomeBonusPopupView>(), 3f));
+			GameBoot.Click("_Collect");
+			var wheelButton = OpenCityWheelButton();
+			Assert.False(LuckyWheelButtonScript.IsReady());
+			var joker = AllDefinitions.InAppPurchases.GetJokerFriendDefinition();
+
+			// No game action lists the joker offer, so it is asked for by its id as the actions do.
+			Assert.True(SpecialOfferManager.Instance.CreateShowFirstOfferIfPossible(0, SpecialOfferManager.JOKER_FRIEND));
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<SpecialOfferJokerFriendView>(), 2f));
+			Program.Wait(1f);
+			try
+			{
+				UnityEngine.Purchasing.StandInStore.ApprovePurchases = true;
+				GameBoot.Click("BuyButton");
+				Assert.True(GameBoot.RunUntil(() => JokerFriendScript.IsJokerFriendActiveZone(), 2f));
+			}
+			finally { UnityEngine.Purchasing.StandInStore.ApprovePurchases = false; }
+			Program.Wait(0.5f);
+			Assert.False(GameBoot.IsShown<SpecialOfferJokerFriendView>());
+			Assert.InRange(TimeManager.Instance.GetTimerInfoExpireteTimeFormatFloat(JokerFriendScript.JOKER_FRIED_ACTIVE_TIME_ID), joker._ActiveTime - 10, joker._ActiveTime);
+			Assert.True(JokerFriendScript.Instance.ActiveContainer.activeSelf);
+			Assert.True(LuckyWheelButtonScript.IsReady());
+
+			long credits = ProfileHelper.GetSoftCurrency();
+			wheelButton.SpinButton.onClick.Invoke();
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<LuckyWheelPopUpView>(), 2f));
+			Assert.InRange(LuckyWheelButtonScript.GetLuckyTimerFloat(), joker._OverrideTimeForLuckyWheelSeconds - 10, joker._OverrideTimeForLuckyWheelSeconds);
+			Program.Wait(2.5f);
+			GameBoot.Click("SpinButton");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<WheelWinPopUpView>(), 15f));
+			GameBoot.Click("_Collect");
+			long bonus = (long)(ProfileHelper.GetIncomecHourlyCreditsBasic() * joker._CollectMultiplier);
+			Assert.True(GameBoot.RunUntil(() => ProfileHelper.GetSoftCurrency() == credits + ProfileHelper.GetIncomeCreditsLuckyWheelById(1) + bonus, 8f));
+		}
+
+		[Fact]
+		public void StoreStartsWithEveryConfiguredProductAndTakesItsPrices()
+		{
+			GameBoot.StartToMainMenu();
+			var products = PurchaseScript.Instance.ProductFactory.ProductList;
+			Assert.NotEmpty(products);
+			// The store answered with each product, in EUR, so the base prices are the store's own.
+			Assert.True(GameBoot.RunUntil(() => products.Any(p => p.StoreProduct != null), 2f));
+			Assert.All(products, p => Assert.NotNull(p.StoreProduct));
+			Assert.All(products, p => Assert.Equal((double)p.StoreProduct.metadata.localizedPrice, p.BasePriceDynamic));
+			var shopProduct = PurchaseHelper.GetActualShopProductList()[0];
+			var storeProduct = PurchaseScript.Instance.ProductFactory.GetPurchaseProductById(shopProduct.PurchaseProductId).StoreProduct;
+			Assert.Equal(storeProduct.metadata.localizedPriceString, PurchaseHelper.GetLocalizedPriceStringByGameProcutId(shopProduct).Price);
+
+			// A product the game does not define fails at once, as its lookup says; restoring is for Apple stores only.
+			Assert.Throws<InvalidOperationException>(() => PurchaseScript.Instance.BuyProductById("NO_SUCH_PRODUCT"));
+			PurchaseScript.Instance.RestorePurchases();
+			Program.Wait(1f);
+			Assert.Empty(Profile.ProductsOwnedList);
+		}
+
+		/// <summary>Taps the shown tutorial step's open area, as the player's finger does (OnMouseDown, then OnMouseUp).</summary>
+		static void TapTutorial(string step)
+		{
+			Program.Wait(0.1f);
+			var view = TutorialController.Instance.GetComponentsInChildren<RectView>(false).Single(v => v.name == step + "(Clone)");
+			var area = view._ClickAbleArea.GetComponent<SaveMouseDown>();
+			foreach (var message in new[] { "OnMouseDown", "OnMouseUp" })
+				EngineLoop.RunInput(() => typeof(SaveMouseDown).GetMethod(message, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(area, null));
+			Program.Wait(0.1f);
+		}
+
+		[Fact]
+		public void NewPlayerTutorialLeadsFromTheLobbyToAFirstRouletteSpin()
+		{
+			GameBoot.StartToMainMenu();
+			Assert.True(TutorialController.IsRunning);
+			Assert.True(GameBoot.RunUntil(() => TutorialController.Instance.GetComponentsInChildren<RectView>(false).Any(), 1f));
+
+			TapTutorial("TutorialSelectGame");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<LevelScreenView>(), 5f));
+			Assert.Equal(SlotsFactory.SlotDefRoulette, LevelScreenView.Instance._CurrentSlotsDefinition._SlotId);
+			Assert.True(GameBoot.RunUntil(() => TutorialController.IsRunning, 3f));
+			long credits = ProfileHelper.GetSoftCurrency();
+
+			TapTutorial("TutorialFirstSpin");
+			Assert.True(Profile.TutorialFirstSpin);
+			TapTutorial("TutorialFirstSpinRoulette");
+			Assert.False(TutorialController.IsRunning);
+			Assert.True(Profile.TutorialFirstSpinRoulette && Profile.TutorialSelectColorRoulette);
+			// The tutorial puts a chip on black and spins with a brain that all but always makes it win.
+			Assert.True(GameBoot.RunUntil(() => ProfileHelper.GetSlotsStats(SlotsFactory.SlotDefRoulette).Spins == 1, 3f));
+			long bet = credits - ProfileHelper.GetSoftCurrency();
+			Assert.True(bet > 0);
+			Assert.True(GameBoot.RunUntil(() => ProfileHelper.GetSoftCurrency() == credits + bet, 15f));
+		}
+
+		[Fact]
+		public void LiveOpsChoosesNoEventAndItsRoulettePopupOpensTheEventTable()
+		{
+			GameBoot.StartReturningPlayer(profile => profile.PlayerLevel = 20);
+			Assert.NotNull(LiveOpsController.Instance);
+			// The event choice is empty in this version: no event, no start popup for the offers to show.
+			LiveOpsController.Instance.NextDebugEvent();
+			Assert.Null(GameModel.Instance._GameState.LiveOps.SlotID);
+			Assert.Null(LiveOpsController.Instance.EventStartPopupID);
+
+			// The roulette event's popup, as the offers show a chosen event's start popup, opens the event table.
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<SpecialOfferView>(), 3f));
+			ScreenHolder.Instance.CloseAllPopups();
+			ScreenHolder.Instance.ShowScreen(typeof(LiveOpsRoulettePopup));
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<LiveOpsRoulettePopup>(), 2f));
+			Program.Wait(1f);
+			GameBoot.Click("m_Button");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<LevelScreenView>(), 5f));
+			Assert.Equal(SlotsFactory.SlotDefRouletteLiveOps, LevelScreenView.Instance._CurrentSlotsDefinition._SlotId);
+			// The table takes the one-shot live-ops flag and shows its quest panel.
+			Assert.False(RouletteEngine.IsLiveOps);
+			Assert.NotNull(Program.FindActive("questSystemTemplate"));
+			Assert.False(GameBoot.IsShown<LiveOpsRoulettePopup>());
+		}
+
+		[Fact]
+		public void SocialTournamentsStartIdleAndAreKeptWhenTheAppLosesFocus()
+		{
+			GameBoot.StartToMainMenu();
+			var bootstrap = UnityEngine.Object.FindObjectOfType<MainContextBootstrap>();
+			// The bootstrap never calls its InitSocial; it is called here as it is written.
+			typeof(MainContextBootstrap).GetMethod("InitSocial", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(bootstrap, null);
+			var social = SocialManager.Instance();
+			Assert.NotNull(social);
+			Assert.True(social.IsIdle());
+			Assert.NotEmpty(social.GetActiveTournaments());
+			Program.Wait(3f);
+
+			EngineLoop.SendApplicationFocus(false);
+			Program.Wait(0.1f);
+			var saved = Assets.External_Assets.Utils.storage.LocalStorage.Load<System.Collections.Generic.Dictionary<SocialDefinitions.ETournamentType, TournamentData>>("SocialSlotState");
+			Assert.NotNull(saved);
+			Assert.Contains(social.GetActiveTournaments().First(), saved.Keys);
+		}
+	}
+}
