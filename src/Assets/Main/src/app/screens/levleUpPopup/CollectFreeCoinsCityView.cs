@@ -27,7 +27,7 @@ namespace Assets.Main.src.app.screens.levleUpPopup
         protected override void Awake()
         {
             base.Awake();
-            CloseFreeButton.onClick.AddListener(() => { ScreenHolder.Instance.CloseLastPopup(forceClose: false);  });
+            CloseFreeButton.onClick.AddListener(() => { ScreenHolder.Instance.CloseLastPopup(forceClose: true);  });
             CollectFreeButton.onClick.AddListener(() =>
             {
                 // Tracked before closing, while buildingName is still set.

@@ -20,7 +20,7 @@ namespace Assets.Main.src.app.screens.levleUpPopup
         protected override void Awake()
         {
             base.Awake();
-            CloseFreeButton.onClick.AddListener(() => { ScreenHolder.Instance.CloseLastPopup(forceClose: false); });
+            CloseFreeButton.onClick.AddListener(() => { ScreenHolder.Instance.CloseLastPopup(forceClose: true); });
             CollectFreeButton.onClick.AddListener(() => {
                 // Tracked before the popups are closed and the menu is shown.
                 AnalyticsWrapper.TrackTutorialStep("click_free_coins");

@@ -72,7 +72,7 @@ namespace Assets.Main.src.app.screens.levleUpPopup
         {
             SoundManager.PlaySFX(SoundModel.Instance.CommonSounds.ButtonClick);
             AnalyticsWrapper.TrackButtonClick(GetType().Name + "/" + MethodBase.GetCurrentMethod().Name);
-            ScreenHolder.Instance.CloseLastPopup();
+            ScreenHolder.Instance.CloseLastPopup(true);
             // The branch depends on the count. A null list, an empty list or several buildings
             // just open the city. A single building also closes all other popups first.
             if (m_NewUnlockedBuildings == null || m_NewUnlockedBuildings.Count == 0 || m_NewUnlockedBuildings.Count > 1)

@@ -61,7 +61,7 @@ namespace Assets.Main.src.app.screens.levleUpPopup
         {
             SoundManager.PlaySFX(SoundModel.Instance.CommonSounds.ButtonClick);
             AnalyticsWrapper.TrackButtonClick(GetType().Name + "/" + MethodBase.GetCurrentMethod().Name);
-            ScreenHolder.Instance.CloseLastPopup();
+            ScreenHolder.Instance.CloseLastPopup(true);
             // A null list, an empty list or several slots go to the main menu. A single slot opens
             // that machine directly.
             if (m_Definitions == null || m_Definitions.Count == 0 || m_Definitions.Count > 1)

@@ -25,7 +25,7 @@ namespace Assets.Main.src.app.screens.levleUpPopup
             CloseFreeButton.onClick.AddListener(() =>
             {
                 // Close removes only this popup and records no tutorial step.
-                ScreenHolder.Instance.CloseLastPopup(false);
+                ScreenHolder.Instance.CloseLastPopup(true);
             });
             CollectFreeButton.onClick.AddListener(() =>
             {
