@@ -43,9 +43,7 @@ namespace Tests
 			var def = new SlotsDefinition(SlotsFactory.SlotDefSizzlingJackpot, "Levels/SizzlingJackpot", "Paytables/PayTableSizzlingJackpot", 0, "", "", "JACKPOT", "Slot", 1,
 				SlotsDefinition.SIZE_2x4, 0, 1, ESlotCategory.Classic, true,
 				new JackpotDefinition { _MinorJackpot = JackpotManazer.JACKPOT_MINOR, _MajorJackpot = JackpotManazer.JACKPOT_MAJOR, _GrantJackpot = JackpotManazer.JACKPOT_GRAND });
-			// SlotsFactory lists only the lobby's slots on purpose; this entry is added to its catalogue as Init adds one.
-			var catalogue = (System.Collections.Generic.List<SlotsDefinition>)typeof(SlotsFactory).GetField("DefinitionsList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-			catalogue.Add(def);
+			GameBoot.AddToCatalogue(def);
 			var tile = EngineLoop.Roots.SelectMany(r => r.GetComponentsInChildren<SlotGameItem>(false)).First();
 			tile.SetDefinition(def);
 			tile._PlayButton.CLICK.Dispatch();

@@ -41,18 +41,7 @@ namespace Tests
             GameBoot.StartToMainMenu();
             // A player well into the game: a few spins do not level up, so no level-up reward mixes into the credits checked.
             UserModel.Instance.UserProfileVo.PlayerLevel = 30;
-            // The level's settings asset (SlotSettings) is engine data that is not here: its values are set on what InitWinData loads.
-            WinPrototypes.Instance.InitWinData(level);
-            var settings = WinPrototypes.Instance.SlotsData[level].SlotStettings;
-            settings.Size = new Vector2IntSer { x = width, y = height };
-            settings.LineDefinition = lines;
-            // SlotsFactory lists only the lobby's slots on purpose; this level's entry is added to its catalogue as Init adds one.
-            var catalogue = (List<SlotsDefinition>)typeof(SlotsFactory).GetField("DefinitionsList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            catalogue.Add(new SlotsDefinition(slotId, level, payTable, 0, "Atlas/slotGamesIcon/" + slotId, "Atlas/slotGamesIcon/" + slotId,
-                slotId, "Slot", 1, SlotsDefinition.SIZE_2x4, 0, 1, ESlotCategory.Classic));
-            EngineLoop.RunInput(() => SlotGameItem.OpenSlot(slotId));
-            Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<LevelScreenView>(), 5f));
-            return Assert.IsAssignableFrom<T>(LevelScreenView.Instance.CurrentLevelEngine);
+            return GameBoot.OpenLevel<T>(slotId, level, payTable, lines, width, height);
         }
 
         /// <summary>Presses spin as the spin button does and runs until the spin has ended (win shown); returns the credits before the spin.</summary>

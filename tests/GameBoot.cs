@@ -5,6 +5,11 @@ using System.Linq;
 using System.Reflection;
 using Assets.Main.src.app;
 using Assets.Main.src.app.screens;
+using Assets.Main.src.app.screens.cityBuilder.defSlots;
+using Assets.Main.src.app.screens.levelScreen;
+using Assets.Main.src.app.screens.slotGamesScroller;
+using Assets.Main.src.game;
+using Assets.Main.src.game.common;
 using Assets.Main.src.app.model.user;
 using Assets.External_Assets.Utils.time.timeManager;
 using Assets.Main.src.app.screens.cityBuilder.custom;
@@ -129,6 +134,27 @@ namespace Tests
             var target = listener.Target;
             var owner = target == null ? null : target.GetType().GetField("<>4__this", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             return (owner == null ? target : owner.GetValue(target)) is UnityEngine.Object o && o == null;
+        }
+
+        /// <summary>Adds DEF to SlotsFactory's catalogue as its Init adds an entry: the factory lists only the lobby's slots on purpose.</summary>
+        public static void AddToCatalogue(SlotsDefinition def)
+        {
+            ((System.Collections.Generic.List<SlotsDefinition>)typeof(SlotsFactory).GetField("DefinitionsList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Add(def);
+        }
+
+        /// <summary>Opens the level of a slot outside the lobby as SlotGameItem.OpenSlot does, with a definition built as SlotsFactory
+        /// builds one; the level's settings (engine data, not in the sources) are set on what InitWinData loads.</summary>
+        public static T OpenLevel<T>(string slotId, string level, string payTable, ELinesDefinitions lines, int width, int height) where T : LevelEngine
+        {
+            WinPrototypes.Instance.InitWinData(level);
+            var settings = WinPrototypes.Instance.SlotsData[level].SlotStettings;
+            settings.Size = new Vector2IntSer { x = width, y = height };
+            settings.LineDefinition = lines;
+            AddToCatalogue(new SlotsDefinition(slotId, level, payTable, 0, "Atlas/slotGamesIcon/" + slotId, "Atlas/slotGamesIcon/" + slotId,
+                slotId, "Slot", 1, SlotsDefinition.SIZE_2x4, 0, 1, ESlotCategory.Classic));
+            EngineLoop.RunInput(() => SlotGameItem.OpenSlot(slotId));
+            if (!RunUntil(() => IsShown<LevelScreenView>(), 5f)) throw new Exception("the level did not open:\n" + Program.Screen());
+            return Xunit.Assert.IsAssignableFrom<T>(LevelScreenView.Instance.CurrentLevelEngine);
         }
 
         /// <summary>Runs frames of 1/30 s until CONDITION holds or SECONDS of game time pass.</summary>

@@ -73,26 +73,11 @@ namespace Tests
             return Assert.IsType<SizzlingEngine>(LevelScreenView.Instance.CurrentLevelEngine);
         }
 
-        /// <summary>
-        /// Starts the game and opens a level that the lobby does not list, as SlotGameItem.OpenSlot does, with a
-        /// definition built as SlotsFactory builds one; the level's settings (engine data, not here) are set on what
-        /// InitWinData loads.
-        /// </summary>
+        /// <summary>Starts the game and opens a level that the lobby does not list.</summary>
         static T Open<T>(string slotId, string level, string payTable, ELinesDefinitions lines, int width, int height) where T : LevelEngine
         {
             GameBoot.StartToMainMenu();
-            ProfileHelper.LastLevelUpInfo = new LevelUpVo(); // a session's level-up state, as a new process has it
-            WinPrototypes.Instance.InitWinData(level);
-            var settings = WinPrototypes.Instance.SlotsData[level].SlotStettings;
-            settings.Size = new Vector2IntSer { x = width, y = height };
-            settings.LineDefinition = lines;
-            // SlotsFactory lists only the lobby's slots on purpose; this level's entry is added to its catalogue as Init adds one.
-            var catalogue = (List<SlotsDefinition>)typeof(SlotsFactory).GetField("DefinitionsList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            catalogue.Add(new SlotsDefinition(slotId, level, payTable, 0, "Atlas/slotGamesIcon/" + slotId, "Atlas/slotGamesIcon/" + slotId,
-                slotId, "Slot", 1, SlotsDefinition.SIZE_2x4, 0, 1, ESlotCategory.Classic));
-            EngineLoop.RunInput(() => SlotGameItem.OpenSlot(slotId));
-            Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<LevelScreenView>(), 5f));
-            return Assert.IsType<T>(LevelScreenView.Instance.CurrentLevelEngine);
+            return GameBoot.OpenLevel<T>(slotId, level, payTable, lines, width, height);
         }
 
         /// <summary>Runs until the spin's reels have stopped and its win, if any, is being shown.</summary>
