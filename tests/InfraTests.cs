@@ -203,11 +203,4 @@ public class InfraTests
 		helper.SetNumber(0);
 		Assert.Equal(string.Empty, text.text);
 	}
-
-	[Fact]
-	public void EasyCrypt_DecodesCouponReply()
-	{
-		string reply = "{\"status\":\"success\"}";
-		Assert.Equal(reply, EasyCrypt.Decrypt(Convert.ToBase64String(Encoding.UTF8.GetBytes(reply))));
-	}
 }

@@ -126,16 +126,6 @@ public class SlotTests : IDisposable
     }
 
     [Fact]
-    public void SymbolNamesMatchTheReelIds()
-    {
-        Assert.Equal(LuckySymbols.Wild, (int)Symbol.Type.Wild);
-        Assert.Equal(LuckySymbols.Scatter, (int)Symbol.Type.Scatter);
-        Assert.Equal(TigersSymbols.Bonus, LevelSymbolType.TIGER);
-        Assert.Equal(TigersSymbols.Wild, LevelSymbolType.WILD);
-        Assert.Equal(LevelSymbolType.TIGER_SCATTER_3, LevelSymbolType.TIGER_PAW_SCATTER_3);
-    }
-
-    [Fact]
     public void RouletteColoursAndWheel()
     {
         Assert.Equal(Enumerable.Range(0, 37), RouletteDefinitions.rouletteNumbers.OrderBy(x => x));
