@@ -195,8 +195,8 @@ namespace Tests
             Assert.Equal("1", ListaTopScript.Instace.LevelBarScrip.LevelText.text);
         }
 
-        // Sizzling's data assets (Resources Sizzling/SlotSettings, LoseData, WinData, PayTable, BinaryFormatter blobs)
-        // are not in the sources: the tests give a small set, stored where WinPrototypes.InitWinData keeps them.
+        // The tests give Sizzling outcomes and pays of their own, stored where WinPrototypes.InitWinData keeps the
+        // level's data (Resources Sizzling/SlotSettings, LoseData, WinData, PayTable).
         // Reels are read column by column, three rows each; line 0 is the middle row.
         static readonly WinPrototypeVo Lose = Prototype(0f, 1, 2, 3, 4, 5, 6, 1, 2, 3, 4, 5, 6, 1, 2, 3);
         static readonly WinPrototypeVo ThreeSevens = Prototype(2f, 1, 7, 3, 4, 7, 6, 1, 7, 3, 4, 5, 6, 1, 2, 3);

@@ -40,8 +40,8 @@ namespace Tests
     {
         public void Dispose() { EngineLoop.Reset(); }
 
-        // Sizzling's outcome tables and pay table are engine data; the tests set their own small set on what
-        // InitWinData loads, from the pay table that PayTableSizzling shows (cherries from 2; scatter 9 anywhere).
+        // The tests set outcomes of their own on what InitWinData loads, with the pay table that PayTableSizzling
+        // shows (cherries from 2; scatter 9 anywhere), as the level's PayTable data has it.
         const string SizzlingPays = "[" +
             "{ItemType:3,Type:1,ClassicOccurances:[{Count:2,Win:1},{Count:3,Win:4},{Count:4,Win:10},{Count:5,Win:40}]}," +
             "{ItemType:1,Type:1,ClassicOccurances:[{Count:3,Win:4},{Count:4,Win:10},{Count:5,Win:40}]}," +
@@ -205,24 +205,26 @@ namespace Tests
         }
 
         [Fact]
-        public void SizzlingSpinDebitsTheBetStopsOnTheOutcomeAndPaysItsLines()
+        public void SizzlingSpinsOnTheDataItsLevelLoadsAndPaysItsLines()
         {
-            var engine = OpenSizzling();
+            GameBoot.StartToMainMenu();
+            EngineLoop.RunInput(() => SlotGameItem.OpenSlot("SlotDefSizzling"));
+            Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<LevelScreenView>(), 5f));
+            var engine = Assert.IsType<SizzlingEngine>(LevelScreenView.Instance.CurrentLevelEngine);
+            // Opening the level read Resources Sizzling/SlotSettings, WinData, LoseData and PayTable.
+            var data = WinPrototypes.Instance.SlotsData["Levels/Sizzling"];
+            Assert.Equal(ELinesDefinitions.Lines5, data.SlotStettings.LineDefinition);
             long credits = ProfileHelper.GetSoftCurrency();
             long experience = UserModel.Instance.UserProfileVo.ExperienceTotal;
-            Spin(engine, Loss);
-            Assert.False(engine.IsBusy());
-            Assert.Equal(credits - engine.Bet, ProfileHelper.GetSoftCurrency());
-            Assert.True(UserModel.Instance.UserProfileVo.ExperienceTotal > experience);
-            Assert.Equal(1, ProfileHelper.GetSlotsStats("SlotDefSizzling").Spins);
 
-            // Three lemons on the middle row and three scatters anywhere: 4 + 2 times the bet.
-            Spin(engine, Reels(9, 1, 2, 3, 1, 9, 4, 1, 5, 9, 6, 7, 2, 3, 4));
-            Assert.Equal(new[] { 1, 1, 1, 6, 3 }, engine.Cylinders().Select(c => c._valecItems[2]._type));
-            Assert.Equal(6f, engine.TotalWinMultiplier);
-            Assert.Equal(engine.Bet * 6, engine.TotalWin);
+            // Three cherries on the middle row: 4 times the bet.
+            Spin(engine, data.WinPrototypes[0]);
+            Assert.Equal(new[] { 3, 3, 3, 2, 6 }, engine.Cylinders().Select(c => c._valecItems[2]._type));
+            Assert.Equal(engine.Bet * 4, engine.TotalWin);
+            Assert.True(UserModel.Instance.UserProfileVo.ExperienceTotal > experience);
             Collect(engine);
-            Assert.Equal(credits - 2 * engine.Bet + engine.Bet * 6, ProfileHelper.GetSoftCurrency());
+            Assert.Equal(credits - engine.Bet + engine.Bet * 4, ProfileHelper.GetSoftCurrency());
+            Assert.Equal(1, ProfileHelper.GetSlotsStats("SlotDefSizzling").Spins);
         }
 
         [Fact]
