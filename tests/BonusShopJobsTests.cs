@@ -18,7 +18,6 @@ using Assets.Main.src.app.payments;
 using Assets.Main.src.app.tutorial;
 using Assets.Main.src.game.engines.Social;
 using Assets.Main.src.app.screens.roullete;
-using Assets.Main.src.app.utils;
 using Assets.Main.src.app.model.server;
 using Assets.Main.src.app.screens.specialOffer.popUp;
 using Assets.Main.src.app.screens.shop.purchaseRewardPopup;
@@ -290,7 +289,6 @@ namespace Tests
 			// As its comment says, the popup only tracks the amount as free credit; the balance stays.
 			Assert.Equal(free + AllDefinitions.Onboarding.WELCOME_BONUS, Profile.PlayerRideVO.CreditFree);
 			Assert.Equal(credits, ProfileHelper.GetSoftCurrency());
-
 		}
 
 		[Fact]
@@ -414,9 +412,7 @@ namespace Tests
 		{
 			Program.Wait(0.1f);
 			var view = TutorialController.Instance.GetComponentsInChildren<RectView>(false).Single(v => v.name == step + "(Clone)");
-			var area = view._ClickAbleArea.GetComponent<SaveMouseDown>();
-			foreach (var message in new[] { "OnMouseDown", "OnMouseUp" })
-				EngineLoop.RunInput(() => typeof(SaveMouseDown).GetMethod(message, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(area, null));
+			EngineLoop.SendMouseTap(view._ClickAbleArea);
 			Program.Wait(0.1f);
 		}
 

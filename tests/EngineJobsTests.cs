@@ -1,17 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Assets.Main.src.app;
 using Assets.Main.src.app.definitions;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.screens;
 using Assets.Main.src.app.screens.cityBuilder.defSlots;
-using Assets.Main.src.app.screens.levelScreen;
 using Assets.Main.src.app.screens.levleUpPopup;
 using Assets.Main.src.app.screens.miniGames.kosiky;
-using Assets.Main.src.app.screens.slotGamesScroller;
 using Assets.Main.src.game;
 using Assets.Main.src.game.common;
 using Assets.Main.src.game.components.simulator;

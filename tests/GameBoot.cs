@@ -51,21 +51,22 @@ namespace Tests
         /// <summary>A second session of a player who went through the onboarding and spun the hourly wheel in the first one. The stand-ins take a new data folder for a new process, so the restart runs on a copy of the first folder.</summary>
         public static void StartReturningPlayer(Action<UserProfileVo> firstSession = null)
         {
-            var dir = GameBoot.NewDataDir();
+            var dir = NewDataDir();
             StartToMainMenu(dir);
-            UserModel.Instance.UserProfileVo.TutorialFirstSpin = UserModel.Instance.UserProfileVo.TutorialSelectColorRoulette = UserModel.Instance.UserProfileVo.TutorialFirstSpinRoulette = true;
-            UserModel.Instance.UserProfileVo.TutorialShowRepair = UserModel.Instance.UserProfileVo.TutorialShowRepairSaloon = UserModel.Instance.UserProfileVo.TutorialShowRepairChurch = UserModel.Instance.UserProfileVo.TutorialShowRepairStore = true;
-            UserModel.Instance.UserProfileVo.TutorialBuyBuilding = UserModel.Instance.UserProfileVo.TutorialCollectBuildingCoins = true;
+            var profile = UserModel.Instance.UserProfileVo;
+            profile.TutorialFirstSpin = profile.TutorialSelectColorRoulette = profile.TutorialFirstSpinRoulette = true;
+            profile.TutorialShowRepair = profile.TutorialShowRepairSaloon = profile.TutorialShowRepairChurch = profile.TutorialShowRepairStore = true;
+            profile.TutorialBuyBuilding = profile.TutorialCollectBuildingCoins = true;
             TimeManager.Instance.CreateTimer("LuckySpinTimerId", 3600);
-            firstSession?.Invoke(UserModel.Instance.UserProfileVo);
-            UserModel.Instance.UserProfileVo.Save();
+            firstSession?.Invoke(profile);
+            profile.Save();
             Program.Wait(2f);
-            var again = GameBoot.NewDataDir();
-            foreach (var file in System.IO.Directory.GetFiles(dir, "*", System.IO.SearchOption.AllDirectories))
+            var again = NewDataDir();
+            foreach (var file in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
             {
-                var copy = System.IO.Path.Combine(again, System.IO.Path.GetRelativePath(dir, file));
-                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(copy));
-                System.IO.File.Copy(file, copy);
+                var copy = Path.Combine(again, Path.GetRelativePath(dir, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
             }
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", again);
             EngineLoop.Reset();
@@ -101,7 +102,7 @@ namespace Tests
                     rerun.Invoke(null, null);
                     continue;
                 }
-                foreach (var field in type.GetFields(any & ~BindingFlags.Instance).Where(f => !f.IsLiteral))
+                foreach (var field in statics)
                 {
                     var value = field.GetValue(null);
                     if (value is UnityEngine.Object o && o == null && !field.IsInitOnly) field.SetValue(null, null);
@@ -172,6 +173,23 @@ namespace Tests
         {
             var item = ScreenHolder.Instance == null ? null : ScreenHolder.Instance.GetScreenById<T>();
             return item != null && item.Screen != null && item.Screen.gameObject.activeInHierarchy;
+        }
+
+        /// <summary>Runs ACTION while the console output is kept, and gives what was written.</summary>
+        public static string Capture(Action action)
+        {
+            var old = Console.Out;
+            var log = new StringWriter();
+            Console.SetOut(log);
+            try { action(); }
+            finally { Console.SetOut(old); }
+            return log.ToString();
+        }
+
+        /// <summary>The non-public instance field NAME of OWNER.</summary>
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
 
         /// <summary>Presses the active, interactable button NAME as the host's click does.</summary>

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
-using System.Text;
 using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.extensions;
 using Assets.External_Assets.Utils.pool.gameObject;
@@ -20,7 +18,7 @@ public class InfraTests
 	[Fact]
 	public void ZipHelper_CreditHistoryRoundTrip()
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "infratests-" + Guid.NewGuid().ToString("N")));
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Tests.GameBoot.NewDataDir());
 		UserSpinCreditHistory.Clear();
 		UserSpinCreditHistory.AddCreditBeforeSpin(1000);
 		UserSpinCreditHistory.AddCreditBeforeSpin(2500);

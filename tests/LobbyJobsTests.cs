@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System;
@@ -148,20 +147,13 @@ namespace Tests
             Program.Run("focus off");
             Assert.True(TimeManager.Instance.IsRunning("ApplicationFocusLostTimerId"));
             EngineLoop.RunFrame(seconds);
-            var log = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(log);
-            try
+            var log = GameBoot.Capture(() =>
             {
                 Program.Run("focus on");
                 Program.Wait(2.5f);
                 EngineLoop.RunInput(() => ScreenHolder.Instance.ShowScreen<CreditsPopupView>());
                 Program.Wait(0.5f);
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
+            });
             var match = Regex.Match(log.ToString(), @"screen_open screen_id=\S*Credits\S*,.* session_duration=(\d+)");
             Assert.True(match.Success, log.ToString());
             return int.Parse(match.Groups[1].Value);

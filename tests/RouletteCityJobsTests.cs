@@ -6,7 +6,6 @@ using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app;
 using Assets.Main.src.app.screens.cityBuilder;
-using Assets.Main.src.app.screens.cityBuilder.custom;
 using Assets.Main.src.app.screens.cityBuilder.def;
 using Assets.Main.src.app.screens.cityBuilder.storage;
 using Assets.Main.src.app.screens.cityBuilder.view;
@@ -41,19 +40,8 @@ namespace Tests
         /// <summary>A tap on a collider: OnMouseDown then OnMouseUp, as the engine sends them.</summary>
         static void Tap(SaveMouseDown target)
         {
-            foreach (var message in new[] { "OnMouseDown", "OnMouseUp" })
-                Input(() => typeof(SaveMouseDown).GetMethod(message, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(target, null));
-        }
-
-        /// <summary>
-        /// Starts the game to the main menu as a fresh install in a fresh process does. The city
-        /// catalogue, its controllers and the city lists are static and built once per process
-        /// (BuildingFactory.Init), and LocalStorage keeps the folder of the first boot, so what an
-        /// earlier boot in this test process left there is forgotten first.
-        /// </summary>
-        static void Boot()
-        {
-            GameBoot.StartToMainMenu();
+            EngineLoop.SendMouseTap(target.gameObject);
+            EngineLoop.RunFrame(Program.FRAME);
         }
 
         static SaveMouseDown SpinButton => Program.FindActive("spinButtonSaveMouseDown").GetComponent<SaveMouseDown>();
@@ -83,7 +71,7 @@ namespace Tests
         [Fact]
         public void Job40_PlaceBets()
         {
-            Boot();
+            GameBoot.StartToMainMenu();
             var roulette = OpenRoulette();
             var bets = roulette.betOperations;
             long chip = roulette.chipsConfig.GetSelectedChip().value;
@@ -111,7 +99,7 @@ namespace Tests
         [Fact]
         public void Job41_SpinAndPayOut()
         {
-            Boot();
+            GameBoot.StartToMainMenu();
             var roulette = OpenRoulette();
             var bets = roulette.betOperations;
             TapTable(roulette, RouletteDefinitions.red.ToArray());
@@ -148,7 +136,7 @@ namespace Tests
         [Fact]
         public void Job42_RouletteQuests()
         {
-            Boot();
+            GameBoot.StartToMainMenu();
             UserModel.Instance.UserProfileVo.PlayerLevel = 12;
             var roulette = OpenRoulette("SlotRouletteLiveOps");
             var quests = roulette.rouletteQuestSystem;
@@ -189,7 +177,7 @@ namespace Tests
         [Fact]
         public void Job43_OpenCity()
         {
-            Boot();
+            GameBoot.StartToMainMenu();
             var city = OpenCity();
             var state = UserModel.Instance.UserProfileVo.CityBuilderState;
             Assert.Equal(state._BuildingVOs.Select(b => b.UniqId).OrderBy(x => x), city._CityBuilderScene._Building.Select(b => b._UniqId).OrderBy(x => x));
@@ -212,7 +200,7 @@ namespace Tests
         [Fact]
         public void Job44_BuyAndPlaceBuilding()
         {
-            Boot();
+            GameBoot.StartToMainMenu();
             UserModel.Instance.UserProfileVo.PlayerLevel = 16;
             ProfileHelper.AddCurrencyById(1, 1000);
             double extra = ProfileHelper.GetCurrencyById(1, false);
@@ -249,7 +237,7 @@ namespace Tests
         [Fact]
         public void Job45_RepairAndUpgradeBuilding()
         {
-            Boot();
+            GameBoot.StartToMainMenu();
             UserModel.Instance.UserProfileVo.PlayerLevel = 16;
             ProfileHelper.AddCurrencyById(1, 1000);
             var city = OpenCity();
@@ -287,7 +275,7 @@ namespace Tests
         [Fact]
         public void Job46_SellBuilding()
         {
-            Boot();
+            GameBoot.StartToMainMenu();
             var city = OpenCity();
             var state = UserModel.Instance.UserProfileVo.CityBuilderState;
             double extra = ProfileHelper.GetCurrencyById(1, false);
@@ -324,7 +312,7 @@ namespace Tests
         [Fact]
         public void Job47_CollectBuildingIncome()
         {
-            Boot();
+            GameBoot.StartToMainMenu();
             var city = OpenCity();
             long credits = ProfileHelper.GetSoftCurrency();
 
@@ -352,7 +340,7 @@ namespace Tests
         [Fact]
         public void Job48_BuildingInfoAndCityStatus()
         {
-            Boot();
+            GameBoot.StartToMainMenu();
             var city = OpenCity();
 
             TapBuilding(city, "BuildingBank-1");
@@ -376,7 +364,7 @@ namespace Tests
         [Fact]
         public void Roulette_PaysByCoverageWithStakeBackAndTheBrainFavoursTheTopPayingNumber()
         {
-            Boot();
+            GameBoot.StartToMainMenu();
             var roulette = OpenRoulette();
             var bets = roulette.betOperations;
             long c = roulette.chipsConfig.GetSelectedChip().value;
@@ -400,7 +388,7 @@ namespace Tests
         [Fact]
         public void Roulette_RefusesASpinWithoutCreditsAndAChipOverThePlaceLimit()
         {
-            Boot();
+            GameBoot.StartToMainMenu();
             var roulette = OpenRoulette();
             var bets = roulette.betOperations;
             for (int i = 0; i < 10; i++) TapTable(roulette, 5);
@@ -422,7 +410,7 @@ namespace Tests
         [Fact]
         public void Roulette_LastBetsComeBackOnlyOnTheirOwnTable()
         {
-            Boot();
+            GameBoot.StartToMainMenu();
             UserModel.Instance.UserProfileVo.PlayerLevel = 12;
             var roulette = OpenRoulette();
             long bet = SpinRedAndBlack(roulette);
@@ -443,12 +431,12 @@ namespace Tests
         [Fact]
         public void RouletteQuests_ACompletedQuestIsSwappedForAnotherKind()
         {
-            Boot();
+            GameBoot.StartToMainMenu();
             UserModel.Instance.UserProfileVo.PlayerLevel = 12;
             var data = RouletteDefinitions.GetQuestSystemData("SlotRouletteLiveOps");
             data.firstTime = false;
             data.activeQuests = new List<RouletteQuest> { data.quests[0], data.quests[2], data.quests[5] };
-            var spin = (List<Condition>)typeof(Quest).GetField("conditions", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(data.quests[0]);
+            var spin = GameBoot.Field<List<Condition>>(data.quests[0], "conditions");
             spin[0].CurrentCount = spin[0].RequiredCount - 1;
             LocalStorage.Save(data, "RouletteQuests_SlotRouletteLiveOps");
 
@@ -467,7 +455,7 @@ namespace Tests
         [Fact]
         public void City_WithoutExtraCurrencyNothingIsBoughtOrRepairedAndACancelledPreviewCostsNothing()
         {
-            Boot();
+            GameBoot.StartToMainMenu();
             UserModel.Instance.UserProfileVo.PlayerLevel = 16;
             ProfileHelper.AddCurrencyById(1, -ProfileHelper.GetCurrencyById(1, false));
             var city = OpenCity();
@@ -505,7 +493,7 @@ namespace Tests
         [Fact]
         public void CityIncome_OneCollectPaysEveryExpiredBuilding()
         {
-            Boot();
+            GameBoot.StartToMainMenu();
             ProfileHelper.AddCurrencyById(1, 1000);
             var city = OpenCity();
             Repair(city, "BuildingBank-1");

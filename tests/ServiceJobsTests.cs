@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -31,7 +30,6 @@ using Assets.Main.src.app.screens.startScreen;
 using Assets.Main.src.game.common;
 using Assets.Main.src.game.components.simulator;
 using Assets.NordeDor.Unity.Framework.MonoBehaviours;
-using strange.extensions.signal.impl;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -45,25 +43,9 @@ namespace Tests
 		/// signals, and the SDK stand-ins' static listeners and state, are dropped, as a new process would not have them.</summary>
 		public void Dispose() { EngineLoop.Reset(); }
 
-		/// <summary>Runs ACTION while the console output is kept, and gives what was written.</summary>
-		static string Capture(Action action)
-		{
-			var old = Console.Out;
-			var log = new StringWriter();
-			Console.SetOut(log);
-			try { action(); }
-			finally { Console.SetOut(old); }
-			return log.ToString();
-		}
-
-		static T Field<T>(object owner, string name)
-		{
-			return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-		}
-
 		static LastAdsInfo LastAd(object adKind)
 		{
-			return Field<AdsPriority>(adKind, "m_AdsPriority").LastInfo;
+			return GameBoot.Field<AdsPriority>(adKind, "m_AdsPriority").LastInfo;
 		}
 
 		static void ClickThrough(string button, Func<bool> shown)
@@ -75,7 +57,7 @@ namespace Tests
 		[Fact]
 		public void AdsStartUp_ConfiguresTheNetworksAndPreloadsTheUnits()
 		{
-			string log = Capture(() => GameBoot.StartToMainMenu());
+			string log = GameBoot.Capture(() => GameBoot.StartToMainMenu());
 
 			Assert.Contains("[AdColony] Configure YOUR_ADCOLONY_APP_ID", log);
 			Assert.Contains("[AppLovin] InitializeSdk", log);
@@ -87,13 +69,13 @@ namespace Tests
 			Assert.NotNull(ads.Banner);
 
 			// An interstitial that was shown is loaded again by the periodic reload.
-			Assert.True(Field<AdsPriority>(ads.Interstitial, "m_AdsPriority").Show());
+			Assert.True(GameBoot.Field<AdsPriority>(ads.Interstitial, "m_AdsPriority").Show());
 			Assert.Equal("adcolony", LastAd(ads.Interstitial).AdProvider);
 			GameBoot.RunUntil(() => false, 1f);
-			Assert.True(Field<AdsPriority>(ads.Interstitial, "m_AdsPriority").Show());
+			Assert.True(GameBoot.Field<AdsPriority>(ads.Interstitial, "m_AdsPriority").Show());
 			Assert.Equal("unity", LastAd(ads.Interstitial).AdProvider);
 			GameBoot.RunUntil(() => false, 16f);
-			Assert.True(Field<AdsPriority>(ads.Interstitial, "m_AdsPriority").Show());
+			Assert.True(GameBoot.Field<AdsPriority>(ads.Interstitial, "m_AdsPriority").Show());
 			Assert.Equal("adcolony", LastAd(ads.Interstitial).AdProvider);
 		}
 
@@ -147,7 +129,8 @@ namespace Tests
 			Assert.Equal("adcolony", LastAd(AdsHelper.Instance.RewardedVideo).AdProvider);
 			Assert.True(ProfileHelper.GetSoftCurrency() > coins);
 		}
-			[Fact]
+
+		[Fact]
 		public void Banner_ShowsAfterItsStartDelayAndHidesForAPayer()
 		{
 			GameBoot.StartToMainMenu();
@@ -172,14 +155,14 @@ namespace Tests
 		public void Analytics_TracksClicksScreensAndPayments()
 		{
 			// Events sent before the profile is loaded carry only their own parameters.
-			string log = Capture(() => GameBoot.StartToMainMenu());
+			string log = GameBoot.Capture(() => GameBoot.StartToMainMenu());
 			Assert.Contains("[FirebaseAnalytics] screen_open screen_id=LoadGame/LoadGameIntro\n", log.Replace("\r", ""));
 			Assert.Contains("[FirebaseAnalytics] screen_open screen_id=MainMenuScreen, level=1, ", log);
 
-			log = Capture(() => ClickThrough("MenuButton", GameBoot.IsShown<OptionsPopupView>));
+			log = GameBoot.Capture(() => ClickThrough("MenuButton", GameBoot.IsShown<OptionsPopupView>));
 			Assert.Contains("[FirebaseAnalytics] button_click button_name=ListaTopScript/MenuButtonClick, level=1, player_level_progress=1, player_credits=2000", log);
 
-			log = Capture(() => AnalyticsWrapper.TrackRealPayment("google", "token", "coins_1", "GameProductCoins1", "USD", 1.99, 1.5, 2000));
+			log = GameBoot.Capture(() => AnalyticsWrapper.TrackRealPayment("google", "token", "coins_1", "GameProductCoins1", "USD", 1.99, 1.5, 2000));
 			Assert.Contains("[Facebook] LogPurchase 1.5 EUR", log);
 			Assert.Contains("[AppLovin] TrackEvent iap [amount, 1.5], [currency, EUR]", log);
 			Assert.Contains("[FirebaseAnalytics] real_payment payment_system=google, purchase_token=token, purchase_product_id=coins_1, game_product_id=GameProductCoins1, currency=USD, grossAmount=1.99, base_cost=1.5, player_credits_before=2000, level=1", log);
@@ -205,7 +188,7 @@ namespace Tests
 
 			GameBoot.Click("CopyGuidButton");
 			Assert.EndsWith(UserModel.Instance.UserProfileVo.UserId, AndroidNativeFunctions.Clipboard);
-			Assert.Contains("[Application] OpenURL http://studio.example/privacy-policy.html", Capture(() => GameBoot.Click("TermsAndCoindtionButton")));
+			Assert.Contains("[Application] OpenURL http://studio.example/privacy-policy.html", GameBoot.Capture(() => GameBoot.Click("TermsAndCoindtionButton")));
 
 			GameBoot.Click("CloseButton");
 			Assert.True(GameBoot.RunUntil(() => !GameBoot.IsShown<OptionsPopupView>(), 1f));
@@ -252,9 +235,10 @@ namespace Tests
 			Assert.True(GameBoot.RunUntil(() => !GameBoot.IsShown<ExitGamePopupView>(), 1f));
 			EngineLoop.RunInput(() => back.Invoke(ScreenHolder.Instance, null));
 			Assert.True(GameBoot.RunUntil(GameBoot.IsShown<ExitGamePopupView>, 2f));
-			Assert.Contains("[Application] Quit", Capture(() => GameBoot.Click("YesButton")));
+			Assert.Contains("[Application] Quit", GameBoot.Capture(() => GameBoot.Click("YesButton")));
 		}
-			static ServiceKeyView OpenServiceKey()
+
+		static ServiceKeyView OpenServiceKey()
 		{
 			ClickThrough("MenuButton", GameBoot.IsShown<OptionsPopupView>);
 			ClickThrough("InsertCodeButton", GameBoot.IsShown<ServiceKeyView>);
@@ -367,7 +351,8 @@ namespace Tests
 			GameBoot.Click("Later");
 			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<MainMenuScreenView>(), 1f));
 		}
-			[Fact]
+
+		[Fact]
 		public void InGameToast_AJackpotWinIsQueuedAndShownOnTheSlotScreenOnly()
 		{
 			GameBoot.StartToMainMenu();
@@ -410,9 +395,10 @@ namespace Tests
 			loaded.IsActive = true;
 			LocalStorage.Save(new List<NotificationVo> { loaded }, "NotificationsId");
 			typeof(NotificationManager).GetMethod("Load", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(manager, null);
-			Assert.False(Assert.Single(Field<List<NotificationVo>>(manager, "notificationList")).IsActive);
+			Assert.False(Assert.Single(GameBoot.Field<List<NotificationVo>>(manager, "notificationList")).IsActive);
 		}
-			[Fact]
+
+		[Fact]
 		public void CurrencyApi_APriceIsCheckedThenPaidFromEveryCurrencyOfTheProfile()
 		{
 			GameBoot.StartToMainMenu();
@@ -516,7 +502,8 @@ namespace Tests
 			}
 			finally { server.Close(); }
 		}
-			[Fact]
+
+		[Fact]
 		public void SlotSimulator_PlaysARideWithoutReelsAndSavesItsLog()
 		{
 			GameBoot.StartToMainMenu();
@@ -558,7 +545,8 @@ namespace Tests
 			}
 			Assert.True(AnalyticsWrapper.TrackToInfinario);
 		}
-			[Fact]
+
+		[Fact]
 		public void CityDevButtons_ClearLoadAndExportTheDefaultCity()
 		{
 			GameBoot.StartToMainMenu();
@@ -588,7 +576,8 @@ namespace Tests
 			var timers = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, Assets.External_Assets.Utils.time.timeManager.TimerInfoVO>>(File.ReadAllText(Path.Combine(dir, "ExportCity_Timers.txt")));
 			Assert.NotNull(timers);
 		}
-			[Fact]
+
+		[Fact]
 		public void ServiceKey_ClearMeResetsTheProfileLocallyAndOnTheServerThenQuits()
 		{
 			GameBoot.StartToMainMenu();
@@ -598,7 +587,7 @@ namespace Tests
 			Assert.Contains("\"SoftCurrency\":5000", PlayerPrefs.GetString("UserProfileVo"));
 			string user = UserModel.Instance.UserProfileVo.UserId;
 
-			string log = Capture(() =>
+			string log = GameBoot.Capture(() =>
 			{
 				Send("clearme");
 				Assert.False(view.SendButton.gameObject.activeSelf);

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.components;
@@ -413,8 +411,7 @@ namespace Tests
             Spin(engine, TwoCherries, 4f);
             Collect(engine);
             Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<RateUsPopupView>(), 2f));
-            var output = new StringWriter(); var stdout = Console.Out; Console.SetOut(output);
-            try { GameBoot.Click("RateButton"); } finally { Console.SetOut(stdout); }
+            var output = GameBoot.Capture(() => GameBoot.Click("RateButton"));
             Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.example.slots", output.ToString());
             Assert.Equal(1, UserModel.Instance.UserProfileVo.RateUsDialogRated);
             Assert.True(GameBoot.RunUntil(() => !GameBoot.IsShown<RateUsPopupView>(), 2f));
@@ -440,7 +437,7 @@ namespace Tests
     {
         public static List<ValecScript> Cylinders(this LevelEngine engine)
         {
-            return (List<ValecScript>)typeof(LevelEngine).GetField("Cylinders", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(engine);
+            return GameBoot.Field<List<ValecScript>>(engine, "Cylinders");
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Main.src.app.screens.roullete;
 using Assets.Main.src.game.engines;
-using Assets.Main.src.game.engines.lucky;
 using Assets.Main.src.game.engines.tigers;
 using DG.Tweening;
 using UnityEngine;

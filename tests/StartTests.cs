@@ -1,10 +1,6 @@
 using System;
-using System.Collections;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
-using System.Reflection;
-using Assets.Main.src.app;
 using GameHost;
 using Newtonsoft.Json.Linq;
 using UnityEngine;

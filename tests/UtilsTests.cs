@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using Assets.External_Assets.Utils;
@@ -33,17 +32,10 @@ public class UtilsTests
 		public float Secret { get { return m_Secret; } set { m_Secret = value; } }
 	}
 
-	private static string FreshDataDir()
-	{
-		string dir = Path.Combine(Path.GetTempPath(), "utilstests-" + Guid.NewGuid().ToString("N"));
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
-		return dir;
-	}
-
 	[Fact]
 	public void LocalStorage_SavesLoadsAndClears()
 	{
-		FreshDataDir();
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Tests.GameBoot.NewDataDir());
 		string id = "save-" + Guid.NewGuid().ToString("N");
 
 		LocalStorage.Save(new SaveVo { Name = "city", Values = new List<int> { 1, 2, 3 } }, id);
@@ -59,7 +51,7 @@ public class UtilsTests
 	[Fact]
 	public void SimpleLocalStorage_KeepsJsonInPlayerPrefs()
 	{
-		FreshDataDir();
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Tests.GameBoot.NewDataDir());
 
 		string json = SimpleLocalStorage.Set("CookieVo", new SaveVo { Name = "cookie" });
 		Assert.Equal(json, PlayerPrefs.GetString("CookieVo"));

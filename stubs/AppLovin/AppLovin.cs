@@ -1,6 +1,5 @@
 // Stand-in for the AppLovin SDK (global AppLovin class): only what the game calls. Ads load at once; events go by message to the listener GameObject on later frames, as the SDK sends them.
 using System.Collections.Generic;
-using System.Reflection;
 using Firebase;
 using UnityEngine;
 
@@ -77,8 +76,7 @@ public static class AppLovin
             {
                 foreach (MonoBehaviour component in target.GetComponents<MonoBehaviour>())
                 {
-                    MethodInfo method = component.GetType().GetMethod("onAppLovinEventReceived", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                    method?.Invoke(component, new object[] { events[next] });
+                    Messages.Send(component, "onAppLovinEventReceived", events[next]);
                 }
             }
             if (++next < events.Length) StubFrames.Later(step);

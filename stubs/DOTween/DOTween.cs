@@ -37,7 +37,6 @@ namespace DG.Tweening
 
         public static IDOTweenInit Init(bool? recycleAllByDefault = null, bool? useSafeMode = null, LogBehaviour? logBehaviour = null)
         {
-            Hook();
             return new Settings();
         }
 
@@ -101,18 +100,15 @@ namespace DG.Tweening
 
         internal static T Add<T>(T t) where T : Tween
         {
-            Hook();
+            if (!hooked)
+            {
+                hooked = true;
+                EngineLoop.TweenUpdate += Update;
+            }
             CheckReset();
             t.createdFrame = Time.frameCount;
             tweens.Add(t);
             return t;
-        }
-
-        static void Hook()
-        {
-            if (hooked) return;
-            hooked = true;
-            EngineLoop.TweenUpdate += Update;
         }
 
         // EngineLoop.Reset starts the clock again: tweens of the previous run are dropped.

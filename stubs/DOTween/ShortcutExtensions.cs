@@ -8,10 +8,6 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
-        static readonly Func<float, float, float, float> LerpFloat = (a, b, t) => a + (b - a) * t;
-        static readonly Func<Vector2, Vector2, float, Vector2> LerpVector2 = (a, b, t) => a + (b - a) * t;
-        static readonly Func<Vector3, Vector3, float, Vector3> LerpVector3 = (a, b, t) => a + (b - a) * t;
-
         internal static Tweener Make<T>(object target, DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, Func<T, T, float, T> lerp)
         {
             return DOTween.Add(new TweenerCore<T>(getter, setter, endValue, duration, lerp)).SetTarget(target);
@@ -19,17 +15,12 @@ namespace DG.Tweening
 
         internal static Tweener MakeFloat(object target, DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
-            return Make(target, getter, setter, endValue, duration, LerpFloat);
-        }
-
-        internal static Tweener MakeVector2(object target, DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration)
-        {
-            return Make(target, getter, setter, endValue, duration, LerpVector2);
+            return DOTween.To(getter, setter, endValue, duration).SetTarget(target);
         }
 
         static Tweener MakeVector3(object target, DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
         {
-            return Make(target, getter, setter, endValue, duration, LerpVector3);
+            return Make(target, getter, setter, endValue, duration, Vector3.LerpUnclamped);
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
@@ -179,7 +170,7 @@ namespace DG.Tweening
 
         public static Tweener DOSizeDelta(this RectTransform target, Vector2 endValue, float duration)
         {
-            return ShortcutExtensions.MakeVector2(target, () => target.sizeDelta, v => target.sizeDelta = v, endValue, duration);
+            return DOTween.To(() => target.sizeDelta, v => target.sizeDelta = v, endValue, duration).SetTarget(target);
         }
 
         public static Tweener DOVerticalNormalizedPos(this ScrollRect target, float endValue, float duration)

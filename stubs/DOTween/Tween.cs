@@ -175,7 +175,6 @@ namespace DG.Tweening
         }
 
         List<Item> items = new List<Item>();
-        float lastInsert;
         bool fresh;
 
         internal Sequence()
@@ -184,7 +183,6 @@ namespace DG.Tweening
         }
 
         public Sequence Append(Tween t) { return Insert(duration, t); }
-        public Sequence Join(Tween t) { return Insert(lastInsert, t); }
 
         public Sequence Insert(float atPosition, Tween t)
         {
@@ -196,7 +194,6 @@ namespace DG.Tweening
             t.delay = t.elapsedDelay = 0f;
             if (t.loops < 0) t.loops = 1;
             items.Add(new Item { at = atPosition, tween = t });
-            lastInsert = atPosition;
             duration = Math.Max(duration, atPosition + t.FullDuration);
             return this;
         }
@@ -217,7 +214,6 @@ namespace DG.Tweening
                 items[i] = it;
             }
             duration += interval;
-            lastInsert = 0f;
             return this;
         }
 

@@ -120,7 +120,6 @@ namespace Firebase.Database
 
     public class DatabaseReference
     {
-        static readonly System.Random random = new System.Random();
         readonly FirebaseDatabase database;
         readonly string[] path;
 
@@ -135,18 +134,10 @@ namespace Firebase.Database
             return new DatabaseReference(database, path.Concat(FirebaseDatabase.Split(pathString)).ToArray());
         }
 
-        /// <summary>A reference under a new, time-ordered key; nothing is written.</summary>
+        /// <summary>A reference under a new unique key; nothing is written.</summary>
         public DatabaseReference Push()
         {
-            const string chars = "-0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ_abcdefghijklmnopqrstuvwxyz";
-            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-            var key = new char[20];
-            for (int i = 7; i >= 0; i--, now /= 64) key[i] = chars[(int)(now % 64)];
-            lock (random)
-            {
-                for (int i = 8; i < 20; i++) key[i] = chars[random.Next(64)];
-            }
-            return Child(new string(key));
+            return Child(Guid.NewGuid().ToString("N"));
         }
 
         public Task SetRawJsonValueAsync(string jsonValue)

@@ -24,10 +24,6 @@ namespace GoogleMobileAds.Api
 
     public class AdRequest
     {
-        AdRequest()
-        {
-        }
-
         public class Builder
         {
             public AdRequest Build()

@@ -9,22 +9,19 @@ public class SoundManager : MonoBehaviour
 
     class Playing
     {
-        public AudioClip Clip;
         public AudioSource Source;
         public GameObject Owner;
         public SongCallBack OnEnd;
     }
 
-    public static SoundManager Instance { get; private set; }
+    static SoundManager Instance { get; set; }
 
     public bool showDebug;
 
     static readonly List<Playing> effects = new List<Playing>();
     static readonly System.Random pick = new System.Random();
     static AudioClip currentSong;
-    static float crossDuration;
     static float volumeMusic = 1f;
-    static bool musicMuted;
     static bool sfxMuted;
 
     void Awake()
@@ -46,7 +43,6 @@ public class SoundManager : MonoBehaviour
     static void PlaySong(AudioClip clip, bool loop, SongCallBack onEnd)
     {
         currentSong = clip;
-        if (showDebugOn) Debug.Log("[SoundManager] song " + (clip == null ? "none" : clip.name));
         if (!loop && onEnd != null)
         {
             After(Time.unscaledTime + (clip == null ? 0f : clip.length), () => currentSong == clip, () => onEnd());
@@ -60,7 +56,6 @@ public class SoundManager : MonoBehaviour
 
     public static void SetCrossDuration(float duration)
     {
-        crossDuration = duration;
     }
 
     public static void SetVolumeMusic(float setVolume)
@@ -75,7 +70,6 @@ public class SoundManager : MonoBehaviour
 
     public static void MuteMusic(bool toggle)
     {
-        musicMuted = toggle;
     }
 
     public static void MuteSFX(bool toggle)
@@ -125,16 +119,11 @@ public class SoundManager : MonoBehaviour
         Stop(effects.FindAll(e => source != null && e.Source == source).ToArray());
     }
 
-    static bool showDebugOn
-    {
-        get { return Instance != null && Instance.showDebug; }
-    }
-
     /// <summary>The effect gets its own AudioSource on the given object or on the SoundManager's; one that does not loop ends after its delay and length, on a later frame.</summary>
     static AudioSource StartEffect(GameObject owner, AudioClip clip, bool looping, float delay, float volume, SongCallBack onEnd)
     {
         GameObject host = owner != null ? owner : (Instance != null ? Instance.gameObject : null);
-        var effect = new Playing { Clip = clip, Owner = owner, OnEnd = onEnd };
+        var effect = new Playing { Owner = owner, OnEnd = onEnd };
         if (host != null)
         {
             effect.Source = host.AddComponent<AudioSource>();
@@ -145,7 +134,6 @@ public class SoundManager : MonoBehaviour
             effect.Source.Play();
         }
         effects.Add(effect);
-        if (showDebugOn) Debug.Log("[SoundManager] sfx " + (clip == null ? "none" : clip.name));
         if (!looping)
         {
             After(Time.unscaledTime + delay + (clip == null ? 0f : clip.length), () => effects.Contains(effect), () => Stop(new[] { effect }));

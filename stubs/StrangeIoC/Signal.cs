@@ -20,13 +20,9 @@ namespace strange.extensions.signal.impl {
 			m_Once.Remove(callback);
 		}
 
-		public void RemoveAllListeners() {
+		public void RemoveListenerAll() {
 			m_Listeners.Clear();
 			m_Once.Clear();
-		}
-
-		public void RemoveListenerAll() {
-			RemoveAllListeners();
 		}
 
 		protected void Fire(Action<TAction> call) {

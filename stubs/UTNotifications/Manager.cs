@@ -8,10 +8,8 @@ namespace UTNotifications
     public class ScheduledNotification
     {
         public int Id;
-        public string Title;
         public string Text;
         public DateTime TriggerAt;
-        public IDictionary<string, string> UserData;
         public string NotificationProfile;
     }
 
@@ -37,7 +35,7 @@ namespace UTNotifications
         public void ScheduleNotification(int triggerInSeconds, string title, string text, int id, IDictionary<string, string> userData = null, string notificationProfile = null)
         {
             Scheduled.RemoveAll(n => n.Id == id);
-            Scheduled.Add(new ScheduledNotification { Id = id, Title = title, Text = text, TriggerAt = DateTime.Now.AddSeconds(triggerInSeconds), UserData = userData, NotificationProfile = notificationProfile });
+            Scheduled.Add(new ScheduledNotification { Id = id, Text = text, TriggerAt = DateTime.Now.AddSeconds(triggerInSeconds), NotificationProfile = notificationProfile });
             Debug.Log("[UTNotifications] scheduled " + id + " in " + triggerInSeconds + " s: " + title + " / " + text);
         }
 

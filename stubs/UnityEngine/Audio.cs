@@ -27,23 +27,13 @@ namespace UnityEngine
         }
     }
 
-    // Keeps what would play and until when (in unscaled time, as audio runs); no sound is made.
     public class AudioSource : Behaviour
     {
-        bool m_Playing;
-        float m_StartedAt;
-
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
         public bool mute { get; set; }
 
-        public bool isPlaying => m_Playing && clip != null && (loop || Time.unscaledTime - m_StartedAt < clip.length);
-
-        public void Play()
-        {
-            if (clip == null) return;
-            m_Playing = true; m_StartedAt = Time.unscaledTime;
-        }
+        public void Play() { }
     }
 }

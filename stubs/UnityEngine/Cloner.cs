@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldSpace, Tuple<Vector3, Quaternion> at)
+        internal static Object Instantiate(Object original, Transform parent, bool worldSpace)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -21,7 +21,7 @@ namespace UnityEngine
                 Object asset;
                 if (original is ScriptableObject)
                 {
-                    asset = (Object)Activator.CreateInstance(original.GetType(), true);
+                    asset = ScriptableObject.CreateInstance(original.GetType());
                     CopyFields(original, asset, new Dictionary<object, object>(), 0);
                 }
                 else asset = original.CloneAsset();
@@ -30,7 +30,7 @@ namespace UnityEngine
             }
 
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            GameObject copy = CloneTree(src, map);
+            GameObject copy = CloneTree(src, map, parent);
             foreach (var pair in map.ToArray())
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map, 0);
             copy.name = src.name + "(Clone)";
@@ -38,9 +38,7 @@ namespace UnityEngine
             if (!src.inScene) copy.isActive = true;
 
             Transform t = copy.transformComponent;
-            if (parent != null) { t.parentRef = parent; parent.children.Add(t); }
-            if (at != null) { t.position = at.Item1; t.rotation = at.Item2; }
-            else if (parent == null ? src.transformComponent.parentRef != null : worldSpace)
+            if (parent == null ? src.transformComponent.parentRef != null : worldSpace)
             {
                 t.position = src.transformComponent.position;
                 t.rotation = src.transformComponent.rotation;
@@ -54,11 +52,10 @@ namespace UnityEngine
             return (Object)map[original];
         }
 
-        static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
+        static GameObject CloneTree(GameObject src, Dictionary<object, object> map, Transform parent)
         {
             Transform st = src.transformComponent;
-            GameObject g = new GameObject(src.name, st is RectTransform, src.isActive);
-            g.hideFlags = src.hideFlags;
+            GameObject g = new GameObject(src.name, st is RectTransform, src.isActive, parent);
             Transform gt = g.transformComponent;
             gt.localPos = st.localPos; gt.localRot = st.localRot; gt.localScl = st.localScl;
             if (st is RectTransform sr && gt is RectTransform gr)
@@ -72,18 +69,12 @@ namespace UnityEngine
                 if (c is Transform || c.destroyed) continue;
                 Component nc = (Component)Activator.CreateInstance(c.GetType(), true);
                 nc.gameObjectRef = g;
-                nc.hideFlags = c.hideFlags;
                 if (c is Behaviour b) ((Behaviour)nc).isEnabled = b.isEnabled;
                 g.components.Add(nc);
                 map[c] = nc;
             }
             foreach (Transform child in st.children)
-            {
-                if (child.gameObject.destroyed) continue;
-                GameObject cg = CloneTree(child.gameObject, map);
-                cg.transformComponent.parentRef = gt;
-                gt.children.Add(cg.transformComponent);
-            }
+                if (!child.gameObject.destroyed) CloneTree(child.gameObject, map, gt);
             return g;
         }
 

@@ -17,11 +17,8 @@ namespace UnityEngine
         internal override string GetName() { return gameObjectRef != null ? gameObjectRef.name : base.GetName(); }
         internal override void SetName(string value) { if (gameObjectRef != null) gameObjectRef.name = value; else base.SetName(value); }
 
-        public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }
         public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
-        public Component GetComponent(string type) { return gameObjectRef.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObjectRef.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return gameObjectRef.GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return gameObjectRef.GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentsInChildren<T>(includeInactive); }
@@ -63,26 +60,7 @@ namespace UnityEngine
             }
             return EngineLoop.StartCoroutine(this, routine);
         }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            MethodInfo m = Messages.Find(GetType(), methodName);
-            if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            Coroutine c = StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }));
-            if (c != null) c.methodName = methodName;
-            return c;
-        }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
-        public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutines(this, c => c.root == routine); }
-        public void StopCoroutine(string methodName) { EngineLoop.StopCoroutines(this, c => c.methodName == methodName); }
-        public void StopAllCoroutines() { EngineLoop.StopCoroutines(this, c => true); }
-
-        public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
-        public bool IsInvoking() { return EngineLoop.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
+        public void StopAllCoroutines() { EngineLoop.StopCoroutines(this); }
     }
 
     /// <summary>Unity's messages, found by reflection on the component's class (private ones and base classes included).</summary>
@@ -90,7 +68,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<(Type, string, int), MethodInfo> cache = new Dictionary<(Type, string, int), MethodInfo>();
 
-        internal static MethodInfo Find(Type type, string name, int maxParams = 1)
+        internal static MethodInfo Find(Type type, string name, int maxParams)
         {
             lock (cache)
             {
@@ -108,21 +86,12 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the message if the class has it; an exception is logged, as Unity does, and the frame goes on.</summary>
-        internal static object Send(MonoBehaviour mb, string name, object arg = null)
+        internal static void Send(MonoBehaviour mb, string name, object arg = null)
         {
             MethodInfo m = Find(mb.GetType(), name, arg == null ? 0 : 1);
-            if (m == null) return null;
-            try
-            {
-                object result = m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { arg });
-                if (result is IEnumerator e && mb.gameObjectRef != null && mb.gameObjectRef.activeInHierarchy) mb.StartCoroutine(e);
-                return result;
-            }
-            catch (TargetInvocationException ex)
-            {
-                Debug.LogException(ex.InnerException ?? ex);
-                return null;
-            }
+            if (m == null) return;
+            try { m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { arg }); }
+            catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException ?? ex); }
         }
 
         internal static bool WantsRectTransform(Type t)
@@ -171,7 +140,7 @@ namespace UnityEngine
                 foreach (Component c in go.components.ToArray())
                     if (c is MonoBehaviour mb)
                     {
-                        EngineLoop.StopCoroutines(mb, x => true);
+                        EngineLoop.StopCoroutines(mb);
                         Disable(mb);
                     }
             }

@@ -14,19 +14,10 @@ namespace UnityEngine
         static readonly List<GameObject> sceneObjects = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<Invocation> invokes = new List<Invocation>();
-        static readonly List<KeyValuePair<Object, double>> pendingDestroys = new List<KeyValuePair<Object, double>>();
+        static readonly List<Object> pendingDestroys = new List<Object>();
         static readonly MainThreadScheduler scheduler = new MainThreadScheduler();
 
-        class Invocation
-        {
-            public MonoBehaviour owner;
-            public string method;
-            public double due;
-            public float repeat;
-        }
-
-        /// <summary>Fired each frame after coroutines, invokes and LateUpdate, before the deferred destroys (the tween stand-in runs here).</summary>
+        /// <summary>Fired each frame after coroutines and LateUpdate, before the deferred destroys (the tween stand-in runs here).</summary>
         public static event Action TweenUpdate;
         /// <summary>Fired last in each frame.</summary>
         public static event Action FrameEnd;
@@ -34,8 +25,8 @@ namespace UnityEngine
         /// <summary>The active scene's root objects, in the order they came in.</summary>
         public static IReadOnlyList<GameObject> Roots { get { return sceneObjects.Where(go => !go.destroyed && go.transform.parent == null).ToList(); } }
 
-        /// <summary>Runs one frame of the given length: Time, queued tasks, Start, FixedUpdate, Update, coroutines, invokes,
-        /// LateUpdate, TweenUpdate, WaitForEndOfFrame, deferred destroys, FrameEnd. Inside it TaskScheduler.Current is the loop's scheduler.</summary>
+        /// <summary>Runs one frame of the given length: Time, queued tasks, Start, Update, coroutines,
+        /// LateUpdate, TweenUpdate, deferred destroys, FrameEnd. Inside it TaskScheduler.Current is the loop's scheduler.</summary>
         public static void RunFrame(float seconds)
         {
             RunOnLoop(() =>
@@ -47,15 +38,11 @@ namespace UnityEngine
                 foreach (MonoBehaviour mb in list)
                     if (!mb.started && Runs(mb)) { mb.started = true; Messages.Send(mb, "Start"); }
                 foreach (MonoBehaviour mb in list)
-                    if (mb.started && Runs(mb)) Messages.Send(mb, "FixedUpdate");
-                foreach (MonoBehaviour mb in list)
                     if (mb.started && Runs(mb)) Messages.Send(mb, "Update");
-                StepCoroutines(false);
-                RunInvokes();
+                StepCoroutines();
                 foreach (MonoBehaviour mb in list)
                     if (mb.started && Runs(mb)) Messages.Send(mb, "LateUpdate");
                 TweenUpdate?.Invoke();
-                StepCoroutines(true);
                 RunDestroys();
                 FrameEnd?.Invoke();
             });
@@ -88,19 +75,16 @@ namespace UnityEngine
             });
         }
 
-        public static void SendApplicationFocus(bool hasFocus) { Broadcast("OnApplicationFocus", hasFocus); }
-        public static void SendApplicationPause(bool pauseStatus) { Broadcast("OnApplicationPause", pauseStatus); }
-
-        static void Broadcast(string message, object arg)
+        public static void SendApplicationFocus(bool hasFocus)
         {
             RunOnLoop(() =>
             {
                 foreach (MonoBehaviour mb in behaviours.ToArray())
-                    if (Runs(mb)) Messages.Send(mb, message, arg);
+                    if (Runs(mb)) Messages.Send(mb, "OnApplicationFocus", hasFocus);
             });
         }
 
-        /// <summary>For tests: destroys every object, drops coroutines, invokes, queued tasks and the Resources cache, and sets Time back to 0.</summary>
+        /// <summary>For tests: destroys every object, drops coroutines, queued tasks and the Resources cache, and sets Time back to 0.</summary>
         public static void Reset()
         {
             Resetting?.Invoke();
@@ -110,7 +94,6 @@ namespace UnityEngine
             sceneObjects.Clear();
             behaviours.Clear();
             coroutines.Clear();
-            invokes.Clear();
             pendingDestroys.Clear();
             scheduler.Clear();
             Time.Reset();
@@ -131,74 +114,32 @@ namespace UnityEngine
             return c;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in coroutines.ToArray())
-                if (c.owner == (object)owner && !c.done && which(c)) c.Stop();
+                if (c.owner == (object)owner) c.Stop();
         }
 
-        static void StepCoroutines(bool endOfFrame)
+        static void StepCoroutines()
         {
             foreach (Coroutine c in coroutines.ToArray())
             {
                 if (c.done) continue;
                 if (c.owner.destroyed || !c.owner.gameObjectRef.activeInHierarchy) { c.Stop(); continue; }
-                bool ready;
-                try { ready = c.Ready(endOfFrame); }
-                catch (Exception ex) { Debug.LogException(ex); c.Stop(); continue; }
-                if (ready) Step(c);
+                if (c.Ready()) c.Step();
             }
             coroutines.RemoveAll(c => c.done);
         }
 
-        /// <summary>Steps a coroutine; when it ends, the coroutines that yielded it go on at once.</summary>
-        static void Step(Coroutine c)
-        {
-            c.Step();
-            if (!c.done) return;
-            foreach (Coroutine w in coroutines.ToArray())
-                if (!w.done && w.waitingFor == c) Step(w);
-        }
-
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
-        {
-            invokes.Add(new Invocation { owner = owner, method = method, due = Time.timeDouble + time, repeat = repeat });
-        }
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Any(i => i.owner == (object)owner && (method == null || i.method == method));
-        }
-
-        static void RunInvokes()
-        {
-            foreach (Invocation i in invokes.ToArray())
-            {
-                if (!invokes.Contains(i) || Time.timeDouble + 1e-5 < i.due) continue;
-                if (i.repeat > 0f) i.due += i.repeat; else if (i.repeat < 0f) invokes.Remove(i);
-                if (i.owner.destroyed) { invokes.Remove(i); continue; }
-                System.Reflection.MethodInfo m = Messages.Find(i.owner.GetType(), i.method, 0);
-                if (m == null) { Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called."); continue; }
-                Messages.Send(i.owner, i.method);
-            }
-        }
-
-        internal static void ScheduleDestroy(Object obj, double at)
-        {
-            pendingDestroys.Add(new KeyValuePair<Object, double>(obj, at));
-        }
+        internal static void ScheduleDestroy(Object obj) { pendingDestroys.Add(obj); }
 
         static void RunDestroys()
         {
-            for (int round = 0; round < 100; round++)
+            for (int round = 0; round < 100 && pendingDestroys.Count > 0; round++)
             {
-                var due = pendingDestroys.Where(p => Time.timeDouble + 1e-5 >= p.Value).ToList();
-                if (due.Count == 0) return;
-                pendingDestroys.RemoveAll(due.Contains);
-                foreach (var p in due) DestroyNow(p.Key);
+                Object[] due = pendingDestroys.ToArray();
+                pendingDestroys.Clear();
+                foreach (Object o in due) DestroyNow(o);
             }
         }
 
@@ -243,8 +184,7 @@ namespace UnityEngine
         static void DestroyBehaviour(MonoBehaviour mb)
         {
             if (mb.destroyed) return;
-            StopCoroutines(mb, x => true);
-            CancelInvoke(mb, null);
+            StopCoroutines(mb);
             Messages.Disable(mb);
             if (mb.awoken) Messages.Send(mb, "OnDestroy");
             mb.destroyed = true;

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.GUI/GUILayout/GUIStyle/GUIContent, the immediate-mode debug GUI): only what the game calls. Nothing is drawn and no control is ever pressed.
 namespace UnityEngine
 {
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public enum FontStyle { Normal, Bold }
 
     public class GUIContent
     {

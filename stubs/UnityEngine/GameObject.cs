@@ -27,11 +27,12 @@ namespace UnityEngine
         }
 
         /// <summary>A GameObject outside the scene: Resources placeholders and Instantiate's copies before they go in.</summary>
-        internal GameObject(string name, bool rect, bool active)
+        internal GameObject(string name, bool rect, bool active, Transform parent)
         {
             this.name = name;
             isActive = active;
             SetTransform(rect ? new RectTransform() : new Transform());
+            if (parent != null) { transformComponent.parentRef = parent; parent.children.Add(transformComponent); }
         }
 
         internal void SetTransform(Transform t)
@@ -68,8 +69,7 @@ namespace UnityEngine
         {
             if (destroyed) return null;
             foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (req != null && !req.IsAbstract && GetComponent(req) == null) AddComponent(req);
+                if (!rc.m_Type0.IsAbstract && GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
             if (typeof(Transform).IsAssignableFrom(componentType))
             {
                 if (componentType == typeof(RectTransform) && !(transformComponent is RectTransform)) UpgradeToRectTransform();
@@ -106,12 +106,6 @@ namespace UnityEngine
             foreach (Component c in components)
                 if (!c.destroyed && c is T t) return t;
             return default(T);
-        }
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components)
-                if (!c.destroyed && c.GetType().Name == type) return c;
-            return null;
         }
         public T[] GetComponents<T>()
         {

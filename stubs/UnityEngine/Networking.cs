@@ -41,6 +41,10 @@ namespace UnityEngine
             });
         }
 
+        // null when the answer came with a success code; else the network failure or "code reason".
+        public string Error(string codePrefix) =>
+            !isDone ? null : networkError ?? (responseCode >= 400 ? codePrefix + responseCode + " " + statusText : null);
+
         static string ErrorText(Exception e)
         {
             if (e is OperationCanceledException) return "Request timeout";
@@ -59,25 +63,15 @@ namespace UnityEngine
 
         public WWW(string url) { m_Transfer = new WebTransfer("GET", url); }
 
-        public bool isDone => m_Transfer.isDone;
-        public override bool keepWaiting => !isDone;
+        public override bool keepWaiting => !m_Transfer.isDone;
 
-        // null when the answer came with a success code; else the network failure or "code reason".
-        public string error
-        {
-            get
-            {
-                if (!isDone) return null;
-                if (m_Transfer.networkError != null) return m_Transfer.networkError;
-                return m_Transfer.responseCode >= 400 ? m_Transfer.responseCode + " " + m_Transfer.statusText : null;
-            }
-        }
+        public string error => m_Transfer.Error("");
 
-        public string text => isDone ? System.Text.Encoding.UTF8.GetString(m_Transfer.data) : "";
+        public string text => m_Transfer.isDone ? System.Text.Encoding.UTF8.GetString(m_Transfer.data) : "";
 
         // A new texture of the downloaded image's size (pixels are not decoded); data that is no
         // image gives Unity's small 8x8 stand-in picture.
-        public Texture2D texture => !isDone ? null : Texture2D.FromImageBytes(m_Transfer.data) ?? new Texture2D(8, 8);
+        public Texture2D texture => !m_Transfer.isDone ? null : Texture2D.FromImageBytes(m_Transfer.data) ?? new Texture2D(8, 8);
     }
 }
 
@@ -101,15 +95,7 @@ namespace UnityEngine.Networking
 
         public bool isDone => m_Transfer != null && m_Transfer.isDone;
 
-        public string error
-        {
-            get
-            {
-                if (!isDone) return null;
-                if (m_Transfer.networkError != null) return m_Transfer.networkError;
-                return m_Transfer.responseCode >= 400 ? "HTTP/1.1 " + m_Transfer.responseCode + " " + m_Transfer.statusText : null;
-            }
-        }
+        public string error => m_Transfer?.Error("HTTP/1.1 ");
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
@@ -134,7 +120,7 @@ namespace UnityEngine.Networking
         {
             get
             {
-                if (!m_Decoded && transfer != null && transfer.isDone && transfer.networkError == null && transfer.responseCode < 400)
+                if (!m_Decoded && transfer != null && transfer.isDone && transfer.Error("") == null)
                 {
                     m_Decoded = true;
                     m_Texture = Texture2D.FromImageBytes(transfer.data);

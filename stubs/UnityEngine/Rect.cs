@@ -10,7 +10,7 @@ namespace UnityEngine
 
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 
-        public Vector2 position { get { return new Vector2(x, y); } set { x = value.x; y = value.y; } }
+        public Vector2 position => new Vector2(x, y);
 
         public override string ToString() => string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
     }
@@ -38,14 +38,12 @@ namespace UnityEngine
             return curve;
         }
 
-        public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
-
-        public int AddKey(Keyframe key)
+        public int AddKey(float time, float value)
         {
             int i = 0;
-            while (i < m_Keys.Count && m_Keys[i].time < key.time) i++;
-            if (i < m_Keys.Count && m_Keys[i].time == key.time) return -1;
-            m_Keys.Insert(i, key);
+            while (i < m_Keys.Count && m_Keys[i].time < time) i++;
+            if (i < m_Keys.Count && m_Keys[i].time == time) return -1;
+            m_Keys.Insert(i, new Keyframe(time, value));
             return i;
         }
 

@@ -41,11 +41,7 @@ namespace UnityEngine
             set { sharedMaterial = value; }
         }
 
-        public Material[] materials
-        {
-            get { Material m = material; return m == null ? new Material[0] : new[] { m }; }
-            set { sharedMaterial = value != null && value.Length > 0 ? value[0] : null; }
-        }
+        public Material[] materials { get { Material m = material; return m == null ? new Material[0] : new[] { m }; } }
     }
 
     public class SpriteRenderer : Renderer

@@ -20,7 +20,6 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
         public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
     }
 
@@ -60,12 +59,7 @@ namespace UnityEngine
                 else return new TextAsset(shortName, File.ReadAllBytes(file));
             }
             if (typeof(Object).IsAssignableFrom(type) && type != typeof(Object) && type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))
-            {
-                if (type.IsAbstract) return null;
-                Object asset = type.IsSubclassOf(typeof(ScriptableObject)) ? ScriptableObject.CreateInstance(type) : (Object)Cloner.NewPlain(type);
-                asset.name = shortName;
-                return asset;
-            }
+                return type.IsAbstract ? null : BlankAsset(type, shortName);
             GameObject go = Placeholder(path, shortName, type);
             if (type == typeof(Object) || type == typeof(GameObject)) return go;
             return go.GetComponent(type);
@@ -73,7 +67,7 @@ namespace UnityEngine
 
         static GameObject Placeholder(string path, string name, Type asked)
         {
-            GameObject go = new GameObject(name, true, false);
+            GameObject go = new GameObject(name, true, false, null);
             List<Type> types = Listed(path);
             if (typeof(Component).IsAssignableFrom(asked) && !asked.IsAbstract && !types.Any(asked.IsAssignableFrom)) types.Insert(0, asked);
             foreach (Type t in types) Fill(go.AddComponent(t), path, 0);
@@ -140,16 +134,11 @@ namespace UnityEngine
                 if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
                 {
                     // A part that the prefab's root carries (a child's link back to its engine) is that root part.
-                    Component up = ft == typeof(GameObject) || owner.GetType() == ft || (ft.Namespace ?? "").StartsWith("UnityEngine") || (ft.Namespace ?? "").StartsWith("TMPro") ? null : owner.transform.root.GetComponent(ft);
+                    Component up = ft == typeof(GameObject) || owner.GetType() == ft || (ft.Namespace ?? "").StartsWith("UnityEngine") || (ft.Namespace ?? "").StartsWith("TMPro") ? null : owner.transform.root.gameObject.GetComponent(ft);
                     if (up != null) { f.SetValue(target, up); continue; }
                     // A prefab of the owner's own kind is an asset: an inactive object outside the hierarchy.
                     bool asset = ft == owner.GetType();
-                    GameObject child = new GameObject(f.Name, true, !asset);
-                    if (!asset)
-                    {
-                        child.transformComponent.parentRef = owner.transform;
-                        owner.transform.children.Add(child.transformComponent);
-                    }
+                    GameObject child = new GameObject(f.Name, true, !asset, asset ? null : owner.transform);
                     if (ft == typeof(GameObject)) f.SetValue(target, child);
                     else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(target, child.transform);
                     else
@@ -178,9 +167,7 @@ namespace UnityEngine
         /// <summary>A child object of the owner carrying a blank component of TYPE (or the object itself for GameObject).</summary>
         static object Child(Type type, string name, Component owner, string path, int depth)
         {
-            GameObject child = new GameObject(name, true, true);
-            child.transformComponent.parentRef = owner.transform;
-            owner.transform.children.Add(child.transformComponent);
+            GameObject child = new GameObject(name, true, true, owner.transform);
             foreach (Type t in Listed(path)) Fill(child.AddComponent(t), path, depth + 1);
             if (type == typeof(GameObject)) return child;
             Component added = child.GetComponent(type) ?? child.AddComponent(type);

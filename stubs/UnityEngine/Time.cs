@@ -3,16 +3,15 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static double timeDouble, unscaledDouble, realtimeDouble;
+        internal static double timeDouble, unscaledDouble;
 
         public static float time { get { return (float)timeDouble; } }
         public static float deltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static float unscaledTime { get { return (float)unscaledDouble; } }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float realtimeSinceStartup { get { return (float)realtimeDouble; } }
+        public static float realtimeSinceStartup { get { return (float)unscaledDouble; } }
         public static int frameCount { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
 
         internal static void Advance(float seconds)
         {
@@ -21,12 +20,11 @@ namespace UnityEngine
             deltaTime = seconds * timeScale;
             timeDouble += deltaTime;
             unscaledDouble += seconds;
-            realtimeDouble += seconds;
         }
 
         internal static void Reset()
         {
-            timeDouble = unscaledDouble = realtimeDouble = 0;
+            timeDouble = unscaledDouble = 0;
             deltaTime = unscaledDeltaTime = 0f;
             frameCount = 0;
             timeScale = 1f;

@@ -112,7 +112,6 @@ namespace UnityEngine
             }
         }
         public Vector3 eulerAngles { get { return ToEuler(rotation); } set { rotation = Euler(value.x, value.y, value.z); } }
-        public Vector3 localEulerAngles { get { return ToEuler(localRot); } set { localRot = Euler(value.x, value.y, value.z); } }
 
         public void Rotate(Vector3 eulers) { Rotate(eulers.x, eulers.y, eulers.z); }
         public void Rotate(float xAngle, float yAngle, float zAngle) { localRot = Mul(localRot, Euler(xAngle, yAngle, zAngle)); }

@@ -3,7 +3,6 @@ namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour
     {
-        public bool IsActive() { return isActiveAndEnabled; }
     }
 
     public class EventSystem : UIBehaviour

@@ -59,7 +59,6 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        private float m_MinValue;
         private float m_MaxValue = 1f;
         private float m_Value;
 
@@ -72,7 +71,7 @@ namespace UnityEngine.UI
         public float value
         {
             get { return m_Value; }
-            set { m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue); }
+            set { m_Value = Mathf.Clamp(value, 0f, m_MaxValue); }
         }
     }
 }

@@ -59,7 +59,7 @@ namespace Assets.Main.src.game.common
         /// </summary>
         public static class REGULAR_GAME_MODS
         {
-            public const int FREE_SPINS = 1002;
+            public const int FREE_SPINS = PrototypeConsts.IS_FEATURE_GAME;
         }
 
         public static WinPrototypes Instance;

@@ -6,12 +6,7 @@ namespace Assets.Scripts.Core.EditorUtils.EditorAtributes {
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Method)]
 	public class ShowAsButtonAttribute : Attribute {
-		public string Text { get; private set; }
-		public string MethodName { get; private set; }
-
 		public ShowAsButtonAttribute(string text = "", string methodName = "") {
-			Text = text;
-			MethodName = methodName;
 		}
 	}
 }

@@ -1,3 +1,5 @@
+using Assets.Main.src.app.screens.cityBuilder.defSlots;
+
 namespace Assets.Main.src.app.components.cloudData.editableData
 {
     /// <summary>
@@ -5,6 +7,6 @@ namespace Assets.Main.src.app.components.cloudData.editableData
     /// </summary>
     public static class SlotsDefinitions
     {
-        public const string SlotDefAngel = "SlotDefAngel";
+        public const string SlotDefAngel = SlotsFactory.SlotDefAngel;
     }
 }

@@ -107,7 +107,7 @@ namespace Assets.Main.src.app.screens.cityBuilder.view
             
             if (m_BuildingVo.IsDestoroyed)
             {
-                _PriceExtraCurrencyText.text = StringHelper.FormatCurrency(this.m_BuildingDefinition.GetBuildingPrice().CurrencyGetValue(1));
+                _PriceExtraCurrencyText.text = StringHelper.FormatCurrency(this.m_BuildingDefinition.GetBuildingPrice().CurrencyGetValue(CurrencyID.EXTRA_CURRENCY_1));
                 _PriceExtraCurrencyText.transform.parent.gameObject.SetActive(true);
                 _UpgradeInfoText.gameObject.SetActive(false);
             }
