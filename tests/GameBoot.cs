@@ -158,6 +158,23 @@ namespace Tests
             return Xunit.Assert.IsAssignableFrom<T>(LevelScreenView.Instance.CurrentLevelEngine);
         }
 
+        /// <summary>The lobby's slot tiles, in the order they are drawn.</summary>
+        public static System.Collections.Generic.List<SlotGameItem> Tiles()
+        {
+            var menu = (MainMenuScreenView)ScreenHolder.Instance.GetScreenById<MainMenuScreenView>().Screen;
+            return menu._SlotGamesScroller._ScrollContainer.GetComponentsInChildren<SlotGameItem>(false).ToList();
+        }
+
+        /// <summary>Gives the player LEVEL, taps the lobby tile of SLOTID and waits for its level to show.</summary>
+        public static LevelEngine OpenFromTile(string slotId, int level = 30)
+        {
+            UserModel.Instance.UserProfileVo.PlayerLevel = level;
+            EngineLoop.RunInput(() => Tiles().First(t => t._SlotId == slotId)._PlayButton.CLICK.Dispatch());
+            if (!RunUntil(() => IsShown<LevelScreenView>(), 5f)) throw new Exception("the level did not open:\n" + Program.Screen());
+            Program.Wait(0.5f);
+            return LevelScreenView.Instance.CurrentLevelEngine;
+        }
+
         /// <summary>Runs frames of 1/30 s until CONDITION holds or SECONDS of game time pass.</summary>
         public static bool RunUntil(Func<bool> condition, float seconds)
         {

@@ -180,10 +180,13 @@ namespace Tests
         {
             GameBoot.StartToMainMenu();
             var tiles = Tiles();
-            Assert.Equal(SlotsFactory.GetDefinitions().Select(d => d._SlotId), tiles.Select(t => t._SlotId));
-            Assert.Equal(new[] { "Roulette", "SIZZLING", "Roulette" }, tiles.Select(t => t._TittleText.text));
-            Assert.Equal(new[] { "1", "6", "12" }, tiles.Select(t => t._NeedLevelText.text));
-            Assert.Equal(new[] { false, true, true }, tiles.Select(t => t._NeedLevel.activeSelf));
+            // The classic slots have tiles of their own; the live-ops slots come through the live-ops tile.
+            var classic = SlotsFactory.GetDefinitions().Where(d => d._Category == ESlotCategory.Classic).ToList();
+            Assert.Equal(16, classic.Count);
+            Assert.Equal(classic.Select(d => d._SlotId), tiles.Select(t => t._SlotId));
+            Assert.Equal(classic.Select(d => d._Tittle), tiles.Select(t => t._TittleText.text));
+            Assert.Equal(classic.Select(d => d._LevelNeed.ToString()), tiles.Select(t => t._NeedLevelText.text));
+            Assert.Equal(classic.Select(d => d._LevelNeed > 1), tiles.Select(t => t._NeedLevel.activeSelf));
             Assert.Equal("1", ListaTopScript.Instace.LevelBarScrip.LevelText.text);
         }
 
@@ -210,11 +213,7 @@ namespace Tests
                 + ",{'ItemType':9,'Type':'Scatter','ClassicOccurances':[],'ScatterOccurances':[{'Count':3,'Win':2}]}]");
         }
 
-        static List<SlotGameItem> Tiles()
-        {
-            var menu = (MainMenuScreenView)ScreenHolder.Instance.GetScreenById<MainMenuScreenView>().Screen;
-            return menu._SlotGamesScroller._ScrollContainer.GetComponentsInChildren<SlotGameItem>(false).ToList();
-        }
+        static List<SlotGameItem> Tiles() { return GameBoot.Tiles(); }
 
         /// <summary>Starts the game, gives the player level 6 and opens Sizzling from its lobby tile.</summary>
         static SizzlingEngine OpenSizzling(long extraCredits = 0)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Firebase;
+using Assets.Main.src.app.screens.jackpot;
 using UnityEngine;
 
 namespace Assets.Main.src.app.screens.cityBuilder.defSlots
@@ -18,6 +19,7 @@ namespace Assets.Main.src.app.screens.cityBuilder.defSlots
         public const string SlotDefJokerStrong = "SlotDefJokerStrong";
         public const string SlotDefTigers = "SlotDefTigers";
         public const string SlotDefHunters = "SlotDefHunters";
+        public const string SlotDefHuntersV2 = "SlotDefHuntersV2";
         public const string SlotDefSpace = "SlotDefSpace";
         public const string SlotDefMegaJoker = "SlotDefMegaJoker";
         public const string SlotDefSizzlingJackpot = "SlotDefSizzlingJackpot";
@@ -86,8 +88,234 @@ namespace Assets.Main.src.app.screens.cityBuilder.defSlots
                 SlotsDefinition.SIZE_2x4,0,1,ESlotCategory.Classic
             ));
             
+            // The other levels of Prefabs, unlocked from level 1; the live-ops slots are shown by the live-ops tile.
+            DefinitionsList.Add(new SlotsDefinition
+            (
+                SlotDefChipRunner, 
+                "Levels/ChipRunner", 
+                "Paytables/PayTableChipRunner", 
+                0, 
+                URL_ICONS+"ChipRunnerIcon",
+                URL_ICONS+"ChipRunnerIcon",
+                "ChipRunner", 
+                DESCRIPTION_SLOT, 
+                1,
+                SlotsDefinition.SIZE_2x4,0,1,ESlotCategory.Classic
+            ));
+            
+            DefinitionsList.Add(new SlotsDefinition
+            (
+                SlotDefMultiplay, 
+                "Levels/Multiplay81", 
+                "Paytables/PayTableMultiplay81", 
+                0, 
+                URL_ICONS+"Multiplay81Icon",
+                URL_ICONS+"Multiplay81Icon",
+                "Multiplay81", 
+                DESCRIPTION_SLOT, 
+                1,
+                SlotsDefinition.SIZE_2x4,0,1,ESlotCategory.Classic
+            ));
+            
+            DefinitionsList.Add(new SlotsDefinition
+            (
+                SlotDefLucky, 
+                "Levels/Lucky", 
+                "Paytables/PayTableLuckyLuck", 
+                0, 
+                URL_ICONS+"LuckyIcon",
+                URL_ICONS+"LuckyIcon",
+                "Lucky", 
+                DESCRIPTION_SLOT, 
+                1,
+                SlotsDefinition.SIZE_2x4,0,1,ESlotCategory.Classic
+            ));
+            
+            DefinitionsList.Add(new SlotsDefinition
+            (
+                SlotDefJokerPlus2, 
+                "Levels/JokerPlus2", 
+                "Paytables/PayTableJokerPlus2", 
+                0, 
+                URL_ICONS+"JokerPlus2Icon",
+                URL_ICONS+"JokerPlus2Icon",
+                "JokerPlus2", 
+                DESCRIPTION_SLOT, 
+                1,
+                SlotsDefinition.SIZE_2x4,0,1,ESlotCategory.Classic
+            ));
+            
+            DefinitionsList.Add(new SlotsDefinition
+            (
+                SlotDefJokerStrong, 
+                "Levels/JokerStrong", 
+                "Paytables/PayTableJokerStrong", 
+                0, 
+                URL_ICONS+"JokerStrongIcon",
+                URL_ICONS+"JokerStrongIcon",
+                "JokerStrong", 
+                DESCRIPTION_SLOT, 
+                1,
+                SlotsDefinition.SIZE_2x4,0,1,ESlotCategory.Classic
+            ));
+            
+            DefinitionsList.Add(new SlotsDefinition
+            (
+                SlotDefTigers, 
+                "Levels/Tigers", 
+                "Paytables/PayTableTigers", 
+                0, 
+                URL_ICONS+"TigersIcon",
+                URL_ICONS+"TigersIcon",
+                "Tigers", 
+                DESCRIPTION_SLOT, 
+                1,
+                SlotsDefinition.SIZE_2x4,0,1,ESlotCategory.Classic
+            ));
+            
+            DefinitionsList.Add(new SlotsDefinition
+            (
+                SlotDefHunters, 
+                "Levels/Hunters", 
+                "Paytables/PayTableHunters", 
+                0, 
+                URL_ICONS+"HuntersIcon",
+                URL_ICONS+"HuntersIcon",
+                "Hunters", 
+                DESCRIPTION_SLOT, 
+                1,
+                SlotsDefinition.SIZE_2x4,0,1,ESlotCategory.Classic
+            ));
+            
+            DefinitionsList.Add(new SlotsDefinition
+            (
+                SlotDefHuntersV2, 
+                "Levels/HuntersV2", 
+                "Paytables/PayTableHuntersV2", 
+                0, 
+                URL_ICONS+"HuntersV2Icon",
+                URL_ICONS+"HuntersV2Icon",
+                "HuntersV2", 
+                DESCRIPTION_SLOT, 
+                1,
+                SlotsDefinition.SIZE_2x4,0,1,ESlotCategory.Classic
+            ));
+            
+            DefinitionsList.Add(new SlotsDefinition
+            (
+                SlotDefMegaJoker, 
+                "Levels/MegaJoker", 
+                "Paytables/PayTableMegaJoker", 
+                0, 
+                URL_ICONS+"MegaJokerIcon",
+                URL_ICONS+"MegaJokerIcon",
+                "MegaJoker", 
+                DESCRIPTION_SLOT, 
+                1,
+                SlotsDefinition.SIZE_2x4,0,1,ESlotCategory.Classic
+            ));
+            
+            DefinitionsList.Add(new SlotsDefinition
+            (
+                SlotDefSizzlingJackpot, 
+                "Levels/SizzlingJackpot", 
+                "Paytables/PayTableSizzlingJackpot", 
+                0, 
+                URL_ICONS+"SizzlingJackpotIcon",
+                URL_ICONS+"SizzlingJackpotIcon",
+                "SizzlingJackpot", 
+                DESCRIPTION_SLOT, 
+                1,
+                SlotsDefinition.SIZE_2x4,0,1,ESlotCategory.Classic,
+                jackpotDefinition: new JackpotDefinition { _MinorJackpot = JackpotManazer.JACKPOT_MINOR, _MajorJackpot = JackpotManazer.JACKPOT_MAJOR, _GrantJackpot = JackpotManazer.JACKPOT_GRAND }
+            ));
+            
+            DefinitionsList.Add(new SlotsDefinition
+            (
+                SlotDefJewellery, 
+                "Levels/Jewellery", 
+                "Paytables/PayTableJewellery", 
+                0, 
+                URL_ICONS+"JewelleryIcon",
+                URL_ICONS+"JewelleryIcon",
+                "Jewellery", 
+                DESCRIPTION_SLOT, 
+                1,
+                SlotsDefinition.SIZE_2x4,0,1,ESlotCategory.Classic
+            ));
+            
+            DefinitionsList.Add(new SlotsDefinition
+            (
+                SlotDefGoldRoyal, 
+                "Levels/GoldRoyal", 
+                "Paytables/PayTableGoldRoyal", 
+                0, 
+                URL_ICONS+"GoldRoyalIcon",
+                URL_ICONS+"GoldRoyalIcon",
+                "GoldRoyal", 
+                DESCRIPTION_SLOT, 
+                1,
+                SlotsDefinition.SIZE_2x4,0,1,ESlotCategory.Classic
+            ));
+            
+            DefinitionsList.Add(new SlotsDefinition
+            (
+                SlotDefDeepSea, 
+                "Levels/DeepSea", 
+                "Paytables/PayTableDeepSea", 
+                0, 
+                URL_ICONS+"DeepSeaIcon",
+                URL_ICONS+"DeepSeaIcon",
+                "DeepSea", 
+                DESCRIPTION_SLOT, 
+                1,
+                SlotsDefinition.SIZE_2x4,0,1,ESlotCategory.Classic
+            ));
+            
+            DefinitionsList.Add(new SlotsDefinition
+            (
+                SlotDefDevil, 
+                "Levels/Devil", 
+                "Paytables/PayTableDevil", 
+                0, 
+                URL_ICONS+"DevilIcon",
+                URL_ICONS+"DevilIcon",
+                "Devil slot", 
+                DESCRIPTION_SLOT, 
+                1,
+                SlotsDefinition.SIZE_2x4,0,1,ESlotCategory.LiveOps
+            ));
+            
+            DefinitionsList.Add(new SlotsDefinition
+            (
+                SlotDefAngel, 
+                "Levels/Angel", 
+                "Paytables/PayTableAngel", 
+                0, 
+                URL_ICONS+"AngelIcon",
+                URL_ICONS+"AngelIcon",
+                "Heaven slot", 
+                DESCRIPTION_SLOT, 
+                1,
+                SlotsDefinition.SIZE_2x4,0,1,ESlotCategory.LiveOps
+            ));
+            
+            DefinitionsList.Add(new SlotsDefinition
+            (
+                SlotDefSocial, 
+                "Levels/Social", 
+                "Paytables/PayTableSocial", 
+                0, 
+                URL_ICONS+"SocialIcon",
+                URL_ICONS+"SocialIcon",
+                "Diamond League", 
+                DESCRIPTION_SLOT, 
+                1,
+                SlotsDefinition.SIZE_2x4,0,1,ESlotCategory.LiveOps
+            ));
+            
             // OrderBy is a stable sort. Every entry has _Ordering 0, so insertion order is kept:
-            // Roulette, Sizzling, RouletteLiveOps.
+            // Roulette, Sizzling, RouletteLiveOps, then the other levels in the order of Prefabs.
             DefinitionsList = DefinitionsList.OrderBy(x => x._Ordering).ToList();
         }
 
