@@ -25,6 +25,7 @@ using Assets.Main.src.game.engines.tigers;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Tests.GameBoot;
 
 namespace Tests
 {
@@ -39,49 +40,6 @@ namespace Tests
             // A player well into the game: a few spins do not level up, so no level-up reward mixes into the credits checked.
             UserModel.Instance.UserProfileVo.PlayerLevel = 30;
             return GameBoot.OpenLevel<T>(slotId, level, payTable, lines, width, height);
-        }
-
-        /// <summary>Presses spin as the spin button does and runs until the spin has ended (win shown); returns the credits before the spin.</summary>
-        static long Spin(LevelEngine engine, float seconds = 15f)
-        {
-            long before = ProfileHelper.GetSoftCurrency();
-            bool ended = false;
-            Action end = () => ended = true;
-            engine.OnSpinEnd.AddListener(end);
-            engine.SpinButtonClick();
-            Until(() => ended, seconds, "spin end");
-            engine.OnSpinEnd.RemoveListener(end);
-            // A level-up on the way is taken as the player does.
-            if (GameBoot.RunUntil(() => GameBoot.IsShown<LevelUpPopupView>(), 0.5f))
-            {
-                GameBoot.Click("CloseButton");
-                Assert.True(GameBoot.RunUntil(() => !GameBoot.IsShown<LevelUpPopupView>(), 3f));
-            }
-            return before;
-        }
-
-        /// <summary>Runs frames until CONDITION holds; fails naming WHAT and the popups open.</summary>
-        static void Until(Func<bool> condition, float seconds, string what)
-        {
-            if (!GameBoot.RunUntil(condition, seconds))
-                Assert.Fail(what + " win " + LevelEngine.Instance.TotalWin + " x" + LevelEngine.Instance.TotalWinMultiplier + " bet " + LevelEngine.Instance.Bet + "; popups: " + string.Join(",", ScreenHolder.Instance._openedPopups.Select(p => p.Screen == null ? "?" : p.Screen.name)));
-        }
-
-        /// <summary>A second press collects a pending win, as the player does.</summary>
-        static void Collect(LevelEngine engine)
-        {
-            if (engine.IsBusy()) engine.SpinButtonClick();
-            Assert.True(GameBoot.RunUntil(() => !engine.IsBusy(), 5f));
-            GameHost.Program.Wait(1f);
-        }
-
-        /// <summary>Waits until a window has locked the button NAME and then freed it, then presses it as the host does.</summary>
-        static void Press(string name, float seconds = 6f, Component root = null)
-        {
-            var button = Assert.Single((root ?? LevelEngine.Instance).GetComponentsInChildren<Button>(true), b => b.name == name);
-            Until(() => !button.IsInteractable() || !button.gameObject.activeInHierarchy, seconds, name + " locked");
-            Until(() => button.IsInteractable() && button.gameObject.activeInHierarchy, seconds, name + " free");
-            GameBoot.Click(name);
         }
 
         [Fact]

@@ -11,12 +11,15 @@ using Assets.Main.src.app.screens.slotGamesScroller;
 using Assets.Main.src.game;
 using Assets.Main.src.game.common;
 using Assets.Main.src.app.model.user;
+using Assets.Main.src.app.model;
 using Assets.External_Assets.Utils.time.timeManager;
 using Assets.Main.src.app.screens.cityBuilder.custom;
 using Assets.Main.src.app.screens.cityBuilder.storage;
 using Assets.External_Assets.Utils.storage;
 using GameHost;
 using UnityEngine;
+using UnityEngine.UI;
+using Assets.Main.src.app.screens.levleUpPopup;
 
 namespace Tests
 {
@@ -173,6 +176,49 @@ namespace Tests
             if (!RunUntil(() => IsShown<LevelScreenView>(), 5f)) throw new Exception("the level did not open:\n" + Program.Screen());
             Program.Wait(0.5f);
             return LevelScreenView.Instance.CurrentLevelEngine;
+        }
+
+        /// <summary>Presses spin as the spin button does and runs until the spin has ended (win shown); returns the credits before the spin.</summary>
+        public static long Spin(LevelEngine engine, float seconds = 15f)
+        {
+            long before = ProfileHelper.GetSoftCurrency();
+            bool ended = false;
+            Action end = () => ended = true;
+            engine.OnSpinEnd.AddListener(end);
+            engine.SpinButtonClick();
+            Until(() => ended, seconds, "spin end");
+            engine.OnSpinEnd.RemoveListener(end);
+            // A level-up on the way is taken as the player does.
+            if (RunUntil(() => IsShown<LevelUpPopupView>(), 0.5f))
+            {
+                Click("CloseButton");
+                Xunit.Assert.True(RunUntil(() => !IsShown<LevelUpPopupView>(), 3f));
+            }
+            return before;
+        }
+
+        /// <summary>Runs frames until CONDITION holds; fails naming WHAT and the popups open.</summary>
+        public static void Until(Func<bool> condition, float seconds, string what)
+        {
+            if (!RunUntil(condition, seconds))
+                Xunit.Assert.Fail(what + " win " + LevelEngine.Instance.TotalWin + " x" + LevelEngine.Instance.TotalWinMultiplier + " bet " + LevelEngine.Instance.Bet + "; popups: " + string.Join(",", ScreenHolder.Instance._openedPopups.Select(p => p.Screen == null ? "?" : p.Screen.name)));
+        }
+
+        /// <summary>A second press collects a pending win, as the player does.</summary>
+        public static void Collect(LevelEngine engine)
+        {
+            if (engine.IsBusy()) engine.SpinButtonClick();
+            Xunit.Assert.True(RunUntil(() => !engine.IsBusy(), 5f));
+            GameHost.Program.Wait(1f);
+        }
+
+        /// <summary>Waits until a window has locked the button NAME and then freed it, then presses it as the host does.</summary>
+        public static void Press(string name, float seconds = 6f, Component root = null)
+        {
+            var button = Xunit.Assert.Single((root ?? LevelEngine.Instance).GetComponentsInChildren<Button>(true), b => b.name == name);
+            Until(() => !button.IsInteractable() || !button.gameObject.activeInHierarchy, seconds, name + " locked");
+            Until(() => button.IsInteractable() && button.gameObject.activeInHierarchy, seconds, name + " free");
+            Click(name);
         }
 
         /// <summary>Runs frames of 1/30 s until CONDITION holds or SECONDS of game time pass.</summary>
