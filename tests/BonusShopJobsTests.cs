@@ -275,7 +275,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void WelcomeBonusIsCountedAsFreeCreditWhenCollected()
+		public void WelcomeBonusIsPaidAndCountedAsFreeCreditWhenCollected()
 		{
 			// A returning player whose hourly wheel is not ready gets the welcome bonus at the start.
 			GameBoot.StartReturningPlayer();
@@ -286,9 +286,8 @@ namespace Tests
 			Program.Wait(0.5f);
 			Assert.False(GameBoot.IsShown<WelcomeBonusPopupView>());
 			Assert.Equal(1, Profile.WelcomeBonusCollected);
-			// As its comment says, the popup only tracks the amount as free credit; the balance stays.
 			Assert.Equal(free + AllDefinitions.Onboarding.WELCOME_BONUS, Profile.PlayerRideVO.CreditFree);
-			Assert.Equal(credits, ProfileHelper.GetSoftCurrency());
+			Assert.Equal(credits + AllDefinitions.Onboarding.WELCOME_BONUS, ProfileHelper.GetSoftCurrency());
 		}
 
 		[Fact]

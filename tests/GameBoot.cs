@@ -64,6 +64,14 @@ namespace Tests
             firstSession?.Invoke(profile);
             profile.Save();
             Program.Wait(2f);
+            Restart();
+        }
+
+        /// <summary>Starts the game again as a new process does, on a copy of the data folder, and goes on to the main menu
+        /// (an anonymous player below the Facebook skip level goes on as a guest).</summary>
+        public static void Restart()
+        {
+            var dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
             var again = NewDataDir();
             foreach (var file in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
             {
@@ -75,7 +83,6 @@ namespace Tests
             EngineLoop.Reset();
             ClearDeadStatics();
             Program.CreateScene();
-            // An anonymous player below the Facebook skip level goes on as a guest.
             if (!RunUntil(() => Program.FindActive("GuestButton") != null, 20f)) throw new Exception("no login screen:\n" + Program.Screen());
             Click("GuestButton");
             if (!RunUntil(() => IsShown<MainMenuScreenView>(), 60f)) throw new Exception("the main menu was not reached:\n" + Program.Screen());

@@ -294,8 +294,19 @@ namespace Tests
 			Send("codes");
 			GameBoot.Click("_PrefabButton(Clone)");
 			Assert.Equal("setlevel", GameHost.Program.FindActive("Inputfield").GetComponent<InputField>().text);
-			GameBoot.RunUntil(() => false, 2f);
-			Assert.Contains("\"PlayerLevel\":12", PlayerPrefs.GetString("UserProfileVo"));
+		}
+
+		[Fact]
+		public void ServiceKey_ALevelSetByTheCheatIsKeptAfterARestart()
+		{
+			GameBoot.StartToMainMenu();
+			OpenServiceKey();
+			// The profile's earlier changes are saved first: the level is the only change left.
+			GameHost.Program.Wait(2f);
+			Send("setlevel 7");
+			GameHost.Program.Wait(2f);
+			GameBoot.Restart();
+			Assert.Equal(7, UserModel.Instance.UserProfileVo.PlayerLevel);
 		}
 
 		[Fact]

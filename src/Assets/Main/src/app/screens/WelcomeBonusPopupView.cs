@@ -43,7 +43,8 @@ namespace Assets.Main.src.app.screens
 			UserModel.Instance.UserProfileVo.Save();
 			SoundManager.PlaySFX(SoundModel.Instance.CommonSounds.ButtonClick);
 			AnalyticsWrapper.TrackButtonClick(GetType().Name + "/" + System.Reflection.MethodBase.GetCurrentMethod().Name);
-			// Only the free-credit tracking call uses the amount; no currency is added here.
+			// The bonus flies from the win text to the top bar's coin and is added there.
+			EffectHelper.Instance.AddSoftCurrencyAnimated(m_WinCredits, _WinText.transform.position, ListaTopScript.Instace.GetCoinPosition());
 			BrainScript.Instance.TrackFreeAddCredit(m_WinCredits);
 			ScreenHolder.Instance.CloseLastPopup();
 		}

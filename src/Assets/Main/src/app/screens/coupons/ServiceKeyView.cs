@@ -44,6 +44,7 @@ namespace Assets.Main.src.app.screens.coupons
 
                 UserModel.Instance.UserProfileVo.PlayerLevel = value;
                 LocalStorage.Save(value, AllDefinitions.FACEBOOK_LOGIN_SKIP_LEVEL_ID);
+                UserModel.Instance.UserProfileVo.Save();
                 UserModel.Instance.SaveUserProfile();
                 AnalyticsWrapper.TrackTester();
                 MessageText.text = string.Format("<color=#FF0000FF> Set Level {0}</color>", value);
@@ -133,6 +134,7 @@ namespace Assets.Main.src.app.screens.coupons
                         0,
                         0,
                         UserModel.Instance.UserProfileVo.ImpressionBuySomethingCounter));
+                UserModel.Instance.UserProfileVo.Save();
                 UserModel.Instance.SaveUserProfile();
                 MessageText.text = "<color=#FF0000FF>No Ads Activated:</color>";
             };
@@ -329,6 +331,7 @@ namespace Assets.Main.src.app.screens.coupons
                                 0,
                                 0,
                                 UserModel.Instance.UserProfileVo.ImpressionBuySomethingCounter));
+                        UserModel.Instance.UserProfileVo.Save();
                         UserModel.Instance.SaveUserProfile();
                     }
 
@@ -337,6 +340,7 @@ namespace Assets.Main.src.app.screens.coupons
                         var levelValue = int.Parse(item.value);
 
                         UserModel.Instance.UserProfileVo.PlayerLevel = levelValue;
+                        UserModel.Instance.UserProfileVo.Save();
                         UserModel.Instance.SaveUserProfile();
                     }
 
