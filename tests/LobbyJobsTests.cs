@@ -115,14 +115,14 @@ namespace Tests
         public void OfflineForTenSecondsBlocksTheGameUntilTheNetworkComesBack()
         {
             GameBoot.StartToMainMenu();
-            Application.internetReachability = NetworkReachability.NotReachable;
+            Program.Run("net off");
             Assert.True(GameBoot.RunUntil(() => !InternetChecker.Instance.IsInternetAvailable, 2.5f));
             Program.Wait(8f);
             Assert.False(GameBoot.IsShown<AllwaysOnlinePopupView>());
             Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<AllwaysOnlinePopupView>(), 5f));
             GameBoot.Click("TryAgainButton");
 
-            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            Program.Run("net on");
             Assert.True(GameBoot.RunUntil(() => !GameBoot.IsShown<AllwaysOnlinePopupView>(), 3f));
             Assert.True(GameBoot.IsShown<MainMenuScreenView>());
         }
@@ -323,15 +323,14 @@ namespace Tests
         public void HoldingSpinPlaysOnUntilThePlayerPressesAgain()
         {
             var engine = OpenSizzling();
-            var button = engine.ListaBot.SpinButtonScript.GetComponent<SaveMouseDown>();
             var coins = ProfileHelper.GetSoftCurrency();
             LevelEngineBoss.Instance.WinPrototype = Lose;
-            EngineLoop.RunInput(() => button.HOLD.Dispatch());
+            Assert.StartsWith("held", Program.Run("hold ListaBot(Clone)/SpinButtonScript/SpinButton 2"));
             Assert.True(engine.IsAutoSpin);
-            Program.Wait(7f);
+            Program.Wait(5f);
             var spins = ProfileHelper.GetSlotsStats("SlotDefSizzling").Spins;
             Assert.True(spins >= 2, "spins: " + spins);
-            EngineLoop.RunInput(() => button.DOWN.Dispatch());
+            GameBoot.Click("ListaBot(Clone)/SpinButtonScript");
             Assert.False(engine.IsAutoSpin);
             Program.Wait(4f);
             Assert.InRange(ProfileHelper.GetSlotsStats("SlotDefSizzling").Spins, spins, spins + 1);

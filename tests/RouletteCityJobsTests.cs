@@ -56,16 +56,10 @@ namespace Tests
             return RouletteEngine.Roulette;
         }
 
-        /// <summary>As BetOperations.Update does for a tap on the table (the stand-in has no pointer).</summary>
+        /// <summary>Taps the table's place that covers NUMBERS, as the host's click does.</summary>
         static void TapTable(RouletteEngine roulette, params int[] numbers)
         {
-            var place = roulette.betOperations.betPlaces.First(p => p.connections.SequenceEqual(numbers));
-            Input(() =>
-            {
-                if (roulette.chipsConfig.CheckMaxBetsShowDialog(place)) return;
-                roulette.betOperations.ShowSelectedNumbers(place);
-                roulette.betOperations.AddPlayerBet(place, roulette.chipsConfig.GetSelectedChip().value);
-            });
+            GameBoot.Click(roulette.betOperations.betPlaces.First(p => p.connections.SequenceEqual(numbers)).name);
         }
 
         [Fact]
@@ -102,20 +96,21 @@ namespace Tests
             GameBoot.StartToMainMenu();
             var roulette = OpenRoulette();
             var bets = roulette.betOperations;
-            TapTable(roulette, RouletteDefinitions.red.ToArray());
-            TapTable(roulette, RouletteDefinitions.black.ToArray());
-            long bet = bets.totalBet, before = ProfileHelper.GetSoftCurrency();
+            long chip = roulette.chipsConfig.GetSelectedChip().value, before = ProfileHelper.GetSoftCurrency();
+            GameBoot.Click("17");
+            GameBoot.Click("red");
+            Assert.Equal(2 * chip, bets.totalBet);
 
-            Tap(SpinButton);
-            Assert.Equal(before - bet, ProfileHelper.GetSoftCurrency());
+            GameBoot.Click("spinButtonSaveMouseDown");
+            Assert.Equal(before - 2 * chip, ProfileHelper.GetSoftCurrency());
             Assert.True(roulette.IsMouseEventsDisabled);
             Assert.True(GameBoot.RunUntil(() => !roulette.IsMouseEventsDisabled && bets.totalBet == 0, 30f), Program.Screen());
 
             int number = int.Parse(Program.FindActive("lastNumbers").GetComponentsInChildren<Text>().First(t => t.gameObject.activeSelf && t.name != "numberTemplate").text);
-            // Red and black each pay 1:1 with the stake back; zero loses both.
-            long win = number == 0 ? 0 : bet;
+            // A number pays 35:1 and red 1:1, each with its stake back.
+            long win = (number == 17 ? 36 * chip : 0) + (RouletteDefinitions.red.Contains(number) ? 2 * chip : 0);
             Program.Wait(2f);
-            Assert.Equal(before - bet + win, ProfileHelper.GetSoftCurrency());
+            Assert.Equal(before - 2 * chip + win, ProfileHelper.GetSoftCurrency());
             var saved = LocalStorage.Load<List<BetOperations.LocalStorageSaveBetsHistory>>("RouletteEngineLastBetsSaveId");
             Assert.Equal(new[] { 1, 1 }, saved.Select(s => s.lastbets.Count));
             Assert.True(Program.FindActive("lastBetButton").GetComponent<Button>().interactable);

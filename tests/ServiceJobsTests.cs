@@ -222,20 +222,23 @@ namespace Tests
 		{
 			// A returning player: on a first run the tutorial locks the back key.
 			GameBoot.StartReturningPlayer();
-			MethodInfo back = typeof(ScreenHolder).GetMethod("NavigationBackClicked", BindingFlags.Instance | BindingFlags.NonPublic);
 
 			// Back closes a popup first, then asks to leave the main menu.
 			ClickThrough("MenuButton", GameBoot.IsShown<OptionsPopupView>);
-			EngineLoop.RunInput(() => back.Invoke(ScreenHolder.Instance, null));
+			GameHost.Program.Run("key escape");
 			Assert.True(GameBoot.RunUntil(() => !GameBoot.IsShown<OptionsPopupView>(), 1f));
-			EngineLoop.RunInput(() => back.Invoke(ScreenHolder.Instance, null));
+			GameHost.Program.Run("key escape");
 			Assert.True(GameBoot.RunUntil(GameBoot.IsShown<ExitGamePopupView>, 2f));
 
 			GameBoot.Click("NoButton");
 			Assert.True(GameBoot.RunUntil(() => !GameBoot.IsShown<ExitGamePopupView>(), 1f));
-			EngineLoop.RunInput(() => back.Invoke(ScreenHolder.Instance, null));
+			GameHost.Program.Run("key escape");
 			Assert.True(GameBoot.RunUntil(GameBoot.IsShown<ExitGamePopupView>, 2f));
-			Assert.Contains("[Application] Quit", GameBoot.Capture(() => GameBoot.Click("YesButton")));
+			// Yes ends the host after that frame: the next command is not read.
+			Console.SetIn(new StringReader("click YesButton\nscreen\n"));
+			string output = GameBoot.Capture(() => Assert.Equal(0, GameHost.Program.ReadCommands()));
+			Assert.Contains("[Application] Quit", output);
+			Assert.DoesNotContain("CanvasMain", output);
 		}
 
 		static ServiceKeyView OpenServiceKey()

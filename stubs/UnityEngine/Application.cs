@@ -30,7 +30,7 @@ namespace UnityEngine
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
         public static bool runInBackground { get; set; }
-        /// <summary>A connected device; a test may set NotReachable to take the network away.</summary>
+        /// <summary>A connected device; the host's `net off` (or a test) sets NotReachable to take the network away.</summary>
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         public static SystemLanguage systemLanguage
@@ -43,6 +43,9 @@ namespace UnityEngine
         }
 
         public static void OpenURL(string url) { Debug.Log("[Application] OpenURL " + url); }
-        public static void Quit() { Debug.Log("[Application] Quit"); }
+        /// <summary>Raised by Quit: the player ends after the frame (the host stops there).</summary>
+        public static event Action quitting;
+
+        public static void Quit() { Debug.Log("[Application] Quit"); quitting?.Invoke(); }
     }
 }

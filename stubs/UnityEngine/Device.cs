@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Screen/SleepTimeout/SystemInfo/Input/Touch/KeyCode): only what the game calls. A portrait phone screen that nobody touches.
+// Stand-in for the Unity engine (UnityEngine.Screen/SleepTimeout/SystemInfo/Input/Touch/KeyCode): only what the game calls. A portrait phone screen, touched only by the host's taps and keys (EngineLoop).
 using System;
 using System.IO;
 
@@ -55,13 +55,23 @@ namespace UnityEngine
 
     public static class Input
     {
+        // Set by the engine loop for the host's taps and keys; the "down" and "up" of a frame are cleared when it ends.
+        static Vector3 s_MousePosition;
+        static bool s_MouseDown, s_MouseUp;
+        static KeyCode s_KeyDown;
+
         public static int touchCount => 0;
-        public static Vector3 mousePosition => Vector3.zero;
+        public static Vector3 mousePosition => s_MousePosition;
 
         public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
-        public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
-        public static bool GetKeyDown(KeyCode key) => false;
+        public static bool GetMouseButtonDown(int button) => button == 0 && s_MouseDown;
+        public static bool GetMouseButtonUp(int button) => button == 0 && s_MouseUp;
+        public static bool GetKeyDown(KeyCode key) => key != KeyCode.None && key == s_KeyDown;
         public static float GetAxis(string axisName) => 0f;
+
+        internal static void Press(Vector3 screenPosition) { s_MousePosition = screenPosition; s_MouseDown = true; }
+        internal static void Release() { s_MouseUp = true; }
+        internal static void PressKey(KeyCode key) { s_KeyDown = key; }
+        internal static void EndFrame() { s_MouseDown = s_MouseUp = false; s_KeyDown = KeyCode.None; }
     }
 }

@@ -26,7 +26,7 @@ namespace UnityEngine
         public static IReadOnlyList<GameObject> Roots { get { return sceneObjects.Where(go => !go.destroyed && go.transform.parent == null).ToList(); } }
 
         /// <summary>Runs one frame of the given length: Time, queued tasks, Start, Update, coroutines,
-        /// LateUpdate, TweenUpdate, deferred destroys, FrameEnd. Inside it TaskScheduler.Current is the loop's scheduler.</summary>
+        /// LateUpdate, TweenUpdate, deferred destroys, FrameEnd; then the frame's input is over. Inside it TaskScheduler.Current is the loop's scheduler.</summary>
         public static void RunFrame(float seconds)
         {
             RunOnLoop(() =>
@@ -45,6 +45,7 @@ namespace UnityEngine
                 TweenUpdate?.Invoke();
                 RunDestroys();
                 FrameEnd?.Invoke();
+                Input.EndFrame();
             });
         }
 
@@ -64,16 +65,38 @@ namespace UnityEngine
             RunOnLoop(() => { try { input(); } catch (Exception ex) { Debug.LogException(ex); } });
         }
 
-        /// <summary>A tap on an object with a collider, as Unity sends it: OnMouseDown, then OnMouseUp, to its running behaviours.</summary>
+        /// <summary>A tap on an object with a collider, as a device gives it within one frame: the press, then the release.</summary>
         public static void SendMouseTap(GameObject go)
+        {
+            SendMouseDown(go);
+            SendMouseUp(go);
+        }
+
+        /// <summary>A press on an object with a collider: for the next frame the mouse goes down at the object's place on screen, and its running behaviours get OnMouseDown.</summary>
+        public static void SendMouseDown(GameObject go)
+        {
+            Input.Press(Camera.main.WorldToScreenPoint(go.transform.position));
+            SendMouse(go, "OnMouseDown");
+        }
+
+        /// <summary>The release of a press: for the next frame the mouse goes up, and the object's running behaviours get OnMouseUp.</summary>
+        public static void SendMouseUp(GameObject go)
+        {
+            Input.Release();
+            SendMouse(go, "OnMouseUp");
+        }
+
+        static void SendMouse(GameObject go, string message)
         {
             RunInput(() =>
             {
-                foreach (string message in new[] { "OnMouseDown", "OnMouseUp" })
-                    foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
-                        if (Runs(mb)) Messages.Send(mb, message);
+                foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+                    if (Runs(mb)) Messages.Send(mb, message);
             });
         }
+
+        /// <summary>A key (the Android back key is Escape) that is down for the next frame.</summary>
+        public static void SendKeyDown(KeyCode key) { Input.PressKey(key); }
 
         public static void SendApplicationFocus(bool hasFocus)
         {

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine (UnityEngine renderers, Camera, ParticleSystem, Animation, 2D colliders/physics): only what the game calls. Nothing is drawn or simulated.
+// Stand-in for the Unity engine (UnityEngine renderers, Camera, ParticleSystem, Animation, 2D colliders/physics): only what the game calls. Nothing is drawn or simulated; the 2D queries find the colliders where they stand.
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -140,14 +141,28 @@ namespace UnityEngine
         public float length { get; set; }
     }
 
+    // A collider without a shape of its own is a point at its offset.
     public class Collider2D : Behaviour
     {
         public Vector2 offset { get; set; }
+
+        internal Vector2 Centre => transform.TransformPoint(offset);
+
+        internal virtual Vector2 NearestPoint(Vector2 point) => Centre;
     }
 
+    // Its box is its size times the object's scale; rotation is not applied.
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size { get; set; } = Vector2.one;
+
+        internal override Vector2 NearestPoint(Vector2 point)
+        {
+            Vector2 centre = Centre;
+            Vector3 scale = transform.lossyScale;
+            float halfW = Math.Abs(size.x * scale.x) / 2f, halfH = Math.Abs(size.y * scale.y) / 2f;
+            return new Vector2(Mathf.Clamp(point.x, centre.x - halfW, centre.x + halfW), Mathf.Clamp(point.y, centre.y - halfH, centre.y + halfH));
+        }
     }
 
     public struct RaycastHit2D
@@ -156,28 +171,43 @@ namespace UnityEngine
         public Collider2D collider { get; set; }
     }
 
-    // No physics runs, so casts hit nothing.
+    // No physics runs: a query looks at the shapes of the active, enabled colliders where they stand now.
     public static class Physics2D
     {
-        public static RaycastHit2D[] CircleCastAll(Vector2 origin, float radius, Vector2 direction, float distance = float.PositiveInfinity) => new RaycastHit2D[0];
+        /// <summary>The colliders that the circle overlaps where it starts (the game casts with distance 0, so the circle is not swept),
+        /// each hit at the collider's point nearest the origin; nearest first, and of equally near ones the one drawn on top
+        /// (later in the hierarchy) first.</summary>
+        public static RaycastHit2D[] CircleCastAll(Vector2 origin, float radius, Vector2 direction, float distance = float.PositiveInfinity)
+        {
+            return EngineLoop.Roots.SelectMany(r => r.GetComponentsInChildren<Collider2D>(false))
+                .Select((c, order) => (collider: c, order, point: c.NearestPoint(origin)))
+                .Where(h => h.collider.isActiveAndEnabled && Vector2.Distance(h.point, origin) <= radius)
+                .OrderBy(h => Vector2.Distance(h.point, origin)).ThenByDescending(h => h.order)
+                .Select(h => new RaycastHit2D { point = h.point, collider = h.collider }).ToArray();
+        }
     }
 
-    // Maps screen points to the world as an orthographic camera does; it renders nothing.
+    // Maps between the screen and the world as an orthographic camera does, one world unit to a screen pixel, the
+    // screen's centre on the camera: the game's distances in the world are canvas units (BetOperations' tap radius,
+    // SaveMouseDown's drag limit), and the canvas's centre is the world's origin. It renders nothing.
     public class Camera : Behaviour
     {
         // The first camera on an active object.
         public static Camera main => FindObjectOfType<Camera>();
 
-        const float OrthographicSize = 5f;
         public RenderTexture targetTexture { get; set; }
 
         public void Render() { }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            float halfH = OrthographicSize, halfW = halfH * Screen.width / Screen.height;
-            var local = new Vector3((position.x / Screen.width * 2f - 1f) * halfW, (position.y / Screen.height * 2f - 1f) * halfH, position.z);
-            return transform.position + transform.rotation * local;
+            return transform.TransformPoint(new Vector3(position.x - Screen.width / 2f, position.y - Screen.height / 2f, position.z));
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 local = transform.InverseTransformPoint(position);
+            return new Vector3(local.x + Screen.width / 2f, local.y + Screen.height / 2f, local.z);
         }
     }
 }

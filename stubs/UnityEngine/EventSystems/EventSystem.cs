@@ -16,7 +16,7 @@ namespace UnityEngine.EventSystems
             if (current == this) current = null;
         }
 
-        // No pointer reaches the stand-in: the host presses buttons directly, so no pointer is over any object.
+        // The host presses buttons directly, not through the pointer, and its taps on colliders are on no UI object.
         public bool IsPointerOverGameObject() { return false; }
     }
 }

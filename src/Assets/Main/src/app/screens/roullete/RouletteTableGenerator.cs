@@ -45,23 +45,26 @@ namespace Assets.Main.src.app.screens.roullete
                 }
             }
 
-            Add(betOperations, RouletteDefinitions.firstLine, 12f, 0f);
-            Add(betOperations, RouletteDefinitions.secondLine, 12f, 1f);
-            Add(betOperations, RouletteDefinitions.thirdLine, 12f, 2f);
-            Add(betOperations, RouletteDefinitions.first12, 1.5f, -1.5f);
-            Add(betOperations, RouletteDefinitions.second12, 5.5f, -1.5f);
-            Add(betOperations, RouletteDefinitions.third12, 9.5f, -1.5f);
-            Add(betOperations, RouletteDefinitions.first18, 0.5f, -2.5f);
-            Add(betOperations, RouletteDefinitions.even, 2.5f, -2.5f);
-            Add(betOperations, RouletteDefinitions.red, 4.5f, -2.5f);
-            Add(betOperations, RouletteDefinitions.black, 6.5f, -2.5f);
-            Add(betOperations, RouletteDefinitions.odd, 8.5f, -2.5f);
-            Add(betOperations, RouletteDefinitions.second18, 10.5f, -2.5f);
+            Add(betOperations, RouletteDefinitions.firstLine, 12f, 0f, "column1");
+            Add(betOperations, RouletteDefinitions.secondLine, 12f, 1f, "column2");
+            Add(betOperations, RouletteDefinitions.thirdLine, 12f, 2f, "column3");
+            Add(betOperations, RouletteDefinitions.first12, 1.5f, -1.5f, "1st12");
+            Add(betOperations, RouletteDefinitions.second12, 5.5f, -1.5f, "2nd12");
+            Add(betOperations, RouletteDefinitions.third12, 9.5f, -1.5f, "3rd12");
+            Add(betOperations, RouletteDefinitions.first18, 0.5f, -2.5f, "1to18");
+            Add(betOperations, RouletteDefinitions.even, 2.5f, -2.5f, "even");
+            Add(betOperations, RouletteDefinitions.red, 4.5f, -2.5f, "red");
+            Add(betOperations, RouletteDefinitions.black, 6.5f, -2.5f, "black");
+            Add(betOperations, RouletteDefinitions.odd, 8.5f, -2.5f, "odd");
+            Add(betOperations, RouletteDefinitions.second18, 10.5f, -2.5f, "19to36");
         }
 
-        private void Add(BetOperations betOperations, List<int> connections, float column, float row)
+        /// <summary>
+        /// An inside bet is named by its numbers (e.g. 17, 17-18), an outside bet by its label.
+        /// </summary>
+        private void Add(BetOperations betOperations, List<int> connections, float column, float row, string label = null)
         {
-            string text = string.Join("-", connections);
+            string text = label ?? string.Join("-", connections);
             var place = Instantiate(betPlaceTemplate, betPlaceTemplate.transform.parent);
             place.name = text;
             place.transform.localPosition = new Vector3(column * cellSize.x, row * cellSize.y, 0f);
