@@ -18,7 +18,6 @@ using Assets.Main.src.game.engines.deepSea;
 using Assets.Main.src.game.engines.devil;
 using Assets.Main.src.game.engines.goldRoyal;
 using Assets.Main.src.game.engines.jewellery;
-using Assets.Main.src.game.engines.jokerPlus2;
 using Assets.Main.src.game.engines.jokerStrong;
 using Assets.Main.src.game.engines.megaJoker;
 using Assets.Main.src.game.engines.tigers;
@@ -40,19 +39,6 @@ namespace Tests
             // A player well into the game: a few spins do not level up, so no level-up reward mixes into the credits checked.
             UserModel.Instance.UserProfileVo.PlayerLevel = 30;
             return GameBoot.OpenLevel<T>(slotId, level, payTable, lines, width, height);
-        }
-
-        [Fact]
-        public void JokerPlus2SpinsToThePrototypeAndPays()
-        {
-            var engine = Open<JokerPlus2Engine>(SlotsFactory.SlotDefJokerPlus2, Prefabs.LevelJokerPlus2, Prefabs.PayTableJokerPlus2, ELinesDefinitions.Lines5, 3, 3);
-            // The middle row shows 5, joker, 5: a joker line of symbol 5 pays 6 times the bet.
-            LevelEngineBoss.Instance.WinPrototype = new WinPrototypeVo { IsWin = true, SymbolTypes = { 1, 5, 2, 3, 9, 4, 6, 5, 7 } };
-            long before = Spin(engine);
-            Assert.Equal(engine.Bet * 6, engine.TotalWin);
-            Assert.Equal(new[] { 5, 9, 5 }, new[] { engine.Valec1, engine.Valec2, engine.Valec3 }.Select(c => c._valecItems[2]._type));
-            Collect(engine);
-            Assert.Equal(before - engine.Bet + engine.Bet * 6, ProfileHelper.GetSoftCurrency());
         }
 
         [Fact]
@@ -180,9 +166,10 @@ namespace Tests
         [Fact]
         public void GoldRoyalJokerOnTheFirstReelHoldsTheSecondAndPaysTheJokerLine()
         {
-            var engine = Open<GoldRoyalEngine>(SlotsFactory.SlotDefGoldRoyal, Prefabs.LevelGoldRoyal, Prefabs.PayTableGoldRoyal, ELinesDefinitions.Lines5, 3, 3);
-            // The middle row shows joker, 7, 7: a joker line of symbol 7 pays 9 bets.
-            LevelEngineBoss.Instance.WinPrototype = new WinPrototypeVo { IsWin = true, SymbolTypes = { 1, 9, 2, 3, 7, 4, 6, 7, 5 } };
+            GameBoot.StartToMainMenu();
+            var engine = (GoldRoyalEngine)GameBoot.OpenFromTile(SlotsFactory.SlotDefGoldRoyal);
+            // The level's outcome of 9 bets: the bottom row shows joker, 7, 7, a joker line of symbol 7.
+            LevelEngineBoss.Instance.WinPrototype = ClassicSlotsTests.Shipped(Prefabs.LevelGoldRoyal, 9);
             var stops = new Dictionary<ValecScript, float>();
             foreach (var reel in new[] { engine.Valec1, engine.Valec2 })
                 reel.SignalRotationFinished.AddListener(r => stops[r] = Time.time);

@@ -190,28 +190,8 @@ namespace Tests
             Assert.Equal("1", ListaTopScript.Instace.LevelBarScrip.LevelText.text);
         }
 
-        // The tests give Sizzling outcomes and pays of their own, stored where WinPrototypes.InitWinData keeps the
-        // level's data (Resources Sizzling/SlotSettings, LoseData, WinData, PayTable).
-        // Reels are read column by column, three rows each; line 0 is the middle row.
-        static readonly WinPrototypeVo Lose = Prototype(0f, 1, 2, 3, 4, 5, 6, 1, 2, 3, 4, 5, 6, 1, 2, 3);
-        static readonly WinPrototypeVo ThreeSevens = Prototype(2f, 1, 7, 3, 4, 7, 6, 1, 7, 3, 4, 5, 6, 1, 2, 3);
-
-        static WinPrototypeVo Prototype(float multiplier, params int[] symbols)
-        {
-            return new WinPrototypeVo { IsWin = multiplier > 0, BetWinMultiplier = multiplier, SymbolTypes = symbols.ToList() };
-        }
-
-        static void GiveSizzlingData()
-        {
-            WinPrototypes.Instance.InitWinData("Levels/Sizzling");
-            var data = WinPrototypes.Instance.SlotsData["Levels/Sizzling"];
-            data.SlotStettings = JsonConvert.DeserializeObject<SlotSettings>("{'Size':{'x':5,'y':3},'LineDefinition':'Lines5','WantedMulitpliers':[2]}");
-            data.LosePrototypes = new List<WinPrototypeVo> { Lose };
-            data.WinPrototypes = new List<WinPrototypeVo> { ThreeSevens };
-            data.SymbolPayTables = JsonConvert.DeserializeObject<List<SymbolPayTable>>("[" + string.Join(",", Enumerable.Range(1, 7).Select(
-                t => "{'ItemType':" + t + ",'Type':'Classic','ClassicOccurances':[{'Count':3,'Win':2},{'Count':4,'Win':5},{'Count':5,'Win':20}]}"))
-                + ",{'ItemType':9,'Type':'Scatter','ClassicOccurances':[],'ScatterOccurances':[{'Count':3,'Win':2}]}]");
-        }
+        /// <summary>Sizzling's shipped outcome that pays MULTIPLIER bets (0: a loss).</summary>
+        static WinPrototypeVo Sizzling(float multiplier) { return ClassicSlotsTests.Shipped(Prefabs.LevelSizzling, multiplier); }
 
         static List<SlotGameItem> Tiles() { return GameBoot.Tiles(); }
 
@@ -221,7 +201,6 @@ namespace Tests
             GameBoot.StartToMainMenu();
             UserModel.Instance.UserProfileVo.PlayerLevel = 6;
             ProfileHelper.AddSoftCurrency(extraCredits);
-            GiveSizzlingData();
             EngineLoop.RunInput(() => Tiles().First(t => t._SlotId == "SlotDefSizzling")._PlayButton.CLICK.Dispatch());
             Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<LevelScreenView>(), 3f));
             Program.Wait(0.5f);
@@ -238,7 +217,8 @@ namespace Tests
         public void OpeningSizzlingFromTheLobbyShowsItsReelsAtTheLastBet()
         {
             var engine = OpenSizzling();
-            Assert.Equal(Lose.SymbolTypes, Shown(engine));
+            // The reels start on one of the level's losses.
+            Assert.Contains(WinPrototypes.Instance.SlotsData[Prefabs.LevelSizzling].LosePrototypes, loss => loss.SymbolTypes.SequenceEqual(Shown(engine)));
             Assert.Equal(1, ProfileHelper.GetSlotsStats("SlotDefSizzling").OpenGame);
             Assert.Equal(engine.Bet, GameModel.Instance._GameState.CurrentSelectedBet);
             Assert.Equal(StringHelper.FormatCurrency(engine.Bet), engine.ListaBot.BetText.text);
@@ -267,11 +247,11 @@ namespace Tests
             var piggy = PiggyBankHelper.GetCreditsInPiggy();
             var ended = 0;
             engine.OnSpinEnd.AddListener(() => ended++);
-            LevelEngineBoss.Instance.WinPrototype = Lose;
+            LevelEngineBoss.Instance.WinPrototype = Sizzling(0);
             Press(engine);
             Assert.Equal(coins - engine.Bet, ProfileHelper.GetSoftCurrency());
             Assert.True(GameBoot.RunUntil(() => ended == 1, 5f));
-            Assert.Equal(Lose.SymbolTypes, Shown(engine));
+            Assert.Equal(Sizzling(0).SymbolTypes, Shown(engine));
             Assert.True(UserModel.Instance.UserProfileVo.ExperienceTotal > experience);
             Assert.True(PiggyBankHelper.GetCreditsInPiggy() > piggy);
             Assert.Equal(1, ProfileHelper.GetSlotsStats("SlotDefSizzling").Spins);
@@ -285,20 +265,21 @@ namespace Tests
             var coins = ProfileHelper.GetSoftCurrency();
             var ended = 0;
             engine.OnSpinEnd.AddListener(() => ended++);
-            LevelEngineBoss.Instance.WinPrototype = ThreeSevens;
+            // The level's outcome of 4 bets: three cherries on the middle row (line 0).
+            LevelEngineBoss.Instance.WinPrototype = Sizzling(4);
             Press(engine);
             Assert.True(GameBoot.RunUntil(() => ended == 1, 6f));
             var line = Assert.Single(engine._vyherneKombinacie);
             Assert.Equal(0, line._lineNumber);
-            Assert.Equal(SizzlingSymbols.Sedma, line._symbolType);
+            Assert.Equal(SizzlingSymbols.Ceresna, line._symbolType);
             Assert.Equal(new[] { new Vector2Int(0, 1), new Vector2Int(1, 1), new Vector2Int(2, 1) }, line._winningPositions);
-            Assert.Equal(2 * engine.Bet, engine.TotalWin);
-            Assert.Equal(2 * engine.Bet, engine.CurrentWin);
+            Assert.Equal(4 * engine.Bet, engine.TotalWin);
+            Assert.Equal(4 * engine.Bet, engine.CurrentWin);
             Assert.Equal(coins - engine.Bet, ProfileHelper.GetSoftCurrency());
 
             Press(engine);
             Program.Wait(1.5f);
-            Assert.Equal(coins + engine.Bet, ProfileHelper.GetSoftCurrency());
+            Assert.Equal(coins + 3 * engine.Bet, ProfileHelper.GetSoftCurrency());
             Assert.Equal(0, engine.CurrentWin);
             Assert.False(engine.IsBusy());
         }
@@ -310,13 +291,14 @@ namespace Tests
             var data = WinPrototypes.Instance.SlotsData["Levels/Sizzling"];
             var wins = new List<WinLineVo>();
             WinCounter.Init(data.SlotStettings.Size);
-            WinCounter.CalculateWin(Prototype(0f, 9, 7, 1, 2, 7, 9, 1, 7, 3, 9, 7, 6, 1, 2, 3), LevelEngine.Instance.Lines, data.SymbolPayTables, wins);
+            // Reels read column by column, three rows each: three scatters (9) and four sevens on the middle row.
+            WinCounter.CalculateWin(new WinPrototypeVo { SymbolTypes = { 9, 7, 1, 2, 7, 9, 1, 7, 3, 9, 7, 6, 1, 2, 3 } }, LevelEngine.Instance.Lines, data.SymbolPayTables, wins);
             Assert.Equal(2, wins.Count);
             Assert.Equal(new[] { -1, 0 }, wins.Select(w => w._lineNumber));
             Assert.Equal(new[] { new Vector2Int(0, 0), new Vector2Int(1, 2), new Vector2Int(3, 0) }, wins[0]._winningPositions);
             Assert.Equal(2f, wins[0]._betWinMultiplier);
             Assert.Equal(4, wins[1]._winningPositions.Count);
-            Assert.Equal(5f, wins[1]._betWinMultiplier);
+            Assert.Equal(200f, wins[1]._betWinMultiplier);
         }
 
         [Fact]
@@ -325,7 +307,7 @@ namespace Tests
             var engine = OpenSizzling();
             var button = engine.ListaBot.SpinButtonScript.GetComponent<SaveMouseDown>();
             var coins = ProfileHelper.GetSoftCurrency();
-            LevelEngineBoss.Instance.WinPrototype = Lose;
+            LevelEngineBoss.Instance.WinPrototype = Sizzling(0);
             EngineLoop.RunInput(() => button.HOLD.Dispatch());
             Assert.True(engine.IsAutoSpin);
             Program.Wait(7f);
@@ -343,7 +325,7 @@ namespace Tests
         {
             var engine = OpenSizzling();
             ProfileHelper.SetSoftCurrency(2 * engine.Bet + 1);
-            LevelEngineBoss.Instance.WinPrototype = Lose;
+            LevelEngineBoss.Instance.WinPrototype = Sizzling(0);
             EngineLoop.RunInput(() => engine.StartAutoSpin());
             Assert.True(GameBoot.RunUntil(() => !engine.IsAutoSpin, 12f));
             Assert.Equal(2, ProfileHelper.GetSlotsStats("SlotDefSizzling").Spins);

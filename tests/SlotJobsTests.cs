@@ -38,34 +38,17 @@ namespace Tests
     {
         public void Dispose() { EngineLoop.Reset(); }
 
-        // The tests set outcomes of their own on what InitWinData loads, with the pay table that PayTableSizzling
-        // shows (cherries from 2; scatter 9 anywhere), as the level's PayTable data has it.
-        const string SizzlingPays = "[" +
-            "{ItemType:3,Type:1,ClassicOccurances:[{Count:2,Win:1},{Count:3,Win:4},{Count:4,Win:10},{Count:5,Win:40}]}," +
-            "{ItemType:1,Type:1,ClassicOccurances:[{Count:3,Win:4},{Count:4,Win:10},{Count:5,Win:40}]}," +
-            "{ItemType:2,Type:1,ClassicOccurances:[{Count:3,Win:4},{Count:4,Win:10},{Count:5,Win:40}]}," +
-            "{ItemType:6,Type:1,ClassicOccurances:[{Count:3,Win:4},{Count:4,Win:10},{Count:5,Win:40}]}," +
-            "{ItemType:4,Type:1,ClassicOccurances:[{Count:3,Win:10},{Count:4,Win:40},{Count:5,Win:100}]}," +
-            "{ItemType:5,Type:1,ClassicOccurances:[{Count:3,Win:10},{Count:4,Win:40},{Count:5,Win:100}]}," +
-            "{ItemType:7,Type:1,ClassicOccurances:[{Count:3,Win:20},{Count:4,Win:200},{Count:5,Win:1000}]}," +
-            "{ItemType:9,Type:2,ClassicOccurances:[],ScatterOccurances:[{Count:3,Win:2},{Count:4,Win:10},{Count:5,Win:50}]}]";
-
         /// <summary>Reels read column by column, three symbols each; the middle row is line 0.</summary>
         static WinPrototypeVo Reels(params int[] symbols) { return new WinPrototypeVo { SymbolTypes = symbols.ToList() }; }
 
-        static readonly WinPrototypeVo Loss = Reels(1, 2, 3, 4, 5, 6, 7, 1, 2, 3, 4, 5, 6, 7, 1);
+        /// <summary>Sizzling's shipped outcome that pays MULTIPLIER bets (0: a loss).</summary>
+        static WinPrototypeVo Sizzling(float multiplier) { return ClassicSlotsTests.Shipped(Prefabs.LevelSizzling, multiplier); }
 
         /// <summary>Starts the game and opens Sizzling from the lobby's catalogue as SlotGameItem.OpenSlot does.</summary>
         static SizzlingEngine OpenSizzling(bool start = true)
         {
             if (start) GameBoot.StartToMainMenu();
             ProfileHelper.LastLevelUpInfo = new LevelUpVo(); // a session's level-up state, as a new process has it
-            WinPrototypes.Instance.InitWinData("Levels/Sizzling");
-            var data = WinPrototypes.Instance.SlotsData["Levels/Sizzling"];
-            data.SlotStettings.Size = new Vector2IntSer { x = 5, y = 3 };
-            data.SlotStettings.LineDefinition = ELinesDefinitions.Lines5;
-            data.LosePrototypes = new List<WinPrototypeVo> { Loss };
-            data.SymbolPayTables = JsonConvert.DeserializeObject<List<SymbolPayTable>>(SizzlingPays);
             EngineLoop.RunInput(() => SlotGameItem.OpenSlot("SlotDefSizzling"));
             Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<LevelScreenView>(), 5f));
             return Assert.IsType<SizzlingEngine>(LevelScreenView.Instance.CurrentLevelEngine);
@@ -97,16 +80,14 @@ namespace Tests
             Assert.False(engine.IsBusy());
         }
 
-        static readonly WinPrototypeVo FourPlums = Reels(1, 6, 2, 3, 6, 4, 5, 6, 1, 2, 6, 3, 4, 1, 5);   // line 0: 10 x bet
-        static readonly WinPrototypeVo TwoCherries = Reels(1, 3, 2, 4, 3, 5, 6, 1, 2, 4, 2, 5, 6, 7, 1); // line 0: 1 x bet
-
         [Fact]
         public void Multiplay81PaysEveryWayAcrossTheFourReelsWithJokersDoubling()
         {
-            var engine = Open<Multiplay81Engine>(SlotsFactory.SlotDefMultiplay, Prefabs.LevelMultiplay81, Prefabs.PayTableMultiplay81, ELinesDefinitions.Lines81, 4, 3);
+            GameBoot.StartToMainMenu();
+            var engine = GameBoot.OpenFromTile(SlotsFactory.SlotDefMultiplay);
             long credits = ProfileHelper.GetSoftCurrency();
-            // Cherries on reels 1 to 3 and a joker on reel 4: one way of four, 2 x bet, doubled by the joker.
-            Spin(engine, Reels(1, 2, 3, 1, 4, 5, 6, 1, 7, 8, 3, 4));
+            // The level's outcome of 4 bets: grapes on reels 1 and 3 and a joker on reel 2, one way of three: 2 x bet, doubled by the joker.
+            Spin(engine, ClassicSlotsTests.Shipped(Prefabs.LevelMultiplay81, 4));
             Assert.Equal(4f, engine.TotalWinMultiplier);
             Collect(engine);
             Assert.Equal(credits - engine.Bet + engine.Bet * 4, ProfileHelper.GetSoftCurrency());
@@ -115,19 +96,15 @@ namespace Tests
         [Fact]
         public void ChipRunnerChipsOnTheMiddleLineStartTheWheelWhosePrizeIsAddedToTheWin()
         {
-            var engine = Open<ChipRunnerEngine>(SlotsFactory.SlotDefChipRunner, Prefabs.LevelChipRunner, Prefabs.PayTableChipRunner, ELinesDefinitions.Lines5, 3, 3);
+            GameBoot.StartToMainMenu();
+            var engine = (ChipRunnerEngine)GameBoot.OpenFromTile(SlotsFactory.SlotDefChipRunner);
             long credits = ProfileHelper.GetSoftCurrency();
-            // Three chips on the middle line pay 2 x bet and start the feature wheel.
-            Spin(engine, Reels(1, 8, 2, 3, 8, 4, 5, 8, 6), 4f);
+            // The game's debug switch asks the level's data for its feature outcome: three chips on the middle line pay 2 x bet and start the wheel.
+            EngineLoop.RunInput(LevelEngineBoss.Instance.ZadelFeatureHru);
+            Program.Wait(4f);
             Assert.Equal(2f, engine.TotalWinMultiplier);
-            // The wheel comes up over the level and hides the bottom bar.
-            Assert.True(GameBoot.RunUntil(() => !engine.ListaBot.gameObject.activeSelf, 8f));
-            Assert.True(GameBoot.RunUntil(() => engine.ChipRunnerFeatureGameScript.SpinButton.IsInteractable(), 3f));
-            GameBoot.Click("ChipRunnerFeatureGameScript/SpinButton");
-            Program.Wait(9.5f); // the wheel turns for up to 6.4 s, then counts its prize up
-            Assert.True(engine.ChipRunnerFeatureGameScript.ClaimButton.IsInteractable());
-            GameBoot.Click("ChipRunnerFeatureGameScript/ClaimButton");
-            Assert.True(GameBoot.RunUntil(() => !engine.ChipRunnerFeatureGameScript.gameObject.activeSelf, 3f));
+            Assert.All(engine.Cylinders(), reel => Assert.Contains(reel._valecItems[2]._type, new[] { 8, 9 }));
+            ClassicSlotsTests.PlayTheWheel(engine);
             long prize = engine.CurrentWin - engine.Bet * 2;
             Assert.Contains(prize / engine.Bet, new long[] { 5, 10, 15, 20, 30, 40 });
             Collect(engine);
@@ -203,35 +180,12 @@ namespace Tests
         }
 
         [Fact]
-        public void SizzlingSpinsOnTheDataItsLevelLoadsAndPaysItsLines()
-        {
-            GameBoot.StartToMainMenu();
-            EngineLoop.RunInput(() => SlotGameItem.OpenSlot("SlotDefSizzling"));
-            Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<LevelScreenView>(), 5f));
-            var engine = Assert.IsType<SizzlingEngine>(LevelScreenView.Instance.CurrentLevelEngine);
-            // Opening the level read Resources Sizzling/SlotSettings, WinData, LoseData and PayTable.
-            var data = WinPrototypes.Instance.SlotsData["Levels/Sizzling"];
-            Assert.Equal(ELinesDefinitions.Lines5, data.SlotStettings.LineDefinition);
-            long credits = ProfileHelper.GetSoftCurrency();
-            long experience = UserModel.Instance.UserProfileVo.ExperienceTotal;
-
-            // Three cherries on the middle row: 4 times the bet.
-            Spin(engine, data.WinPrototypes[0]);
-            Assert.Equal(new[] { 3, 3, 3, 2, 6 }, engine.Cylinders().Select(c => c._valecItems[2]._type));
-            Assert.Equal(engine.Bet * 4, engine.TotalWin);
-            Assert.True(UserModel.Instance.UserProfileVo.ExperienceTotal > experience);
-            Collect(engine);
-            Assert.Equal(credits - engine.Bet + engine.Bet * 4, ProfileHelper.GetSoftCurrency());
-            Assert.Equal(1, ProfileHelper.GetSlotsStats("SlotDefSizzling").Spins);
-        }
-
-        [Fact]
         public void BigWinPopupDoubledByAVideoPaysTheRoundedDoubleOnCollect()
         {
             var engine = OpenSizzling();
             UserModel.Instance.UserProfileVo.PlayerLevel = 2; // videos are offered above level 1
             long credits = ProfileHelper.GetSoftCurrency();
-            Spin(engine, FourPlums, 1.8f);
+            Spin(engine, Sizzling(10), 1.8f);
             Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<BigWinPopupView>(), 3f));
             Assert.True(GameBoot.RunUntil(() => Program.FindActive("DoubleButton") != null, 10f));
             // 10 x 50 = 500, doubled by 1.2 and kept to two significant digits.
@@ -254,8 +208,8 @@ namespace Tests
 
             var engine = OpenSizzling();
             long credits = ProfileHelper.GetSoftCurrency();
-            // Four sevens: 200 x bet, the huge-win popup; at level 1 it offers only Collect.
-            Spin(engine, Reels(1, 7, 2, 3, 7, 4, 5, 7, 6, 1, 7, 2, 3, 4, 5), 1.8f);
+            // 200 x bet, the huge-win popup; at level 1 it offers only Collect.
+            Spin(engine, Sizzling(200), 1.8f);
             Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<HugeWinPopupView>(), 3f));
             Assert.True(GameBoot.RunUntil(() => Program.FindActive("CollectButton") != null, 12f));
             Assert.Null(Program.FindActive("DoubleButton"));
@@ -270,7 +224,7 @@ namespace Tests
         {
             var engine = OpenSizzling();
             long credits = ProfileHelper.GetSoftCurrency();
-            Spin(engine, TwoCherries, 4f);
+            Spin(engine, Sizzling(1), 4f);
             Assert.Equal(50, engine.CurrentWin);
             GameBoot.Click("RiskButton/RiskButton");
             Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<DoubleWinCardsPopup>(), 2f));
@@ -293,7 +247,7 @@ namespace Tests
         {
             var engine = OpenSizzling();
             long credits = ProfileHelper.GetSoftCurrency();
-            Spin(engine, TwoCherries, 4f);
+            Spin(engine, Sizzling(1), 4f);
             GameBoot.Click("RiskButton/RiskButton");
             Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<DoubleWinCardsPopup>(), 2f));
             var popup = ScreenHolder.Instance.GetScreenById<DoubleWinCardsPopup>().Screen as DoubleWinCardsPopup;
@@ -317,11 +271,11 @@ namespace Tests
             var engine = OpenSizzling();
             ProfileHelper.FreeSpinsAdd("SlotDefSizzling", 2, 50, true);
             long credits = ProfileHelper.GetSoftCurrency();
-            Spin(engine, TwoCherries, 4f);
+            Spin(engine, Sizzling(1), 4f);
             Assert.Equal(1, ProfileHelper.GetSlotsStats("SlotDefSizzling").FreeSpins);
             Collect(engine);
             Assert.Equal(credits + 50, ProfileHelper.GetSoftCurrency());
-            Spin(engine, Loss);
+            Spin(engine, Sizzling(0));
             Assert.False(ProfileHelper.FreeSpinsHasAny("SlotDefSizzling"));
             Assert.Equal(credits + 50, ProfileHelper.GetSoftCurrency());
             Assert.Equal(50, ProfileHelper.FreeSpinsGetTotalWin("SlotDefSizzling"));
@@ -373,7 +327,7 @@ namespace Tests
             var profile = UserModel.Instance.UserProfileVo;
             profile.ExperienceCurrentLevel = ProfileHelper.GetExperienceNeedForNextLevel(1) - 1;
             long credits = ProfileHelper.GetSoftCurrency();
-            Spin(engine, Loss);
+            Spin(engine, Sizzling(0));
             Assert.Equal(2, profile.PlayerLevel);
             long reward = ProfileHelper.LastLevelUpInfo.LevelUpReward;
             Assert.True(reward > 0);
@@ -390,7 +344,7 @@ namespace Tests
             var engine = OpenSizzling();
             UserModel.Instance.UserProfileVo.ExperienceCurrentLevel = ProfileHelper.GetExperienceNeedForNextLevel(1) - 1;
             long credits = ProfileHelper.GetSoftCurrency();
-            Spin(engine, Loss);
+            Spin(engine, Sizzling(0));
             long reward = ProfileHelper.LastLevelUpInfo.LevelUpReward;
             Assert.True(GameBoot.RunUntil(() => Program.FindActive("DoubleButton") != null, 2f));
             GameBoot.Click("DoubleButton");
@@ -403,12 +357,12 @@ namespace Tests
         public void RateUsComesAfterAWinOnceFourMinutesHavePassedAndRatingIsCounted()
         {
             var engine = OpenSizzling();
-            Spin(engine, TwoCherries, 4f);
+            Spin(engine, Sizzling(1), 4f);
             Collect(engine);
             Assert.False(GameBoot.IsShown<RateUsPopupView>());
             for (int i = 0; i < 25; i++) EngineLoop.RunFrame(10f);
 
-            Spin(engine, TwoCherries, 4f);
+            Spin(engine, Sizzling(1), 4f);
             Collect(engine);
             Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<RateUsPopupView>(), 2f));
             var output = GameBoot.Capture(() => GameBoot.Click("RateButton"));
