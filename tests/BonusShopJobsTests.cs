@@ -442,37 +442,9 @@ namespace Tests
 		}
 
 		[Fact]
-		public void LiveOpsChoosesNoEventAndItsRoulettePopupOpensTheEventTable()
-		{
-			GameBoot.StartReturningPlayer(profile => profile.PlayerLevel = 20);
-			Assert.NotNull(LiveOpsController.Instance);
-			// The event choice is empty in this version: no event, no start popup for the offers to show.
-			LiveOpsController.Instance.NextDebugEvent();
-			Assert.Null(GameModel.Instance._GameState.LiveOps.SlotID);
-			Assert.Null(LiveOpsController.Instance.EventStartPopupID);
-
-			// The roulette event's popup, as the offers show a chosen event's start popup, opens the event table.
-			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<SpecialOfferView>(), 3f));
-			ScreenHolder.Instance.CloseAllPopups();
-			ScreenHolder.Instance.ShowScreen(typeof(LiveOpsRoulettePopup));
-			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<LiveOpsRoulettePopup>(), 2f));
-			Program.Wait(1f);
-			GameBoot.Click("m_Button");
-			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<LevelScreenView>(), 5f));
-			Assert.Equal(SlotsFactory.SlotDefRouletteLiveOps, LevelScreenView.Instance._CurrentSlotsDefinition._SlotId);
-			// The table takes the one-shot live-ops flag and shows its quest panel.
-			Assert.False(RouletteEngine.IsLiveOps);
-			Assert.NotNull(Program.FindActive("questSystemTemplate"));
-			Assert.False(GameBoot.IsShown<LiveOpsRoulettePopup>());
-		}
-
-		[Fact]
 		public void SocialTournamentsStartIdleAndAreKeptWhenTheAppLosesFocus()
 		{
 			GameBoot.StartToMainMenu();
-			var bootstrap = UnityEngine.Object.FindObjectOfType<MainContextBootstrap>();
-			// The bootstrap never calls its InitSocial; it is called here as it is written.
-			typeof(MainContextBootstrap).GetMethod("InitSocial", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(bootstrap, null);
 			var social = SocialManager.Instance();
 			Assert.NotNull(social);
 			Assert.True(social.IsIdle());

@@ -179,7 +179,7 @@ namespace Tests
         public void TheLobbyDrawsATileForEachSlotAndLocksThoseAboveThePlayersLevel()
         {
             GameBoot.StartToMainMenu();
-            var tiles = Tiles();
+            var tiles = Tiles().Where(t => t.GetComponent<LiveOpsGameItem>() == null).ToList();
             // The classic slots have tiles of their own; the live-ops slots come through the live-ops tile.
             var classic = SlotsFactory.GetDefinitions().Where(d => d._Category == ESlotCategory.Classic).ToList();
             Assert.Equal(16, classic.Count);

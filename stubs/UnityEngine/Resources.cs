@@ -35,7 +35,7 @@ namespace UnityEngine
         /// <summary>A file under Resources/ with that path (any extension) gives a TextAsset (or a blank Texture2D/AudioClip
         /// for an image or a sound); an art or sound type gives a blank one named after the path; a prefab gives a blank
         /// placeholder: a new inactive GameObject named after the path's last part, with the component asked for and those
-        /// that Resources/prefabs.json lists for the path, their null object fields filled with blank objects.
+        /// that Resources/prefabs.json lists for the path, their null object fields filled with blank objects, and the children it lists.
         /// The same path and type give the same object again.</summary>
         public static Object Load(string path, Type systemTypeInstance)
         {
@@ -71,6 +71,13 @@ namespace UnityEngine
             List<Type> types = Listed(path);
             if (typeof(Component).IsAssignableFrom(asked) && !asked.IsAbstract && !types.Any(asked.IsAssignableFrom)) types.Insert(0, asked);
             foreach (Type t in types) Fill(go.AddComponent(t), path, 0);
+            // A key path/Name that names no field of the prefab's components is a child that no field points to.
+            var fields = new HashSet<string>(go.components.SelectMany(c => Cloner.SerializedFields(c.GetType())).Select(f => f.Name));
+            foreach (string key in Prefabs().Keys.Where(k => k.StartsWith(path + "/") && k.IndexOf('/', path.Length + 1) < 0 && !fields.Contains(k.Substring(path.Length + 1))))
+            {
+                GameObject child = new GameObject(key.Substring(path.Length + 1), true, true, go.transform);
+                foreach (Type t in Listed(key)) Fill(child.AddComponent(t), key, 1);
+            }
             return go;
         }
 

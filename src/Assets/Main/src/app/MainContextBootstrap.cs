@@ -502,6 +502,8 @@ namespace Assets.Main.src.app
             }
 
             BuildingFactory.Init(cityBuilderGameState);
+            // Before the lobby shows, so that the tournament tile finds its manager.
+            InitSocial();
 
             // Each call moves an object to the front, so the final order is ScreenHolder,
             // Preloader, EffectHelper, ObjectPool; later siblings draw on top.

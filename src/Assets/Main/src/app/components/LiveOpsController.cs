@@ -148,6 +148,32 @@ namespace Assets.Main.src.app.components {
 		}
 
 		public void ChooseEvent() {
+			LiveOpsEventInfo info = GetCurrentEventInfo(TimeManager.Instance.GetCurrentTime());
+			LiveOpsEventDefinition eventDefinition = m_LiveOpsDefinition.Events[info.Index];
+			string slotID = GetCurrenetSlotID(eventDefinition);
+
+			// The event ends at the schedule's next start; a debug index swaps the slot, not the
+			// timing.
+			float duration = this.DebugDuration > 0f ? this.DebugDuration : eventDefinition.Duration;
+			End = info.NextEventStart;
+			Start = End.AddHours(-duration);
+			TimeManager.Instance.CreateTimer(LiveOpsController.TIMER_TO_END, End);
+
+			// A new slot ends the old one: an open old slot gets its end popup, and the saved state
+			// is tracked and reset as Init does on expiry.
+			string lastSlotID = GameModel.Instance._GameState.LiveOps.SlotID;
+			if (lastSlotID != slotID) {
+				CloseSlotIfRunning(lastSlotID);
+				AnalyticsWrapper.TrackLiveOps(LiveOpsAnalayticsType.Finished, lastSlotID, GetTotalProgress());
+				ClearItem(lastSlotID);
+				GameModel.Instance._GameState.LiveOps.SlotID = slotID;
+				GameModel.Instance._GameState.LiveOps.State = LiveOpsState.None;
+				GameModel.Instance._GameState.LiveOps.Progress = 0f;
+				GameModel.Instance._GameState.LiveOps.FinishedCount = 0;
+			}
+
+			m_ShowPopupStart = true;
+			NewEventSignal.Dispatch();
 		}
 
 		public void Played() {
@@ -172,6 +198,16 @@ namespace Assets.Main.src.app.components {
 			// -1 means no debug override; GetCurrentEventInfo and TimerExpired check DebugIndex >=
 			// 0.
 			this.DebugIndex = -1;
+		}
+
+		private void Update() {
+			// Nothing runs before the lobby has handed over its tiles.
+			if (m_LiveOpsItems == null) {
+				return;
+			}
+			UpdateProgress();
+			UpdateNotifcations();
+			ShowPoupStart();
 		}
 
 		private void UpdateProgress() {

@@ -5,6 +5,7 @@ using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.EditorAtributes;
 using Assets.External_Assets.Utils.time.timeManager;
 using Assets.Main.src.app.components;
+using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.screens.cityBuilder.defSlots;
 using Assets.Main.src.app.screens.slotGamesScroller;
@@ -99,6 +100,15 @@ namespace Assets.Main.src.app.screens.slotGamesScroller
 			_PrefabItemSize2x4.gameObject.SetActive(false);
 			_PrefabItemSize3x4.gameObject.SetActive(false);
 
+			// The first Init hands the live-ops tiles over and has the event in force chosen.
+			if (m_LiveOpsItems == null)
+			{
+				m_LiveOpsItems = GetComponentsInChildren<ILiveOpsItem>(true);
+				LiveOpsController.Instance.Init(m_LiveOpsItems);
+				LiveOpsController.Instance.ChooseEvent();
+				LiveOpsController.NewEventSignal.AddListener(OnNewLiveOps);
+			}
+
 			OpenCategory( ESlotCategory.Classic,null);
 		}
 
@@ -156,6 +166,7 @@ namespace Assets.Main.src.app.screens.slotGamesScroller
                     list[i][j] = false;
                 }            
             }
+            SetLiveOps();
 
             for (int i = 0; i < defs.Count; i++)
             {
@@ -266,6 +277,30 @@ namespace Assets.Main.src.app.screens.slotGamesScroller
 
         private void SetLiveOps()
         {
+            m_ShowingLiveOpsSlot = GameModel.Instance._GameState.LiveOps.SlotID;
+            m_CurrentLiveOps = null;
+            foreach (ILiveOpsItem item in m_LiveOpsItems)
+            {
+                SlotGameItem itemView = ((MonoBehaviour)item).GetComponent<SlotGameItem>();
+                bool isCurrent = item.SlotID == m_ShowingLiveOpsSlot;
+                itemView.gameObject.SetActive(isCurrent);
+                if (!isCurrent)
+                {
+                    continue;
+                }
+                m_CurrentLiveOps = itemView;
+                itemView.transform.SetParent(_ScrollContainer.transform);
+                itemView.transform.localPosition = new Vector3(-200f, 0f, 0f);
+                itemView.transform.localScale = Vector3.one;
+                RedrawItem(itemView);
+            }
+
+            // The tile of the event in force is in the reserved block: the player has seen it.
+            if (m_CurrentLiveOps != null && GameModel.Instance._GameState.LiveOps.State == LiveOpsState.None)
+            {
+                GameModel.Instance._GameState.LiveOps.State = LiveOpsState.Seen;
+                AnalyticsWrapper.TrackLiveOps(LiveOpsAnalayticsType.Seen, m_ShowingLiveOpsSlot, GameModel.Instance._GameState.LiveOps.Progress);
+            }
         }
 
 		private void RedrawItem(SlotGameItem item)
@@ -332,7 +367,12 @@ namespace Assets.Main.src.app.screens.slotGamesScroller
 		#region LIVE OPS
 		private void OnNewLiveOps()
 		{
-		    
+			OpenCategory(m_CurrentCategory, m_SelectSlotId);
+		}
+
+		private void OnDestroy()
+		{
+			LiveOpsController.NewEventSignal.RemoveListener(OnNewLiveOps);
 		}
 		#endregion
 
