@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using Assets.Main.src.app;
+using Assets.Main.src.app.screens.components;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -31,10 +32,13 @@ namespace GameHost
             return 0;
         }
 
-        /// <summary>The scene: a camera, a CanvasMain with a Canvas, an EventSystem, and the object carrying MainContextBootstrap.</summary>
+        /// <summary>The scene: a camera, a CanvasMain with a Canvas and the debug menu, an EventSystem, and the object carrying MainContextBootstrap.</summary>
         public static MainContextBootstrap CreateScene()
         {
             var canvas = new GameObject("CanvasMain", typeof(RectTransform), typeof(Canvas), typeof(CanvasScalerCustom));
+            // The debug menu that CanvasMain holds, with the parts that it looks up.
+            var debugMenu = UnityEngine.Object.Instantiate(Resources.Load<DebugMenu>("DebugMenu"), canvas.transform);
+            debugMenu.name = "DebugMenu";
             new GameObject("Main Camera", typeof(Camera));
             new GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem));
             var context = new GameObject("MainContext");

@@ -21,6 +21,9 @@ using Assets.Main.src.app.screens.roullete;
 using Assets.Main.src.app.model.server;
 using Assets.Main.src.app.screens.specialOffer.popUp;
 using Assets.Main.src.app.screens.shop.purchaseRewardPopup;
+using Assets.Main.src.app.screens.cityBuilder;
+using Assets.Main.src.app.screens.cityBuilder.def;
+using Assets.Main.src.app.screens.cityBuilder.popUp.shop;
 using Assets.External_Assets.Utils.time.timeManager;
 using GameHost;
 using UnityEngine;
@@ -100,12 +103,14 @@ namespace Tests
 		public void HourlyWheelPaysTheTableRowItStopsOnAndRestartsItsTimer()
 		{
 			GameBoot.StartToMainMenu();
-			var wheelButton = OpenCityWheelButton();
+			OpenCityWheelButton();
 			Assert.True(LuckyWheelButtonScript.IsReady());
 			long credits = ProfileHelper.GetSoftCurrency();
 			int scheduled = UTNotifications.Manager.Instance.Scheduled.Count;
 
-			wheelButton.SpinButton.onClick.Invoke();
+			// While the wheel is ready, the paid re-spin lies in its hidden container.
+			Assert.StartsWith("no active button", Program.Run("click RespinButton"));
+			GameBoot.Click("SpinButton");
 			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<LuckyWheelPopUpView>(), 2f));
 			Assert.False(LuckyWheelButtonScript.IsReady());
 			// The first reminder comes when the bonus is ready again, then one per gap of the list.
@@ -128,12 +133,14 @@ namespace Tests
 		public void PaidRespinSpinsOnlyAfterTheStoreApprovesThePurchase()
 		{
 			GameBoot.StartReturningPlayer();
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<WelcomeBonusPopupView>(), 3f));
+			GameBoot.Click("_Collect");
 			var wheelButton = OpenCityWheelButton();
 			// After the hourly spin the wheel waits for its timer and the button offers a paid respin.
 			Assert.Equal(LuckyWheelButtonScript.STATE_RESPIN, wheelButton.GetState());
 			long credits = ProfileHelper.GetSoftCurrency();
 
-			wheelButton.RespinButton.onClick.Invoke();
+			GameBoot.Click("RespinButton");
 			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<LuckyWheelPopUpView>(), 2f));
 			Program.Wait(2.5f);
 			GameBoot.Click("SpinButton");
@@ -171,6 +178,8 @@ namespace Tests
 			Assert.True(GameBoot.RunUntil(() => ProfileHelper.GetSoftCurrency() == credits + bonus, 5f));
 			Assert.Equal(1, Profile.ShopBonusCollected);
 			Assert.False(DailyShopBonusScript.IsReady());
+			Assert.StartsWith("no active button", Program.Run("click CollectButton"));
+			Assert.StartsWith("no active button", Program.Run("click CollectGiftButton"));
 			Assert.InRange(DailyShopBonusScript.GetTimerFloat(), AllDefinitions.Economy.GetShopDailyBonusSeconds() - 10, AllDefinitions.Economy.GetShopDailyBonusSeconds());
 		}
 
@@ -353,7 +362,7 @@ namespace Tests
 			GameBoot.StartReturningPlayer();
 			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<WelcomeBonusPopupView>(), 3f));
 			GameBoot.Click("_Collect");
-			var wheelButton = OpenCityWheelButton();
+			OpenCityWheelButton();
 			Assert.False(LuckyWheelButtonScript.IsReady());
 			var joker = AllDefinitions.InAppPurchases.GetJokerFriendDefinition();
 
@@ -375,7 +384,7 @@ namespace Tests
 			Assert.True(LuckyWheelButtonScript.IsReady());
 
 			long credits = ProfileHelper.GetSoftCurrency();
-			wheelButton.SpinButton.onClick.Invoke();
+			GameBoot.Click("SpinButton");
 			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<LuckyWheelPopUpView>(), 2f));
 			Assert.InRange(LuckyWheelButtonScript.GetLuckyTimerFloat(), joker._OverrideTimeForLuckyWheelSeconds - 10, joker._OverrideTimeForLuckyWheelSeconds);
 			Program.Wait(2.5f);
@@ -416,8 +425,17 @@ namespace Tests
 			Program.Wait(0.1f);
 		}
 
+		/// <summary>Leaves the city for the lobby and comes back, as the city's slots button and the lobby's city button do.</summary>
+		static void ReenterCity()
+		{
+			GameBoot.Click("_SlotsButton");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<MainMenuScreenView>(), 3f));
+			GameBoot.Click("_CityButton");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<CityBuilderScreenView>(), 3f));
+		}
+
 		[Fact]
-		public void NewPlayerTutorialLeadsFromTheLobbyToAFirstRouletteSpin()
+		public void NewPlayerTutorialRunsFromTheLobbyToBuyingTheSheriffByTapsOnItsAreas()
 		{
 			GameBoot.StartToMainMenu();
 			Assert.True(TutorialController.IsRunning);
@@ -439,6 +457,49 @@ namespace Tests
 			long bet = credits - ProfileHelper.GetSoftCurrency();
 			Assert.True(bet > 0);
 			Assert.True(GameBoot.RunUntil(() => ProfileHelper.GetSoftCurrency() == credits + bet, 15f));
+
+			// Back in the lobby the ready wheel leads to the city, where the tutorial spins it.
+			GameBoot.Click("BackButton");
+			Assert.True(GameBoot.RunUntil(() => TutorialController.IsRunning, 3f));
+			TapTutorial("TutorialGoToCity");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<CityBuilderScreenView>(), 3f));
+			TapTutorial("TutorialSpinWheel");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<LuckyWheelPopUpView>(), 2f));
+			Assert.False(LuckyWheelButtonScript.IsReady());
+			Program.Wait(2.5f);
+			GameBoot.Click("SpinButton");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<WheelWinPopUpView>(), 15f));
+			GameBoot.Click("_Collect");
+			Program.Wait(3f);
+
+			// The destroyed bank is shown, then its infobox, then its repair.
+			ReenterCity();
+			TapTutorial("TutorialRepairBankScene");
+			TapTutorial("TutorialRepairBankInfobox");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<UpgradeBuildingPopUpView>(), 2f));
+			GameBoot.Click("_UpgradeBuilding");
+			Assert.True(GameBoot.RunUntil(() => Program.FindActive("ContinueButton") != null, 3f));
+			GameBoot.Click("ContinueButton");
+			Program.Wait(1f);
+
+			// Once the repaired bank has coins, the tutorial shows it.
+			var bank = BuildingFactory.m_IncomeVo.Find(x => x.UniqId == CityHelper.GetFirstUniqId("BuildingBank"));
+			TimeManager.Instance.SetExpiredIfRunning(bank.TimerUniqId);
+			ReenterCity();
+			TapTutorial("TutorialFirstCollectBankScene");
+			Assert.True(Profile.TutorialCollectBuildingCoins);
+
+			// The level-up to 16, which unlocks the Sheriff, leads to the shop, where the tutorial buys it and places it.
+			ProfileHelper.AddExperience(Enumerable.Range(1, 15).Sum(ProfileHelper.GetExperienceNeedForNextLevel), "test");
+			Assert.Equal(16, Profile.PlayerLevel);
+			ScreenHolder.Instance.CloseAllPopups();
+			ReenterCity();
+			TapTutorial("TutorialBuyBuildingButton");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<CityShopPopUpView>(), 2f));
+			TapTutorial("TutorialBuyBuildingShop");
+			TapTutorial("TutorialBuyBuildingAccept");
+			Assert.False(TutorialController.IsRunning);
+			Assert.Contains(BuildingFactory.GetBuildingVo(), b => b.BuildingDefinitionId == "BuildingSheriff");
 		}
 
 		[Fact]

@@ -237,7 +237,15 @@ namespace Tests
         [Fact]
         public void OpeningSizzlingFromTheLobbyShowsItsReelsAtTheLastBet()
         {
-            var engine = OpenSizzling();
+            var errors = new System.IO.StringWriter();
+            var stderr = Console.Error;
+            Console.SetError(errors);
+            SizzlingEngine engine;
+            try { engine = OpenSizzling(); }
+            finally { Console.SetError(stderr); }
+            Assert.DoesNotContain("Exception", errors.ToString());
+            // One bottom bar: the one that the level screen gives the engine.
+            Assert.Single(Program.Screen().Split('\n'), line => line.Trim() == "SpinButton [button]");
             Assert.Equal(Lose.SymbolTypes, Shown(engine));
             Assert.Equal(1, ProfileHelper.GetSlotsStats("SlotDefSizzling").OpenGame);
             Assert.Equal(engine.Bet, GameModel.Instance._GameState.CurrentSelectedBet);

@@ -253,6 +253,29 @@ namespace Tests
 		}
 
 		[Fact]
+		public void DebugMenu_AfterTheDebugCodeItsForcedMultiplierGivesThatWinOnTheNextSpin()
+		{
+			GameBoot.StartToMainMenu();
+			Assert.Null(GameHost.Program.FindActive("m_DebugButton"));
+			OpenServiceKey();
+			Send("setdebug");
+			GameBoot.Click("CloseButton");
+			GameBoot.Click("CloseButton");
+			GameBoot.Click("m_DebugButton");
+			Assert.NotNull(GameHost.Program.FindActive("m_DebugMenu"));
+
+			// Sizzling's data holds a win of four times the bet; the spin is set to lose unless the menu forces that win.
+			var engine = GameBoot.OpenFromTile("SlotDefSizzling");
+			LevelEngineBoss.Instance.WinPrototype = WinPrototypes.Instance.SlotsData["Levels/Sizzling"].LosePrototypes[0];
+			GameHost.Program.Run("type m_MultiplierValue 4");
+			bool ended = false;
+			engine.OnSpinEnd.AddListener(() => ended = true);
+			GameBoot.Click("m_MultiplierButton");
+			Assert.True(GameBoot.RunUntil(() => ended, 15f));
+			Assert.Equal(engine.Bet * 4, engine.TotalWin);
+		}
+
+		[Fact]
 		public void LocalNotification_TheTestCodeSchedulesOneThatCanBeCancelled()
 		{
 			GameBoot.StartToMainMenu();

@@ -79,7 +79,7 @@ namespace UnityEngine
         {
             var types = new List<Type>();
             if (Prefabs().TryGetValue(path, out string[] names))
-                foreach (string n in names.Where(n => !n.Contains('*')))
+                foreach (string n in names.Where(n => !n.Contains('*') && !n.Contains('/')))
                 {
                     Type t = TypeByName(n);
                     if (t == null) Debug.LogWarning("prefabs.json: no component class " + n + " for " + path);
@@ -89,14 +89,43 @@ namespace UnityEngine
         }
 
         /// <summary>As a prefab's serialized state has them: null fields of Unity object types get a blank object named after the field;
-        /// lists and arrays of art hold one blank piece, other lists and arrays are empty unless prefabs.json gives "field*N" for the path (then N blank parts), strings "", serializable plain objects and structs new or kept, with blank art. Of the engine's own fields only a RectTransform (a ScrollRect's content) is filled.</summary>
-        static void Fill(Component c, string path, int depth) { Fill(c, c, path, depth); }
+        /// lists and arrays of art hold one blank piece, other lists and arrays are empty unless prefabs.json gives "field*N" for the path (then N blank parts), strings "", serializable plain objects and structs new or kept, with blank art. Of the engine's own fields only a RectTransform (a ScrollRect's content) is filled.
+        /// A key of prefabs.json that names a component class holds for that class's fields wherever it is placed: "field*0" (a field
+        /// that the game's own code assigns stays empty), "container/field" (the field's part lies inside the container's), and a key
+        /// "Class/field" lists that part's components.</summary>
+        static void Fill(Component c, string path, int depth)
+        {
+            Fill(c, c, path, depth);
+            // "container/field": the part of that field lies inside the container part that the component shows and hides for it.
+            foreach (string[] pair in Entries(path, c.GetType()).Where(n => n.Contains('/')).Select(n => n.Split('/')))
+            {
+                GameObject container = Part(c, pair[0]), part = Part(c, pair[1]);
+                if (container != null && part != null) part.transform.SetParent(container.transform, false);
+            }
+        }
+
+        /// <summary>The entries that prefabs.json gives for a prefab path and for the component classes (TYPE and its bases) that hold the fields.</summary>
+        static IEnumerable<string> Entries(string path, Type type)
+        {
+            var keys = new List<string> { path };
+            for (Type t = type; t != null && t != typeof(object) && t.Namespace != "UnityEngine"; t = t.BaseType) keys.Add(t.Name);
+            return keys.SelectMany(k => Prefabs().TryGetValue(k, out string[] names) ? names : new string[0]);
+        }
+
+        /// <summary>The object of the part that the field NAME of C holds, or null.</summary>
+        static GameObject Part(Component c, string name)
+        {
+            object v = Cloner.SerializedFields(c.GetType()).FirstOrDefault(f => f.Name == name)?.GetValue(c);
+            return v as GameObject ?? (v as Component)?.gameObject;
+        }
 
         static void Fill(object target, Component owner, string path, int depth)
         {
             if (target == null || depth > 4) return;
             foreach (FieldInfo f in Cloner.SerializedFields(target.GetType()))
             {
+                // "field*0": a field that the game's own code assigns stays empty.
+                if (Entries(path, f.DeclaringType).Contains(f.Name + "*0")) continue;
                 Type ft = f.FieldType;
                 string ns = f.DeclaringType.Namespace ?? "";
                 object v = f.GetValue(target);
@@ -147,7 +176,7 @@ namespace UnityEngine
                         f.SetValue(target, added);
                         Fill(added, path + "/" + f.Name, depth + 1);
                     }
-                    foreach (Type t in Listed(path + "/" + f.Name))
+                    foreach (Type t in Listed(path + "/" + f.Name).Concat(Listed(f.DeclaringType.Name + "/" + f.Name)))
                         if (child.GetComponent(t) == null) Fill(child.AddComponent(t), path + "/" + f.Name, depth + 1);
                 }
                 else

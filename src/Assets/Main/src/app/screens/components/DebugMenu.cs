@@ -34,7 +34,7 @@ namespace Assets.Main.src.app.screens.components
             m_DebugMenu.gameObject.SetActive(false);
             // Awake and OnEnable both hide the menu and set the button's visibility, so the menu
             // starts closed each time the object is enabled.
-            m_DebugButton.gameObject.SetActive(GameModel.Instance.IsDebugMode());
+            m_DebugButton.gameObject.SetActive(GameModel.Instance != null && GameModel.Instance.IsDebugMode());
         }
 
         private void OnEnable()
@@ -52,7 +52,14 @@ namespace Assets.Main.src.app.screens.components
             m_FeatureButton.onClick.AddListener(OnFeatureClicked);
 
             m_DebugMenu.gameObject.SetActive(false);
-            m_DebugButton.gameObject.SetActive(GameModel.Instance.IsDebugMode());
+            m_DebugButton.gameObject.SetActive(GameModel.Instance != null && GameModel.Instance.IsDebugMode());
+        }
+
+        private void Update()
+        {
+            // The scene's menu wakes before the bootstrap adds the GameModel, and the "setdebug"
+            // code changes the mode later, so the button follows the mode each frame.
+            OnDebugChanged();
         }
 
         private void OnDisable()
