@@ -292,17 +292,27 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ARequiredUpdateIsOfferedOnANewSessionAndSendsThePlayerToTheStore()
+		public void ARequiredUpdateIsOfferedOnANewSessionAndTheUpdateRewardPays()
 		{
-			GameBoot.StartReturningPlayer(profile => profile.PlayerLevel = 20);
-			// Remote config asks for a newer version; the next session start offers the update before any offer.
+			// Remote config asks for a newer version and pays 3 hours of income for an update; this player came to this version by one.
 			var config = ServerConfingVO.GetDefaultConfig();
 			config.UpdateRequiredVersion = SettingsConstats.APP_VERSION + 1;
 			config.UpdateUrlPicture = "";
 			config.UpdateReward = 3;
-			ServerModel.Instance.UpdateConfig(Newtonsoft.Json.JsonConvert.SerializeObject(config));
+			GameBoot.StartReturningPlayer(profile =>
+			{
+				profile.PlayerLevel = 20;
+				profile.UpdateCanBeRewardedVersion = SettingsConstats.APP_VERSION;
+				StandInJobsTests.RemoteConfig(config);
+			});
+			// The next session starts with the update's reward; a later one offers the next update before any offer.
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<UpdateRewardScreenView>(), 3f), Program.Screen());
+			long credits = ProfileHelper.GetSoftCurrency();
+			Program.Wait(3f);
+			GameBoot.Click("ClaimButton");
+			Assert.Equal(credits + 3 * ProfileHelper.GetIncomecHourlyCreditsBasic(), ProfileHelper.GetSoftCurrency());
 			GameActionListenerManager.Instance.ActionStartApplicationVirtual();
-			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<UpdateVersionPopupView>(), 3f));
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<UpdateVersionPopupView>(), 3f), Program.Screen());
 			Program.Wait(1f);
 			GameBoot.Click("UpdateButton");
 			Program.Wait(0.5f);
@@ -389,16 +399,20 @@ namespace Tests
 		[Fact]
 		public void StoreStartsWithEveryConfiguredProductAndTakesItsPrices()
 		{
-			GameBoot.StartToMainMenu();
+			// The store's console sets the price of the third coin pack (by its Google Play id); the other products have none.
+			var dir = GameBoot.NewDataDir();
+			System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "store_prices.json"), "{\"shop_item_3\": {\"price\": 1.99, \"currency\": \"EUR\"}}");
+			GameBoot.StartToMainMenu(dir);
 			var products = PurchaseScript.Instance.ProductFactory.ProductList;
 			Assert.NotEmpty(products);
 			// The store answered with each product, in EUR, so the base prices are the store's own.
 			Assert.True(GameBoot.RunUntil(() => products.Any(p => p.StoreProduct != null), 2f));
 			Assert.All(products, p => Assert.NotNull(p.StoreProduct));
 			Assert.All(products, p => Assert.Equal((double)p.StoreProduct.metadata.localizedPrice, p.BasePriceDynamic));
-			var shopProduct = PurchaseHelper.GetActualShopProductList()[0];
-			var storeProduct = PurchaseScript.Instance.ProductFactory.GetPurchaseProductById(shopProduct.PurchaseProductId).StoreProduct;
-			Assert.Equal(storeProduct.metadata.localizedPriceString, PurchaseHelper.GetLocalizedPriceStringByGameProcutId(shopProduct).Price);
+			GameBoot.Click("BuyCreditsButton");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<ShopPopupView>(), 2f));
+			Assert.Equal("€1.99", ShopPopupView.Instance.CurrencyPack3ShopItem.PriceText.text);
+			Assert.Equal("", ShopPopupView.Instance.CurrencyPack4ShopItem.PriceText.text);
 
 			// A product the game does not define fails at once, as its lookup says; restoring is for Apple stores only.
 			Assert.Throws<InvalidOperationException>(() => PurchaseScript.Instance.BuyProductById("NO_SUCH_PRODUCT"));

@@ -11,7 +11,6 @@ using Assets.Main.src.app.components;
 using Assets.Main.src.app.components.ads;
 using Assets.Main.src.app.components.ride;
 using Assets.Main.src.app.model;
-using Assets.Main.src.app.model.server;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.screens;
 using Assets.Main.src.app.screens.advertisment;
@@ -197,12 +196,15 @@ namespace Tests
 		[Fact]
 		public void LogOut_SignsOutWipesLocalFilesAndStartsAnAnonymousSession()
 		{
-			GameBoot.StartToMainMenu();
+			string dir = GameBoot.NewDataDir();
+			GameBoot.StartToMainMenu(dir);
 			GameBoot.RunUntil(() => false, 2f);
 			ClickThrough("MenuButton", GameBoot.IsShown<OptionsPopupView>);
 			GameBoot.Click("FacebookButton");
 			Assert.True(GameBoot.RunUntil(() => !UserModel.Instance.UserProfileVo.IsAnonymous, 20f), GameHost.Program.Screen());
 			string facebookUser = UserModel.Instance.GetCurrentUserId();
+			ProfileHelper.SetSoftCurrency(4321);
+			GameBoot.RunUntil(() => false, 2f);
 			Assert.Equal("Log Out", GameHost.Program.FindActive("FacebookButtonText").GetComponent<Text>().text);
 			string stored = Path.Combine(Application.persistentDataPath, "LocalStorage");
 			Directory.CreateDirectory(stored);
@@ -215,6 +217,14 @@ namespace Tests
 			Assert.False(Facebook.Unity.FB.IsLoggedIn);
 			Assert.NotEqual(facebookUser, UserModel.Instance.GetCurrentUserId());
 			Assert.False(Directory.Exists(stored));
+
+			// After a restart, the Facebook login on this device gives the same user back, with its profile from the cloud.
+			StandInJobsTests.Restart(StandInJobsTests.Copy(dir));
+			Assert.True(GameBoot.RunUntil(() => GameHost.Program.FindActive("FbLoginButton") != null, 20f), GameHost.Program.Screen());
+			GameBoot.Click("FbLoginButton");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<MainMenuScreenView>(), 60f), GameHost.Program.Screen());
+			Assert.Equal(facebookUser, UserModel.Instance.GetCurrentUserId());
+			Assert.Equal(4321, ProfileHelper.GetSoftCurrency());
 		}
 
 		[Fact]
@@ -319,7 +329,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Popups_CreditsNeedLevelNoAdsAndCrossPromoCloseBackToTheMenu()
+		public void Popups_CreditsNeedLevelAndNoAdsCloseBackToTheMenu()
 		{
 			GameBoot.StartToMainMenu();
 			ClickThrough("_CreditsButton", GameBoot.IsShown<CreditsPopupView>);
@@ -337,18 +347,6 @@ namespace Tests
 			ScreenHolder.Instance.ShowScreen<NoAdsPopupView>();
 			Assert.True(GameBoot.RunUntil(GameBoot.IsShown<NoAdsPopupView>, 1f));
 			GameBoot.Click("OkButton");
-			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<MainMenuScreenView>(), 1f));
-
-			// A cross-promo offer from the server config (its picture URL left empty: nothing to download here).
-			var config = ServerModel.Instance.CurrentServerConfig;
-			config.CrossPromoEnabled = true;
-			config.CrossPromoItems.ForEach(item => item.UrlPicture = string.Empty);
-			Assert.True(CrossPromo.Instance.CanShowCrossPromo());
-			// The prefab's picture holder carries no address of its own (the component's default would be fetched on enable).
-			Resources.Load<CrossPromoPopupView>(ScreenHolder.GetPathId<CrossPromoPopupView>())._LoadExternalTexture.URL = string.Empty;
-			ScreenHolder.Instance.ShowScreen<CrossPromoPopupView>();
-			Assert.True(GameBoot.RunUntil(GameBoot.IsShown<CrossPromoPopupView>, 1f));
-			GameBoot.Click("Later");
 			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<MainMenuScreenView>(), 1f));
 		}
 

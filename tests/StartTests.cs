@@ -27,7 +27,7 @@ namespace Tests
 
             // A restart is a new process on the same folder: an anonymous player below the
             // Facebook skip level gets the login screen and goes on as a guest.
-            var output = RunHost(dir, "wait 5", "click GuestButton", "wait 10", "screen");
+            var output = RunHost(dir, null, "wait 5", "click GuestButton", "wait 10", "screen");
             Assert.Contains("clicked GuestButton", output);
             Assert.Contains("MainMenuScreen(Clone)", output);
             // The game's log line when it makes a new profile.
@@ -38,7 +38,8 @@ namespace Tests
             Assert.Equal(2, (int)again["SessionCounter"]);
         }
 
-        private static string RunHost(string dataDir, params string[] commands)
+        /// <summary>Runs the host on DATADIR with COMMANDS, its HTTP going through HTTPPROXY when one is given.</summary>
+        internal static string RunHost(string dataDir, string httpProxy, params string[] commands)
         {
             var host = typeof(Program).Assembly.Location;
             var start = new ProcessStartInfo("dotnet", "\"" + host + "\"")
@@ -47,6 +48,7 @@ namespace Tests
                 UseShellExecute = false, WorkingDirectory = Path.GetDirectoryName(host)
             };
             start.Environment["GAME_DATA_DIR"] = dataDir;
+            if (httpProxy != null) start.Environment["http_proxy"] = httpProxy;
             using (var process = Process.Start(start))
             {
                 var errors = process.StandardError.ReadToEndAsync();

@@ -1,4 +1,4 @@
-// Stand-in for the AdColony SDK (AdColony), beside the enums vendored in src/AdColony/AdColony.cs: only what the game calls. A requested ad loads on a later frame; a shown ad grants its reward on a later frame.
+// Stand-in for the AdColony SDK (AdColony), beside the enums vendored in src/AdColony/AdColony.cs: only what the game calls. A requested ad loads on a later frame; a shown ad grants its reward on a later frame. Showing and the reward go to the log.
 using System;
 using Firebase;
 using UnityEngine;
@@ -58,7 +58,12 @@ namespace AdColony
         {
             if (ad == null || ad.Expired) return;
             ad.Expired = true;
-            StubFrames.Later(() => OnRewardGranted?.Invoke(ad.ZoneId, true, string.Empty, 1));
+            Debug.Log("[AdColony] ShowAd " + ad.ZoneId);
+            StubFrames.Later(() =>
+            {
+                Debug.Log("[AdColony] closed " + ad.ZoneId + ", reward granted");
+                OnRewardGranted?.Invoke(ad.ZoneId, true, string.Empty, 1);
+            });
         }
     }
 }

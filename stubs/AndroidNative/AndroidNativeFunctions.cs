@@ -1,4 +1,6 @@
-// Stand-in for the Android native functions asset (global AndroidNativeFunctions): only what the game calls. Answers as a device without the asked apps; toasts go to the log, the clipboard is kept.
+// Stand-in for the Android native functions asset (global AndroidNativeFunctions): only what the game calls. The installed apps are the package names listed in installed_apps.txt at the data folder's root (one a line; no file, no app); toasts go to the log, the clipboard is kept.
+using System.IO;
+using System.Linq;
 using UnityEngine;
 
 public static class AndroidNativeFunctions
@@ -17,9 +19,11 @@ public static class AndroidNativeFunctions
         Debug.Log("[Clipboard] " + text);
     }
 
+    /// <summary>Read at each call, as apps are installed while the game runs.</summary>
     public static bool isInstalledApp(string packageName)
     {
-        return false;
+        string file = Path.Combine(Application.dataFolder, "installed_apps.txt");
+        return File.Exists(file) && File.ReadLines(file).Any(line => line.Trim() == packageName);
     }
 
     /// <summary>No advertising service answers, so the id is empty.</summary>

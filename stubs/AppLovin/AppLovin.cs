@@ -1,4 +1,4 @@
-// Stand-in for the AppLovin SDK (global AppLovin class): only what the game calls. Ads load at once; events go by message to the listener GameObject on later frames, as the SDK sends them.
+// Stand-in for the AppLovin SDK (global AppLovin class): only what the game calls. Ads load at once; events go by message to the listener GameObject on later frames, as the SDK sends them, and to the log.
 using System.Collections.Generic;
 using Firebase;
 using UnityEngine;
@@ -71,6 +71,7 @@ public static class AppLovin
         System.Action step = null;
         step = () =>
         {
+            Debug.Log("[AppLovin] " + events[next]);
             GameObject target = listener == null ? null : GameObject.Find(listener);
             if (target != null)
             {

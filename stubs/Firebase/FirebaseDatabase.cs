@@ -1,4 +1,4 @@
-// Stand-in for the Firebase Realtime Database (Firebase.Database): only what the game calls. A JSON tree kept in firebase_db.json in Application.persistentDataPath.
+// Stand-in for the Firebase Realtime Database (Firebase.Database): only what the game calls. A JSON tree kept in firebase_db.json at the data folder's root: the server's data, which no wipe of the app's files reaches.
 using System;
 using System.IO;
 using System.Linq;
@@ -32,7 +32,7 @@ namespace Firebase.Database
 
         static string FilePath
         {
-            get { return Path.Combine(Application.persistentDataPath, "firebase_db.json"); }
+            get { return Path.Combine(Application.dataFolder, "firebase_db.json"); }
         }
 
         JObject Root

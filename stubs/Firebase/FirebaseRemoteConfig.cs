@@ -1,8 +1,12 @@
-// Stand-in for Firebase Remote Config (Firebase.RemoteConfig): only what the game calls. No server holds values, so every key answers the default the game set.
+// Stand-in for Firebase Remote Config (Firebase.RemoteConfig): only what the game calls. What a console publishes is the file remote_config.json at the data folder's root (key -> value; a JSON object or array stands for its JSON text); a fetch reads it, activation puts it in force, and a key it does not hold answers the default the game set.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
 
 namespace Firebase.RemoteConfig
 {
@@ -49,6 +53,10 @@ namespace Firebase.RemoteConfig
     public static class FirebaseRemoteConfig
     {
         static readonly Dictionary<string, object> defaults = new Dictionary<string, object>();
+        static Dictionary<string, object> fetched, activated = new Dictionary<string, object>();
+
+        // A new run of the app has fetched and activated nothing yet.
+        static FirebaseRemoteConfig() { EngineLoop.Resetting += () => { fetched = null; activated.Clear(); }; }
 
         public static ConfigSettings Settings { get; set; } = new ConfigSettings();
 
@@ -63,24 +71,36 @@ namespace Firebase.RemoteConfig
         public static ConfigValue GetValue(string key)
         {
             object value;
-            defaults.TryGetValue(key, out value);
+            if (!activated.TryGetValue(key, out value)) defaults.TryGetValue(key, out value);
             return new ConfigValue(value);
         }
 
-        /// <summary>The fetch succeeds on a later frame and brings no values, as a project with no parameters set on the server.</summary>
+        /// <summary>The fetch succeeds on a later frame with the values of remote_config.json; no file means no values set.</summary>
         public static Task FetchAsync(TimeSpan cacheExpiration)
         {
             return StubFrames.Complete(() =>
             {
+                string file = Path.Combine(Application.dataFolder, "remote_config.json");
+                fetched = new Dictionary<string, object>();
+                if (File.Exists(file))
+                {
+                    foreach (var pair in JObject.Parse(File.ReadAllText(file)))
+                    {
+                        fetched[pair.Key] = pair.Value is JValue plain ? plain.Value : pair.Value.ToString(Formatting.None);
+                    }
+                }
                 Info.LastFetchStatus = LastFetchStatus.Success;
                 return true;
             });
         }
 
-        /// <summary>Nothing was fetched, so there is nothing to activate.</summary>
+        /// <summary>Puts the fetched values in force; false when nothing was fetched since the last activation.</summary>
         public static bool ActivateFetched()
         {
-            return false;
+            if (fetched == null) return false;
+            activated = fetched;
+            fetched = null;
+            return true;
         }
     }
 }

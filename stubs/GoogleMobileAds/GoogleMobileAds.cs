@@ -1,4 +1,4 @@
-// Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api), beside the parts vendored in src/GoogleMobileAds: only what the game calls. Units load at once; a shown ad reports on later frames.
+// Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api), beside the parts vendored in src/GoogleMobileAds: only what the game calls. Units load at once; a shown ad reports on later frames. Showing, hiding and closing go to the log.
 using System;
 using Firebase;
 using UnityEngine;
@@ -73,10 +73,12 @@ namespace GoogleMobileAds.Api
 
         public void Show()
         {
+            Debug.Log("[GoogleMobileAds] banner shown");
         }
 
         public void Hide()
         {
+            Debug.Log("[GoogleMobileAds] banner hidden");
         }
 
         public float GetHeightInPixels()
@@ -109,7 +111,12 @@ namespace GoogleMobileAds.Api
         {
             if (!loaded) return;
             loaded = false;
-            StubFrames.Later(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
+            Debug.Log("[GoogleMobileAds] interstitial shown");
+            StubFrames.Later(() =>
+            {
+                Debug.Log("[GoogleMobileAds] interstitial closed");
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
+            });
         }
     }
 
@@ -143,10 +150,16 @@ namespace GoogleMobileAds.Api
         {
             if (!loaded) return;
             loaded = false;
+            Debug.Log("[GoogleMobileAds] rewarded video shown");
             StubFrames.Later(() =>
             {
+                Debug.Log("[GoogleMobileAds] rewarded video rewarded");
                 OnAdRewarded?.Invoke(this, new Reward());
-                StubFrames.Later(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
+                StubFrames.Later(() =>
+                {
+                    Debug.Log("[GoogleMobileAds] rewarded video closed");
+                    OnAdClosed?.Invoke(this, EventArgs.Empty);
+                });
             });
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for UTNotifications (UTNotifications.Manager): only what the game calls. Scheduled notifications are kept in a list and logged; none is shown.
+// Stand-in for UTNotifications (UTNotifications.Manager): only what the game calls. Scheduled notifications are kept in a list and logged; none is shown. While notifications are disabled, scheduling keeps nothing.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -34,6 +34,11 @@ namespace UTNotifications
 
         public void ScheduleNotification(int triggerInSeconds, string title, string text, int id, IDictionary<string, string> userData = null, string notificationProfile = null)
         {
+            if (!NotificationsEnabled())
+            {
+                Debug.Log("[UTNotifications] disabled: " + id + " not scheduled");
+                return;
+            }
             Scheduled.RemoveAll(n => n.Id == id);
             Scheduled.Add(new ScheduledNotification { Id = id, Text = text, TriggerAt = DateTime.Now.AddSeconds(triggerInSeconds), NotificationProfile = notificationProfile });
             Debug.Log("[UTNotifications] scheduled " + id + " in " + triggerInSeconds + " s: " + title + " / " + text);

@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements): only what the game calls. Placements are ready once initialised; a shown ad reports Finished on a later frame.
+// Stand-in for Unity Ads (UnityEngine.Advertisements): only what the game calls. Placements are ready once initialised; a shown ad reports Finished on a later frame. Showing and closing go to the log.
 using System;
 using Firebase;
 
@@ -39,7 +39,12 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId, ShowOptions showOptions)
         {
             ShowResult result = isInitialized ? ShowResult.Finished : ShowResult.Failed;
-            StubFrames.Later(() => showOptions?.resultCallback?.Invoke(result));
+            Debug.Log("[UnityAds] Show " + placementId);
+            StubFrames.Later(() =>
+            {
+                Debug.Log("[UnityAds] closed " + placementId + ": " + result);
+                showOptions?.resultCallback?.Invoke(result);
+            });
         }
     }
 }

@@ -13,13 +13,25 @@ namespace UnityEngine
 
     public static class Application
     {
-        /// <summary>The folder named by GAME_DATA_DIR, else data/ under the current folder; made on first use.</summary>
-        public static string persistentDataPath
+        /// <summary>The device's data folder: the folder named by GAME_DATA_DIR, else data/ under the current folder; made on
+        /// first use. The stand-ins keep at its root what a device keeps apart from the app's files.</summary>
+        internal static string dataFolder
         {
             get
             {
                 string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
                 if (string.IsNullOrEmpty(dir)) dir = Path.Combine(Directory.GetCurrentDirectory(), "data");
+                Directory.CreateDirectory(dir);
+                return dir;
+            }
+        }
+
+        /// <summary>The app's own files: files/ inside the data folder, which the game may wipe; made on first use.</summary>
+        public static string persistentDataPath
+        {
+            get
+            {
+                string dir = Path.Combine(dataFolder, "files");
                 Directory.CreateDirectory(dir);
                 return dir;
             }

@@ -21,12 +21,12 @@ namespace UnityEngine
     {
         static string s_Id, s_File;
 
-        // Made once per data folder and kept in it, as a device keeps its identifier.
+        // Made once per data folder and kept at its root, apart from the app's files, as a device keeps its identifier.
         public static string deviceUniqueIdentifier
         {
             get
             {
-                string file = Path.Combine(Application.persistentDataPath, "device-id.txt");
+                string file = Path.Combine(Application.dataFolder, "device-id.txt");
                 if (s_Id == null || file != s_File)
                 {
                     s_File = file;

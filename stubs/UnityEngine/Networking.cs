@@ -12,8 +12,12 @@ namespace UnityEngine
     {
         static readonly HttpClient s_Client = new HttpClient();
 
+        readonly Task m_Task;
         volatile bool m_Done;
         public bool isDone => m_Done;
+
+        // Waits at most MILLISECONDS of real time for the answer; true once it is in.
+        public bool WaitDone(int milliseconds) { m_Task.Wait(milliseconds); return m_Done; }
         public long responseCode { get; private set; }
         public string statusText { get; private set; }
         public byte[] data { get; private set; } = new byte[0];
@@ -21,7 +25,7 @@ namespace UnityEngine
 
         public WebTransfer(string method, string url)
         {
-            Task.Run(async () =>
+            m_Task = Task.Run(async () =>
             {
                 try
                 {
@@ -63,7 +67,9 @@ namespace UnityEngine
 
         public WWW(string url) { m_Transfer = new WebTransfer("GET", url); }
 
-        public override bool keepWaiting => !m_Transfer.isDone;
+        // The frames run faster than real time: a frame in which a coroutine waits on the answer lasts up to a
+        // device's frame (1/30 s) of real time, so that a server has the time to answer within the waits of a run.
+        public override bool keepWaiting => !m_Transfer.WaitDone(33);
 
         public string error => m_Transfer.Error("");
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.PlayerPrefs): a JSON file, playerprefs.json, in Application.persistentDataPath.
+// Stand-in for the Unity engine (UnityEngine.PlayerPrefs): a JSON file, playerprefs.json, at the data folder's root, apart from the app's files as Android keeps them.
 using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -10,12 +10,12 @@ namespace UnityEngine
         static JObject s_Prefs;
         static string s_File;
 
-        // Read on first use, and again when persistentDataPath names another folder.
+        // Read on first use, and again when the data folder is another.
         static JObject Prefs
         {
             get
             {
-                string file = Path.Combine(Application.persistentDataPath, "playerprefs.json");
+                string file = Path.Combine(Application.dataFolder, "playerprefs.json");
                 if (s_Prefs == null || file != s_File)
                 {
                     s_File = file;

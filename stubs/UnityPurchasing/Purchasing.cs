@@ -1,8 +1,11 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing): only what the game calls. The store is StandInStore: it reports the configured products and declines every purchase unless a test has switched it to approve.
+// Stand-in for Unity IAP (UnityEngine.Purchasing): only what the game calls. The store is StandInStore: it reports the configured products, with the prices that store_prices.json at the data folder's root sets by the Google Play product id (as a store console does), and declines every purchase unless a test has switched it to approve.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace UnityEngine.Purchasing
 {
@@ -78,26 +81,40 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
-            Products.Add(new Product(id));
+            Products.Add(new Product(id, storeIDs.FirstOrDefault(s => s.Key == GooglePlay.Name).Value ?? id));
             return this;
         }
     }
 
-    /// <summary>The stand-in store knows no prices: each product reports 0 EUR with no price text.</summary>
+    /// <summary>The price that store_prices.json sets for the product ({"shop_item_1": {"price": 1.99, "currency": "USD"}}); a product it
+    /// does not list reports 0 EUR with no price text.</summary>
     public class ProductMetadata
     {
         public decimal localizedPrice { get; } = 0m;
         public string isoCurrencyCode { get; } = "EUR";
         public string localizedPriceString { get; } = string.Empty;
+
+        internal ProductMetadata(JToken price)
+        {
+            if (price == null) return;
+            localizedPrice = (decimal)price["price"];
+            isoCurrencyCode = (string)price["currency"];
+            // The currency's symbol, from a region that uses it, before the price.
+            string symbol = CultureInfo.GetCultures(CultureTypes.SpecificCultures).Select(c => new RegionInfo(c.Name))
+                .FirstOrDefault(r => r.ISOCurrencySymbol == isoCurrencyCode)?.CurrencySymbol ?? isoCurrencyCode + " ";
+            localizedPriceString = symbol + localizedPrice.ToString("0.00", CultureInfo.InvariantCulture);
+        }
     }
 
     public class Product
     {
         internal readonly string Id;
+        internal readonly string StoreId;
 
-        internal Product(string id)
+        internal Product(string id, string storeId)
         {
             Id = id;
+            StoreId = storeId;
         }
 
         public bool availableToPurchase
@@ -105,7 +122,7 @@ namespace UnityEngine.Purchasing
             get { return true; }
         }
 
-        public ProductMetadata metadata { get; } = new ProductMetadata();
+        public ProductMetadata metadata { get; internal set; }
 
         public string receipt { get; internal set; }
     }
@@ -167,6 +184,9 @@ namespace UnityEngine.Purchasing
     {
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
+            string file = Path.Combine(Application.dataFolder, "store_prices.json");
+            JObject prices = File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : new JObject();
+            foreach (Product product in builder.Products) product.metadata = new ProductMetadata(prices[product.StoreId]);
             var store = new StandInStore(listener, builder.Products);
             Firebase.StubFrames.Later(() => listener.OnInitialized(store, store));
         }
