@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Assets.Main.src.app;
+using Assets.Main.src.app.components;
 using Assets.Main.src.app.screens;
 using Assets.Main.src.app.screens.cityBuilder.defSlots;
 using Assets.Main.src.app.screens.levelScreen;
@@ -133,6 +134,8 @@ namespace Tests
             typeof(UTNotifications.Manager).GetField("instance", any).SetValue(null, null);
             typeof(GoogleMobileAds.Api.RewardBasedVideoAd).GetField("instance", any).SetValue(null, null);
             foreach (var field in typeof(AdColony.Ads).GetFields(any & ~BindingFlags.Instance).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType))) field.SetValue(null, null);
+            // The session's start time, which AnalyticsWrapper keeps beside a read-only list.
+            typeof(AnalyticsWrapper).GetField("m_StartTimeGlobal", any).SetValue(null, 0f);
             // The city's catalogue is built once a process.
             typeof(BuildingFactory).GetField("m_AllDefinitions", any).SetValue(null, null);
             BuildingFactory.m_IncomeVo = new System.Collections.Generic.List<IncomeBuildingVO>();
