@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.External_Assets.Utils;
+using Assets.External_Assets.Utils.extensions;
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.screens.levelScreen;
@@ -455,7 +456,7 @@ public class HuntersEngine : LevelEngine
                             x.SymbolTypes.Count(y => y == nechcenySymbol) <= 1
                     ).ToList();
 
-                    finalWinPrototype = possibleResults[Random.Range(0, possibleResults.Count)];
+                    finalWinPrototype = possibleResults[Random.Range(0, possibleResults.Count)].DeepClone();
                     
                     
                     if(currentWin < neededWin)

@@ -452,8 +452,8 @@ namespace Assets.Main.src.game.engines.huntersV2
                             (x.SymbolTypes.Count(y => y == nechcenySymbol) <= 1)
                         ).ToList();
 
-                    // The chosen prototype's SymbolTypes list is changed in place below.
-                    prototype = filtered[Random.Range(0, filtered.Count())];
+                    // A copy of the chosen prototype is changed below, so the shared loss stays a loss.
+                    prototype = filtered[Random.Range(0, filtered.Count())].DeepClone();
 
 
                     // New symbols are only added while the bonus total is below this spin's share.
