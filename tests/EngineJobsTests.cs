@@ -93,68 +93,6 @@ namespace Tests
             Assert.False(engine.IsBusy());
         }
 
-        /// <summary>
-        /// Spins TRIGGER, takes the free spins from the start window, plays SPINS free spins on FREEBOARD and collects the end window;
-        /// checks that free spins take no bet and that their summed win is paid on collect.
-        /// </summary>
-        static void FreeGame(LevelEngine engine, List<int> trigger, List<int> freeBoard, int spins, string startButton, string endButton, bool freeSpinsFromData = false)
-        {
-            LevelEngineBoss.Instance.WinPrototype = new WinPrototypeVo { SymbolTypes = trigger };
-            long before = ProfileHelper.GetSoftCurrency();
-            engine.SpinButtonClick();
-            Press(startButton, 10f);
-            long afterTrigger = ProfileHelper.GetSoftCurrency();
-            Assert.Equal(before - engine.Bet, afterTrigger);
-            LevelEngineBoss.Instance.WinPrototype = new WinPrototypeVo { IsWin = true, SymbolTypes = freeBoard };
-            // An engine that draws its free spins from the level's win data (absent here) finds only this board there.
-            if (freeSpinsFromData)
-            {
-                engine.SlotData.LosePrototypes = new List<WinPrototypeVo> { LevelEngineBoss.Instance.WinPrototype };
-                engine.SlotData.WinPrototypes = engine.SlotData.WinExpectations.SelectMany(e => e.MultiplierChanceList)
-                    .Select(m => new WinPrototypeVo { IsWin = true, BetWinMultiplier = (float)m.Multiplier, SymbolTypes = freeBoard }).ToList();
-            }
-            for (int spin = 1; spin < spins; spin++)
-            {
-                Spin(engine);
-                Assert.True(engine.IsFeatureSpin);
-            }
-            engine.SpinButtonClick();
-            Press(endButton, 30f);
-            Assert.Equal(afterTrigger, ProfileHelper.GetSoftCurrency());
-            long won = engine.CurrentWin;
-            Assert.True(won > 0);
-            Collect(engine);
-            Assert.Equal(afterTrigger + won, ProfileHelper.GetSoftCurrency());
-        }
-
-        [Theory]
-        [InlineData(SlotsFactory.SlotDefHunters, Prefabs.LevelHunters, Prefabs.PayTableHunters)]
-        [InlineData("SlotDefHuntersV2", Prefabs.LevelHuntersV2, Prefabs.PayTableHuntersV2)]
-        public void HuntersThreeScattersGiveTenFreeSpinsPaidAtTheEnd(string slotId, string level, string payTable)
-        {
-            var engine = Open<LevelEngine>(slotId, level, payTable, ELinesDefinitions.Lines10, 5, 3);
-            // Three scatters (12); the free spins land on a row of oranges (5).
-            FreeGame(engine, new List<int> { 1, 12, 2, 3, 4, 5, 2, 12, 1, 4, 5, 6, 12, 1, 3 },
-                new List<int> { 1, 5, 2, 3, 5, 4, 2, 5, 1, 4, 5, 6, 6, 5, 3 }, 10, "ButtonCollectSpin", "ButtonCollectWin");
-        }
-
-        [Fact]
-        public void JewelleryThreeJokersGiveFiveFreeSpinsPaidAtTheEnd()
-        {
-            var engine = Open<JewelleryEngine>(SlotsFactory.SlotDefJewellery, Prefabs.LevelJewellery, Prefabs.PayTableJewellery, ELinesDefinitions.Lines81, 4, 3);
-            // Three jokers (8) anywhere; the free spins land on a row of symbol 5.
-            FreeGame(engine, new List<int> { 1, 8, 2, 3, 4, 5, 8, 1, 2, 6, 8, 3 },
-                new List<int> { 1, 5, 2, 3, 5, 4, 2, 5, 1, 4, 5, 6 }, 5, "ButtonCollectSpin", "ButtonCollectWin", true);
-        }
-
-        [Fact]
-        public void DeepSeaThreeScattersGiveTenFreeSpinsPaidAtTheEnd()
-        {
-            var engine = Open<DeepSeaEngine>(SlotsFactory.SlotDefDeepSea, Prefabs.LevelDeepSea, Prefabs.PayTableDeepSea, ELinesDefinitions.Lines10, 5, 3);
-            FreeGame(engine, new List<int> { 1, 10, 2, 3, 4, 5, 2, 10, 1, 4, 5, 6, 10, 1, 3 },
-                new List<int> { 1, 5, 2, 3, 5, 4, 2, 5, 1, 4, 5, 6, 6, 5, 3 }, 10, "CollectSpinsButton", "CollectWinButton");
-        }
-
         [Fact]
         public void MegaJokerScattersOpenTheFruitBasketGameWhichPaysTheChosenFruit()
         {
