@@ -193,16 +193,14 @@ namespace Tests
             Assert.Equal(before - engine.Bet + engine.Bet * 9, ProfileHelper.GetSoftCurrency());
         }
 
-        /// <summary>Opens Devil with a rich player and the level's data (absent here): one loss and one devil layout, the duel outcome (-1).</summary>
-        static DevilEngine OpenDevil(List<int> devils)
+        /// <summary>Opens Devil with a rich player; every spin is handed the level's shipped duel outcome (-1) as the game's debug path hands one.</summary>
+        static DevilEngine OpenDevil()
         {
-            var engine = Open<DevilEngine>(SlotsFactory.SlotDefDevil, Prefabs.LevelDevil, Prefabs.PayTableDevil, ELinesDefinitions.Lines5, 3, 3);
-            // The first open in a session shows the devil's rules.
-            if (GameBoot.RunUntil(() => GameBoot.IsShown<EnterToDevilView>(), 1f)) GameBoot.Click("OkeyButton");
+            GameBoot.StartToMainMenu();
+            UserModel.Instance.UserProfileVo.PlayerLevel = 30;
+            var engine = JackpotLiveOpsSlotsTests.OpenLiveOps<DevilEngine>(SlotsFactory.SlotDefDevil);
             ProfileHelper.AddSoftCurrency(100 * engine.Bet);
-            engine.SlotData.LosePrototypes = new List<WinPrototypeVo> { new WinPrototypeVo { SymbolTypes = { 1, 2, 3, 4, 5, 6, 7, 8, 1 } } };
-            engine.SlotData.WinPrototypes = new List<WinPrototypeVo> { new WinPrototypeVo { BetWinMultiplier = -1, SymbolTypes = devils } };
-            LevelEngineBoss.Instance.WinPrototype = new WinPrototypeVo { SymbolTypes = devils };
+            LevelEngineBoss.Instance.WinPrototype = engine.SlotData.WinPrototypes.Single(p => p.BetWinMultiplier == -1);
             return engine;
         }
 
@@ -218,7 +216,7 @@ namespace Tests
         [Fact]
         public void DevilDuelComesOnTheFifthSpinAndAWonDuelTakesADevilLife()
         {
-            var engine = OpenDevil(new List<int> { 9, 1, 2, 3, 4, 9, 9, 5, 6 });
+            var engine = OpenDevil();
             var profile = UserModel.Instance.UserProfileVo;
             int lives = profile.DevilHPCurrent;
             // Before the fifth spin three devils are turned into a loss; the fifth spin brings them.
@@ -243,7 +241,7 @@ namespace Tests
         [Fact]
         public void DevilLostDuelTakesABankrotThatFeedsTheJackpot()
         {
-            var engine = OpenDevil(new List<int> { 9, 1, 2, 3, 4, 9, 9, 5, 6 });
+            var engine = OpenDevil();
             var profile = UserModel.Instance.UserProfileVo;
             // Past the onboarding wins, the devil wins the first duel he has not won yet.
             profile.DevilPlayerTotalWins = AllDefinitions.DevilSlot.DEVIL_ONBOARDING_WINS;
@@ -263,15 +261,17 @@ namespace Tests
         [Fact]
         public void AngelFifthLineOfASymbolPaysItsMiniWinAndTheEighthSymbolOpensTheMysticBox()
         {
-            var engine = Open<AngelEngine>(SlotsFactory.SlotDefAngel, Prefabs.LevelAngel, Prefabs.PayTableAngel, ELinesDefinitions.Lines5, 3, 3);
+            GameBoot.StartToMainMenu();
+            UserModel.Instance.UserProfileVo.PlayerLevel = 30;
+            var engine = JackpotLiveOpsSlotsTests.OpenLiveOps<AngelEngine>(SlotsFactory.SlotDefAngel);
             ProfileHelper.AddSoftCurrency(100 * engine.Bet);
             var profile = UserModel.Instance.UserProfileVo;
             // Symbol 2 has four of its five lines; seven of the eight symbols are collected.
-            profile.AngelCollectedLines.Single(l => l.SymbolType == 2).CollectedLines.AddRange(new[] { 1, 2, 3, 4 });
+            profile.AngelCollectedLines.Single(l => l.SymbolType == 2).CollectedLines.AddRange(new[] { 0, 1, 2, 4 });
             profile.AngelJackpotCollectedSymbols.AddRange(new[] { 1, 3, 4, 5, 6, 7, 8 });
             profile.AngelJackpot = 123456;
-            // The middle row (line 0) shows three 2s.
-            LevelEngineBoss.Instance.WinPrototype = new WinPrototypeVo { IsWin = true, SymbolTypes = { 1, 2, 3, 4, 2, 5, 6, 2, 7 } };
+            // The level's shipped 2x outcome: three 2s on the rising diagonal (line 3).
+            LevelEngineBoss.Instance.WinPrototype = engine.SlotData.WinPrototypes.Single(p => p.BetWinMultiplier == 2);
             Spin(engine);
             Assert.Equal(2 * engine.Bet, engine.TotalWin);
             long minBet = ProfileHelper.BetInfo.MinBet;

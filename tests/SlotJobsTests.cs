@@ -164,11 +164,12 @@ namespace Tests
         [Fact]
         public void SizzlingJackpotWheelPrizeOfFreeSpinsIsPlayedAtTheWonBetWithoutCharge()
         {
-            var engine = Open<SizzlingJackpotEngine>(SlotsFactory.SlotDefSizzlingJackpot, Prefabs.LevelSizzlingJackpot, Prefabs.PayTableSizzlingJackpot, ELinesDefinitions.Lines5, 5, 3);
+            GameBoot.StartToMainMenu();
             ProfileHelper.AddSoftCurrency(100000, "SHOP"); // the jackpot slot's bets start high
+            var engine = JackpotLiveOpsSlotsTests.OpenSizzlingJackpot();
             long credits = ProfileHelper.GetSoftCurrency();
-            // Three oranges (2) on the middle line: 2 x bet.
-            Spin(engine, Reels(1, 2, 3, 4, 2, 5, 6, 2, 7, 1, 3, 4, 5, 6, 7), 4f);
+            // The level's shipped 2x outcome: three cherries on a V line.
+            Spin(engine, engine.SlotData.WinPrototypes.Single(p => p.BetWinMultiplier == 2), 4f);
             Assert.Equal(engine.Bet * 2, engine.TotalWin);
             Collect(engine);
             Assert.Equal(credits - engine.Bet + engine.Bet * 2, ProfileHelper.GetSoftCurrency());

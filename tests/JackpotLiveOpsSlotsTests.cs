@@ -1,0 +1,124 @@
+using System;
+using System.Linq;
+using Assets.Main.src.app.definitions;
+using Assets.Main.src.app.model;
+using Assets.Main.src.app.model.user;
+using Assets.Main.src.app.screens;
+using Assets.Main.src.app.screens.cityBuilder.defSlots;
+using Assets.Main.src.app.screens.jackpot;
+using Assets.Main.src.app.screens.levelScreen;
+using Assets.Main.src.app.screens.levleUpPopup;
+using Assets.Main.src.app.screens.slotGamesScroller;
+using Assets.Main.src.game;
+using Assets.Main.src.game.engines.angel;
+using Assets.Main.src.game.engines.devil;
+using Assets.Main.src.game.engines.sizzlingJackpot;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>SizzlingJackpot and the live-ops slots on the data that their levels ship.</summary>
+    public class JackpotLiveOpsSlotsTests : IDisposable
+    {
+        public void Dispose() { EngineLoop.Reset(); }
+
+        /// <summary>Taps SizzlingJackpot's lobby tile and plays the minor jackpot from its entry popup, at the bet that the popup sets.</summary>
+        internal static SizzlingJackpotEngine OpenSizzlingJackpot()
+        {
+            EngineLoop.RunInput(() => GameBoot.Tiles().First(t => t._SlotId == SlotsFactory.SlotDefSizzlingJackpot)._PlayButton.CLICK.Dispatch());
+            GameBoot.Until(() => GameBoot.IsShown<EnterToJackpotPopupView>(), 3f, "jackpot entry");
+            GameHost.Program.Wait(1f);
+            GameBoot.Click("PlayMinorButton");
+            return Shown<SizzlingJackpotEngine>();
+        }
+
+        /// <summary>Opens a live-ops slot as SlotGameItem.OpenSlot does: the live-ops tile opens it once the live-ops issue lands.</summary>
+        internal static T OpenLiveOps<T>(string slotId) where T : LevelEngine
+        {
+            EngineLoop.RunInput(() => SlotGameItem.OpenSlot(slotId));
+            return Shown<T>();
+        }
+
+        static T Shown<T>() where T : LevelEngine
+        {
+            GameBoot.Until(() => GameBoot.IsShown<LevelScreenView>(), 5f, "level");
+            GameHost.Program.Wait(1f);
+            // Devil's rules show on the first open of a session.
+            if (GameBoot.IsShown<EnterToDevilView>()) GameBoot.Click("OkeyButton");
+            return Assert.IsType<T>(LevelScreenView.Instance.CurrentLevelEngine);
+        }
+
+        /// <summary>A player well into the game: the spins at the bet that a level takes from a new player's credits bring no level-up reward into the credits checked.</summary>
+        static void StartPlayer()
+        {
+            GameBoot.StartToMainMenu();
+            UserModel.Instance.UserProfileVo.PlayerLevel = 30;
+        }
+
+        /// <summary>Presses spin as the player does and runs until the spin has ended, collecting a big win's popup and closing a level-up on the way.</summary>
+        static void Spin(LevelEngine engine)
+        {
+            bool ended = false;
+            Action end = () => ended = true;
+            engine.OnSpinEnd.AddListener(end);
+            EngineLoop.RunInput(engine.SpinButtonClick);
+            GameBoot.Until(() =>
+            {
+                var popup = ScreenHolder.Instance._openedPopups.Select(p => p.Screen).FirstOrDefault(s => s != null && s.name.EndsWith("WinPopup(Clone)"));
+                if (popup != null) GameHost.Program.Run("click " + popup.name + "/CollectButton");
+                return ended;
+            }, 30f, "spin end");
+            engine.OnSpinEnd.RemoveListener(end);
+            if (GameBoot.RunUntil(() => GameBoot.IsShown<LevelUpPopupView>(), 0.5f)) GameBoot.Click("CloseButton");
+        }
+
+        /// <summary>Presses spin until a spin wins, taking Devil's duel as the player does on the way; the reels show one of the level's
+        /// shipped outcomes (jackpot symbols aside), and collecting the win adds the bet times that outcome's multiplier to the credits.</summary>
+        static void SpinUntilAWinPaysWhatTheReelsShow(LevelEngine engine)
+        {
+            ProfileHelper.AddSoftCurrency(100 * engine.Bet, "SHOP");
+            for (int spin = 0; spin < 80; spin++)
+            {
+                Spin(engine);
+                if (GameBoot.IsShown<DevilPlayView>())
+                {
+                    GameBoot.Click("PlayButton");
+                    GameBoot.Until(() => GameHost.Program.Run("click OkButton").StartsWith("clicked"), 30f, "duel result");
+                }
+                if (engine.TotalWin == 0) continue;
+                var reels = engine.Cylinders().SelectMany(c => c._valecItems.Skip(1).Take(3)).Select(i => i._type).ToList();
+                var outcome = Assert.Single(engine.SlotData.WinPrototypes, p => p.SymbolTypes.Select((s, i) => reels[i] == s || reels[i] < 0).All(x => x));
+                Assert.Equal(outcome.BetWinMultiplier, engine.TotalWinMultiplier);
+                long before = ProfileHelper.GetSoftCurrency();
+                GameBoot.Collect(engine);
+                Assert.Equal(before + (long)(engine.Bet * outcome.BetWinMultiplier), ProfileHelper.GetSoftCurrency());
+                return;
+            }
+            Assert.Fail("no win in 80 spins");
+        }
+
+        [Fact]
+        public void SizzlingJackpotFromItsTileSpinsToAShippedWinAndPaysIt()
+        {
+            StartPlayer();
+            var engine = OpenSizzlingJackpot();
+            Assert.Equal(AllDefinitions.Economy.GetBetsConfigList(SlotsFactory.SlotDefSizzlingJackpot)[0].MinBet, engine.Bet);
+            SpinUntilAWinPaysWhatTheReelsShow(engine);
+        }
+
+        [Fact]
+        public void DevilSpinsToAShippedWinAndPaysIt()
+        {
+            StartPlayer();
+            SpinUntilAWinPaysWhatTheReelsShow(OpenLiveOps<DevilEngine>(SlotsFactory.SlotDefDevil));
+        }
+
+        [Fact]
+        public void AngelSpinsToAShippedWinAndPaysIt()
+        {
+            StartPlayer();
+            SpinUntilAWinPaysWhatTheReelsShow(OpenLiveOps<AngelEngine>(SlotsFactory.SlotDefAngel));
+        }
+    }
+}
