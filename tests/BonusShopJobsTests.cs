@@ -225,12 +225,12 @@ namespace Tests
 			GameBoot.StartReturningPlayer();
 			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<WelcomeBonusPopupView>(), 3f));
 			GameBoot.Click("_Collect");
-			// With this seed the deal of fun, the first offer tried, passes its one-in-three roll.
-			UnityEngine.Random.InitState(4);
 			var offers = new[] { SpecialOfferManager.DEAL_OF_FUN, SpecialOfferManager.SPECIAL_OFFER_BIG, SpecialOfferManager.SPECIAL_OFFER };
 
 			GameBoot.Click("BuyCreditsButton");
 			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<ShopPopupView>(), 2f));
+			// With this seed the deal of fun, the first offer tried, passes its one-in-three roll.
+			UnityEngine.Random.InitState(4);
 			GameBoot.Click("CloseButton");
 			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<DealOfFunPopUpView>(), 2f));
 			Assert.Equal(SpecialOfferManager.DEAL_OF_FUN, SpecialOfferManager.Instance.m_lastTimeOfferCreated);

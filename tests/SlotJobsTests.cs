@@ -169,6 +169,7 @@ namespace Tests
             Assert.Equal(engine.Bet, profile.SizzlingJackpotFreeSpinsBet);
             credits = ProfileHelper.GetSoftCurrency();
             int spins = profile.SizzlingJackpotFreeSpins;
+            var shipped = engine.SlotData.WinPrototypes.Concat(engine.SlotData.LosePrototypes).Select(p => p.SymbolTypes.ToList()).ToList();
             for (int i = 0; i < 40 && profile.SizzlingJackpotFreeSpins > spins - 3; i++)
             {
                 Program.Wait(1f);
@@ -178,6 +179,8 @@ namespace Tests
             }
             Assert.Equal(spins - 3, profile.SizzlingJackpotFreeSpins);
             Assert.True(ProfileHelper.GetSoftCurrency() >= credits); // no stake is taken; wins and quiet level-ups only add
+            // The free games turn reels 2 and 4 the other way on a copy: the level's outcomes stay as shipped.
+            Assert.Equal(shipped, engine.SlotData.WinPrototypes.Concat(engine.SlotData.LosePrototypes).Select(p => p.SymbolTypes));
         }
 
         [Fact]

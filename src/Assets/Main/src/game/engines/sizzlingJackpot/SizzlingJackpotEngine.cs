@@ -736,6 +736,8 @@ namespace Assets.Main.src.game.engines.sizzlingJackpot
 
                 if (loginWinPrototypeVo != null && loginWinPrototypeVo.SymbolTypes.Count >= 15)
                 {
+                    // The swap goes on a copy: the shared prototype must not change.
+                    loginWinPrototypeVo = loginWinPrototypeVo.DeepClone();
                     // SymbolTypes is stored reel by reel, three per reel. Indices 3/5 and 9/11 are
                     // the top and bottom rows of reels 2 and 4, the reels that turn in reverse
                     // during free spins.
