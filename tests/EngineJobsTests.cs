@@ -58,13 +58,14 @@ namespace Tests
         [Fact]
         public void JokerStrongJokerInTheCentreRunsTheFeatureGameAndPaysItsWin()
         {
-            var engine = Open<JokerStrongEngine>(SlotsFactory.SlotDefJokerStrong, Prefabs.LevelJokerStrong, Prefabs.PayTableJokerStrong, ELinesDefinitions.Lines10, 5, 3);
-            // A joker on the centre cell starts the feature: the joker walks 14 cells and each step pays the lines it makes.
-            LevelEngineBoss.Instance.WinPrototype = new WinPrototypeVo { IsWin = true, SymbolTypes = { 1, 2, 3, 4, 5, 6, 2, 9, 4, 5, 6, 1, 3, 4, 5 } };
+            GameBoot.StartToMainMenu();
+            var engine = Assert.IsType<JokerStrongEngine>(GameBoot.OpenFromTile(SlotsFactory.SlotDefJokerStrong));
+            // The debug switch takes a feature outcome of the level's data (-1 or -2): a joker on the centre cell starts the
+            // feature, the joker walks 14 cells and each step pays the lines it makes.
             long before = ProfileHelper.GetSoftCurrency();
             bool ended = false;
             engine.OnSpinEnd.AddListener(() => ended = true);
-            engine.SpinButtonClick();
+            EngineLoop.RunInput(LevelEngineBoss.Instance.ZadelFeatureHru);
             Press("ButtonCollectSpin");
             Assert.True(engine.IsFeatureSpin);
             Press("ButtonCollectWin", 60f);
@@ -77,17 +78,21 @@ namespace Tests
         [Fact]
         public void TigersEyeOnTheTwentiethCatchPaysTheJackpotAndClearsIt()
         {
-            var engine = Open<TigersEngine>(SlotsFactory.SlotDefTigers, Prefabs.LevelTigers, Prefabs.PayTableTigers, ELinesDefinitions.Lines10, 5, 3);
+            GameBoot.StartToMainMenu();
+            var engine = Assert.IsType<TigersEngine>(GameBoot.OpenFromTile(SlotsFactory.SlotDefTigers));
             var profile = UserModel.Instance.UserProfileVo;
             profile.TigersJackpot = 1000;
             profile.TigersJackpotCounter = 19;
-            // The three scatter tigers anywhere on the screen catch a tiger eye.
-            LevelEngineBoss.Instance.WinPrototype = new WinPrototypeVo { SymbolTypes = { 1, 11, 2, 3, 12, 4, 5, 13, 6, 7, 1, 8, 2, 3, 4 } };
+            // The eye counter runs out on this spin: the level's data gives an outcome flagged 1004, whose three scatter
+            // tigers catch a tiger eye; the debug switch asks it for one that pays 2 bets.
+            profile.TigersEyeNextCounter = 1;
+            LevelEngineBoss.Instance._testNasobok = 2;
             long before = ProfileHelper.GetSoftCurrency();
-            engine.SpinButtonClick();
+            EngineLoop.RunInput(LevelEngineBoss.Instance.ZadelNasobok);
             Press("ButtonCollectJackpot", 15f);
+            Collect(engine);
             // Every spin adds a tenth of the bet to the jackpot; the twentieth eye pays it out and starts over.
-            Assert.Equal(before - engine.Bet + 1000 + engine.Bet / 10, ProfileHelper.GetSoftCurrency());
+            Assert.Equal(before - engine.Bet + 2 * engine.Bet + 1000 + engine.Bet / 10, ProfileHelper.GetSoftCurrency());
             Assert.Equal(0, profile.TigersJackpot);
             Assert.Equal(0, profile.TigersJackpotCounter);
             Assert.False(engine.IsBusy());
@@ -158,13 +163,12 @@ namespace Tests
         [Fact]
         public void MegaJokerScattersOpenTheFruitBasketGameWhichPaysTheChosenFruit()
         {
-            var engine = Open<MegaJokerEngine>(SlotsFactory.SlotDefMegaJoker, Prefabs.LevelMegaJoker, Prefabs.PayTableMegaJoker, ELinesDefinitions.Lines20, 5, 4);
-            // Three scatters (12) and no line; parameter 1000 names the fruit that wins: 30 = the third, worth 30 bets.
-            var prototype = new WinPrototypeVo { SymbolTypes = { 1, 2, 3, 12, 4, 5, 6, 7, 12, 8, 9, 10, 1, 2, 3, 4, 5, 6, 12, 7 } };
-            prototype.SetParameter(1000, 30);
-            LevelEngineBoss.Instance.WinPrototype = prototype;
+            GameBoot.StartToMainMenu();
+            var engine = Assert.IsType<MegaJokerEngine>(GameBoot.OpenFromTile(SlotsFactory.SlotDefMegaJoker));
+            // The debug switch takes the level's scatter outcome (flagged 1002, no line) and names its fruit (parameter
+            // 1000): 50 = the fifth, worth 50 bets.
             long before = ProfileHelper.GetSoftCurrency();
-            engine.SpinButtonClick();
+            EngineLoop.RunInput(LevelEngineBoss.Instance.ZadelFeatureHru);
             Press("ButtonCollectSpin", 10f);
             Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<MiniGameMegaJokerPopupView>(), 2f));
             var popup = ScreenHolder.Instance.GetScreenById<MiniGameMegaJokerPopupView>().Screen.GetComponent<MiniGameMegaJokerPopupView>();
@@ -172,9 +176,9 @@ namespace Tests
             for (int basket = 0; popup.BasketList.Any(b => b.interactable); basket++)
                 GameBoot.Click("BasketList" + basket);
             Press("_winClaimButton", 20f, popup);
-            Assert.Equal(engine.Bet * 30, engine.CurrentWin);
+            Assert.Equal(engine.Bet * 50, engine.CurrentWin);
             Collect(engine);
-            Assert.Equal(before - engine.Bet + engine.Bet * 30, ProfileHelper.GetSoftCurrency());
+            Assert.Equal(before - engine.Bet + engine.Bet * 50, ProfileHelper.GetSoftCurrency());
         }
 
         [Fact]

@@ -137,10 +137,12 @@ namespace Tests
         [Fact]
         public void LuckyScattersGiveTenFeatureSpinsThatCostNothingAndEndInTheFinalWinWindow()
         {
-            var engine = Open<LuckyEngine>(SlotsFactory.SlotDefLucky, Prefabs.LevelLucky, Prefabs.PayTableLuckyLuck, ELinesDefinitions.Lines5, 5, 4);
+            GameBoot.StartToMainMenu();
+            var engine = Assert.IsType<LuckyEngine>(GameBoot.OpenFromTile(SlotsFactory.SlotDefLucky));
             long credits = ProfileHelper.GetSoftCurrency();
-            // Three scatters (10) and no line: ten feature spins.
-            Spin(engine, Reels(10, 1, 2, 3, 4, 10, 5, 6, 7, 8, 1, 10, 2, 3, 4, 5, 6, 7, 8, 1), 4f);
+            // The debug switch takes the level's feature outcome (-1, flagged 1002): three scatters (10) and no line, ten feature spins.
+            EngineLoop.RunInput(LevelEngineBoss.Instance.ZadelFeatureHru);
+            Program.Wait(4f);
             Assert.Equal(10, engine._featureSpins);
             Assert.Equal(credits - engine.Bet, ProfileHelper.GetSoftCurrency());
             EngineLoop.RunInput(engine.SpinButtonClick);
