@@ -68,7 +68,8 @@ namespace Tests
             EngineLoop.RunInput(LevelEngineBoss.Instance.ZadelFeatureHru);
             Press("ButtonCollectSpin");
             Assert.True(engine.IsFeatureSpin);
-            Press("ButtonCollectWin", 60f);
+            // Each step's lines are shown in turn, some seconds each.
+            Press("ButtonCollectWin", 180f);
             Assert.True(GameBoot.RunUntil(() => ended, 2f));
             Assert.True(engine.TotalWin > 0);
             Collect(engine);
