@@ -41,14 +41,9 @@ namespace Tests
 		public void JackpotSlotOpensThroughEntryPopupAtChosenBetWhileJackpotsGrow()
 		{
 			GameBoot.StartToMainMenu();
-			// A jackpot tile as SlotsFactory would list it; the lobby tile's play button opens the entry popup.
-			var def = new SlotsDefinition(SlotsFactory.SlotDefSizzlingJackpot, "Levels/SizzlingJackpot", "Paytables/PayTableSizzlingJackpot", 0, "", "", "JACKPOT", "Slot", 1,
-				SlotsDefinition.SIZE_2x4, 0, 1, ESlotCategory.Classic, true,
-				new JackpotDefinition { _MinorJackpot = JackpotManazer.JACKPOT_MINOR, _MajorJackpot = JackpotManazer.JACKPOT_MAJOR, _GrantJackpot = JackpotManazer.JACKPOT_GRAND });
-			GameBoot.AddToCatalogue(def);
-			var tile = EngineLoop.Roots.SelectMany(r => r.GetComponentsInChildren<SlotGameItem>(false)).First();
-			tile.SetDefinition(def);
-			tile._PlayButton.CLICK.Dispatch();
+			// The jackpot slot's lobby tile opens the entry popup.
+			var tile = GameBoot.Tiles().Single(t => t._SlotId == SlotsFactory.SlotDefSizzlingJackpot);
+			EngineLoop.RunInput(() => tile._PlayButton.CLICK.Dispatch());
 			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<EnterToJackpotPopupView>(), 2f));
 
 			var major = JackpotManazer.Instance.GetJackpotVO(JackpotManazer.JACKPOT_MAJOR);
@@ -63,15 +58,10 @@ namespace Tests
 			double shown = JackpotManazer.Instance.GetJackpot(JackpotManazer.JACKPOT_MAJOR, SlotsFactory.SlotDefSizzlingJackpot, maxBet);
 			Assert.InRange(popup.JackpotMajor._JackPotText._currentNumber, shown * 0.999, shown);
 
-			// The level's settings asset (SlotSettings) is engine data that is not here: its values are set on what InitWinData loads.
-			Assets.Main.src.game.common.WinPrototypes.Instance.InitWinData(def._LevelPrefabId);
-			var settings = Assets.Main.src.game.common.WinPrototypes.Instance.SlotsData[def._LevelPrefabId].SlotStettings;
-			settings.Size = new Assets.Main.src.game.common.Vector2IntSer { x = 5, y = 3 };
-			settings.LineDefinition = Assets.Main.src.game.ELinesDefinitions.Lines5;
 			GameBoot.Click("PlayMajorButton");
 			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<LevelScreenView>(), 5f));
 			Assert.False(GameBoot.IsShown<EnterToJackpotPopupView>());
-			Assert.Same(def, LevelScreenView.Instance._CurrentSlotsDefinition);
+			Assert.Same(SlotsFactory.GetDefinition(SlotsFactory.SlotDefSizzlingJackpot), LevelScreenView.Instance._CurrentSlotsDefinition);
 			Assert.Equal(maxBet, GameModel.Instance._GameState.CurrentSelectedBet);
 		}
 

@@ -32,15 +32,6 @@ namespace Tests
     {
         public void Dispose() { EngineLoop.Reset(); }
 
-        /// <summary>Starts the game and opens the level as SlotGameItem.OpenSlot does, with a definition built as SlotsFactory builds one.</summary>
-        static T Open<T>(string slotId, string level, string payTable, ELinesDefinitions lines, int width, int height) where T : LevelEngine
-        {
-            GameBoot.StartToMainMenu();
-            // A player well into the game: a few spins do not level up, so no level-up reward mixes into the credits checked.
-            UserModel.Instance.UserProfileVo.PlayerLevel = 30;
-            return GameBoot.OpenLevel<T>(slotId, level, payTable, lines, width, height);
-        }
-
         [Fact]
         public void JokerStrongJokerInTheCentreRunsTheFeatureGameAndPaysItsWin()
         {

@@ -150,27 +150,6 @@ namespace Tests
             return (owner == null ? target : owner.GetValue(target)) is UnityEngine.Object o && o == null;
         }
 
-        /// <summary>Adds DEF to SlotsFactory's catalogue as its Init adds an entry: the factory lists only the lobby's slots on purpose.</summary>
-        public static void AddToCatalogue(SlotsDefinition def)
-        {
-            ((System.Collections.Generic.List<SlotsDefinition>)typeof(SlotsFactory).GetField("DefinitionsList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Add(def);
-        }
-
-        /// <summary>Opens the level of a slot outside the lobby as SlotGameItem.OpenSlot does, with a definition built as SlotsFactory
-        /// builds one; the level's settings (engine data, not in the sources) are set on what InitWinData loads.</summary>
-        public static T OpenLevel<T>(string slotId, string level, string payTable, ELinesDefinitions lines, int width, int height) where T : LevelEngine
-        {
-            WinPrototypes.Instance.InitWinData(level);
-            var settings = WinPrototypes.Instance.SlotsData[level].SlotStettings;
-            settings.Size = new Vector2IntSer { x = width, y = height };
-            settings.LineDefinition = lines;
-            AddToCatalogue(new SlotsDefinition(slotId, level, payTable, 0, "Atlas/slotGamesIcon/" + slotId, "Atlas/slotGamesIcon/" + slotId,
-                slotId, "Slot", 1, SlotsDefinition.SIZE_2x4, 0, 1, ESlotCategory.Classic));
-            EngineLoop.RunInput(() => SlotGameItem.OpenSlot(slotId));
-            if (!RunUntil(() => IsShown<LevelScreenView>(), 5f)) throw new Exception("the level did not open:\n" + Program.Screen());
-            return Xunit.Assert.IsAssignableFrom<T>(LevelScreenView.Instance.CurrentLevelEngine);
-        }
-
         /// <summary>The lobby's slot tiles, in the order they are drawn.</summary>
         public static System.Collections.Generic.List<SlotGameItem> Tiles()
         {

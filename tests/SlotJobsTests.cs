@@ -54,13 +54,6 @@ namespace Tests
             return Assert.IsType<SizzlingEngine>(LevelScreenView.Instance.CurrentLevelEngine);
         }
 
-        /// <summary>Starts the game and opens a level that the lobby does not list.</summary>
-        static T Open<T>(string slotId, string level, string payTable, ELinesDefinitions lines, int width, int height) where T : LevelEngine
-        {
-            GameBoot.StartToMainMenu();
-            return GameBoot.OpenLevel<T>(slotId, level, payTable, lines, width, height);
-        }
-
         /// <summary>Runs until the spin's reels have stopped and its win, if any, is being shown.</summary>
         static void Spin(LevelEngine engine, WinPrototypeVo outcome, float seconds = 2.5f)
         {
