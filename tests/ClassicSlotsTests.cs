@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Sizzling, ChipRunner, Multiplay81, JokerPlus2 and GoldRoyal from their lobby tiles, on the data each level ships (Resources/&lt;Level&gt;/).</summary>
+    /// <summary>Slots whose features have tests of their own, from their lobby tiles, on the data each level ships (Resources/&lt;Level&gt;/).</summary>
     public class ClassicSlotsTests : IDisposable
     {
         public void Dispose() { EngineLoop.Reset(); }
@@ -28,7 +28,7 @@ namespace Tests
         /// <summary>The visible symbols, reel by reel, top to bottom: the form of an outcome's SymbolTypes.</summary>
         internal static List<int> Shown(LevelEngine engine)
         {
-            return engine.Cylinders().SelectMany(c => c._valecItems.Skip(1).Take(3).Select(i => i._type)).ToList();
+            return engine.Cylinders().SelectMany(c => c._valecItems.Skip(1).Take(c._valecItems.Count - 2).Select(i => i._type)).ToList();
         }
 
         /// <summary>Spins ChipRunner's feature wheel as the player does and claims its prize.</summary>
@@ -66,11 +66,17 @@ namespace Tests
         [InlineData(SlotsFactory.SlotDefMultiplay)]
         [InlineData(SlotsFactory.SlotDefJokerPlus2)]
         [InlineData(SlotsFactory.SlotDefGoldRoyal)]
+        [InlineData(SlotsFactory.SlotDefLucky)]
+        [InlineData(SlotsFactory.SlotDefJokerStrong)]
+        [InlineData(SlotsFactory.SlotDefMegaJoker)]
+        [InlineData(SlotsFactory.SlotDefTigers)]
         public void ASlotFromItsTileSpinsOnItsOwnDataUntilAWinAndPaysWhatItsReelsShow(string slotId)
         {
             GameBoot.StartToMainMenu();
             var engine = GameBoot.OpenFromTile(slotId);
             ProfileHelper.AddSoftCurrency(100 * engine.Bet);
+            // The draw is seeded: no spin before the first win starts a feature window (the features have their own tests).
+            UnityEngine.Random.InitState(1);
             for (int spin = 0; spin < 100; spin++)
             {
                 long before = ProfileHelper.GetSoftCurrency();
@@ -86,7 +92,7 @@ namespace Tests
                     GameBoot.Collect(engine);
                     continue;
                 }
-                Assert.Equal((long)(engine.Bet * outcome.BetWinMultiplier), engine.TotalWin);
+                Assert.Equal((long)(engine.Bet * (decimal)outcome.BetWinMultiplier), engine.TotalWin);
                 GameBoot.Collect(engine);
                 Assert.Equal(before - engine.Bet + engine.TotalWin, ProfileHelper.GetSoftCurrency());
                 return;

@@ -1,9 +1,7 @@
 using System;
-using System.Linq;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.screens.cityBuilder.defSlots;
 using Assets.Main.src.game;
-using Assets.Main.src.game.common;
 using Assets.Main.src.game.components.simulator;
 using Assets.Main.src.game.engines.tigers;
 using GameHost;
@@ -12,52 +10,10 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Lucky, JokerStrong, MegaJoker and Tigers from their lobby tiles, on the data each level ships (Resources/&lt;Level&gt;/).</summary>
+    /// <summary>Tigers' bonus from its lobby tile, on the data the level ships (Resources/Tigers/).</summary>
     public class FeatureSlotsTests : IDisposable
     {
         public void Dispose() { EngineLoop.Reset(); }
-
-        /// <summary>Presses spin and runs until the spin has ended, collecting a big win's popup as the player does.</summary>
-        static void SpinAsThePlayer(LevelEngine engine)
-        {
-            bool ended = false;
-            Action end = () => ended = true;
-            engine.OnSpinEnd.AddListener(end);
-            EngineLoop.RunInput(engine.SpinButtonClick);
-            GameBoot.Until(() =>
-            {
-                if (!ended && Program.FindActive("CollectButton") != null) Program.Run("click CollectButton");
-                return ended;
-            }, 30f, "spin end");
-            engine.OnSpinEnd.RemoveListener(end);
-        }
-
-        [Theory]
-        [InlineData(SlotsFactory.SlotDefLucky)]
-        [InlineData(SlotsFactory.SlotDefJokerStrong)]
-        [InlineData(SlotsFactory.SlotDefMegaJoker)]
-        [InlineData(SlotsFactory.SlotDefTigers)]
-        public void ASlotFromItsTileSpinsOnItsOwnDataUntilAWinAndPaysWhatItsReelsShow(string slotId)
-        {
-            GameBoot.StartToMainMenu();
-            var engine = GameBoot.OpenFromTile(slotId);
-            // The draw is seeded: no spin before the first win starts a feature (the features have their own tests).
-            UnityEngine.Random.InitState(1);
-            for (int spin = 0; spin < 50; spin++)
-            {
-                long before = ProfileHelper.GetSoftCurrency();
-                SpinAsThePlayer(engine);
-                // The reels show the outcome that the level's data gave the spin, reel by reel, top to bottom.
-                var outcome = GameBoot.Field<WinPrototypeVo>(engine, "LastPrototype");
-                Assert.Equal(outcome.SymbolTypes, engine.Cylinders().SelectMany(c => c._valecItems.Skip(1).Take(c._valecItems.Count - 2)).Select(i => i._type));
-                if (engine.TotalWin == 0) continue;
-                Assert.Equal((long)(engine.Bet * (decimal)outcome.BetWinMultiplier), engine.TotalWin);
-                GameBoot.Collect(engine);
-                Assert.Equal(before - engine.Bet + engine.TotalWin, ProfileHelper.GetSoftCurrency());
-                return;
-            }
-            Assert.Fail("no win in 50 spins");
-        }
 
         [Fact]
         public void TigersBonusOfFiveSpinsPaysThreeOutcomesFromItsTierRangeAndTwoLosses()
