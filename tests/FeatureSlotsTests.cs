@@ -8,6 +8,7 @@ using Assets.Main.src.game.components.simulator;
 using Assets.Main.src.game.engines.tigers;
 using GameHost;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -57,6 +58,19 @@ namespace Tests
                 return;
             }
             Assert.Fail("no win in 50 spins");
+        }
+
+        [Fact]
+        public void LevelsOpenWithTheirFeatureWindowsHiddenAndOnlyTheBottomBarsButtonsShowing()
+        {
+            foreach (var slotId in new[] { SlotsFactory.SlotDefChipRunner, SlotsFactory.SlotDefLucky, SlotsFactory.SlotDefJokerStrong, SlotsFactory.SlotDefMegaJoker, SlotsFactory.SlotDefTigers,
+                SlotsFactory.SlotDefHunters, SlotsFactory.SlotDefHuntersV2, SlotsFactory.SlotDefJewellery, SlotsFactory.SlotDefDeepSea })
+            {
+                GameBoot.StartToMainMenu();
+                var engine = GameBoot.OpenFromTile(slotId);
+                // A feature's window shows itself, with its buttons, when the feature starts.
+                Assert.Empty(engine.GetComponentsInChildren<Button>().Where(b => !b.transform.IsChildOf(engine.ListaBot.transform)).Select(b => slotId + " " + b.name));
+            }
         }
 
         [Fact]

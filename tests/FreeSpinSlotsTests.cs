@@ -40,7 +40,7 @@ namespace Tests
             engine.OnWin.AddListener(win => { won += win.Win; wins++; });
             engine.OnSpinEnd.AddListener(() => ends++);
             var endButton = engine.GetComponentsInChildren<Button>(true).Single(b => b.name == end);
-            GameBoot.Press(start, 10f);
+            GameBoot.Press(start, 20f);
             while (true)
             {
                 int shown = wins, ended = ends;

@@ -86,7 +86,7 @@ namespace UnityEngine
         {
             var types = new List<Type>();
             if (Prefabs().TryGetValue(path, out string[] names))
-                foreach (string n in names.Where(n => !n.Contains('*') && !n.Contains('/')))
+                foreach (string n in names.Where(n => !n.Contains('*') && !n.Contains('/') && !n.StartsWith("!")))
                 {
                     Type t = TypeByName(n);
                     if (t == null) Debug.LogWarning("prefabs.json: no component class " + n + " for " + path);
@@ -98,8 +98,8 @@ namespace UnityEngine
         /// <summary>As a prefab's serialized state has them: null fields of Unity object types get a blank object named after the field;
         /// lists and arrays of art hold one blank piece, other lists and arrays are empty unless prefabs.json gives "field*N" for the path (then N blank parts), strings "", serializable plain objects and structs new or kept, with blank art. Of the engine's own fields only a RectTransform (a ScrollRect's content) is filled.
         /// A key of prefabs.json that names a component class holds for that class's fields wherever it is placed: "field*0" (a field
-        /// that the game's own code assigns stays empty), "container/field" (the field's part lies inside the container's), and a key
-        /// "Class/field" lists that part's components.</summary>
+        /// that the game's own code assigns stays empty), "container/field" (the field's part lies inside the container's), "!field"
+        /// (the field's part starts hidden), and a key "Class/field" lists that part's components.</summary>
         static void Fill(Component c, string path, int depth)
         {
             Fill(c, c, path, depth);
@@ -174,7 +174,9 @@ namespace UnityEngine
                     if (up != null) { f.SetValue(target, up); continue; }
                     // A prefab of the owner's own kind is an asset: an inactive object outside the hierarchy.
                     bool asset = ft == owner.GetType();
-                    GameObject child = new GameObject(f.Name, true, !asset, asset ? null : owner.transform);
+                    // "!field": a part that the game's own code shows when its moment comes starts hidden.
+                    bool hidden = Entries(path, f.DeclaringType).Contains("!" + f.Name);
+                    GameObject child = new GameObject(f.Name, true, !asset && !hidden, asset ? null : owner.transform);
                     if (ft == typeof(GameObject)) f.SetValue(target, child);
                     else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(target, child.transform);
                     else
