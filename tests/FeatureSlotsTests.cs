@@ -6,6 +6,7 @@ using Assets.Main.src.game.components.simulator;
 using Assets.Main.src.game.engines.tigers;
 using GameHost;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -14,6 +15,19 @@ namespace Tests
     public class FeatureSlotsTests : IDisposable
     {
         public void Dispose() { EngineLoop.Reset(); }
+
+        [Fact]
+        public void LevelsOpenWithTheirFeatureWindowsHiddenAndOnlyTheBottomBarsButtonsShowing()
+        {
+            foreach (var slotId in new[] { SlotsFactory.SlotDefChipRunner, SlotsFactory.SlotDefLucky, SlotsFactory.SlotDefJokerStrong, SlotsFactory.SlotDefMegaJoker, SlotsFactory.SlotDefTigers,
+                SlotsFactory.SlotDefHunters, SlotsFactory.SlotDefHuntersV2, SlotsFactory.SlotDefJewellery, SlotsFactory.SlotDefDeepSea })
+            {
+                GameBoot.StartToMainMenu();
+                var engine = GameBoot.OpenFromTile(slotId);
+                // A feature's window shows itself, with its buttons, when the feature starts.
+                Assert.Empty(engine.GetComponentsInChildren<Button>().Where(b => !b.transform.IsChildOf(engine.ListaBot.transform)).Select(b => slotId + " " + b.name));
+            }
+        }
 
         [Fact]
         public void TigersBonusOfFiveSpinsPaysThreeOutcomesFromItsTierRangeAndTwoLosses()
