@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.screens.cityBuilder.defSlots;
 using Assets.Main.src.game;
