@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using Assets.External_Assets.Utils.time.timeManager;
+using Assets.Main.src.app.components;
 using Assets.Main.src.app.definitions;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
@@ -9,11 +11,15 @@ using Assets.Main.src.app.screens.jackpot;
 using Assets.Main.src.app.screens.levelScreen;
 using Assets.Main.src.app.screens.levleUpPopup;
 using Assets.Main.src.app.screens.slotGamesScroller;
+using Assets.Main.src.app.screens.winPopup;
 using Assets.Main.src.game;
 using Assets.Main.src.game.engines.angel;
 using Assets.Main.src.game.engines.devil;
+using Assets.Main.src.game.engines.Social;
 using Assets.Main.src.game.engines.sizzlingJackpot;
+using Assets.NordeDor.Unity.Framework.MonoBehaviours;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -119,6 +125,42 @@ namespace Tests
         {
             StartPlayer();
             SpinUntilAWinPaysWhatTheReelsShow(OpenLiveOps<AngelEngine>(SlotsFactory.SlotDefAngel));
+        }
+
+        [Fact]
+        public void SocialFromItsLiveOpsTileJoinsATournamentSpinsToAShippedWinPaysItAndListsThePlayer()
+        {
+            StartPlayer();
+            // The schedule runs the Social event from 5 January 2040, 8:00, for 72 hours.
+            var now = new DateTime(2040, 1, 6, 12, 0, 0);
+            TimeManager.Instance.SynchServerTime(now);
+            Assert.True(GameBoot.RunUntil(() => LiveOpsController.Instance.End > now, 2f));
+            EngineLoop.RunInput(() => GameBoot.Tiles().Single(t => t.GetComponent<SocialLiveOps>() != null)._PlayButton.CLICK.Dispatch());
+            Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<SocialSelectionPopupView>(), 5f));
+            var popup = (SocialSelectionPopupView)ScreenHolder.Instance.GetScreenById<SocialSelectionPopupView>().Screen;
+            var rows = popup.TournamentListTransform.GetComponentsInChildren<TournamentItemScript>();
+            Assert.Equal(new[] { "JUNIOR", "NOVICE", "VETERAN" }, rows.Select(r => GameBoot.Field<Text>(r, "CaptionText").text));
+            // The selection's ticks start the finished tournaments anew, the first for a random part of its half hour, the
+            // others for all of it; the player joins the second.
+            Assert.True(WallUntil(() => TimeManager.Instance.IsRunning(SocialManager.Instance().GetTargetTimerId(rows[1].GetMyType())), 15f));
+            GameBoot.Click("TournamentListTransform/TournamentItemGO(Clone)/SelectorButton#2");
+            var engine = Shown<SocialEngine>();
+            Assert.Contains(engine.Bet, SocialManager.Instance().GetBetList(SocialDefinitions.ETournamentType.NOVICE));
+            SpinUntilAWinPaysWhatTheReelsShow(engine);
+            // The table, which the tournament's ticks redraw, lists the player.
+            var table = GameBoot.Field<Transform>(engine.GetComponent<SocialGUI>(), "ListTransform");
+            Assert.True(WallUntil(() => table.GetComponentsInChildren<PlayerDataItemScript>().Any(r => GameBoot.Field<Text>(r, "NickText").text == OponentsHelper.Instance().GetPlayerName()), 10f));
+        }
+
+        /// <summary>Runs frames in step with the wall clock, which the tournaments' ticks follow, until CONDITION holds.</summary>
+        static bool WallUntil(Func<bool> condition, float seconds)
+        {
+            for (var t = 0f; t < seconds && !condition(); t += 0.1f)
+            {
+                System.Threading.Thread.Sleep(100);
+                GameHost.Program.Wait(0.1f);
+            }
+            return condition();
         }
     }
 }

@@ -16,6 +16,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Object> pendingDestroys = new List<Object>();
         static readonly MainThreadScheduler scheduler = new MainThreadScheduler();
+        static readonly MainThreadContext context = new MainThreadContext();
 
         /// <summary>Fired each frame after coroutines and LateUpdate, before the deferred destroys (the tween stand-in runs here).</summary>
         public static event Action TweenUpdate;
@@ -26,7 +27,8 @@ namespace UnityEngine
         public static IReadOnlyList<GameObject> Roots { get { return sceneObjects.Where(go => !go.destroyed && go.transform.parent == null).ToList(); } }
 
         /// <summary>Runs one frame of the given length: Time, queued tasks, Start, Update, coroutines,
-        /// LateUpdate, TweenUpdate, deferred destroys, FrameEnd; then the frame's input is over. Inside it TaskScheduler.Current is the loop's scheduler.</summary>
+        /// LateUpdate, TweenUpdate, deferred destroys, FrameEnd; then the frame's input is over. Inside it TaskScheduler.Current is the loop's scheduler
+        /// and SynchronizationContext.Current Unity's context of the loop.</summary>
         public static void RunFrame(float seconds)
         {
             RunOnLoop(() =>
@@ -54,8 +56,11 @@ namespace UnityEngine
         static void RunOnLoop(Action body)
         {
             scheduler.loopThread = Thread.CurrentThread.ManagedThreadId;
+            SynchronizationContext outer = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(context);
             Task frame = new Task(body);
-            frame.RunSynchronously(scheduler);
+            try { frame.RunSynchronously(scheduler); }
+            finally { SynchronizationContext.SetSynchronizationContext(outer); }
             if (frame.IsFaulted) ExceptionDispatchInfo.Capture(frame.Exception.InnerException).Throw();
         }
 
@@ -211,6 +216,17 @@ namespace UnityEngine
             Messages.Disable(mb);
             if (mb.awoken) Messages.Send(mb, "OnDestroy");
             mb.destroyed = true;
+        }
+
+        /// <summary>Unity's SynchronizationContext on the loop: a callback posted to it from another thread (a BackgroundWorker's
+        /// completion) runs on the loop in the next frame, and its exception is logged.</summary>
+        sealed class MainThreadContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback callback, object state)
+            {
+                new Task(() => { try { callback(state); } catch (Exception ex) { Debug.LogException(ex); } }).Start(scheduler);
+            }
+            public override SynchronizationContext CreateCopy() { return this; }
         }
 
         /// <summary>The loop's TaskScheduler: tasks queued to it (e.g. a ContinueWith called inside a frame) run on the loop in the next frame.</summary>

@@ -16,8 +16,17 @@ namespace UnityEngine
         volatile bool m_Done;
         public bool isDone => m_Done;
 
-        // Waits at most MILLISECONDS of real time for the answer; true once it is in.
-        public bool WaitDone(int milliseconds) { m_Task.Wait(milliseconds); return m_Done; }
+        static int s_Frame = -1;
+        static DateTime s_FrameEnd;
+
+        // Waits for the answer within what is left of the frame's 1/30 s of real time, which all transfers waited on in
+        // the frame share; true once it is in.
+        public bool WaitDone()
+        {
+            if (Time.frameCount != s_Frame) { s_Frame = Time.frameCount; s_FrameEnd = DateTime.UtcNow.AddMilliseconds(33); }
+            m_Task.Wait((int)Math.Max(0, (s_FrameEnd - DateTime.UtcNow).TotalMilliseconds));
+            return m_Done;
+        }
         public long responseCode { get; private set; }
         public string statusText { get; private set; }
         public byte[] data { get; private set; } = new byte[0];
@@ -69,7 +78,7 @@ namespace UnityEngine
 
         // The frames run faster than real time: a frame in which a coroutine waits on the answer lasts up to a
         // device's frame (1/30 s) of real time, so that a server has the time to answer within the waits of a run.
-        public override bool keepWaiting => !m_Transfer.WaitDone(33);
+        public override bool keepWaiting => !m_Transfer.WaitDone();
 
         public string error => m_Transfer.Error("");
 

@@ -96,7 +96,7 @@ namespace UnityEngine
         }
 
         /// <summary>As a prefab's serialized state has them: null fields of Unity object types get a blank object named after the field;
-        /// lists and arrays of art hold one blank piece, other lists and arrays are empty unless prefabs.json gives "field*N" for the path (then N blank parts), strings "", serializable plain objects and structs new or kept, with blank art. Of the engine's own fields only a RectTransform (a ScrollRect's content) is filled.
+        /// lists and arrays of art hold one blank piece, other lists and arrays are empty, unless prefabs.json gives "field*N" for the path (then N blank parts; plain entries with an enum field hold its values in order), strings "", serializable plain objects and structs new or kept, with blank art. Of the engine's own fields only a RectTransform (a ScrollRect's content) is filled.
         /// A key of prefabs.json that names a component class holds for that class's fields wherever it is placed: "field*0" (a field
         /// that the game's own code assigns stays empty), "container/field" (the field's part lies inside the container's), and a key
         /// "Class/field" lists that part's components.</summary>
@@ -144,12 +144,14 @@ namespace UnityEngine
                     bool art = typeof(Object).IsAssignableFrom(et) && !typeof(Component).IsAssignableFrom(et) && et != typeof(GameObject) && !et.IsAbstract && et != typeof(Object);
                     int size = ListSize(path, f.Name);
                     var items = Array.CreateInstance(et, size > 0 ? size : art ? 1 : 0);
-                    if (art) items.SetValue(BlankAsset(et, f.Name), 0);
+                    for (int i = 0; art && i < items.Length; i++) items.SetValue(BlankAsset(et, f.Name), i);
                     for (int i = 0; i < size && !art; i++)
                     {
                         bool plain = !typeof(Object).IsAssignableFrom(et);
                         object item = plain ? Cloner.NewPlain(et) : Child(et, f.Name + i, owner, path + "/" + f.Name, depth);
                         if (plain) Fill(item, owner, path + "/" + f.Name, depth + 1);
+                        // A list of plain entries with an enum field is keyed by it: entry i is for the enum's i-th value.
+                        if (plain) foreach (FieldInfo key in Cloner.SerializedFields(et).Where(k => k.FieldType.IsEnum && i < Enum.GetValues(k.FieldType).Length)) key.SetValue(item, Enum.GetValues(key.FieldType).GetValue(i));
                         items.SetValue(item, i);
                     }
                     f.SetValue(target, ft.IsArray ? items : Activator.CreateInstance(ft, items));
