@@ -119,7 +119,7 @@ namespace Tests
         {
             GameBoot.StartToMainMenu();
             UserModel.Instance.UserProfileVo.PlayerLevel = 30;
-            var engine = JackpotLiveOpsSlotsTests.OpenLiveOps<DevilEngine>(SlotsFactory.SlotDefDevil);
+            var engine = JackpotLiveOpsSlotsTests.OpenLiveOps<DevilEngine>(JackpotLiveOpsSlotsTests.Devil);
             ProfileHelper.AddSoftCurrency(100 * engine.Bet);
             LevelEngineBoss.Instance.WinPrototype = engine.SlotData.WinPrototypes.Single(p => p.BetWinMultiplier == -1);
             return engine;
@@ -184,7 +184,7 @@ namespace Tests
         {
             GameBoot.StartToMainMenu();
             UserModel.Instance.UserProfileVo.PlayerLevel = 30;
-            var engine = JackpotLiveOpsSlotsTests.OpenLiveOps<AngelEngine>(SlotsFactory.SlotDefAngel);
+            var engine = JackpotLiveOpsSlotsTests.OpenLiveOps<AngelEngine>(JackpotLiveOpsSlotsTests.Angel);
             ProfileHelper.AddSoftCurrency(100 * engine.Bet);
             var profile = UserModel.Instance.UserProfileVo;
             // Symbol 2 has four of its five lines; seven of the eight symbols are collected.

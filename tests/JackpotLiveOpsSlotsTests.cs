@@ -29,6 +29,9 @@ namespace Tests
     {
         public void Dispose() { EngineLoop.Reset(); }
 
+        /// <summary>Times in the live-ops events of Devil and Angel (LiveOpsConfig's schedule).</summary>
+        internal static readonly DateTime Devil = new DateTime(2040, 1, 8, 12, 0, 0), Angel = new DateTime(2040, 1, 12, 12, 0, 0);
+
         /// <summary>Taps SizzlingJackpot's lobby tile and plays the minor jackpot from its entry popup, at the bet that the popup sets.</summary>
         internal static SizzlingJackpotEngine OpenSizzlingJackpot()
         {
@@ -39,10 +42,11 @@ namespace Tests
             return Shown<SizzlingJackpotEngine>();
         }
 
-        /// <summary>Opens a live-ops slot as SlotGameItem.OpenSlot does: the live-ops tile opens it once the live-ops issue lands.</summary>
-        internal static T OpenLiveOps<T>(string slotId) where T : LevelEngine
+        /// <summary>Sets the clock to a time IN the live-ops event of a slot and taps the event's tile in the lobby.</summary>
+        internal static T OpenLiveOps<T>(DateTime inEvent) where T : LevelEngine
         {
-            EngineLoop.RunInput(() => SlotGameItem.OpenSlot(slotId));
+            LiveOpsJobsTests.SetClock(inEvent);
+            EngineLoop.RunInput(() => LiveOpsJobsTests.LiveOpsTile()._PlayButton.CLICK.Dispatch());
             return Shown<T>();
         }
 
@@ -114,17 +118,18 @@ namespace Tests
         }
 
         [Fact]
-        public void DevilSpinsToAShippedWinAndPaysIt()
+        public void DevilFromItsLiveOpsTileSpinsToAShippedWinAndPaysIt()
         {
             StartPlayer();
-            SpinUntilAWinPaysWhatTheReelsShow(OpenLiveOps<DevilEngine>(SlotsFactory.SlotDefDevil));
+            // The schedule runs Devil, Angel and Social for 72 hours each: Devil from 8 January 2040, 8:00.
+            SpinUntilAWinPaysWhatTheReelsShow(OpenLiveOps<DevilEngine>(Devil));
         }
 
         [Fact]
-        public void AngelSpinsToAShippedWinAndPaysIt()
+        public void AngelFromItsLiveOpsTileSpinsToAShippedWinAndPaysIt()
         {
             StartPlayer();
-            SpinUntilAWinPaysWhatTheReelsShow(OpenLiveOps<AngelEngine>(SlotsFactory.SlotDefAngel));
+            SpinUntilAWinPaysWhatTheReelsShow(OpenLiveOps<AngelEngine>(Angel));
         }
 
         [Fact]
@@ -132,35 +137,22 @@ namespace Tests
         {
             StartPlayer();
             // The schedule runs the Social event from 5 January 2040, 8:00, for 72 hours.
-            var now = new DateTime(2040, 1, 6, 12, 0, 0);
-            TimeManager.Instance.SynchServerTime(now);
-            Assert.True(GameBoot.RunUntil(() => LiveOpsController.Instance.End > now, 2f));
-            EngineLoop.RunInput(() => GameBoot.Tiles().Single(t => t.GetComponent<SocialLiveOps>() != null)._PlayButton.CLICK.Dispatch());
+            LiveOpsJobsTests.SetClock(new DateTime(2040, 1, 6, 12, 0, 0));
+            EngineLoop.RunInput(() => LiveOpsJobsTests.LiveOpsTile()._PlayButton.CLICK.Dispatch());
             Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<SocialSelectionPopupView>(), 5f));
             var popup = (SocialSelectionPopupView)ScreenHolder.Instance.GetScreenById<SocialSelectionPopupView>().Screen;
             var rows = popup.TournamentListTransform.GetComponentsInChildren<TournamentItemScript>();
             Assert.Equal(new[] { "JUNIOR", "NOVICE", "VETERAN" }, rows.Select(r => GameBoot.Field<Text>(r, "CaptionText").text));
             // The selection's ticks start the finished tournaments anew, the first for a random part of its half hour, the
             // others for all of it; the player joins the second.
-            Assert.True(WallUntil(() => TimeManager.Instance.IsRunning(SocialManager.Instance().GetTargetTimerId(rows[1].GetMyType())), 15f));
+            Assert.True(LiveOpsJobsTests.RunWall(() => TimeManager.Instance.IsRunning(SocialManager.Instance().GetTargetTimerId(rows[1].GetMyType())), 15f));
             GameBoot.Click("TournamentListTransform/TournamentItemGO(Clone)/SelectorButton#2");
             var engine = Shown<SocialEngine>();
             Assert.Contains(engine.Bet, SocialManager.Instance().GetBetList(SocialDefinitions.ETournamentType.NOVICE));
             SpinUntilAWinPaysWhatTheReelsShow(engine);
             // The table, which the tournament's ticks redraw, lists the player.
             var table = GameBoot.Field<Transform>(engine.GetComponent<SocialGUI>(), "ListTransform");
-            Assert.True(WallUntil(() => table.GetComponentsInChildren<PlayerDataItemScript>().Any(r => GameBoot.Field<Text>(r, "NickText").text == OponentsHelper.Instance().GetPlayerName()), 10f));
-        }
-
-        /// <summary>Runs frames in step with the wall clock, which the tournaments' ticks follow, until CONDITION holds.</summary>
-        static bool WallUntil(Func<bool> condition, float seconds)
-        {
-            for (var t = 0f; t < seconds && !condition(); t += 0.1f)
-            {
-                System.Threading.Thread.Sleep(100);
-                GameHost.Program.Wait(0.1f);
-            }
-            return condition();
+            Assert.True(LiveOpsJobsTests.RunWall(() => table.GetComponentsInChildren<PlayerDataItemScript>().Any(r => GameBoot.Field<Text>(r, "NickText").text == OponentsHelper.Instance().GetPlayerName()), 10f));
         }
     }
 }

@@ -24,13 +24,13 @@ namespace Tests
 		static GameStateVO State { get { return GameModel.Instance._GameState; } }
 
 		/// <summary>Sets the game's clock to UTC, as a server time sync does, and runs until the event ending before it has been replaced.</summary>
-		static void SetClock(DateTime utc)
+		internal static void SetClock(DateTime utc)
 		{
 			TimeManager.Instance.SynchServerTime(utc);
 			Assert.True(GameBoot.RunUntil(() => LiveOpsController.Instance.End > utc, 2f));
 		}
 
-		static SlotGameItem LiveOpsTile()
+		internal static SlotGameItem LiveOpsTile()
 		{
 			return Assert.Single(GameBoot.Tiles(), t => t.GetComponent<LiveOpsGameItem>() != null);
 		}
@@ -156,7 +156,7 @@ namespace Tests
 		}
 
 		/// <summary>Runs frames of game time in step with the wall clock, which the tournaments' ticks follow.</summary>
-		static bool RunWall(Func<bool> condition, float seconds)
+		internal static bool RunWall(Func<bool> condition, float seconds)
 		{
 			for (var t = 0f; t < seconds; t += 0.1f)
 			{
