@@ -37,6 +37,14 @@ namespace Tests
 
 		static UserProfileVo Profile { get { return UserModel.Instance.UserProfileVo; } }
 
+		/// <summary>A returning player, who collects the welcome bonus that the start shows.</summary>
+		static void StartPastTheWelcomeBonus()
+		{
+			GameBoot.StartReturningPlayer();
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<WelcomeBonusPopupView>(), 3f));
+			GameBoot.Click("_Collect");
+		}
+
 		[Fact]
 		public void JackpotSlotOpensThroughEntryPopupAtChosenBetWhileJackpotsGrow()
 		{
@@ -122,9 +130,7 @@ namespace Tests
 		[Fact]
 		public void PaidRespinSpinsOnlyAfterTheStoreApprovesThePurchase()
 		{
-			GameBoot.StartReturningPlayer();
-			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<WelcomeBonusPopupView>(), 3f));
-			GameBoot.Click("_Collect");
+			StartPastTheWelcomeBonus();
 			var wheelButton = OpenCityWheelButton();
 			// After the hourly spin the wheel waits for its timer and the button offers a paid respin.
 			Assert.Equal(LuckyWheelButtonScript.STATE_RESPIN, wheelButton.GetState());
@@ -212,9 +218,7 @@ namespace Tests
 		[Fact]
 		public void ClosingTheShopShowsOneTimedOfferAndItsGroupCooldownHoldsTheOthers()
 		{
-			GameBoot.StartReturningPlayer();
-			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<WelcomeBonusPopupView>(), 3f));
-			GameBoot.Click("_Collect");
+			StartPastTheWelcomeBonus();
 			var offers = new[] { SpecialOfferManager.DEAL_OF_FUN, SpecialOfferManager.SPECIAL_OFFER_BIG, SpecialOfferManager.SPECIAL_OFFER };
 
 			GameBoot.Click("BuyCreditsButton");
@@ -358,9 +362,7 @@ namespace Tests
 		[Fact]
 		public void BoughtJokerFriendReadiesTheWheelShortensItsTimerAndAddsABonusAfterTheSpin()
 		{
-			GameBoot.StartReturningPlayer();
-			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<WelcomeBonusPopupView>(), 3f));
-			GameBoot.Click("_Collect");
+			StartPastTheWelcomeBonus();
 			OpenCityWheelButton();
 			Assert.False(LuckyWheelButtonScript.IsReady());
 			var joker = AllDefinitions.InAppPurchases.GetJokerFriendDefinition();
