@@ -24,6 +24,7 @@ using Assets.Main.src.app.screens.shop.purchaseRewardPopup;
 using Assets.Main.src.app.screens.cityBuilder;
 using Assets.Main.src.app.screens.cityBuilder.def;
 using Assets.Main.src.app.screens.cityBuilder.popUp.shop;
+using Assets.Main.src.app.screens.levleUpPopup;
 using Assets.External_Assets.Utils.time.timeManager;
 using GameHost;
 using UnityEngine;
@@ -367,8 +368,7 @@ namespace Tests
 			Assert.False(LuckyWheelButtonScript.IsReady());
 			var joker = AllDefinitions.InAppPurchases.GetJokerFriendDefinition();
 
-			// No game action lists the joker offer, so it is asked for by its id as the actions do.
-			Assert.True(SpecialOfferManager.Instance.CreateShowFirstOfferIfPossible(0, SpecialOfferManager.JOKER_FRIEND));
+			// Entering the city offers it.
 			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<SpecialOfferJokerFriendView>(), 2f));
 			Program.Wait(1f);
 			try
@@ -394,6 +394,24 @@ namespace Tests
 			GameBoot.Click("_Collect");
 			long bonus = (long)(ProfileHelper.GetIncomecHourlyCreditsBasic() * joker._CollectMultiplier);
 			Assert.True(GameBoot.RunUntil(() => ProfileHelper.GetSoftCurrency() == credits + ProfileHelper.GetIncomeCreditsLuckyWheelById(1) + bonus, 8f));
+		}
+
+		[Fact]
+		public void EnteringTheCityOffersTheFreeJokerFriendWhileTheServerSwitchIsOn()
+		{
+			var config = ServerConfingVO.GetDefaultConfig();
+			config.JokerFriendFreeActivation = true;
+			GameBoot.StartReturningPlayer(profile => StandInJobsTests.RemoteConfig(config));
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<WelcomeBonusPopupView>(), 3f));
+			GameBoot.Click("_Collect");
+			Program.Wait(1f);
+			GameBoot.Click("_CityButton");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<JokerFriendFreeActionView>(), 3f), Program.Screen());
+			Program.Wait(1f);
+			GameBoot.Click("ActiveButton");
+			Assert.True(JokerFriendScript.IsJokerFriendActiveZone());
+			Assert.Equal(1, Profile.JokerFriendFreeActivations);
+			Assert.True(LuckyWheelButtonScript.IsReady());
 		}
 
 		[Fact]

@@ -310,7 +310,7 @@ namespace Assets.Main.src.app.definitions
                     {
                         new ConditionJokerFriend(false, true, true),
                         new ConditionBasic(int.MaxValue, 2),
-                        new ConditionProduct(0, false, ConditionProduct.ConditionType.LIMIT, new FilterConditionProduct("OFFER_JOCKER_FRIEND_1", true))                        
+                        new ConditionProduct(1, false, ConditionProduct.ConditionType.LIMIT, new FilterConditionProduct("OFFER_JOCKER_FRIEND_1", true))                        
                     },
                     typeof(JokerFriendFreeActionView)));
                 

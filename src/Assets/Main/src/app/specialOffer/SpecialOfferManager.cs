@@ -954,7 +954,7 @@ namespace Assets.Main.src.app.specialOffer
 
      public void ActionEnterToCityScreen()
      {
-         CreateShowFirstOfferIfPossible(1, OFFER_BUILDING, OFFER_EXTRA_CURRENCY);
+         CreateShowFirstOfferIfPossible(1, OFFER_BUILDING, OFFER_EXTRA_CURRENCY, JOKER_FRIEND_FREE, JOKER_FRIEND);
      }
      
      public void ActionEnterToMainScreen()
