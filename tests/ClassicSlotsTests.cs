@@ -38,6 +38,8 @@ namespace Tests
             // The wheel comes up over the level and hides the bottom bar.
             Assert.True(GameBoot.RunUntil(() => !engine.ListaBot.gameObject.activeSelf, 8f));
             Assert.True(GameBoot.RunUntil(() => wheel.SpinButton.IsInteractable(), 3f));
+            // Claim pays only once the wheel has turned.
+            Assert.StartsWith("no active button", Program.Run("click ChipRunnerFeatureGameScript/ClaimButton"));
             GameBoot.Click("ChipRunnerFeatureGameScript/SpinButton");
             Program.Wait(9.5f); // the wheel turns for up to 6.4 s, then counts its prize up
             Assert.True(wheel.ClaimButton.IsInteractable());

@@ -206,8 +206,13 @@ namespace Tests
             Assert.Empty(profile.AngelJackpotCollectedSymbols);
             Assert.Equal(0, profile.AngelJackpot);
             GameBoot.Click("OpenBoxButton");
+            // The box's opening clip shows the counter and the collect button when it ends.
             var box = ScreenHolder.Instance.GetScreenById<AngelMysticBoxView>().Screen.GetComponent<AngelMysticBoxView>();
-            EngineLoop.RunInput(box.CollectButton.onClick.Invoke);
+            Assert.True(GameBoot.RunUntil(() => box.CollectButton.gameObject.activeInHierarchy, 3f));
+            Assert.True(box._TextHelper.gameObject.activeInHierarchy);
+            GameHost.Program.Wait(11f);
+            Assert.Equal("$" + jackpot.ToString("N0"), box._TextHelper.Text.text);
+            GameBoot.Click("CollectButton");
             Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<MainMenuScreenView>(), 3f));
             Assert.Equal(credits + 12 * engine.Bet + jackpot, ProfileHelper.GetSoftCurrency());
         }

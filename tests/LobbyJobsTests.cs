@@ -283,6 +283,8 @@ namespace Tests
             Assert.Equal(new[] { new Vector2Int(0, 1), new Vector2Int(1, 1), new Vector2Int(2, 1) }, line._winningPositions);
             Assert.Equal(4 * engine.Bet, engine.TotalWin);
             Assert.Equal(4 * engine.Bet, engine.CurrentWin);
+            Program.Wait(0.5f);
+            Assert.Equal("$" + (4 * engine.Bet).ToString("N0"), engine.ListaBot.WinText.Text.text);
             Assert.Equal(coins - engine.Bet, ProfileHelper.GetSoftCurrency());
 
             Press(engine);

@@ -204,7 +204,18 @@ namespace Tests
             int count = state._BuildingVOs.Count;
             var price = BuildingFactory.GetDefinition<BuildingDefinition>("BuildingWildWest").GetBuildingPrice().CurrencyGetValue(1);
 
-            Tap(ShopItem("BuildingWildWest")._BuyButton);
+            // Each sub-category button of the buildings menu shows that category's buildings, the Western ones last.
+            var shop = ShopItem("BuildingWildWest").GetComponentInParent<CityShopPopUpView>();
+            var categories = new[] { BuildingDefinition.Category.BuildingWestern, BuildingDefinition.Category.BuildingAmusement, BuildingDefinition.Category.BuildingChinatown,
+                BuildingDefinition.Category.BuildingFuturistic, BuildingDefinition.Category.BestOf, BuildingDefinition.Category.DecorationDefault };
+            for (int i = categories.Length - 1; i >= 0; i--)
+            {
+                GameBoot.Click("Buildingssubmenu/" + shop.MenuParent.Find("Buildingssubmenu").GetChild(i).name);
+                var shown = Program.FindActive("_ScrollContainer").GetComponentsInChildren<CityShopItem>().Select(item => item._BuildingDefinitionId);
+                Assert.Equal(BuildingFactory.GetDefinitions<BuildingDefinition>().Where(d => d._Category == categories[i] && d._ShowInShop).OrderBy(d => d._UnlockOnPlayerLevel).Select(d => d._BuildingDefinitionId), shown);
+            }
+
+            Tap(Program.FindActive("_ScrollContainer").GetComponentsInChildren<CityShopItem>().Single(i => i._BuildingDefinitionId == "BuildingWildWest")._BuyButton);
             Assert.True(GameBoot.RunUntil(() => !GameBoot.IsShown<CityShopPopUpView>(), 3f));
             Assert.True(city.IsPreviewMode());
             Assert.Equal(count + 1, state._BuildingVOs.Count);

@@ -408,6 +408,9 @@ namespace Tests
 			Assert.Same(ScreenHolder.Instance.transform, toast.transform.parent);
 			Assert.Contains(toast.GetComponentsInChildren<Text>(true), t => t.text == OponentsHelper.Instance().GetPlayerName() + " win:");
 			Assert.True(opened[0].IsActive);
+			// Its clip runs for a few seconds before the toast goes.
+			GameHost.Program.Wait(1.5f);
+			Assert.True(toast != null && toast.activeInHierarchy);
 		}
 
 		[Fact]

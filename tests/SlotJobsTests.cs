@@ -154,6 +154,9 @@ namespace Tests
             EngineLoop.RunInput(() => ScreenHolder.Instance.ShowScreen<JackpotMinorWheelPopUpView>(popup => popup.SetParams(engine.Bet, "SlotDefSizzlingJackpot")));
             Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<JackpotMinorWheelPopUpView>(), 2f));
             Program.Wait(1f);
+            var wheel = (JackpotMinorWheelPopUpView)ScreenHolder.Instance.GetScreenById<JackpotMinorWheelPopUpView>().Screen;
+            Assert.Equal(AllDefinitions.JackpotSlot.GetJackpotMinorDefinitionListTutorial().Count, wheel._JackpotItemOnWheel.Length);
+            Assert.All(wheel._JackpotItemOnWheel, item => Assert.NotEmpty(item._InfoText.text));
             GameBoot.Click("JackpotMinorWheelPopUp(Clone)/SpinButton");
             // The first minor wheel is the tutorial one: it always lands on 35 or 45 free games.
             Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<JackpotFreeGanesWinPopUpView>(), 45f));

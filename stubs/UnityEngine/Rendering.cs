@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine (UnityEngine renderers, Camera, ParticleSystem, Animation, 2D colliders/physics): only what the game calls. Nothing is drawn or simulated; the 2D queries find the colliders where they stand.
+// Stand-in for the Unity engine (UnityEngine renderers, Camera, ParticleSystem, Animation, 2D colliders/physics): only what the game calls. Nothing is drawn or simulated; the 2D queries find the colliders where they stand, and a clip that ends shows the parts it names.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -129,16 +130,42 @@ namespace UnityEngine
     }
 
     // A placeholder prefab carries no clips, so Play finds nothing to play, as Unity's does then.
+    // It plays by name the clips that prefabs.json describes for it: at a clip's end the parts that the clip names are shown.
     public class Animation : Behaviour
     {
+        internal List<AnimationClip> clips = new List<AnimationClip>();
+        Action ending;
+
         public bool Play() => false;
-        public bool Play(string animation) => false;
-        public void Stop() { }
+
+        public bool Play(string animation)
+        {
+            Stop();
+            AnimationClip clip = clips.Find(c => c.name == animation);
+            if (clip == null) return false;
+            float end = Time.time + clip.length;
+            ending = () =>
+            {
+                if (this != null && Time.time < end) return;
+                Stop();
+                if (this != null) foreach (string path in clip.shows) transform.Find(path)?.gameObject.SetActive(true);
+            };
+            EngineLoop.FrameEnd += ending;
+            return true;
+        }
+
+        public void Stop()
+        {
+            EngineLoop.FrameEnd -= ending;
+            ending = null;
+        }
     }
 
     public class AnimationClip : Object
     {
         public float length { get; set; }
+        // The paths of the parts, from the animated object, that the clip shows when it ends.
+        internal List<string> shows = new List<string>();
     }
 
     // A collider without a shape of its own is a point at its offset.

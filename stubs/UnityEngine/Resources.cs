@@ -71,14 +71,20 @@ namespace UnityEngine
             List<Type> types = Listed(path);
             if (typeof(Component).IsAssignableFrom(asked) && !asked.IsAbstract && !types.Any(asked.IsAssignableFrom)) types.Insert(0, asked);
             foreach (Type t in types) Fill(go.AddComponent(t), path, 0);
-            // A key path/Name that names no field of the prefab's components is a child that no field points to.
+            Children(go, path, 0);
+            return go;
+        }
+
+        /// <summary>A key path/Name that names no field of the part's components is a child that no field points to (its own keys path/Name/Name its children).</summary>
+        static void Children(GameObject go, string path, int depth)
+        {
             var fields = new HashSet<string>(go.components.SelectMany(c => Cloner.SerializedFields(c.GetType())).Select(f => f.Name));
-            foreach (string key in Prefabs().Keys.Where(k => k.StartsWith(path + "/") && k.IndexOf('/', path.Length + 1) < 0 && !fields.Contains(k.Substring(path.Length + 1))))
+            foreach (string key in Prefabs().Keys.Where(k => k.StartsWith(path + "/") && k.IndexOf('/', path.Length + 1) < 0 && !k.Contains('#') && !fields.Contains(k.Substring(path.Length + 1))))
             {
                 GameObject child = new GameObject(key.Substring(path.Length + 1), true, true, go.transform);
-                foreach (Type t in Listed(key)) Fill(child.AddComponent(t), key, 1);
+                foreach (Type t in Listed(key)) Fill(child.AddComponent(t), key, depth + 1);
+                Children(child, key, depth + 1);
             }
-            return go;
         }
 
         /// <summary>The components that prefabs.json lists for a prefab path, or for a part of it named by its fields (path/field/field).</summary>
@@ -86,7 +92,7 @@ namespace UnityEngine
         {
             var types = new List<Type>();
             if (Prefabs().TryGetValue(path, out string[] names))
-                foreach (string n in names.Where(n => !n.Contains('*') && !n.Contains('/') && !n.StartsWith("!")))
+                foreach (string n in names.Where(n => !n.Contains('*') && !n.Contains('/') && !n.StartsWith("!") && !n.StartsWith("-")))
                 {
                     Type t = TypeByName(n);
                     if (t == null) Debug.LogWarning("prefabs.json: no component class " + n + " for " + path);
@@ -103,6 +109,9 @@ namespace UnityEngine
         static void Fill(Component c, string path, int depth)
         {
             Fill(c, c, path, depth);
+            // A key that names a component class lists the components that go with it on a part for which prefabs.json lists none.
+            if (Listed(path).Count == 0)
+                foreach (Type t in Listed(c.GetType().Name).Where(t => c.gameObject.GetComponent(t) == null)) Fill(c.gameObject.AddComponent(t), path, depth);
             // "container/field": the part of that field lies inside the container part that the component shows and hides for it.
             foreach (string[] pair in Entries(path, c.GetType()).Where(n => n.Contains('/')).Select(n => n.Split('/')))
             {
@@ -144,7 +153,7 @@ namespace UnityEngine
                     bool art = typeof(Object).IsAssignableFrom(et) && !typeof(Component).IsAssignableFrom(et) && et != typeof(GameObject) && !et.IsAbstract && et != typeof(Object);
                     int size = ListSize(path, f.Name);
                     var items = Array.CreateInstance(et, size > 0 ? size : art ? 1 : 0);
-                    for (int i = 0; art && i < items.Length; i++) items.SetValue(BlankAsset(et, f.Name), i);
+                    for (int i = 0; art && i < items.Length; i++) items.SetValue(Described(BlankAsset(et, f.Name), owner, path + "/" + f.Name + "#" + i), i);
                     for (int i = 0; i < size && !art; i++)
                     {
                         bool plain = !typeof(Object).IsAssignableFrom(et);
@@ -171,8 +180,10 @@ namespace UnityEngine
                 if (ft.IsAbstract || ft == typeof(Object)) continue;
                 if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
                 {
-                    // A part that the prefab's root carries (a child's link back to its engine) is that root part.
-                    Component up = ft == typeof(GameObject) || owner.GetType() == ft || (ft.Namespace ?? "").StartsWith("UnityEngine") || (ft.Namespace ?? "").StartsWith("TMPro") ? null : owner.transform.root.gameObject.GetComponent(ft);
+                    // A part that the owner's own object carries (listed before it: a menu button's own Button) is that part; one
+                    // that the prefab's root carries (a child's link back to its engine) is that root part.
+                    bool engine = (ft.Namespace ?? "").StartsWith("UnityEngine") || (ft.Namespace ?? "").StartsWith("TMPro");
+                    Component up = ft == typeof(GameObject) || owner.GetType() == ft || typeof(Transform).IsAssignableFrom(ft) ? null : owner.gameObject.GetComponent(ft) ?? (engine ? null : owner.transform.root.gameObject.GetComponent(ft));
                     if (up != null) { f.SetValue(target, up); continue; }
                     // A prefab of the owner's own kind is an asset: an inactive object outside the hierarchy.
                     bool asset = ft == owner.GetType();
@@ -186,9 +197,12 @@ namespace UnityEngine
                         Component added = child.AddComponent(ft);
                         f.SetValue(target, added);
                         Fill(added, path + "/" + f.Name, depth + 1);
+                        // "-field": the field's button starts not interactable.
+                        if (added is UI.Selectable button && Entries(path, f.DeclaringType).Contains("-" + f.Name)) button.interactable = false;
                     }
                     foreach (Type t in Listed(path + "/" + f.Name).Concat(Listed(f.DeclaringType.Name + "/" + f.Name)))
                         if (child.GetComponent(t) == null) Fill(child.AddComponent(t), path + "/" + f.Name, depth + 1);
+                    Children(child, path + "/" + f.Name, depth + 1);
                 }
                 else
                 {
@@ -213,6 +227,19 @@ namespace UnityEngine
             Component added = child.GetComponent(type) ?? child.AddComponent(type);
             Fill(added, path, depth + 1);
             return added;
+        }
+
+        /// <summary>A key "path/field#i" describes the i-th blank piece of a list of art: for a clip, its length in seconds (a number)
+        /// and the parts, by their paths from the clip's object, that it shows when it ends; such a clip is one of its object's Animation.</summary>
+        static Object Described(Object blank, Component owner, string key)
+        {
+            if (!(blank is AnimationClip clip) || !Prefabs().TryGetValue(key, out string[] entries)) return blank;
+            clip.name = key.Split('/').Last();
+            foreach (string entry in entries)
+                if (float.TryParse(entry, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds)) clip.length = seconds;
+                else clip.shows.Add(entry);
+            if (clip.shows.Count > 0) (owner.GetComponent<Animation>() ?? owner.gameObject.AddComponent<Animation>()).clips.Add(clip);
+            return clip;
         }
 
         static Object BlankAsset(Type type, string name)
