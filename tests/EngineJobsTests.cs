@@ -191,8 +191,8 @@ namespace Tests
             profile.AngelCollectedLines.Single(l => l.SymbolType == 2).CollectedLines.AddRange(new[] { 0, 1, 2, 4 });
             profile.AngelJackpotCollectedSymbols.AddRange(new[] { 1, 3, 4, 5, 6, 7, 8 });
             profile.AngelJackpot = 123456;
-            // The level's shipped 2x outcome: three 2s on the rising diagonal (line 3).
-            LevelEngineBoss.Instance.WinPrototype = engine.SlotData.WinPrototypes.Single(p => p.BetWinMultiplier == 2);
+            // The level's shipped 2x outcome with three 2s on the rising diagonal (line 3: cells 2, 4 and 6).
+            LevelEngineBoss.Instance.WinPrototype = engine.SlotData.WinPrototypes.Single(p => p.BetWinMultiplier == 2 && new[] { 2, 4, 6 }.All(i => p.SymbolTypes[i] == 2));
             Spin(engine);
             Assert.Equal(2 * engine.Bet, engine.TotalWin);
             long minBet = ProfileHelper.BetInfo.MinBet;
