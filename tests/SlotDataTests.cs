@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Main.src.app;
 using Assets.Main.src.app.components;
+using Assets.Main.src.app.definitions;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.screens.cityBuilder.defSlots;
+using Assets.Main.src.game;
 using Assets.Main.src.game.common;
 using UnityEngine;
 using Xunit;
@@ -52,6 +54,22 @@ namespace Tests
                 }
             }
             Assert.True(missing.Count == 0, "no outcome for:\n" + string.Join("\n", missing.Distinct()));
+        }
+
+        [Fact]
+        public void EveryAngelSymbolWinsOnEachOfItsLinesInSomeOutcome()
+        {
+            GameBoot.StartToMainMenu();
+            WinPrototypes.Instance.InitWinData(Prefabs.LevelAngel);
+            var data = WinPrototypes.Instance.SlotsData[Prefabs.LevelAngel];
+            var lines = LineDefinitions.GetLineDefinition(data.SlotStettings.LineDefinition, data.SlotStettings.Size.x);
+            var missing = new List<string>();
+            // An outcome holds the reels one after another, each top to bottom (AngelEngine.ProcessWin); the jackpot collects a symbol that has won on all five lines.
+            for (int symbol = 1; symbol <= AllDefinitions.AngelSlot.ANGEL_SYMBOLS_MAX; symbol++)
+                for (int line = 0; line < 5; line++)
+                    if (!data.WinPrototypes.Any(p => lines[line].Path.Select((row, reel) => p.SymbolTypes[reel * data.SlotStettings.Size.y + row]).All(s => s == symbol)))
+                        missing.Add("symbol " + symbol + " line " + line);
+            Assert.True(missing.Count == 0, "no outcome for:\n" + string.Join("\n", missing));
         }
 
         static void Find(string level, string what, Func<WinPrototypeVo> pick, List<string> missing)
