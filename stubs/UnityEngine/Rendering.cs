@@ -129,8 +129,8 @@ namespace UnityEngine
         public bool IsAlive() => m_Playing || Time.time < m_ParticlesUntil;
     }
 
-    // A placeholder prefab carries no clips, so Play finds nothing to play, as Unity's does then.
-    // It plays by name the clips that prefabs.json describes for it: at a clip's end the parts that the clip names are shown.
+    // A placeholder carries only the clips that prefabs.json describes for it (else Play finds nothing to play, as Unity's does
+    // then); at a clip's end the parts that the clip names are shown.
     public class Animation : Behaviour
     {
         internal List<AnimationClip> clips = new List<AnimationClip>();
