@@ -370,6 +370,7 @@ namespace Tests
 
 			// Entering the city offers it.
 			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<SpecialOfferJokerFriendView>(), 2f));
+			Assert.Equal("<size=90>x</size>1.2", ((SpecialOfferJokerFriendView)ScreenHolder.Instance.GetScreenById<SpecialOfferJokerFriendView>().Screen)._MultiplierInfoText.text);
 			Program.Wait(1f);
 			try
 			{
@@ -394,6 +395,10 @@ namespace Tests
 			GameBoot.Click("_Collect");
 			long bonus = (long)(ProfileHelper.GetIncomecHourlyCreditsBasic() * joker._CollectMultiplier);
 			Assert.True(GameBoot.RunUntil(() => ProfileHelper.GetSoftCurrency() == credits + ProfileHelper.GetIncomeCreditsLuckyWheelById(1) + bonus, 8f));
+			// The active joker's button tells the same multiplier.
+			GameBoot.Click("JokerActiveButton");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<JokerFriendInfoView>(), 2f));
+			Assert.Equal("<size=90>x</size>1.2", ((JokerFriendInfoView)ScreenHolder.Instance.GetScreenById<JokerFriendInfoView>().Screen)._MultiplierInfoText.text);
 		}
 
 		[Fact]

@@ -11,6 +11,7 @@ using Assets.Main.src.app.screens.jackpot;
 using Assets.Main.src.app.screens.levelScreen;
 using Assets.Main.src.app.screens.levleUpPopup;
 using Assets.Main.src.app.screens.slotGamesScroller;
+using Assets.Main.src.app.screens.specialOffer.popUp;
 using Assets.Main.src.app.screens.winPopup;
 using Assets.Main.src.game;
 using Assets.Main.src.game.engines.angel;
@@ -66,7 +67,8 @@ namespace Tests
             UserModel.Instance.UserProfileVo.PlayerLevel = 30;
         }
 
-        /// <summary>Presses spin as the player does and runs until the spin has ended, collecting a big win's popup and closing a level-up on the way.</summary>
+        /// <summary>Presses spin as the player does and runs until the spin has ended, collecting a big win's popup and closing a level-up on the way
+        /// (a mega win counts for 6 s and then shows each of its lines for 3 s).</summary>
         static void Spin(LevelEngine engine)
         {
             bool ended = false;
@@ -78,7 +80,7 @@ namespace Tests
                 var popup = ScreenHolder.Instance._openedPopups.Select(p => p.Screen).FirstOrDefault(s => s != null && s.name.EndsWith("WinPopup(Clone)"));
                 if (popup != null) GameHost.Program.Run("click " + popup.name + "/CollectButton");
                 return ended;
-            }, 30f, "spin end");
+            }, 60f, "spin end");
             engine.OnSpinEnd.RemoveListener(end);
             if (GameBoot.RunUntil(() => GameBoot.IsShown<LevelUpPopupView>(), 0.5f)) GameBoot.Click("CloseButton");
         }
@@ -120,9 +122,18 @@ namespace Tests
         [Fact]
         public void DevilFromItsLiveOpsTileSpinsToAShippedWinAndPaysIt()
         {
-            StartPlayer();
+            // A returning player who has had the shop's bonus: the tutorials that come first when credits run out are behind them.
+            GameBoot.StartReturningPlayer(profile => profile.ShopBonusCollected = 1);
+            Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<WelcomeBonusPopupView>(), 3f));
+            GameBoot.Click("_Collect");
+            UserModel.Instance.UserProfileVo.PlayerLevel = 30;
             // The schedule runs Devil, Angel and Social for 72 hours each: Devil from 8 January 2040, 8:00.
-            SpinUntilAWinPaysWhatTheReelsShow(OpenLiveOps<DevilEngine>(Devil));
+            var engine = OpenLiveOps<DevilEngine>(Devil);
+            SpinUntilAWinPaysWhatTheReelsShow(engine);
+            // Out of credits, a spin offers the Devil's own deal: the plain one half the time, else the gold one.
+            ProfileHelper.SetSoftCurrency(0);
+            EngineLoop.RunInput(engine.SpinButtonClick);
+            Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<SpecialOfferDevilView>() || GameBoot.IsShown<SpecialOfferDevilGoldView>(), 3f), GameHost.Program.Screen());
         }
 
         [Fact]

@@ -139,7 +139,9 @@ namespace Tests
 			// The player joined the junior tournament and topped it, as the Social slot's spins count.
 			social.AddPlayerBet(10000);
 			social.AddPlayerValue(1000000000);
+			// One second is left, as the slot's ticks record it.
 			TimeManager.Instance.CreateTimer(timer, 1f);
+			social.GetTournaments()[junior].SetRemainingTime(1f);
 			long credits = ProfileHelper.GetSoftCurrency();
 
 			Assert.True(RunWall(() => GameBoot.IsShown<SocialWinPopupView>(), 15f), Program.Screen());
@@ -153,6 +155,22 @@ namespace Tests
 			// The next junior tournament runs until 30 seconds before the event's end.
 			Assert.True(RunWall(() => TimeManager.Instance.IsRunning(timer), 15f));
 			Assert.InRange((TimeManager.Instance.GetTimerInfo(timer)._ExpirateDateTime - new DateTime(2040, 1, 8, 7, 59, 30)).TotalSeconds, -5, 5);
+		}
+
+		[Fact]
+		public void ARenewedTournamentsBackgroundUpdateStartsItsPlayersFromTheFirstStep()
+		{
+			GameBoot.StartToMainMenu();
+			// Two days before the Social event's end, so the renewed tournament runs its whole length.
+			SetClock(new DateTime(2040, 1, 6, 8, 0, 0));
+			var social = SocialManager.Instance();
+			var junior = SocialDefinitions.ETournamentType.JUNIOR;
+			TimeManager.Instance.RemoveTimer(social.GetTargetTimerId(junior));
+			social.ResetIfFinishedAndClaimed(junior, false);
+			Assert.True(TimeManager.Instance.IsRunning(social.GetTargetTimerId(junior)));
+			// The selection's background tick simulates what has elapsed of the new tournament: nothing yet.
+			social.UpdateTournament(junior, true);
+			Assert.All(social.GetTournaments()[junior].players, p => Assert.InRange(p.GetStep(), 0, 1));
 		}
 
 		/// <summary>Runs frames of game time in step with the wall clock, which the tournaments' ticks follow.</summary>

@@ -28,6 +28,7 @@ using Assets.Main.src.app.screens.slotGamesScroller;
 using Assets.Main.src.app.screens.startScreen;
 using Assets.Main.src.game.common;
 using Assets.Main.src.game.components.simulator;
+using Assets.Main.src.game.engines.Hunters;
 using Assets.NordeDor.Unity.Framework.MonoBehaviours;
 using UnityEngine;
 using UnityEngine.UI;
@@ -286,6 +287,15 @@ namespace Tests
 			GameBoot.Click("m_MultiplierButton");
 			Assert.True(GameBoot.RunUntil(() => ended, 15f));
 			Assert.Equal(engine.Bet * 4, engine.TotalWin);
+
+			// In Hunters the feature button spins to one of the level's feature outcomes, whose start window then shows.
+			GameBoot.Collect(engine);
+			GameBoot.Click("BackButton");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<MainMenuScreenView>(), 5f));
+			engine = GameBoot.OpenFromTile("SlotDefHunters");
+			GameBoot.Click("m_FeatureButton");
+			GameBoot.Press("ButtonCollectSpin", 20f);
+			Assert.Equal(10, Assert.IsType<HuntersEngine>(engine)._featureSpins);
 		}
 
 		[Fact]

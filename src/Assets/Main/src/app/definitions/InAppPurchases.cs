@@ -444,7 +444,7 @@ namespace Assets.Main.src.app.definitions
             {
                 // The durations are written as multiplications in seconds: 150 minutes is 9,000,
                 // 168 hours (one week) is 604,800, and 36 hours is 129,600.
-                _jokerFriedDefinition = new JokerFriendDefinition(0.2f, 150f * 60f, 168f * 3600f, 36f*3600f);
+                _jokerFriedDefinition = new JokerFriendDefinition(0.2, 150f * 60f, 168f * 3600f, 36f*3600f);
             }
 
             return _jokerFriedDefinition;

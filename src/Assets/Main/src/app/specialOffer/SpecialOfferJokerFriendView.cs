@@ -100,7 +100,7 @@ namespace Assets.Main.src.app.specialOffer
             float time = AllDefinitions.Economy.GetTimeForLuckyWheelSeconds() - AllDefinitions.InAppPurchases.GetJokerFriendDefinition()._OverrideTimeForLuckyWheelSeconds;
             _SpeedInfoText.text = " - " + DateTimeHelper.FormatSort(time);
             _MultiplierInfoText.text = "<size=90>x</size>" +
-                                       ((long) (AllDefinitions.InAppPurchases.GetJokerFriendDefinition()._CollectMultiplier * 100) / 100 +
+                                       ((long) (AllDefinitions.InAppPurchases.GetJokerFriendDefinition()._CollectMultiplier * 100) / 100f +
                                         1f);
 
             _DurationInfoText.text = "FOR " + DateTimeHelper.FormatSort(AllDefinitions.InAppPurchases.GetJokerFriendDefinition()._ActiveTime);

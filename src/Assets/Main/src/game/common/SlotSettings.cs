@@ -53,7 +53,7 @@ namespace Assets.Main.src.game.common
 
         public static class BreinType
         {
-            public const int FeatureMultiplierBrain = WinExpectationVo.WIN_EXPECTATION_BRAIN_FEATURE_GAME;
+            public const int FeatureMultiplierBrain = WinExpectationVo.WIN_EXPECTATION_BRAIN_NORMAL;
         }
 
         public WinPrototypeVo()

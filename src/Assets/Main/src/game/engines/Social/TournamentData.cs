@@ -42,6 +42,7 @@ namespace Assets.Main.src.game.engines.Social
             // gives 100000.
             initialJackpot = (long)(initJackpotMult * minBet);
             timerLength = timeLength;
+            remainingTime = timeLength;
             creditsToPTs = crToPTs;
             // A running test with a custom target position overrides the given difficulty.
             myDifficulty = SocialManager.Instance().TestInProgress && SocialManager.Instance().TestComponent.CustomTargetPos ? SocialManager.Instance().TestComponent.TargetPos : difficulty;
