@@ -60,6 +60,11 @@ namespace Tests
 		public void TheEventsStartPopupComesWithTheOffersAndItsButtonOpensTheEventsSlot()
 		{
 			GameBoot.StartReturningPlayer();
+			// An event whose popup's button opens its slot (the Social event's opens the tournament selection); its popup is asked for on
+			// the next frame, and the jump in time readies the hourly wheel again.
+			SetClock(JackpotLiveOpsSlotsTests.Angel);
+			Program.Wait(0.1f);
+			TimeManager.Instance.CreateTimer("LuckySpinTimerId", 3600);
 			string slotID = State.LiveOps.SlotID;
 			Type popup = LiveOpsController.Instance.EventStartPopupID;
 			Assert.NotNull(popup);
