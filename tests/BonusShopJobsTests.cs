@@ -39,9 +39,9 @@ namespace Tests
 		static UserProfileVo Profile { get { return UserModel.Instance.UserProfileVo; } }
 
 		/// <summary>A returning player, who collects the welcome bonus that the start shows.</summary>
-		static void StartPastTheWelcomeBonus()
+		internal static void StartPastTheWelcomeBonus(Action<UserProfileVo> firstSession = null)
 		{
-			GameBoot.StartReturningPlayer();
+			GameBoot.StartReturningPlayer(firstSession);
 			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<WelcomeBonusPopupView>(), 3f));
 			GameBoot.Click("_Collect");
 		}

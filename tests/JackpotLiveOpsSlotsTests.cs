@@ -123,9 +123,7 @@ namespace Tests
         public void DevilFromItsLiveOpsTileSpinsToAShippedWinAndPaysIt()
         {
             // A returning player who has had the shop's bonus: the tutorials that come first when credits run out are behind them.
-            GameBoot.StartReturningPlayer(profile => profile.ShopBonusCollected = 1);
-            Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<WelcomeBonusPopupView>(), 3f));
-            GameBoot.Click("_Collect");
+            BonusShopJobsTests.StartPastTheWelcomeBonus(profile => profile.ShopBonusCollected = 1);
             UserModel.Instance.UserProfileVo.PlayerLevel = 30;
             // The schedule runs Devil, Angel and Social for 72 hours each: Devil from 8 January 2040, 8:00.
             var engine = OpenLiveOps<DevilEngine>(Devil);
