@@ -24,7 +24,7 @@ namespace Assets.DORDELIX
                 m_TargetPoint = _Positions[0];
                 // Jumps to the start point and heads for the next one. This needs _IndexStart + 1
                 // to be a valid index.
-                if (_FistPositionSet && _Positions.Length > 1)
+                if (_FistPositionSet && _Positions.Length > _IndexStart + 1)
                 {
                     m_Index = _IndexStart + 1;
                     m_TargetPoint = _Positions[m_Index];
