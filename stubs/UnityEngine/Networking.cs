@@ -98,7 +98,7 @@ namespace UnityEngine.Networking
         public override bool isDone { get { return request.isDone; } protected set { } }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : System.IDisposable
     {
         WebTransfer m_Transfer;
 
@@ -118,6 +118,8 @@ namespace UnityEngine.Networking
             if (downloadHandler != null) downloadHandler.transfer = m_Transfer;
             return new UnityWebRequestAsyncOperation { request = this };
         }
+
+        public void Dispose() { }
     }
 
     public class DownloadHandler

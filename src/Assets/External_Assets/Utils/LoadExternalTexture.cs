@@ -52,8 +52,14 @@ namespace Assets.External_Assets.Utils
 		}
 		IEnumerator LoadTextureAsynch()
 		{
-			UnityWebRequest www = UnityWebRequestTexture.GetTexture(URL);
+			string requestUrl = URL;
+			UnityWebRequest www = UnityWebRequestTexture.GetTexture(requestUrl);
 			yield return www.SendWebRequest();
+			if (requestUrl != URL)
+			{
+				www.Dispose();
+				yield break;
+			}
 
 			Texture2D texture = DownloadHandlerTexture.GetContent(www);
 			if (String.IsNullOrEmpty(www.error) && texture != null)
