@@ -16,6 +16,9 @@ namespace Assets.External_Assets.Utils.storage {
         
 
         private static object SerializeProperty(object obj) {
+            if (obj == null) {
+                return new ValueProperty() { Type = typeof(object), Value = null };
+            }
             var type = obj.GetType();
 
             if (type == typeof(string)) {
