@@ -36,7 +36,7 @@ namespace Assets.External_Assets.Utils.time
         {
             m_animProgress.Reset(resetFirstDelay);
             m_cRepeatAnimationSequence = m_repeatAnimationSequence;
-            m_cDelayOnAnimationSequence = m_delayOnAnimationSequence;
+            m_cDelayOnAnimationSequence = (m_cRepeatAnimationSequence > 0 || m_repeatAnimationSequence == -1) ? m_delayOnAnimationSequence : 0;
 
         }
 
