@@ -453,7 +453,6 @@ namespace Assets.External_Assets.Utils.time.timeManager
 				if (IsExpirated(item.Value._ExpirateDateTime))
 				{
 					item.Value._IsExpired = true;
-					m_TimeManagerVO._ExpiredTimer[item.Value._Id] = item.Value;
 					m_MoveToExpired.Add(item.Value._Id);
 				}
 			}
@@ -462,8 +461,11 @@ namespace Assets.External_Assets.Utils.time.timeManager
 				for (int i = 0; i < m_MoveToExpired.Count; i++)
 				{
 					string itemId = m_MoveToExpired[i];
-					TimerInfoVO timerInfoVO = m_TimeManagerVO._RunningTimer[itemId];
+					TimerInfoVO timerInfoVO;
+					if (!m_TimeManagerVO._RunningTimer.TryGetValue(itemId, out timerInfoVO) || !timerInfoVO._IsExpired)
+						continue;
 					m_TimeManagerVO._RunningTimer.Remove(itemId);
+					m_TimeManagerVO._ExpiredTimer[itemId] = timerInfoVO;
 
 					// A listener may change the timers here; the running entry has already been
 					// removed by this point.
@@ -521,11 +523,12 @@ namespace Assets.External_Assets.Utils.time.timeManager
 
         public void Execute(TimerInfoVO timeiInfoVo)
         {
-            for (int i = 0; i < m_UniqueActions.Count; i++)
+            Action<TimerInfoVO>[] actions = m_UniqueActions.ToArray();
+            for (int i = 0; i < actions.Length; i++)
             {
-                Action<TimerInfoVO> action = m_UniqueActions[i];
-                // Walked by index, so a listener that removes itself during the call makes the
-                // next one get skipped.
+                Action<TimerInfoVO> action = actions[i];
+                // Walked over a copy, so a listener may remove itself during the call without the
+                // next one getting skipped.
                 action.Invoke(timeiInfoVo);
             }
         }
