@@ -82,6 +82,7 @@ namespace Assets.External_Assets.Utils.time.timeoutManager
                     // upset this pass.
                     m_sortedList.RemoveAt(i);
                     timeOut._CallBack();
+                    i = Math.Min(i, m_sortedList.Count);
 
                 }
                 else
