@@ -204,9 +204,10 @@ namespace Assets.Main.src.app
             // A new record for the top item is made instead.
             if (possibleLocalItems.Count > 0 && m_PossibleItemsFromServer.Count>0)
             {
-                if (possibleLocalItems[0]._PackageName == m_PossibleItemsFromServer[0].PackageName)
+                CrossPromoAppVO matchingLocalItem = possibleLocalItems.Find(x => x._PackageName == m_PossibleItemsFromServer[0].PackageName);
+                if (matchingLocalItem != null)
                 {
-                    return possibleLocalItems[0];
+                    return matchingLocalItem;
                 }
             }
 
