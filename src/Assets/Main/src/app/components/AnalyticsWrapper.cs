@@ -543,7 +543,7 @@ namespace Assets.Main.src.app.components
 			Facebook.Unity.FB.LogPurchase((float)baseCost, "EUR", eventParams);
 
 			var trackEventParams = new System.Collections.Generic.Dictionary<string, string>();
-			trackEventParams.Add("amount", baseCost.ToString());
+			trackEventParams.Add("amount", baseCost.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			trackEventParams.Add("currency", "EUR");
 			trackEventParams.Add("receipt_data", purchaseToken);
 			// The same token is sent as both receipt and signature.
