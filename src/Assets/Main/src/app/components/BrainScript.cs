@@ -42,7 +42,7 @@ namespace Assets.Main.src.app.components
 
 		/// <summary>
 		/// Every branch below builds a RideControlerForCity. The final if/else runs for any group
-		/// other than 5 and overwrites what the earlier ifs set.
+		/// other than 2 and 5 and overwrites what the earlier ifs set.
 		/// </summary>
 		private void Start()
 		{
@@ -83,7 +83,7 @@ namespace Assets.Main.src.app.components
 				m_NewRide = false;
 				m_RideControler = new RideControlerForCity();
 			}
-			else
+			else if (testGroup != 2)
 			{
 				m_NewRide = false;
 				m_RideControler = new RideControlerForCity();
