@@ -53,10 +53,13 @@ namespace Assets.Main.src.app.components
 
         protected override void OnDisable()
         {
-            // Clears the material on disable. OnEnable assigns it again from the cache, but only
-            // when _Texture is set.
-            Renderer render = GetComponent<Renderer>();
-            render.sharedMaterial = null;
+            // Clears the material on disable, but only when _Texture is set, since only then
+            // does OnEnable assign it again from the cache.
+            if (_Texture != null)
+            {
+                Renderer render = GetComponent<Renderer>();
+                render.sharedMaterial = null;
+            }
             base.OnDisable();
         }
 
