@@ -90,8 +90,8 @@ namespace Assets.Main.src.app.definitions
         /// </summary>
         public virtual List<GameProductVo> GetAllGameProducts()
         {
-            // Built once and cached. Several product IDs appear twice (OFFER_DEVIL_GOLD_8 and _9,
-            // and OFFER_ROULETTE_8 and _9), so a lookup by ID gets whichever entry it finds first.
+            // Built once and cached. Each product ID appears once, so a lookup by ID finds a
+            // single entry.
             if (_allGameProducts.IsNullOrDestroyed())
             {
                 _allGameProducts = new List<GameProductVo>()
@@ -142,8 +142,8 @@ namespace Assets.Main.src.app.definitions
                     new GameProductVo("OFFER_DEVIL_GOLD_7", "OFFER_SPECIAL_DEAL6", "CATEGORY_OFFER_DEVIL_GOLD", 50, 50, 12.333333f, 0.00f,string.Empty),
                     new GameProductVo("OFFER_DEVIL_GOLD_8", "special_offer9", "CATEGORY_OFFER_DEVIL_GOLD", 70, 70, 12.333333f, 0.00f,string.Empty),
                     new GameProductVo("OFFER_DEVIL_GOLD_9", "OFFER_SPECIAL_DEAL7", "CATEGORY_OFFER_DEVIL_GOLD", 100, 100, 12.333333f, 0.00f,string.Empty),
-                    new GameProductVo("OFFER_DEVIL_GOLD_8", "special_offer10", "CATEGORY_OFFER_DEVIL_GOLD", 200, 200, 12.333333f, 0.00f,string.Empty),
-                    new GameProductVo("OFFER_DEVIL_GOLD_9", "special_offer11", "CATEGORY_OFFER_DEVIL_GOLD", 300, 300, 12.333333f, 0.00f,string.Empty),
+                    new GameProductVo("OFFER_DEVIL_GOLD_10", "special_offer10", "CATEGORY_OFFER_DEVIL_GOLD", 200, 200, 12.333333f, 0.00f,string.Empty),
+                    new GameProductVo("OFFER_DEVIL_GOLD_11", "special_offer11", "CATEGORY_OFFER_DEVIL_GOLD", 300, 300, 12.333333f, 0.00f,string.Empty),
 
                     new GameProductVo("OFFER_SOCIAL_1", "golden_wheel2", "CATEGORY_OFFER_SOCIAL", 5, 5, 3.8f, 0.00f,string.Empty),
                     new GameProductVo("OFFER_SOCIAL_2", "golden_wheel3", "CATEGORY_OFFER_SOCIAL", 8, 8, 5f, 0.00f,string.Empty),
@@ -167,8 +167,8 @@ namespace Assets.Main.src.app.definitions
                     new GameProductVo("OFFER_ROULETTE_7", "OFFER_SPECIAL_DEAL6", "CATEGORY_OFFER_ROULETTE", 50, 50, 12.333333f, 0.00f,string.Empty),
                     new GameProductVo("OFFER_ROULETTE_8", "special_offer9", "CATEGORY_OFFER_ROULETTE", 70, 70, 12.333333f, 0.00f,string.Empty),
                     new GameProductVo("OFFER_ROULETTE_9", "OFFER_SPECIAL_DEAL7", "CATEGORY_OFFER_ROULETTE", 100, 100, 12.333333f, 0.00f,string.Empty),
-                    new GameProductVo("OFFER_ROULETTE_8", "special_offer10", "CATEGORY_OFFER_ROULETTE", 200, 200, 12.333333f, 0.00f,string.Empty),
-                    new GameProductVo("OFFER_ROULETTE_9", "special_offer11", "CATEGORY_OFFER_ROULETTE", 300, 300, 12.333333f, 0.00f,string.Empty),
+                    new GameProductVo("OFFER_ROULETTE_10", "special_offer10", "CATEGORY_OFFER_ROULETTE", 200, 200, 12.333333f, 0.00f,string.Empty),
+                    new GameProductVo("OFFER_ROULETTE_11", "special_offer11", "CATEGORY_OFFER_ROULETTE", 300, 300, 12.333333f, 0.00f,string.Empty),
 
                     new GameProductVo("OFFER_SPECIAL_1", "special_offer1", "CATEGORY_OFFER_SPECIAL", 1, 1, 0.600000000f, 0.00f,"SHOP_ITEM_2"),
                     new GameProductVo("OFFER_SPECIAL_2", "special_offer2", "CATEGORY_OFFER_SPECIAL", 3, 3, 2.2f, 0.00f,"special_offer4"),

@@ -73,8 +73,8 @@ namespace Assets.Main.src.app.definitions
                     new GameProductVo("OFFER_DEVIL_GOLD_7", "OFFER_SPECIAL_DEAL6", "CATEGORY_OFFER_DEVIL_GOLD", 50, 50, 0.9f, 0, string.Empty),
                     new GameProductVo("OFFER_DEVIL_GOLD_8", "special_offer9", "CATEGORY_OFFER_DEVIL_GOLD", 70, 70, 1, 0, string.Empty),
                     new GameProductVo("OFFER_DEVIL_GOLD_9", "OFFER_SPECIAL_DEAL7", "CATEGORY_OFFER_DEVIL_GOLD", 100, 100, 1, 0, string.Empty),
-                    new GameProductVo("OFFER_DEVIL_GOLD_8", "special_offer10", "CATEGORY_OFFER_DEVIL_GOLD", 200, 200, 1, 0, string.Empty),
-                    new GameProductVo("OFFER_DEVIL_GOLD_9", "special_offer11", "CATEGORY_OFFER_DEVIL_GOLD", 300, 300, 1, 0, string.Empty),
+                    new GameProductVo("OFFER_DEVIL_GOLD_10", "special_offer10", "CATEGORY_OFFER_DEVIL_GOLD", 200, 200, 1, 0, string.Empty),
+                    new GameProductVo("OFFER_DEVIL_GOLD_11", "special_offer11", "CATEGORY_OFFER_DEVIL_GOLD", 300, 300, 1, 0, string.Empty),
 
                     new GameProductVo("OFFER_SOCIAL_1", "golden_wheel2", "CATEGORY_OFFER_SOCIAL", 5, 5, 0.6f, 0, string.Empty),
                     new GameProductVo("OFFER_SOCIAL_2", "OFFER_SPECIAL_DEAL2", "CATEGORY_OFFER_SOCIAL", 10, 10, 0.9f, 0, string.Empty),
@@ -98,8 +98,8 @@ namespace Assets.Main.src.app.definitions
                     new GameProductVo("OFFER_ROULETTE_7", "OFFER_SPECIAL_DEAL6", "CATEGORY_OFFER_ROULETTE", 50, 50, 0.9f, 0, string.Empty),
                     new GameProductVo("OFFER_ROULETTE_8", "special_offer9", "CATEGORY_OFFER_ROULETTE", 70, 70, 1, 0, string.Empty),
                     new GameProductVo("OFFER_ROULETTE_9", "OFFER_SPECIAL_DEAL7", "CATEGORY_OFFER_ROULETTE", 100, 100, 1, 0, string.Empty),
-                    new GameProductVo("OFFER_ROULETTE_8", "special_offer10", "CATEGORY_OFFER_ROULETTE", 200, 200, 1, 0, string.Empty),
-                    new GameProductVo("OFFER_ROULETTE_9", "special_offer11", "CATEGORY_OFFER_ROULETTE", 300, 300, 1, 0, string.Empty),
+                    new GameProductVo("OFFER_ROULETTE_10", "special_offer10", "CATEGORY_OFFER_ROULETTE", 200, 200, 1, 0, string.Empty),
+                    new GameProductVo("OFFER_ROULETTE_11", "special_offer11", "CATEGORY_OFFER_ROULETTE", 300, 300, 1, 0, string.Empty),
 
                     new GameProductVo("OFFER_SPECIAL_1", "golden_wheel2", "CATEGORY_OFFER_SPECIAL", 5, 5, 0.3f, 0, "special_offer4"),
                     new GameProductVo("OFFER_SPECIAL_2", "OFFER_SPECIAL_DEAL2", "CATEGORY_OFFER_SPECIAL", 10, 10, 0.6f, 0, "special_offer6"),

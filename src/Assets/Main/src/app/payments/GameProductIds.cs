@@ -2,9 +2,7 @@ namespace Assets.Main.src.app.payments
 {
     /// <summary>
     /// Identifiers the game uses for its own products; these are separate from the store ids in
-    /// PurchaseProductIds, and GameProductVo pairs one of each. Each value equals its constant name
-    /// except ROULETTE_10/11 and DEVIL_GOLD_10/11, so code that compares or looks up by value must
-    /// not assume names and values are one to one.
+    /// PurchaseProductIds, and GameProductVo pairs one of each. Each value equals its constant name.
     /// </summary>
     public class GameProductIds
     {
@@ -95,15 +93,8 @@ namespace Assets.Main.src.app.payments
         public const string OFFER_ROULETTE_7 = "OFFER_ROULETTE_7";
         public const string OFFER_ROULETTE_8 = "OFFER_ROULETTE_8";
         public const string OFFER_ROULETTE_9 = "OFFER_ROULETTE_9";
-        /// <summary>
-        /// This constant has the value "OFFER_ROULETTE_8", identical to OFFER_ROULETTE_8, so a
-        /// lookup by value cannot tell the two apart.
-        /// </summary>
-        public const string OFFER_ROULETTE_10 = "OFFER_ROULETTE_8";
-        /// <summary>
-        /// Has the value "OFFER_ROULETTE_9", the same string as OFFER_ROULETTE_9.
-        /// </summary>
-        public const string OFFER_ROULETTE_11 = "OFFER_ROULETTE_9";
+        public const string OFFER_ROULETTE_10 = "OFFER_ROULETTE_10";
+        public const string OFFER_ROULETTE_11 = "OFFER_ROULETTE_11";
 
         public const string OFFER_DEVIL_GOLD_1 = "OFFER_DEVIL_GOLD_1";
         public const string OFFER_DEVIL_GOLD_2 = "OFFER_DEVIL_GOLD_2";
@@ -114,14 +105,8 @@ namespace Assets.Main.src.app.payments
         public const string OFFER_DEVIL_GOLD_7 = "OFFER_DEVIL_GOLD_7";
         public const string OFFER_DEVIL_GOLD_8 = "OFFER_DEVIL_GOLD_8";
         public const string OFFER_DEVIL_GOLD_9 = "OFFER_DEVIL_GOLD_9";
-        /// <summary>
-        /// Has the value "OFFER_DEVIL_GOLD_8", the same string as OFFER_DEVIL_GOLD_8.
-        /// </summary>
-        public const string OFFER_DEVIL_GOLD_10 = "OFFER_DEVIL_GOLD_8";
-        /// <summary>
-        /// Has the value "OFFER_DEVIL_GOLD_9", the same string as OFFER_DEVIL_GOLD_9.
-        /// </summary>
-        public const string OFFER_DEVIL_GOLD_11 = "OFFER_DEVIL_GOLD_9";
+        public const string OFFER_DEVIL_GOLD_10 = "OFFER_DEVIL_GOLD_10";
+        public const string OFFER_DEVIL_GOLD_11 = "OFFER_DEVIL_GOLD_11";
 
 
         public const string OFFER_SPECIAL_BIG_1 = "OFFER_SPECIAL_BIG_1";
