@@ -62,7 +62,7 @@ namespace Assets.Main.src.app.model
 				Currency currency = prices[i];
 				list.Add(new CanBuyInfo
 				{
-					_Can = currency._Value > ProfileHelper.GetCurrencyById(currency._CurrencyId), 
+					_Can = currency._Value <= ProfileHelper.GetCurrencyById(currency._CurrencyId), 
 					_CurrencyId = currency._CurrencyId
 				});
 			}
