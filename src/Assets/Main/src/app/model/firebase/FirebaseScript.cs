@@ -244,7 +244,10 @@ namespace Assets.Main.src.app.model.firebase
             .Child(cookieId)
             .SetRawJsonValueAsync(JsonConvert.SerializeObject(cookie), 0)
             .ContinueWith(task =>{
-                if(!task.IsCompleted) return;
+                if(task.IsFaulted || task.IsCanceled){
+                    AnalyticsWrapper.TrackException(this.GetType().Name + "/" + System.Reflection.MethodBase.GetCurrentMethod().Name + "/ClearProfile cookie write error: " + task.Exception, false);
+                    return;
+                }
                 ClearProfileCookieCompleted.Dispatch();
 
                 FirebaseDatabase.DefaultInstance
@@ -252,7 +255,10 @@ namespace Assets.Main.src.app.model.firebase
                 .Child(userId)
                 .SetRawJsonValueAsync(serializedProfile, 1)
                 .ContinueWith( task2 =>{
-                    if(!task.IsCompleted) return;
+                    if(task2.IsFaulted || task2.IsCanceled){
+                        AnalyticsWrapper.TrackException(this.GetType().Name + "/" + System.Reflection.MethodBase.GetCurrentMethod().Name + "/ClearProfile profile write error: " + task2.Exception, false);
+                        return;
+                    }
                     ClearProfileCompleted.Dispatch();
                 });
                 FirebaseDatabase.DefaultInstance.GetReference("users").Push();
