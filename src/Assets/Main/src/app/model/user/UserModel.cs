@@ -407,7 +407,7 @@ namespace Assets.Main.src.app.model.user
             {
                 AnalyticsWrapper.TrackException("" + this.GetType().Name + "/" +
                                                 System.Reflection.MethodInfo.GetCurrentMethod().Name + "/" +
-                                                $" cookieId({SystemInfo.deviceUniqueIdentifier}) serverProfileId({profileVo.UserId}) currentUserId({GetCurrentUserId()}) localProfileId({UserProfileVo.UserId}) - vratil sa mi moj server profil az z cookie to by sa nemalo diat");
+                                                $" cookieId({SystemInfo.deviceUniqueIdentifier}) serverProfileId({profileVo.UserId}) currentUserId({GetCurrentUserId()}) localProfileId({UserProfileVo?.UserId}) - vratil sa mi moj server profil az z cookie to by sa nemalo diat");
                 UserProfileVo = profileVo;
             }
             else if (profileVo.IsAnonymous)
