@@ -153,9 +153,9 @@ namespace Assets.Main.src.app.screens
             var screenItem = GetScreenById<T>();
             if (!screenItem.IsNullOrDestroyed())
             {
-                // Only the ScreenView component is destroyed, not its GameObject; the entry is
-                // also removed, so the next ShowScreen creates a new popup entry for this type.
-                Destroy(screenItem.Screen);
+                // The whole GameObject is destroyed; the entry is also removed, so the next
+                // ShowScreen creates a new popup entry for this type.
+                Destroy(screenItem.Screen.gameObject);
                 _screens.Remove(screenItem);
             }
         }
@@ -614,6 +614,11 @@ namespace Assets.Main.src.app.screens
                         _currentScreenItem.Screen.gameObject.SetActive(true); 
                         SIGNAL_POP_UP_CHANGED.Dispatch(_currentScreenItem); 
                     }
+                }
+                else if (!_openedPopups[_openedPopups.Count - 1].Screen.gameObject.activeSelf)
+                {
+                    _openedPopups[_openedPopups.Count - 1].Screen.gameObject.SetActive(true);
+                    SIGNAL_POP_UP_CHANGED.Dispatch(_openedPopups[_openedPopups.Count - 1]);
                 }
             }
         }
