@@ -399,9 +399,9 @@ namespace Assets.Main.src.app.screens.cityBuilder.popUp.shop {
 
                         Transform grandchildren = child.GetChild(j);
                         MenuButton menuButton = grandchildren.GetComponent<MenuButton>();
-                        // A sub-category button is enabled only when its list has at least two
-                        // definitions; with one or none it is disabled.
-                        bool available = m_Definitions[m_BaseCategory].Count > j && m_Definitions[m_BaseCategory][j].Count > 1;
+                        // A sub-category button is enabled only when its list has at least one
+                        // definition; with none it is disabled.
+                        bool available = m_Definitions[m_BaseCategory].Count > j && m_Definitions[m_BaseCategory][j].Count > 0;
                         var diableTransform = grandchildren.Find("Disabled");
                         menuButton._Button.interactable = available;
 
