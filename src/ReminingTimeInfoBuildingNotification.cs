@@ -46,7 +46,7 @@ public class ReminingTimeInfoBuildingNotification : MonoBehaviour
         if (_incomeVo != null)
         {
             string uniqId = _incomeVo.TimerUniqId;
-            _counterText.text = "Collect in " + TimeManager.Instance.GetTimerInfoExpireteTimeFormat(TimeManager.Instance.GetTimerInfo(uniqId), DateTimeHelper.FormatType.DIGITAL);
+            _counterText.text = "Collect in " + TimeManager.Instance.GetTimerInfoExpireteTimeFormat(uniqId, DateTimeHelper.FormatType.DIGITAL);
         }
     }
 

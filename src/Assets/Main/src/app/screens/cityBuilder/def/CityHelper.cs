@@ -67,7 +67,7 @@ namespace Assets.Main.src.app.screens.cityBuilder.def
             {
                 var incomeBuilding = BuildingFactory.m_IncomeVo[i];
                 var timerInfo = TimeManager.Instance.GetTimerInfo(incomeBuilding.TimerUniqId);
-                if (!timerInfo._IsExpired)
+                if (timerInfo != null && !timerInfo._IsExpired)
                 {
                     var eT = TimeManager.Instance.GetTimerInfoExpireteTime(timerInfo);
                     if (eT > maxTime)

@@ -94,9 +94,12 @@ namespace Assets.Main.src.app.screens.cityBuilder.view
                     TakeReward();
                 }
 
-                // tmpInfoVo is still used here when the lookup above returned null.
-                _TimerInfoText.text = TimeManager.Instance.GetTimerInfoExpireteTimeFormat(tmpInfoVo, DateTimeHelper.FormatType.DIGITAL);
-                _InComeContainer.gameObject.SetActive(!tmpInfoVo._IsExpired);
+                // The countdown is shown only when the lookup above found a timer.
+                if (tmpInfoVo != null)
+                {
+                    _TimerInfoText.text = TimeManager.Instance.GetTimerInfoExpireteTimeFormat(tmpInfoVo, DateTimeHelper.FormatType.DIGITAL);
+                    _InComeContainer.gameObject.SetActive(!tmpInfoVo._IsExpired);
+                }
             }
             else
             {
@@ -127,7 +130,7 @@ namespace Assets.Main.src.app.screens.cityBuilder.view
                 _InComeText.text = StringHelper.FormatCurrency(tmpIncomRewardCallculation);
                 // When the timer has expired, the collect button replaces the countdown, and
                 // Upgrade is hidden further down through the expired flag.
-                if (tmpInfoVo._IsExpired)
+                if (tmpInfoVo != null && tmpInfoVo._IsExpired)
                 {
                     expired = true;
                     _TakeButton.gameObject.SetActive(true);
