@@ -25,12 +25,12 @@ namespace Assets.Main.src.app.screens.cityBuilder.view
         {
             // Both values are loaded from the VO only on the first set. After that the sliders are
             // the source and get written back.
-            _FireworksSlider.value = m_FireworksBuildingVO.Synchronization;
             _FireworksTimeSlider.value = m_FireworksBuildingVO.TimeInterval;
 
             // The interval must be assigned before it is used as the max, or the delay would be
             // clamped against the old range.
             _FireworksSlider.maxValue = _FireworksTimeSlider.value;
+            _FireworksSlider.value = m_FireworksBuildingVO.Synchronization;
 
             if (_FireworksSlider.value > _FireworksTimeSlider.value)
             {
