@@ -49,7 +49,7 @@ namespace Assets.Main.src.app.screens.cityBuilder.view.components
         }
         public SCityLevelFont GetFontMaterial(int wheelStatus)
         {
-            int index = Mathf.Clamp(wheelStatus, 0, WheelStatusSprites.Length - 1);
+            int index = Mathf.Clamp(wheelStatus, 0, WheelStatusMaterials.Length - 1);
             return WheelStatusMaterials[index];
         }
         public SCityLevelFont GetDefaultFontMaterial()
