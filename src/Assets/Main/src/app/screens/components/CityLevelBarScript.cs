@@ -43,7 +43,7 @@ namespace Assets.Main.src.app.screens.components
         {
             // Kills earlier tweens on the header so that a repeated call restarts from the reset
             // pose instead of mixing with a running tween.
-            DOTween.Kill(LevelUpHeader);
+            DOTween.Kill(LevelUpHeader.transform);
 
             LevelUpHeader.SetActive(true);
 
@@ -59,7 +59,7 @@ namespace Assets.Main.src.app.screens.components
         [ShowAsButton]
         public void HideLevelUpHeaderAnimation()
         {
-            DOTween.Kill(LevelUpHeader);
+            DOTween.Kill(LevelUpHeader.transform);
 
             // The bar is emptied at once; after the header is hidden, the Refresh(0, true)
             // callback keeps it at zero.
@@ -98,9 +98,9 @@ namespace Assets.Main.src.app.screens.components
                 Mask.sizeDelta = new Vector2(0.001f, Mask.sizeDelta.y);
             }
 
-            // Repeating a value starts no new tween, so a fill reset by animateFromZero with an
-            // unchanged value stays at zero.
-            if (_progress != _progressLastValue)
+            // Repeating a value starts no new tween unless animateFromZero reset the fill, which
+            // is then animated back to the value.
+            if (_progress != _progressLastValue || animateFromZero)
             {
                 // The mask is off until the first tween update turns it on again.
                 Mask.gameObject.GetComponent<RectMask2D>().enabled = false;

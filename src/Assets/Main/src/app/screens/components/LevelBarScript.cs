@@ -50,8 +50,9 @@ namespace Assets.Main.src.app.screens.components
                 Mask.sizeDelta = new Vector2(0.001f, Mask.sizeDelta.y);
             }
 
-            // With the value unchanged no tween runs, so the label and mask keep their old values.
-            if (_progress != _progressLastValue)
+            // With the value unchanged no tween runs unless animateFromZero reset the fill, which
+            // is then animated back to the value.
+            if (_progress != _progressLastValue || animateFromZero)
             {
                 Mask.gameObject.GetComponent<RectMask2D>().enabled = false;
                 ProgressBar.DOFillAmount(_progress, 0.3f).OnUpdate(SetNumberWithAnimationUpdate);
