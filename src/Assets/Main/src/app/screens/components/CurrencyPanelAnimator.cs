@@ -74,6 +74,11 @@ namespace Assets.Main.src.app.screens.components
             return CurrencyCoin.gameObject.transform.position;
         }
 
+        private void OnDestroy()
+        {
+            ProfileHelper.SIGNAL_SOFTCURRENCY_BALANCE_CHANGED.RemoveListener(HandlerSignalSoftCurrencyBallanceChanged);
+        }
+
         private void Update()
         {
            // Each frame moves the scale toward 1 by a fraction of 10 times deltaTime, which undoes
