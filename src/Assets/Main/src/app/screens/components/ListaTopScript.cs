@@ -418,8 +418,8 @@ namespace Assets.Main.src.app.screens.components
             LevelUpHeader.transform.localPosition = new Vector3(-36f, 0, 0);
             LevelUpHeader.transform.localScale = new Vector3(0f, 1f, 1f);
 
-            LevelUpHeader.transform.DOScaleX(1f, 0.5f).SetEase(Ease.InOutBack).SetDelay(0.8f);
-            LevelUpHeader.transform.DOLocalMoveX(34f, 0.5f).SetEase(Ease.InOutBack).SetDelay(0.8f);
+            LevelUpHeader.transform.DOScaleX(1f, 0.5f).SetEase(Ease.InOutBack).SetDelay(0.8f).SetTarget(LevelUpHeader);
+            LevelUpHeader.transform.DOLocalMoveX(34f, 0.5f).SetEase(Ease.InOutBack).SetDelay(0.8f).SetTarget(LevelUpHeader);
         }
 
         private void HideLevelUpHeaderAnimation()
@@ -430,8 +430,8 @@ namespace Assets.Main.src.app.screens.components
             // this tween is not killed first.
             LevelBarScrip.ProgressBar.fillAmount = 0;
 
-            LevelUpHeader.transform.DOScaleX(0f, 0.5f).SetEase(Ease.InExpo);
-            LevelUpHeader.transform.DOLocalMoveX(-44f, 0.5f).SetEase(Ease.InExpo).OnComplete(() =>
+            LevelUpHeader.transform.DOScaleX(0f, 0.5f).SetEase(Ease.InExpo).SetTarget(LevelUpHeader);
+            LevelUpHeader.transform.DOLocalMoveX(-44f, 0.5f).SetEase(Ease.InExpo).SetTarget(LevelUpHeader).OnComplete(() =>
             {
                 LevelUpHeader.SetActive(false);
                 LevelBarScrip.Refresh(true);
@@ -501,6 +501,10 @@ namespace Assets.Main.src.app.screens.components
 
             ProfileHelper.SIGNAL_SOFTCURRENCY_BALANCE_CHANGED.RemoveListener(HandlerSignalSoftCurrencyBallanceChanged);
             ProfileHelper.SIGNAL_USER_PROFILE_CHANGED.RemoveListener(HandlerSignalUserProfileChanged);
+            ProfileHelper.SIGNAL_EXTRA_CURRENCY_CHANGE.RemoveListener(HandlerSignalExtraCurrencyBallanceChanged);
+
+            SpecialOfferManager.Instance.SIGNAL_NEW_TIME_OFFER_AFTER_CLOSE_POPUP.RemoveListener(CreateNewTimeSpecialOffer);
+            ScreenHolder.Instance.SIGNAL_CLOSE_POPUP.RemoveListener(CloseLastPopUp);
         }
 
         public void ShowExtraCurrency(string slotId)
