@@ -28,6 +28,11 @@ namespace Assets.Main.src.app.screens.components
             RefreshSkin();
         }
 
+        private void OnDestroy()
+        {
+            PiggyBankHelper.SIGNAL_PIGGY_BREAK.RemoveListener(RefreshSkin);
+        }
+
         /// <summary>
         /// Called on start and on every piggy break. Sprites change only when the definition index
         /// differs from the last one applied.
