@@ -66,6 +66,7 @@ namespace Assets.Main.src.app.screens.components
 
         private void OnDestroy()
         {
+            SpecialOfferManager.Instance.SIGNAL_NEW_TIME_OFFER_AFTER_CLOSE_POPUP.RemoveListener(this.CreateNewTimeSpecialOffer);
             if (m_RefreshUpdate != null)
             {
                 CallBackManager.Instance.RemoveUpdate(m_RefreshUpdate);
