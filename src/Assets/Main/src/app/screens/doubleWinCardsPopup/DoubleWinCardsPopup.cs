@@ -43,6 +43,7 @@ namespace Assets.Main.src.app.screens.doubleWinCardsPopup
 		private int _pokusNumber = 1;
 		private bool _isTweening;
 		private bool _isWrongTyp;
+		private bool _isCollected;
 
 		/// <summary>
 		/// Ladder of payouts, each double the previous; the fifth is rounded up by a bonus factor
@@ -427,6 +428,13 @@ namespace Assets.Main.src.app.screens.doubleWinCardsPopup
 				return;
 			}
 
+			if (_isCollected)
+			{
+				return;
+			}
+
+			_isCollected = true;
+
 			// With _pokusNumber at 1 no guess was made, so nothing is reported.
 			if (_pokusNumber != 1)
 			{
@@ -581,6 +589,7 @@ namespace Assets.Main.src.app.screens.doubleWinCardsPopup
 
 			_pokusNumber = 1;
 			_isWrongTyp = false;
+			_isCollected = false;
 
 			_vyhra = LevelScreenView.Instance.CurrentLevelEngine.CurrentWin;
 			RedrawSipky();
