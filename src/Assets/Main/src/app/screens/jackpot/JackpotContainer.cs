@@ -86,8 +86,8 @@ namespace Assets.Main.src.app.screens.jackpot
 
 			var backgroundSize = new Vector2(_Background.sizeDelta.x, _HeightSize * _SizeOverride +52f);
 			var lockSize = new Vector2(_Lock.sizeDelta.x, _HeightSize * _SizeOverride + 128f);
-			// _TotalOverride of 0 (e.g. total equal to count) divides by zero here.
-			var currentProgress = current/_TotalOverride;
+			// _TotalOverride of 0 (e.g. total equal to count) shows the jar as full.
+			var currentProgress = _TotalOverride > 0f ? current/_TotalOverride : 1f;
 			// Water height never falls below _StartOffset. Example: height 260, size 1, offset 18
 			// and half progress give 18 + 242 × 0.5 = 139.
 			var water = new Vector2(_WaterMask.sizeDelta.x, _StartOffset + (_HeightSize * _SizeOverride - _StartOffset) * currentProgress);
@@ -193,6 +193,7 @@ namespace Assets.Main.src.app.screens.jackpot
 			go.SIGNAL_COMPLETED.AddOnce(delegate
 			                            {
 				                            AddNewItem();
+				                            Destroy(go.gameObject);
 			                            });
 		}
 

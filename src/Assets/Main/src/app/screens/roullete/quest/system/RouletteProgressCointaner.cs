@@ -215,6 +215,7 @@ namespace Assets.Main.src.app.screens.roullete.quest.system
             {
                 AddNewItem();
                 ANIMATION_COLLECTED_COMPLETED.Dispatch();
+                Destroy(go.gameObject);
             });
         }
 
