@@ -143,7 +143,7 @@ public class WheelEngine : MonoBehaviour, IInspectable {
 
             m_isSpining = false;
 
-            if (m_SelectedIdByIndex < _Ids.Count)
+            if (m_SelectedIdByIndex >= 0 && m_SelectedIdByIndex < _Ids.Count)
                 _SIGNAL_COMPLETED.Dispatch(_Ids[m_SelectedIdByIndex]);
         }
     }
