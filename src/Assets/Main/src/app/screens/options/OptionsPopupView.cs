@@ -50,6 +50,11 @@ namespace Assets.Main.src.app.screens.options
             ProfileHelper.SIGNAL_USER_PROFILE_CHANGED.AddListener(Refresh);
         }
 
+        private void OnDestroy()
+        {
+            ProfileHelper.SIGNAL_USER_PROFILE_CHANGED.RemoveListener(Refresh);
+        }
+
         private void ExitButtonClick()
         {
             SoundManager.PlaySFX(SoundModel.Instance.CommonSounds.ButtonClick, false);
