@@ -411,7 +411,7 @@ namespace Assets.Main.src.app.screens.roullete
                 {
                     // Replays each saved chip as a new bet so totals, history and undo behave as
                     // for taps.
-                    AddPlayerBet(betPlace, (int)bet);
+                    AddPlayerBet(betPlace, bet);
                 }
             }
         }

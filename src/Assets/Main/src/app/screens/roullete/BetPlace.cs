@@ -99,7 +99,7 @@ namespace Assets.Main.src.app.screens.roullete
 
             foreach (long bet in bets)
             {
-                lastbets.Add((int)bet);
+                lastbets.Add(bet);
             }
         }
 
