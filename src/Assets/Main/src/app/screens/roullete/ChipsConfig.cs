@@ -64,8 +64,8 @@ namespace Assets.Main.src.app.screens.roullete
 
         public void RefreshBets()
         {
-            // Called again after Init when level, balance or slot change; currectChip is kept, so
-            // a shorter new list can leave it past the end and DisplayChip throws.
+            // Called again after Init when level, balance or slot change; currectChip is kept, but
+            // is pulled back to the last chip when the new list is shorter.
             supportedChips.Clear();
 
             List<long> chipValues = ProfileHelper.GetAcutalBetListWithoutSuperBet(ProfileHelper.GetPlayerLevel(), ProfileHelper.GetSoftCurrency(), LevelScreenView.Instance._CurrentSlotsDefinition._SlotId);
@@ -74,6 +74,8 @@ namespace Assets.Main.src.app.screens.roullete
                 Add(chipValues[i], i);
             }
 
+            if (currectChip > supportedChips.Count - 1)
+                currectChip = Mathf.Max(0, supportedChips.Count - 1);
             DisplayChip(currectChip);
         }
 
