@@ -590,12 +590,12 @@ namespace Assets.Main.src.app.screens.roullete
             }
 
             // Music is lowered to 80% of its current volume for two seconds under the result
-            // sound, then restored to the value read here. The restore is tagged with TweensId, so
-            // killing those tweens can leave the music lowered.
+            // sound, then restored to the value read here. The restore is not tagged with
+            // TweensId, so killing those tweens does not leave the music lowered.
             float normalVolume = SoundManager.GetVolumeMusic();
             SoundManager.SetVolumeMusic(normalVolume * 0.8f);
             
-            DOTween.Sequence().SetId(TweensId)
+            DOTween.Sequence()
                 .AppendInterval(2f)
                 .OnComplete(() => SoundManager.SetVolumeMusic(normalVolume));
             
@@ -726,7 +726,7 @@ namespace Assets.Main.src.app.screens.roullete
 
         /// <summary>
         /// Clears the back-button lock and kills every tween tagged with TweensId, including
-        /// pending spins and music restores, before the quest system is released.
+        /// pending spins, before the quest system is released.
         /// </summary>
         private void OnDisable()
         {
