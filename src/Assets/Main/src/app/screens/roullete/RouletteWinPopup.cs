@@ -26,16 +26,18 @@ namespace Assets.Main.src.app.screens.roullete
 
         private void Awake()
         {
-            // Collect hides itself first so a second tap cannot add the coins twice; Finish runs
+            // Collect hides both buttons first so a second tap cannot add the coins again; Finish runs
             // one second later, after the count-down starts.
             collectButton.onClick.AddListener(delegate
             {
                 collectButton.gameObject.SetActive(false);
+                doubleButton.gameObject.SetActive(false);
                 AddWinAnimation(totalWin);
                 winValue.SetNumberWithAnimation(0, .4f);
 
                 CallBackManager.Instance.AddCallBack(1, Finish);
             });
+            doubleButton.onClick.AddListener(Double);
         }
 
         public void Init()
@@ -122,6 +124,7 @@ namespace Assets.Main.src.app.screens.roullete
 
                 if (succes)
                 {
+                    AddWinAnimation(GetDoubleReward());
                     Finish();
                 }
 
