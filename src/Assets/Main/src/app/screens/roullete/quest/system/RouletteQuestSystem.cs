@@ -170,7 +170,10 @@ namespace Assets.Main.src.app.screens.roullete.quest.system
 
             // Once the last reward is reached, no more quests are swapped in.
             if (!data.isTotalWin && IsLastRewardReached())
+            {
                 data.isTotalWin = true;
+                CheckRewards(data.totalBet);
+            }
 
             if (data.isTotalWin)
                 return;
