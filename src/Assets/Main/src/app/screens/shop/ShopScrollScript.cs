@@ -108,20 +108,12 @@ namespace Assets.Main.src.app.screens.shop
 		}
 		
 		/// <summary>
-		/// Only pages 0 and 1 change the arrows; on any other page they keep their last state.
+		/// The previous arrow shows past the first page, and the next arrow shows before the last page.
 		/// </summary>
 		private void UpdateButtons()
 		{
-			if (_currentPage == 0)
-			{
-				PrewButton.gameObject.SetActive(false);
-				NextButton.gameObject.SetActive(true);
-			}
-			if (_currentPage == 1)
-			{
-				PrewButton.gameObject.SetActive(true);
-				NextButton.gameObject.SetActive(false);
-			}
+			PrewButton.gameObject.SetActive(_currentPage > 0);
+			NextButton.gameObject.SetActive(_currentPage < _screenScrollValue.Length - 1);
 		}
 		
 		/// <summary>
