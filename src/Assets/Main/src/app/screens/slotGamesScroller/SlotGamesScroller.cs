@@ -168,6 +168,7 @@ namespace Assets.Main.src.app.screens.slotGamesScroller
             }
             SetLiveOps();
 
+            float contentWidth = 800f;
             for (int i = 0; i < defs.Count; i++)
             {
                 SlotsDefinition definition = defs[i];
@@ -224,7 +225,7 @@ namespace Assets.Main.src.app.screens.slotGamesScroller
                                 {
                                     if (modelSlotDrawDependSize[m][n])   // == true
                                     {
-                                        if (!list[j][k])  // cell occupied
+                                        if (!list[j + n][k + m])  // cell occupied
                                         {
                                             isMatchModelPrefab = false;    
                                         }
@@ -257,6 +258,7 @@ namespace Assets.Main.src.app.screens.slotGamesScroller
                 // at the origin. Example: finalI_ = 2 gives posX = 2 * 95 = 190, which shifts to a
                 // local x of -10.
                 posX = finalI_ * (SIZE_ITEM_X + SPACE_X);
+                contentWidth = Mathf.Max(contentWidth, (finalI_ + GetTypePredab(definition._Size)._Model[0].Count) * (SIZE_ITEM_X + SPACE_X));
                 posY = finalj_ * SIZE_ITEM_Y * -1;
                   
                 m_SlotGamesView.Add(itemView);
@@ -269,7 +271,7 @@ namespace Assets.Main.src.app.screens.slotGamesScroller
                 RedrawItem(itemView);
 			}
             
-           _ScrollRect.content.sizeDelta = new Vector2(800,290);
+           _ScrollRect.content.sizeDelta = new Vector2(contentWidth,290);
            // The content is nudged by one unit, which changes the ScrollRect's position after the
            // tiles are laid out.
            _ScrollRect.content.anchoredPosition += new Vector2(1, 0);
