@@ -178,7 +178,7 @@ namespace Assets.Main.src.app.specialOffer
                 _Line.transform.localPosition = _LinePosition = pos;
             }else
             {
-                _Line.transform.localPosition = _LinePosition = _Line.transform.InverseTransformPoint(pos);
+                _Line.transform.localPosition = _LinePosition = _Line.transform.parent != null ? _Line.transform.parent.InverseTransformPoint(pos) : pos;
             }
             Vector3 lookingDir = end - start;
             // Rotates only around z, so the line lies in the XY plane.
