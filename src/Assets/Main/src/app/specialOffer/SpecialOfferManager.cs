@@ -151,11 +151,10 @@ namespace Assets.Main.src.app.specialOffer
              UserModel.Instance.UserProfileVo.SpecialOffers.Find(x => x._SpecialOfferId == definition._SpecialOfferId);
          var firstAllowConditions = Condition.GetConditions<ConditionBestDeal>(GetFirstAllowConditions(definition._Condition, definition._SpecialOfferId));
          
-         if (firstAllowConditions.Count > 0 || force)
+         if (firstAllowConditions.Count > 0)
          {
-             // A group counts only when it contains a ConditionBestDeal, so Count is never zero in
-             // practice here; with force true and no such condition in the first passing group,
-             // this index would throw.
+             // The first element is read only when the first passing group holds a
+             // ConditionBestDeal.
              ConditionBestDeal conditionTimer = firstAllowConditions[0];
 
              // Impressions reset only once the stored count reaches the threshold, e.g. threshold
@@ -240,6 +239,10 @@ namespace Assets.Main.src.app.specialOffer
      /// </summary>
      private List<Condition> GetFirstAllowConditions(List<List<Condition>> conditions, string specialOfferId)
      {
+         if (conditions == null)
+         {
+             return new List<Condition>();
+         }
          for (int i = 0; i < conditions.Count; i++)
          {
              List<Condition> conditionGroup = conditions[i];
@@ -909,9 +912,8 @@ namespace Assets.Main.src.app.specialOffer
                  }
                  else
                  {
-                     // The exclusive branch removes products outside the listed ids, the same set
-                     // the inclusive branch keeps.
-                     products.RemoveAll((x) => filterCategory._CategoriesIds.All((y) => y != x.CategoryId));
+                     // The exclusive branch removes products whose category is in the listed ids.
+                     products.RemoveAll((x) => filterCategory._CategoriesIds.Any((y) => y == x.CategoryId));
                  }
              }
              
@@ -923,7 +925,7 @@ namespace Assets.Main.src.app.specialOffer
                  }
                  else
                  {
-                     products.RemoveAll((x) => filterProduct._GameProductIds.All((y) => y != x.GameProductId));
+                     products.RemoveAll((x) => filterProduct._GameProductIds.Any((y) => y == x.GameProductId));
                  }
              }
          }
