@@ -39,9 +39,9 @@ namespace Assets.Main.src.app.utils{
             _Transforms = new List<GameObject>();
 
             Log.Debug("====");
-            // Integer division, so _Total must be positive; zero throws. With 30 it gives 12
+            // Float division, so _Total should be positive. With 30 it gives 12
             // degrees per slot.
-            float angle = 360 / _Total;
+            float angle = 360f / _Total;
             for (int j = 0; j < _Total; j++)
             {
                 float angle01;
