@@ -126,7 +126,7 @@ public class TransformAnimator2 : UpdateInEditor, IInspectable, IAnimToolCylinde
 	public void ResetToDefault()
 	{
 		target.transform.localPosition = new Vector3(0, 0, 0);
-		target.transform.localRotation = new Quaternion(0, 0, 0, 0);
+		target.transform.localRotation = Quaternion.identity;
 		target.transform.localScale = new Vector3(1, 1, 1);
 
 		Config._StartingPosition = Vector2.zero;
@@ -165,9 +165,9 @@ public class TransformAnimator2 : UpdateInEditor, IInspectable, IAnimToolCylinde
 		}
 		else
 		{
-			// Settings is a class, so this shares the preset's object. Counters and clamped
-			// durations are then written into the preset.
-			Config = data.Settings;
+			// Copies the preset's settings, so counters and clamped durations stay with this
+			// component.
+			Config = JsonUtility.FromJson<Settings>(JsonUtility.ToJson(data.Settings));
 			return true;
 		}
 	}
@@ -333,9 +333,9 @@ public class TransformAnimator2 : UpdateInEditor, IInspectable, IAnimToolCylinde
 					target.localPosition = new Vector2(target.localPosition.x, resultY);
 				}
 
-				// Switches to the return leg once either axis is moveSize.x or more past the
+				// Switches to the return leg once either axis is its moveSize or more past the
 				// start.
-				if (target.localPosition.x - Config._StartingPosition.x >= Config.moveSize.x || target.localPosition.y - Config._StartingPosition.y >= Config.moveSize.x)
+				if (target.localPosition.x - Config._StartingPosition.x >= Config.moveSize.x || target.localPosition.y - Config._StartingPosition.y >= Config.moveSize.y)
 				{
 					_positiveMove = false;
 				}
