@@ -171,6 +171,7 @@ namespace Assets.Main.src.game
             var definitions = new List<LineDefinitionVo>();
             if (width == 5)
             {
+                definitions.Add(new LineDefinitionVo(new List<int> { 1, 1, 1, 1, 1 }));
                 definitions.Add(new LineDefinitionVo(new List<int> { 2, 2, 2, 2, 2 }));
                 definitions.Add(new LineDefinitionVo(new List<int> { 0, 0, 0, 0, 0 }));
                 definitions.Add(new LineDefinitionVo(new List<int> { 2, 1, 0, 1, 2 }));
