@@ -19,7 +19,7 @@ namespace Assets.Main.src.game.common
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
             IList list = value as IList;
-            // An empty list writes nothing at all, not even an empty array.
+            // An empty list writes its declared element type and an empty array.
             if (list.Count > 0)
             {
                 //create dummy object to write type
@@ -36,12 +36,22 @@ namespace Assets.Main.src.game.common
 
                 jObject.WriteTo(writer);
             }
+            else
+            {
+                JObject emptyObject = new JObject();
+                emptyObject.Add(new JProperty("Type",
+                    value.GetType().GetGenericArguments()[0].ToString()));
+                emptyObject.Add("Value", new JArray());
+                emptyObject.WriteTo(writer);
+            }
         }
 
         public override object ReadJson(JsonReader reader, Type objectType,
                                         object existingValue, JsonSerializer serializer)
         {
             //load object
+            if (reader.TokenType == JsonToken.Null)
+                return null;
             JObject jObject = (JObject)JObject.Load(reader);
 
             //get type name
@@ -56,7 +66,8 @@ namespace Assets.Main.src.game.common
             JArray jArray = (JArray)jObject["Value"];
 
             //get value
-            List<WinPrototypeVo> items = new List<WinPrototypeVo>(jArray.Count);
+            IList items = (IList)Activator.CreateInstance(
+                typeof(List<>).MakeGenericType(objectType.GetGenericArguments()[0]));
             foreach (JToken token in jArray.Children())
             {
                 string itemJson = token.ToString();
