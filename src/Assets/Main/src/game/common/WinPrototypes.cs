@@ -507,9 +507,8 @@ namespace Assets.Main.src.game.common
                     list = prototypes.Where(x => (x.GetParameter(1004) == 0f)).ToList();
                 }
 
-                // Unlike the other levels, this throws if no loss prototype fits the counter rule,
-                // because Random.Range(0, 0) gives index 0 on an empty list.
-                return list[Random.Range(0, list.Count)];
+                // If no loss prototype fits the counter rule, any loss prototype is used instead.
+                return list.Count > 0 ? list[Random.Range(0, list.Count)] : prototypes[Random.Range(0, prototypes.Count)];
             }
 
             // On the last spin these levels prefer loss outcomes flagged with parameter 1008,
