@@ -52,8 +52,9 @@ namespace Assets.Main.src.game.engines.Social
                     else {
                         //if not, we will continue this loop given time next frame
                         var id = LoopHelper.instance.loops.First(l => l.Value == this).Key;
-                        LoopHelper.instance.StartCoroutine(LoopHelper.instance.ProcessNextFrame(
-                            id, LoopFunc, Itterations, TimeLimitMs, OnFinished));
+                        if (LoopHelper.instance.pending.Add(id))
+                            LoopHelper.instance.StartCoroutine(LoopHelper.instance.ProcessNextFrame(
+                                id, LoopFunc, Itterations, TimeLimitMs, OnFinished));
                         break;
                     }
                 }
@@ -72,6 +73,7 @@ namespace Assets.Main.src.game.engines.Social
         }
 
         private Dictionary<string, LoopData> loops = new Dictionary<string, LoopData>();
+        private HashSet<string> pending = new HashSet<string>();
         static private LoopHelper instance = null;
 
 
@@ -88,7 +90,9 @@ namespace Assets.Main.src.game.engines.Social
             // Waits for the next fixed update, so resumption follows the physics step rather than
             // the rendered frame.
             yield return new WaitForFixedUpdate();
-            TryLoop(id, execFunc, itterations, timeLimitMs, onFinished);
+            pending.Remove(id);
+            if (loops.ContainsKey(id))
+                TryLoop(id, execFunc, itterations, timeLimitMs, onFinished);
         }
 
         static public LoopHelper Instance() => instance;
@@ -129,9 +133,10 @@ namespace Assets.Main.src.game.engines.Social
         {
             if (loops.ContainsKey(id))
             {                
-                // Continues the loop one more time slice; unlike TryLoop, it does not remove the
+                // Continues the loop one more time slice; like TryLoop, it removes the
                 // entry when finished.
-                loops[id].ProcessLoop();                
+                if (loops[id].ProcessLoop())
+                    loops.Remove(id);
             }
         }
 
