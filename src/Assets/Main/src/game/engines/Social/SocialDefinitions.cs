@@ -187,9 +187,10 @@ namespace Assets.Main.src.game.engines.Social
                                                                                             (TournamentHistoryDataVO.Count + 1) -
                                                                                             TournamentHistoryDataVO.Sum())));
 
-            // Last() and Min() throw on an empty list, so this line and the one below need at
-            // least one entry in each history, including when no history exists for the type.
-            if (TournamentHistoryDataVO.Last() < DifficultyHistoryData.Last() && TournamentHistoryDataVO.Last() > 0.1f)
+            // Last() and Min() throw on an empty list, so this check and the one below are skipped
+            // when a history they read is empty, including when no history exists for the type.
+            if (TournamentHistoryDataVO.Count > 0 && DifficultyHistoryData.Count > 0 &&
+                TournamentHistoryDataVO.Last() < DifficultyHistoryData.Last() && TournamentHistoryDataVO.Last() > 0.1f)
             {
                 difficulty = System.Math.Min(1,
                                              System.Math.Max(0,
@@ -199,7 +200,7 @@ namespace Assets.Main.src.game.engines.Social
 
             // If every past position was above 0.1, this overrides everything before it with a low
             // random difficulty in [0, 0.1).
-            if (TournamentHistoryDataVO.Min() > 0.1f)
+            if (TournamentHistoryDataVO.Count > 0 && TournamentHistoryDataVO.Min() > 0.1f)
             {
                 difficulty = Random.Range(0f, 0.1f);
             }
