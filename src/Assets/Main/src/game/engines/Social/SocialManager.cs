@@ -49,6 +49,7 @@ namespace Assets.Main.src.game.engines.Social {
         private Dictionary<ETournamentType, List<long>> tournamentsBets = new Dictionary<ETournamentType, List<long>>();
         private int curRedrawIndex = 0;
         private bool workInProgress = false;
+        private readonly object workLock = new object();
 
         [SerializeField] private List<Sprite> Badges;
 
@@ -403,7 +404,7 @@ namespace Assets.Main.src.game.engines.Social {
 
                     // If a simulation is still running, this tick's worker is simply not started;
                     // the redraw index still advances, so that tournament waits a full cycle.
-                    if (!workInProgress) {
+                    if (TryClaimWork()) {
                         bw.RunWorkerAsync();
                     }
                 }
@@ -839,6 +840,16 @@ namespace Assets.Main.src.game.engines.Social {
             }
         }
 
+        private bool TryClaimWork() {
+            lock (workLock) {
+                if (workInProgress) {
+                    return false;
+                }
+                workInProgress = true;
+                return true;
+            }
+        }
+
         #region TIMERS_EVENTS
         /// <summary>
         /// Runs the final catch-up simulation off the main thread. It spins with a 30–100 ms random
@@ -848,7 +859,7 @@ namespace Assets.Main.src.game.engines.Social {
             using (var bw = new BackgroundWorker()) {
                 ETournamentType tournamentType = GetTypeFromTimerId(expiredTimer._Id);
                 bw.DoWork += delegate (object _, DoWorkEventArgs args) {
-                    while (workInProgress) {
+                    while (!TryClaimWork()) {
                         Thread.Sleep((int)(30 + Randomizer.GetRandomValue() * 70));
                     }
 
@@ -933,7 +944,7 @@ namespace Assets.Main.src.game.engines.Social {
                             Gui().RedrawTableMain(GetConnectedPlayers(GetCurrentTournamentType()), GetPlayerIndex(true), GetPreviousIndex());
                             Gui().RedrawJackpot(GetJackpot());
                         };
-                        if (!workInProgress) {
+                        if (TryClaimWork()) {
                             // The tournament type is passed as the worker argument, captured on
                             // the main thread before the worker starts.
                             bw.RunWorkerAsync(curTourn);
@@ -1042,7 +1053,7 @@ namespace Assets.Main.src.game.engines.Social {
                     SaveCurrentToHistory();
                 };
 
-                if (!workInProgress) {
+                if (TryClaimWork()) {
                     bw.RunWorkerAsync();
                 }
             }
