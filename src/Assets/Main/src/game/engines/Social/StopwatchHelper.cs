@@ -8,8 +8,8 @@ using Debug = UnityEngine.Debug;
 namespace Assets.Main.src.game.engines.Social
 {
     /// <summary>
-    /// Debug timing helper; measurements are kept in a static list shared across threads without
-    /// locking.
+    /// Debug timing helper; measurements are kept in a static list shared across threads under a
+    /// lock on that list.
     /// </summary>
     public static class StopwatchHelper
     {
@@ -64,7 +64,7 @@ namespace Assets.Main.src.game.engines.Social
 
                         if (!newStopWatchData.IsRunning)
                         {
-                            stopWatches.Remove(newStopWatchData);
+                            lock (stopWatches) stopWatches.Remove(newStopWatchData);
                             break;
                         }
                     }
@@ -76,7 +76,7 @@ namespace Assets.Main.src.game.engines.Social
             // The call stack is captured after the thread starts, so an immediate timeout may log
             // it as null.
             newStopWatchData.CallStack = new StackTrace();
-            stopWatches.Add(newStopWatchData);
+            lock (stopWatches) stopWatches.Add(newStopWatchData);
             return newStopWatchData;
         }
 
@@ -100,6 +100,7 @@ namespace Assets.Main.src.game.engines.Social
         /// </summary>
         public static void ForceUpdateCallStacks()
         {
+            lock (stopWatches)
             foreach (StopWatchData stopWatch in stopWatches)
             {
                 stopWatch.CallStack = new StackTrace();
@@ -111,6 +112,7 @@ namespace Assets.Main.src.game.engines.Social
         /// </summary>
         public static void StopMeasurement(StopWatchData targetStopwatch)
         {
+            lock (stopWatches)
             if (stopWatches.Contains(targetStopwatch))
             {
                 StopWatchData myStopWatchData = stopWatches.First(s => s == targetStopwatch);
@@ -139,6 +141,7 @@ namespace Assets.Main.src.game.engines.Social
         /// </summary>
         public static void StopLastMeasurement()
         {
+            lock (stopWatches)
             if (stopWatches.Count > 0)
             {
                 StopWatchData myStopWatchData = stopWatches.Last();
@@ -166,6 +169,7 @@ namespace Assets.Main.src.game.engines.Social
         public static void StopAllMeasurements()
         {
             // Iterates over a copy because entries are removed inside the loop.
+            lock (stopWatches)
             foreach (StopWatchData myStopWatchData in stopWatches.ToList())
             {
 
