@@ -299,8 +299,8 @@ namespace Assets.Main.src.game.engines.books
 			m_FeaturePrototypes.Clear();
 			float leftMultiplier = totalMultiplier;
 			// Each pass plans one batch of ten spins; passes repeat while feature wins remain
-			// affordable, and every extra batch is paid for by a retrigger picked on spin ten.
-			while (CanWinMore(leftMultiplier))
+			// affordable or a retrigger picked on spin ten still has no batch of its own.
+			while (CanWinMore(leftMultiplier) || (m_MoreSpinsPrototypes.Count > 0 && m_TotalFeaturePrototypes.Count + m_MoreSpinsPrototypes.Count < (m_MoreSpinsPrototypes.Count + 1) * FREE_SPINS))
 			{
 				Array.Clear(m_SingleGamePrototypes, 0, m_SingleGamePrototypes.Length);
 
