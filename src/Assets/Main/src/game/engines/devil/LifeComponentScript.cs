@@ -66,6 +66,7 @@ namespace Assets.Main.src.game.engines.devil
 					{
 						matMap.enabled = false;
 					}
+					image.DOKill(false);
 					if (animate)
 					{
 						image.DOColor(Color.white, 1.5f).SetId(base.gameObject.name);
