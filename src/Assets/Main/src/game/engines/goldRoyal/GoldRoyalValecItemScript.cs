@@ -293,6 +293,8 @@ namespace Assets.Main.src.game.engines.goldRoyal
             DOTween.Kill(Image);
             // Killing the tweens leaves the scale wherever the pulse stopped, so it is reset here.
             Image.transform.localScale = Vector3.one;
+            WinX2.transform.localScale = Vector3.one;
+            WinX2.SetActive(false);
             ShowRamcek(false, Color.white);
             // Reapplies the cell's own sprite in case the sequence was killed while a wild showed
             // another symbol.

@@ -258,6 +258,7 @@ namespace Assets.Main.src.game.engines.jokerStrong
             DOTween.Kill(Image, false);
             Image.transform.localScale = UnityEngine.Vector3.one;
             ShowRamcek(false, UnityEngine.Color.white);
+            WinX2.transform.localScale = UnityEngine.Vector3.one;
             WinX2.SetActive(false);
             // Redraws the sprite from _type, undoing any switch left by a stopped sequence.
             SetType(_type);
