@@ -591,8 +591,8 @@ public class BuildingPositionEngine : MonoBehaviour, IInspectable
 		dimensionInfo._FullPlace = list;
 		// Divides by the span length, so a zero-width span gives NaN or infinity.
 		dimensionInfo._FullPlacePercent = GetLengthLines(dimensionInfo._FullPlace) / Mathf.Abs(startX - endX);
-		// With no gaps, the whole span is returned as the single empty place.
-		if (dimensionInfo._EmptyPlaces.Count == 0)
+		// With no line inside the span, the whole span is returned as the single empty place.
+		if (dimensionInfo._EmptyPlaces.Count == 0 && list.Count == 0)
 		{
 			dimensionInfo._EmptyPlaces.Add(new Line
 			{
