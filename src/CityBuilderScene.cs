@@ -114,6 +114,7 @@ public class CityBuilderScene : MonoBehaviour, IInspectable {
         // at full zoom.
         gameObject.transform.localScale = Vector3.one;
         _GlobalZoom = 1;
+        RefreshGlobalZoom();
         var positionAtMiddle = building.transform.position;
         // The target is raised by half the building height, scaled by the canvas Y scale, so the
         // view centres on the middle of the building rather than its pivot. The result is negated
@@ -606,7 +607,7 @@ public class CityBuilderScene : MonoBehaviour, IInspectable {
 
             _GlobalZoom += _CameraZoom._ZoomDiff;
 
-            if (_CameraZoom._ZoomDiff != 0) {
+            if (_CameraZoom._ZoomDiff != 0 || scroll != 0) {
                 m_RefreshZoom = true;
             }
 
@@ -781,6 +782,7 @@ public class CityBuilderScene : MonoBehaviour, IInspectable {
 
             position = TimingWrapper.GetOverrideTime(position, TimingWrapper.ANIMATION_TYPE.OUT_QUINT);
             _GlobalZoom = Mathf.Lerp(m_AnimationCurrentZoom, m_AnimationGoalZoom, position);
+            m_RefreshZoom = true;
             if (m_AnimationZoomCurrentTime >= m_AnimationZoomTotalTime) {
                 m_AnimatingZoomCompleted = true;
             }
