@@ -92,6 +92,7 @@ public class FireSpriteSheet : MonoBehaviour, IAnimToolCylinder, IInspectable, I
             }
             tempMaterial = new Material(Shader.Find(shader));
             tempMaterial.hideFlags = HideFlags.None;
+            tempMaterial.SetTexture("_MainTex2", Config.__MainTex2);
             if (gameObject.GetComponent<SpriteRenderer>() != null)
             {
                 GetComponent<Renderer>().sharedMaterial = tempMaterial;
@@ -100,6 +101,7 @@ public class FireSpriteSheet : MonoBehaviour, IAnimToolCylinder, IInspectable, I
             {
                 CanvasImage.material = tempMaterial;
             }
+            _setAtlases = false;
             Config.ShaderChange = 0;
         }
         if (Config.ActiveChange == true)
