@@ -39,9 +39,9 @@ public class ProgressBarTextMask : MonoBehaviour, IInspectable
             maskRectTran.sizeDelta = new Vector2(0.001f, maskRectTran.sizeDelta.y);
         }
 
-        // The animation restarts only when the value changes; the mask stays off until the first
-        // tween update.
-        if(progress != progressLastValue)
+        // The animation restarts only when the value changes or when animating from zero; the mask
+        // stays off until the first tween update.
+        if(animateFromZero || progress != progressLastValue)
         {
             RectMask2D.enabled = false;
             ProgressBar.DOFillAmount(progress, 0.3f).OnUpdate(SetNumberWithAnimationUpdate);
