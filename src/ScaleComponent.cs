@@ -111,16 +111,16 @@ public class ScaleComponent : UpdateInEditor
         {
             if (_rotationSpeed < 0)
             {
-                if (target.localRotation.z < _DotationInAngle.y)
+                if (Mathf.DeltaAngle(0f, target.localEulerAngles.z) < _DotationInAngle.y)
                 {
-                    target.localRotation = new Quaternion(0, 0, _DotationInAngle.x, 0);
+                    target.localRotation = Quaternion.Euler(0, 0, _DotationInAngle.x);
                 }
             }
             else
             {
-                if (target.localRotation.z > _DotationInAngle.y)
+                if (Mathf.DeltaAngle(0f, target.localEulerAngles.z) > _DotationInAngle.y)
                 {
-                    target.localRotation = new Quaternion(0, 0, _DotationInAngle.x, 0);
+                    target.localRotation = Quaternion.Euler(0, 0, _DotationInAngle.x);
                 }
             }
         }

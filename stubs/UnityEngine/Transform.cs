@@ -90,6 +90,7 @@ namespace UnityEngine
 
         public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
         public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
+        public Vector3 localEulerAngles { get { return ToEuler(localRot); } set { localRot = Euler(value.x, value.y, value.z); } }
         public Vector3 localScale { get { return localScl; } set { localScl = value; } }
 
         public Vector3 position
