@@ -98,7 +98,7 @@ public class TransformAnimator : UpdateInEditor, IInspectable
     public void ResetToDefault()
     {
         target.transform.localPosition = new Vector3(0, 0, 0);
-        target.transform.localRotation = new Quaternion(0, 0, 0, 0);
+        target.transform.localRotation = Quaternion.identity;
         target.transform.localScale = new Vector3(1, 1, 1);
 
         // Clears the base point, so the move restarts from the origin.
@@ -250,9 +250,9 @@ public class TransformAnimator : UpdateInEditor, IInspectable
                     target.localPosition = new Vector2(target.localPosition.x, resultY);
                 }
 
-                // Switches to the return leg once either axis is moveSize.x or more past the
+                // Switches to the return leg once either axis is its move size or more past the
                 // start.
-                if (target.localPosition.x - _StartingPosition.x >= moveSize.x || target.localPosition.y - _StartingPosition.y >= moveSize.x)
+                if (target.localPosition.x - _StartingPosition.x >= moveSize.x || target.localPosition.y - _StartingPosition.y >= moveSize.y)
                 {
                     m_positiveMove = false;
                 }

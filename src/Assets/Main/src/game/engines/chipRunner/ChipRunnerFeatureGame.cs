@@ -204,7 +204,7 @@ namespace Assets.Main.src.game.engines.chipRunner
         public void Init()
         {
             this.SpinButton.interactable = false;
-            KolesoBot.transform.localRotation = new Quaternion(0, 0, 0,0);
+            KolesoBot.transform.localRotation = Quaternion.identity;
             // The bet is captured when the game starts, so every label and the payout use the bet
             // of the spin that triggered it.
             this._bet = LevelScreenView.Instance.CurrentLevelEngine.Bet;

@@ -61,23 +61,23 @@ namespace Assets.Main.src.game.engines.jokerStrong
             {
                 if (dif.y > 0)
                 {
-                    Image.transform.rotation = new Quaternion(0.0f, 0.0f, 0.0f, 0.0f);
+                    Image.transform.rotation = Quaternion.identity;
                     Image.transform.DORotate(new Vector3(-360, 0, 0), 0.5f, RotateMode.LocalAxisAdd);
                 }
                 else
                 {
-                    Image.transform.rotation = new Quaternion(0.0f, 0.0f, 0.0f, 0.0f);
+                    Image.transform.rotation = Quaternion.identity;
                     Image.transform.DORotate(new Vector3(360, 0, 0), 0.5f, RotateMode.LocalAxisAdd);
                 }
             }
             else if (dif.x > 0)
             {
-                Image.transform.rotation = new Quaternion(0.0f, 0.0f, 0.0f, 0.0f);
+                Image.transform.rotation = Quaternion.identity;
                 Image.transform.DORotate(new Vector3(0, -360, 0), 0.5f, RotateMode.LocalAxisAdd);
             }
             else
             {
-                Image.transform.rotation = new Quaternion(0.0f, 0.0f, 0.0f, 0.0f);
+                Image.transform.rotation = Quaternion.identity;
                 Image.transform.DORotate(new Vector3(0, 360, 0), 0.5f, RotateMode.LocalAxisAdd);
             }
 
