@@ -6,7 +6,9 @@ using Assets.Main.src.app.definitions;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.screens;
+using Assets.Main.src.app.screens.exitGame;
 using Assets.Main.src.app.screens.levelScreen;
+using Assets.Main.src.app.screens.options;
 using Assets.Main.src.app.screens.slotGamesScroller;
 using Assets.Main.src.app.screens.startScreen;
 using Assets.Main.src.app.screens.winPopup;
@@ -176,6 +178,30 @@ namespace Tests
 			// The selection's background tick simulates what has elapsed of the new tournament: nothing yet.
 			social.UpdateTournament(junior, true);
 			Assert.All(social.GetTournaments()[junior].players, p => Assert.InRange(p.GetStep(), 0, 1));
+		}
+
+		[Fact]
+		public void AfterALogOutTheNextTournamentStillStarts()
+		{
+			GameBoot.StartToMainMenu();
+			GameBoot.RunUntil(() => false, 2f);
+			GameBoot.Click("MenuButton");
+			Assert.True(GameBoot.RunUntil(GameBoot.IsShown<OptionsPopupView>, 3f), Program.Screen());
+			GameBoot.Click("FacebookButton");
+			Assert.True(GameBoot.RunUntil(() => !UserModel.Instance.UserProfileVo.IsAnonymous, 20f), Program.Screen());
+			GameBoot.RunUntil(() => false, 2f);
+			GameBoot.Click("FacebookButton");
+			Assert.True(GameBoot.RunUntil(GameBoot.IsShown<LogOutPopupView>, 3f), Program.Screen());
+			GameBoot.Click("YesButton");
+			Assert.True(GameBoot.RunUntil(() => UserModel.Instance.UserProfileVo.IsAnonymous && !GameBoot.IsShown<LogOutPopupView>(), 20f), Program.Screen());
+
+			// The anonymous session's profile has no tournament history yet.
+			SetClock(new DateTime(2040, 1, 6, 8, 0, 0));
+			var social = SocialManager.Instance();
+			var junior = SocialDefinitions.ETournamentType.JUNIOR;
+			TimeManager.Instance.RemoveTimer(social.GetTargetTimerId(junior));
+			social.ResetIfFinishedAndClaimed(junior, false);
+			Assert.True(TimeManager.Instance.IsRunning(social.GetTargetTimerId(junior)));
 		}
 
 		/// <summary>Runs frames of game time in step with the wall clock, which the tournaments' ticks follow.</summary>

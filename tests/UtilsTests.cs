@@ -6,6 +6,7 @@ using System.Reflection;
 using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.storage;
 using Assets.External_Assets.Utils.time;
+using Assets.External_Assets.Utils.time.timeManager;
 using Assets.External_Assets.Utils.time.timeoutManager;
 using UnityEngine;
 using Xunit;
@@ -157,6 +158,51 @@ public class UtilsTests
 
 		Assert.Equal(3, repeated);
 		Assert.Equal(0, removed);
+
+		// A due callback may remove another one that is due in the same update; the later one added runs first.
+		Action cancelled = () => removed++;
+		engine.Add(1f, cancelled);
+		engine.Add(1f, () => engine.Remove(cancelled));
+		EngineLoop.RunFrame(1.5f);
+		engine.Update();
+		Assert.Equal(0, removed);
+	}
+
+	[Fact]
+	public void TimeManager_AnExpiryListenerMayRemoveATimerExpiringWithItsOwn()
+	{
+		Tests.GameBoot.StartToMainMenu();
+		var timers = TimeManager.Instance;
+		int third = 0, later = 0;
+		timers.CreateTimer("first", 1f);
+		timers.CreateTimer("second", 1f);
+		timers.CreateTimer("third", 1f);
+		timers.AddSignalExpired("first", _ => timers.RemoveTimer("second"));
+		timers.AddSignalExpired("third", _ => third++);
+		GameHost.Program.Wait(3f);
+		timers.CreateTimer("later", 1f);
+		timers.AddSignalExpired("later", _ => later++);
+		GameHost.Program.Wait(3f);
+
+		Assert.Equal(1, third);
+		Assert.Equal(1, later);
+	}
+
+	[Fact]
+	public void TimeManager_AnExpiryListenerThatRemovesItselfLetsTheNextOneRun()
+	{
+		Tests.GameBoot.StartToMainMenu();
+		var timers = TimeManager.Instance;
+		int once = 0, next = 0;
+		Action<TimerInfoVO> first = null;
+		first = _ => { once++; timers.RemoveSignalExpired("bonus", first); };
+		timers.CreateTimer("bonus", 1f);
+		timers.AddSignalExpired("bonus", first);
+		timers.AddSignalExpired("bonus", _ => next++);
+		GameHost.Program.Wait(3f);
+
+		Assert.Equal(1, once);
+		Assert.Equal(1, next);
 	}
 
 	[Fact]
