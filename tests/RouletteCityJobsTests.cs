@@ -231,6 +231,17 @@ namespace Tests
             Assert.Contains(city._CityBuilderScene._Building, b => b._UniqId == vo.UniqId);
         }
 
+        [Fact]
+        public void City_ARowStripCoveredByABuildingOffersNoPlaceToBuild()
+        {
+            GameBoot.StartToMainMenu();
+            var scene = OpenCity()._CityBuilderScene;
+            var bank = scene._Building.Single(b => b._UniqId == "BuildingBank-1");
+            // A strip the bank fills from edge to edge has no room for a building of its width.
+            var place = scene._BuildingPositionEngine.BestPositionToBuild(bank.Width(), bank.LeftX(), bank.RightX(), new List<BuildingObject> { bank });
+            Assert.False(place._CanBuild);
+        }
+
         /// <summary>Taps the building UNIQID in the city, which selects it and shows its info box.</summary>
         static Building TapBuilding(CityBuilderGameLogic city, string uniqId)
         {
@@ -435,6 +446,27 @@ namespace Tests
         }
 
         [Fact]
+        public void Roulette_ALevelUpThatShortensTheChipListKeepsTheTopChipSelected()
+        {
+            // The base economy allows one chip fewer at level 30 than at 29.
+            GameBoot.StartReturningPlayer(p => { p.TestGroup = 0; p.PlayerLevel = 29; });
+            ProfileHelper.AddSoftCurrency(10000000, "TEST");
+            // The session opens with an offer and an ad reward.
+            while (GameBoot.RunUntil(() => ScreenHolder.Instance._openedPopups.Count > 0, 3f)) GameBoot.Click("CloseButton");
+            var roulette = OpenRoulette();
+            Assert.Equal(15, roulette.chipsConfig.supportedChips.Count);
+            while (roulette.chipsConfig.plusButton.interactable) GameBoot.Click("plusButton");
+
+            UserModel.Instance.UserProfileVo.ExperienceCurrentLevel = ProfileHelper.GetExperienceNeedForNextLevel(29) - 1;
+            GameBoot.Click("red");
+            Tap(SpinButton);
+            Assert.True(GameBoot.RunUntil(() => ProfileHelper.GetPlayerLevel() == 30 && !roulette.IsMouseEventsDisabled && roulette.betOperations.totalBet == 0, 30f), Program.Screen());
+            Program.Wait(2f);
+            Assert.Equal(14, roulette.chipsConfig.supportedChips.Count);
+            Assert.Equal(roulette.chipsConfig.supportedChips.Last().value, roulette.chipsConfig.GetSelectedChip().value);
+        }
+
+        [Fact]
         public void RouletteQuests_ACompletedQuestIsSwappedForAnotherKind()
         {
             GameBoot.StartToMainMenu();
@@ -456,6 +488,34 @@ namespace Tests
             Assert.DoesNotContain(saved.activeQuests, q => q.Type == 1);
             Assert.Equal(3, saved.activeQuests.Select(q => q.Type).Distinct().Count());
             Assert.All(saved.activeQuests, q => Assert.Equal(1, q.Difficulty));
+        }
+
+        [Fact]
+        public void RouletteQuests_TheLastQuestDoneShowsTheLastRewardAndFreesTheTable()
+        {
+            GameBoot.StartToMainMenu();
+            UserModel.Instance.UserProfileVo.PlayerLevel = 12;
+            var data = RouletteDefinitions.GetQuestSystemData("SlotRouletteLiveOps");
+            data.firstTime = false;
+            data.questsCompleted = data.questsMax - 1;
+            data.currentReward = data.rewards.Length - 2;
+            data.activeQuests = new List<RouletteQuest> { data.quests[0], data.quests[2], data.quests[5] };
+            var spin = GameBoot.Field<List<Condition>>(data.quests[0], "conditions");
+            spin[0].CurrentCount = spin[0].RequiredCount - 1;
+            LocalStorage.Save(data, "RouletteQuests_SlotRouletteLiveOps");
+
+            OpenRoulette("SlotRouletteLiveOps");
+            GameBoot.Click("red");
+            Tap(SpinButton);
+            Assert.True(GameBoot.RunUntil(() => Program.FindActive("claimButton") != null, 40f), Program.Screen());
+            long before = ProfileHelper.GetSoftCurrency();
+            Program.Wait(2f);
+            GameBoot.Click("claimButton");
+            Assert.True(GameBoot.RunUntil(() => Program.FindActive("collectButton") != null, 15f), Program.Screen());
+            GameBoot.Click("collectButton");
+            Program.Wait(4f);
+            Assert.True(ProfileHelper.GetSoftCurrency() > before);
+            Assert.True(SpinButton.interactable);
         }
 
         [Fact]
