@@ -279,6 +279,32 @@ namespace Tests
 		}
 
 		[Fact]
+		public void RouletteOfferAtTheTopTierChargesAndRecordsTheProductItShows()
+		{
+			// A player who bought at tier 200 runs out of credits at the roulette table, which offers its deal at that tier.
+			StartPastTheWelcomeBonus(profile => { profile.PlayerPurchaseTier = 200; profile.ShopBonusCollected = 1; });
+			EngineLoop.RunInput(() => GameBoot.Tiles().First(t => t._SlotId == "SlotRoulette")._PlayButton.CLICK.Dispatch());
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<LevelScreenView>() && RouletteEngine.Roulette != null, 5f), Program.Screen());
+			Program.Wait(2f);
+			GameBoot.Click(RouletteEngine.Roulette.betOperations.betPlaces.First(p => p.connections.SequenceEqual(new[] { 5 })).name);
+			ProfileHelper.SetSoftCurrency(0);
+			GameBoot.Click("spinButtonSaveMouseDown");
+			Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<SpecialOfferRouletteView>(), 3f), Program.Screen());
+			var shown = PurchaseHelper.GetActualSpecialOfferProducts("CATEGORY_OFFER_ROULETTE")[0];
+			Program.Wait(1f);
+			try
+			{
+				UnityEngine.Purchasing.StandInStore.ApprovePurchases = true;
+				GameBoot.Click("BuyButton");
+				Assert.True(GameBoot.RunUntil(() => Profile.ProductsOwnedList.Count > 0, 2f));
+			}
+			finally { UnityEngine.Purchasing.StandInStore.ApprovePurchases = false; }
+			var bought = Profile.ProductsOwnedList.Single();
+			Assert.Equal(("special_offer10", 200), (shown.PurchaseProductId, shown.PurchaseTier));
+			Assert.Equal((shown.PurchaseProductId, shown.PurchaseTier), (bought.PurchaseProductId, bought.PurchaseTier));
+		}
+
+		[Fact]
 		public void WelcomeBonusIsPaidAndCountedAsFreeCreditWhenCollected()
 		{
 			// A returning player whose hourly wheel is not ready gets the welcome bonus at the start.

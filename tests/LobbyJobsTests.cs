@@ -13,6 +13,7 @@ using Assets.Main.src.app.screens.cityBuilder.defSlots;
 using Assets.Main.src.app.screens.components;
 using Assets.Main.src.app.screens.levelScreen;
 using Assets.Main.src.app.screens.needLevelPopUp;
+using Assets.Main.src.app.screens.options;
 using Assets.Main.src.app.screens.slotGamesScroller;
 using Assets.Main.src.app.screens;
 using Assets.Main.src.app.utils;
@@ -125,6 +126,15 @@ namespace Tests
             Program.Run("net on");
             Assert.True(GameBoot.RunUntil(() => !GameBoot.IsShown<AllwaysOnlinePopupView>(), 3f));
             Assert.True(GameBoot.IsShown<MainMenuScreenView>());
+
+            // A popup that the blocking popup hid beneath it is shown again.
+            GameBoot.Click("MenuButton");
+            Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<OptionsPopupView>(), 3f));
+            Program.Run("net off");
+            Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<AllwaysOnlinePopupView>(), 15f));
+            Program.Run("net on");
+            Assert.True(GameBoot.RunUntil(() => !GameBoot.IsShown<AllwaysOnlinePopupView>(), 3f));
+            Assert.True(GameBoot.IsShown<OptionsPopupView>());
         }
 
         [Fact]

@@ -245,6 +245,31 @@ namespace Tests
         }
 
         [Fact]
+        public void BackPressedWhileTheTakenGambleClosesPaysTheDoubledWinOnce()
+        {
+            // A returning player, past the first-spin tutorial that holds the back key.
+            BonusShopJobsTests.StartPastTheWelcomeBonus();
+            var engine = OpenSizzling(false);
+            long credits = ProfileHelper.GetSoftCurrency();
+            Spin(engine, Sizzling(1), 4f);
+            Assert.Equal(50, engine.CurrentWin);
+            GameBoot.Click("RiskButton/RiskButton");
+            Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<DoubleWinCardsPopup>(), 2f));
+            var popup = ScreenHolder.Instance.GetScreenById<DoubleWinCardsPopup>().Screen as DoubleWinCardsPopup;
+            Assert.True(GameBoot.RunUntil(() => popup.CardsList[0]._isBlinking, 3f)); // the first card is dealt
+            LevelEngineBoss.Instance.RISK_ALWAYS_WIN = true; // the simulator's switch: every guess is right
+            GameBoot.Click("RedButton");
+            Program.Wait(1f);
+            // The player takes the doubled win with the back key and presses it again while the popup slides away.
+            Program.Run("key escape");
+            Program.Run("key escape");
+            Assert.True(GameBoot.RunUntil(() => !GameBoot.IsShown<DoubleWinCardsPopup>(), 4f));
+            Assert.True(GameBoot.RunUntil(() => !engine.IsBusy(), 3f));
+            Program.Wait(3f);
+            Assert.Equal(credits - 50 + 100, ProfileHelper.GetSoftCurrency());
+        }
+
+        [Fact]
         public void GambleLadderDoublesFiveTimesAndItsTopRungIsRoundedUp()
         {
             var engine = OpenSizzling();
