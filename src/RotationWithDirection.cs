@@ -10,28 +10,27 @@ public class RotationWithDirection : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float maxHordizontalSpeed;
         float minHordizontalSpeed;
+        float maxHordizontalSpeed;
 
-        maxHordizontalSpeed = -10;
-        minHordizontalSpeed = 10;
+        minHordizontalSpeed = -10;
+        maxHordizontalSpeed = 10;
 
         //dobre rotovanie ak ma rychlost v opaku ako je rotacia
         var shift = transform.localPosition.x - m_LocalTarget;
         // Closes 15*deltaTime of the gap per frame, about a quarter at 60 fps.
         m_LocalTarget += ((transform.localPosition.x - m_LocalTarget) * Time.deltaTime * 15f);
 
-        // Tilt in degrees equals the gap, clamped to -10..10. The variable names are swapped
-        // relative to the values.
+        // Tilt in degrees equals the gap, clamped to -10..10.
         float rotation = shift;
-        if (rotation < maxHordizontalSpeed)
+        if (rotation < minHordizontalSpeed)
         { 
-            rotation = maxHordizontalSpeed;
+            rotation = minHordizontalSpeed;
         }   
 
-        if (rotation > minHordizontalSpeed)
+        if (rotation > maxHordizontalSpeed)
         {
-            rotation = minHordizontalSpeed;
+            rotation = maxHordizontalSpeed;
         }
 
         var q = transform.rotation;
