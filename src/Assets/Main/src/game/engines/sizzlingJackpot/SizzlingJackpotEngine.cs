@@ -3205,12 +3205,12 @@ namespace Assets.Main.src.game.engines.sizzlingJackpot
         [ShowAsButton]
         public void TestFGR2()
         {
-            float fwwrf = FGR2(Pomocna_fgrDefined, Pomocna_fgrShiftDefined, Pomocna_currentCapacity, Pomocna_maxCapacity, Pomocna_currentSpinIndex);
-            Debug.Log("FGR2: " + fwwrf);
+            float symbolsProbability = FGR2(Pomocna_fgrDefined, Pomocna_fgrShiftDefined, Pomocna_currentCapacity, Pomocna_maxCapacity, Pomocna_currentSpinIndex);
+            Debug.Log("FGR2: " + symbolsProbability);
 
             // The same capacity / scale factor the symbol probability methods apply after FGR2.
-            fwwrf *= Pomocna_maxCapacity / Pomocna_symbol_scale;
-            Debug.Log("pravdepodobnost ze padne symbol: " + fwwrf);
+            symbolsProbability *= Pomocna_maxCapacity / Pomocna_symbol_scale;
+            Debug.Log("pravdepodobnost ze padne symbol: " + symbolsProbability);
         }
 
         #endregion
