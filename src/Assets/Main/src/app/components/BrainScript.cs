@@ -209,7 +209,7 @@ namespace Assets.Main.src.app.components
 			// The top-up is attached to the next spin, one past the current real spin index.
 			int index = rideVo.SpinIndexReal + 1;
 
-			var asd = new CreditExtraVo
+			var creditExtra = new CreditExtraVo
 			{
 				Credit = creditPurchased,
 				Index = index,
@@ -217,7 +217,7 @@ namespace Assets.Main.src.app.components
 				IsPayment = payment
 			};
 			
-			rideVo.CreditExtra.Add(asd);
+			rideVo.CreditExtra.Add(creditExtra);
 		}
 
 		/// <summary>
