@@ -650,9 +650,7 @@ namespace Assets.Main.src.app.model
             long minBetOnLeveL = GetMinBetByPlayerLevel(playerLevel, slotDefinitionId);
             long maxBetOnLevel = GetMaxBetByPlayerLevel(playerLevel, slotDefinitionId);
 
-            List<long> tLL = allBets.GetRange(allBets.IndexOf(minBetOnLeveL), allBets.IndexOf(maxBetOnLevel) - allBets.IndexOf(minBetOnLeveL) + 1);
-
-            return tLL;
+            return allBets.GetRange(allBets.IndexOf(minBetOnLeveL), allBets.IndexOf(maxBetOnLevel) - allBets.IndexOf(minBetOnLeveL) + 1);
         }
 
         /// <summary>

@@ -201,8 +201,7 @@ namespace Assets.Main.src.app.screens.cityBuilder.def
 
         public static int GetCount(string buildingDefinitionId)
         {
-            var list = BuildingFactory.GetBuildingVo().FindAll(x => x.BuildingDefinitionId == buildingDefinitionId).Count;
-            return list;
+            return BuildingFactory.GetBuildingVo().FindAll(x => x.BuildingDefinitionId == buildingDefinitionId).Count;
         }
 
         /// <summary>
