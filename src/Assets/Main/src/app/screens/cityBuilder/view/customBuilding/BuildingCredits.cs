@@ -11,13 +11,13 @@ namespace Assets.Main.src.app.screens.cityBuilder.view.customBuilding
 		private void Awake()
 		{
 			// The listener is added once on Awake and never removed.
-			_PlaySlots.onClick.AddListener(ShowSlotsGame);
+			_PlaySlots.onClick.AddListener(ShowCredits);
 		}
 
 		/// <summary>
-		/// Despite its name, this plays the credits sound and opens the credits popup.
+		/// Plays the credits sound and opens the credits popup.
 		/// </summary>
-		private void ShowSlotsGame()
+		private void ShowCredits()
 		{
 			SoundManager.PlaySFX(SoundModel.Instance.CommonSounds.OpenCredits);
 			ScreenHolder.Instance.ShowScreen<CreditsPopupView>();
