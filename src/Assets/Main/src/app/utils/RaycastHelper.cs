@@ -14,11 +14,11 @@ namespace Assets.Main.src.app.utils
         public bool _RaycastTargetValue = true;
 
         /// <summary>
-        /// Despite the name, this turns targets on when _RaycastTargetValue is true; only the
-        /// inspector button calls it here.
+        /// Sets raycastTarget on each of them to _RaycastTargetValue; only the inspector button
+        /// calls it here.
         /// </summary>
         [ShowAsButton("", "Raycast Action")]
-        public void OffRayCast()
+        public void SetRaycastTargets()
         {
             var components = GetComponentsInChildren<Image>(true);
             foreach (var component in components)
