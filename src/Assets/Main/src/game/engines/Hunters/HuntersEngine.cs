@@ -812,9 +812,9 @@ public class HuntersEngine : LevelEngine
         /// </summary>
         private void Respin()
         {
-            int kolkychValecSaHybe = PinToStatic();
+            int kolkoJePripnutych = PinToStatic();
             
-            if (kolkychValecSaHybe >= 15)
+            if (kolkoJePripnutych >= 15)
             {
                 TakeFromStatic();
                 _pocetVyhernychItemov = 0;
@@ -859,7 +859,7 @@ public class HuntersEngine : LevelEngine
         
         private int PinToStatic()
         {
-            int kolkychValecSaHybe = 0;
+            int kolkoJePripnutych = 0;
             foreach (var valec in Cylinders)
             {
                 for (int i = 0; i < 3; i++)
@@ -880,16 +880,16 @@ public class HuntersEngine : LevelEngine
                         valec.PinItemToStatic(valec._valecItems[i + 1]);
                     }
 
-                    // Counts occupied static slots, pinned earlier or now. The name says moving,
-                    // but 15 means the whole grid is pinned.
+                    // Counts occupied static slots, pinned earlier or now; 15 means the whole
+                    // grid is pinned.
                     if (valec._staticItems[i].Item.activeSelf)
                     {
-                        kolkychValecSaHybe += 1;
+                        kolkoJePripnutych += 1;
                     }
                 }
             }
 
-            return kolkychValecSaHybe;
+            return kolkoJePripnutych;
         }
         
         private void TakeFromStatic()
