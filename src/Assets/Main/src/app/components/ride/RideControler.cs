@@ -240,8 +240,8 @@ namespace Assets.Main.src.app.components.ride
 
                 rideVo.SpinIndexRate = rideVo.SpinIndexCorr / rideVo.SpinCountTeor;
 
-                // Passing the end of the curve re-arms the upgrade mode only through the
-                // low-balance condition.
+                // Passing the end of the curve stops a low balance from turning the upgrade mode
+                // on.
                 if (rideVo.SpinIndexRate > 1)
                 {
                     rideVo.LimitUpgradeEver = false;
