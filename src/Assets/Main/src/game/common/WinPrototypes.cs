@@ -201,7 +201,7 @@ namespace Assets.Main.src.game.common
                 if (Mathf.Approximately(winmultiplier, -1f))                // vyvolava bonusovu hru
                 {
                     // A bonus-triggering outcome here must also pay exactly 2x the bet.
-                    List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(1001) > 0f && Mathf.Approximately(x.BetWinMultiplier, 2f)).ToList();
+                    List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(PrototypeConsts.IS_CHIP_CHANCE) > 0f && Mathf.Approximately(x.BetWinMultiplier, 2f)).ToList();
                     if (list.Count > 0)
                     {
                         selected = list[Random.Range(0, list.Count)];
@@ -218,7 +218,7 @@ namespace Assets.Main.src.game.common
                 }
                 else
                 {
-                    List<WinPrototypeVo> list = prototypes.Where(x => Mathf.Approximately(x.BetWinMultiplier, winmultiplier) && (x.GetParameter(1001) == 0f)).ToList();
+                    List<WinPrototypeVo> list = prototypes.Where(x => Mathf.Approximately(x.BetWinMultiplier, winmultiplier) && (x.GetParameter(PrototypeConsts.IS_CHIP_CHANCE) == 0f)).ToList();
                     if (list.Count > 0)
                     {
                         selected = list[Random.Range(0, list.Count)];
@@ -238,7 +238,7 @@ namespace Assets.Main.src.game.common
             {
                 if (Mathf.Approximately(winmultiplier, -1f))                // vyvolava Feature hru
                 {
-                    List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(1002) > 0f).ToList();
+                    List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(PrototypeConsts.IS_FEATURE_GAME) > 0f).ToList();
                     if (list.Count > 0)
                     {
                         selected = list[Random.Range(0, list.Count)];
@@ -253,7 +253,7 @@ namespace Assets.Main.src.game.common
                 else
                 {
                     List<WinPrototypeVo> list = prototypes.Where(x => Mathf.Approximately(x.BetWinMultiplier, winmultiplier)
-                                                                    && (x.GetParameter(1002) == 0f)).ToList();
+                                                                    && (x.GetParameter(PrototypeConsts.IS_FEATURE_GAME) == 0f)).ToList();
                     if (list.Count > 0)
                     {
                         selected = list[Random.Range(0, list.Count)];
@@ -273,7 +273,7 @@ namespace Assets.Main.src.game.common
             {
                 if (Mathf.Approximately(winmultiplier, -1f))                // vyvolava picking
                 {
-                    List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(1004) > 0f).ToList();
+                    List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(PrototypeConsts.IS_FEATURE_LOW) > 0f).ToList();
                     if (list.Count > 0)
                     {
                         selected = list[Random.Range(0, list.Count)];
@@ -287,7 +287,7 @@ namespace Assets.Main.src.game.common
                 }
                 else if (Mathf.Approximately(winmultiplier, -2f))                // vyvolava branchHunt
                 {
-                    List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(1003) > 0f).ToList();
+                    List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(PrototypeConsts.IS_FEATURE_HIGH) > 0f).ToList();
                     if (list.Count > 0)
                     {
                         selected = list[Random.Range(0, list.Count)];
@@ -302,8 +302,8 @@ namespace Assets.Main.src.game.common
                 else
                 {
                     List<WinPrototypeVo> list = prototypes.Where(x => Mathf.Approximately(x.BetWinMultiplier, winmultiplier)
-                                                                    && (x.GetParameter(1003) == 0f)
-                                                                    && (x.GetParameter(1004) == 0f)).ToList();
+                                                                    && (x.GetParameter(PrototypeConsts.IS_FEATURE_HIGH) == 0f)
+                                                                    && (x.GetParameter(PrototypeConsts.IS_FEATURE_LOW) == 0f)).ToList();
                     if (list.Count > 0)
                     {
                         selected = list[Random.Range(0, list.Count)];
@@ -323,7 +323,7 @@ namespace Assets.Main.src.game.common
             {
                 if (Mathf.Approximately(winmultiplier, -1f))                // vyvolava NG
                 {
-                    List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(1002) > 0f).ToList();
+                    List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(PrototypeConsts.IS_FEATURE_GAME) > 0f).ToList();
                     if (list.Count > 0)
                     {
                         selected = list[Random.Range(0, list.Count)];
@@ -339,7 +339,7 @@ namespace Assets.Main.src.game.common
                 {
                     // This branch uses the same parameter filter as -1, so both trigger values
                     // draw from the same pool.
-                    List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(1002) > 0f).ToList();
+                    List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(PrototypeConsts.IS_FEATURE_GAME) > 0f).ToList();
                     if (list.Count > 0)
                     {
                         selected = list[Random.Range(0, list.Count)];
@@ -360,14 +360,14 @@ namespace Assets.Main.src.game.common
                     if (UserModel.Instance.UserProfileVo.TigersEyeNextCounter == 0)
                     {
                         list = prototypes.Where(x => Mathf.Approximately(x.BetWinMultiplier, winmultiplier)
-                                                                        && (x.GetParameter(1004) > 0f)
-                                                                        && (x.GetParameter(1002) == 0f)).ToList();
+                                                                        && (x.GetParameter(PrototypeConsts.IS_TIGER_EYE) > 0f)
+                                                                        && (x.GetParameter(PrototypeConsts.IS_FEATURE_GAME) == 0f)).ToList();
                     }
                     else
                     {
                         list = prototypes.Where(x => Mathf.Approximately(x.BetWinMultiplier, winmultiplier)
-                                                                        && (x.GetParameter(1004) == 0f)
-                                                                        && (x.GetParameter(1002) == 0f)).ToList();
+                                                                        && (x.GetParameter(PrototypeConsts.IS_TIGER_EYE) == 0f)
+                                                                        && (x.GetParameter(PrototypeConsts.IS_FEATURE_GAME) == 0f)).ToList();
                     }
 
                     if (list.Count > 0)
@@ -391,7 +391,7 @@ namespace Assets.Main.src.game.common
                 // on it as parameter 1000.
                 if (winmultiplier < 0f)                // vyvolava CCF
                 {
-                    List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(1002) > 0f).ToList();
+                    List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(PrototypeConsts.IS_FEATURE_GAME) > 0f).ToList();
                     if (list.Count > 0)
                     {
                         selected = list[Random.Range(0, list.Count)];
@@ -399,7 +399,7 @@ namespace Assets.Main.src.game.common
                         {
                             // This writes onto the shared prototype in SlotsData, not a copy. The
                             // value stays set for later picks of the same object.
-                            selected.SetParameter(1000, winmultiplier);
+                            selected.SetParameter(PrototypeConsts.FEATURE_MULTIPLIER, winmultiplier);
                         }
                     }
 
@@ -421,13 +421,13 @@ namespace Assets.Main.src.game.common
                 if ((Mathf.Approximately(winmultiplier, 10f) || Mathf.Approximately(winmultiplier, 20f) || Mathf.Approximately(winmultiplier, 30f) ||
                      Mathf.Approximately(winmultiplier, 40f) || Mathf.Approximately(winmultiplier, 50f)) && rnd > 0.5f)
                 {
-                    List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(1002) > 0f).ToList();
+                    List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(PrototypeConsts.IS_FEATURE_GAME) > 0f).ToList();
                     if (list.Count > 0)
                     {
                         selected = list[Random.Range(0, list.Count)];
                         if (selected != null)
                         {
-                            selected.SetParameter(1000, winmultiplier);
+                            selected.SetParameter(PrototypeConsts.FEATURE_MULTIPLIER, winmultiplier);
                         }
                     }
 
@@ -445,13 +445,13 @@ namespace Assets.Main.src.game.common
             {
                 if (winmultiplier < 0f)                // vyvolava CCF
                 {
-                    List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(1002) > 0f).ToList();
+                    List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(PrototypeConsts.IS_FEATURE_GAME) > 0f).ToList();
                     if (list.Count > 0)
                     {
                         selected = list[Random.Range(0, list.Count)];
                         if (selected != null)
                         {
-                            selected.SetParameter(1000, winmultiplier);
+                            selected.SetParameter(PrototypeConsts.FEATURE_MULTIPLIER, winmultiplier);
                         }
                     }
 
@@ -500,11 +500,11 @@ namespace Assets.Main.src.game.common
                 List<WinPrototypeVo> list;
                 if (UserModel.Instance.UserProfileVo.TigersEyeNextCounter == 0)
                 {
-                    list = prototypes.Where(x => x.GetParameter(1004) > 0f).ToList();
+                    list = prototypes.Where(x => x.GetParameter(PrototypeConsts.IS_TIGER_EYE) > 0f).ToList();
                 }
                 else
                 {
-                    list = prototypes.Where(x => (x.GetParameter(1004) == 0f)).ToList();
+                    list = prototypes.Where(x => (x.GetParameter(PrototypeConsts.IS_TIGER_EYE) == 0f)).ToList();
                 }
 
                 // If no loss prototype fits the counter rule, any loss prototype is used instead.
@@ -515,7 +515,7 @@ namespace Assets.Main.src.game.common
             // falling back to any loss.
             if (levelPrefabId == "Levels/Hunters" && isLastSpin == true)
             {
-                List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(1008) > 0f).ToList();
+                List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(PrototypeConsts.NICE_LOOSE) > 0f).ToList();
                 if (list.Any())
                 {
                     return list[Random.Range(0, list.Count)];
@@ -526,7 +526,7 @@ namespace Assets.Main.src.game.common
 
             if (levelPrefabId == "Levels/HuntersV2" && isLastSpin == true)
             {
-                List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(1008) > 0f).ToList();
+                List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(PrototypeConsts.NICE_LOOSE) > 0f).ToList();
                 if (list.Any())
                 {
                     return list[Random.Range(0, list.Count)];
@@ -537,7 +537,7 @@ namespace Assets.Main.src.game.common
 
             if (levelPrefabId == "Levels/SizzlingJackpot" && isLastSpin == true)
             {
-                List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(1008) > 0f).ToList();
+                List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(PrototypeConsts.NICE_LOOSE) > 0f).ToList();
                 if (list.Any())
                 {
                     return list[Random.Range(0, list.Count)];
@@ -548,7 +548,7 @@ namespace Assets.Main.src.game.common
 
             if (levelPrefabId == "Levels/Jewellery" && isLastSpin == true)
             {
-                List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(1008) > 0f).ToList();
+                List<WinPrototypeVo> list = prototypes.Where(x => x.GetParameter(PrototypeConsts.NICE_LOOSE) > 0f).ToList();
                 if (list.Any())
                 {
                     return list[Random.Range(0, list.Count)];

@@ -407,7 +407,7 @@ public class HuntersEngine : LevelEngine
                         
             if (IsFeatureSpin)
             {
-                float totalWin = LastPrototype.GetParameter(1000);
+                float totalWin = LastPrototype.GetParameter(PrototypeConsts.FEATURE_MULTIPLIER);
                 float totalWinAbs = Mathf.Abs(totalWin);
 
                 float neededWin = totalWinAbs;
@@ -586,7 +586,7 @@ public class HuntersEngine : LevelEngine
         /// </summary>
         private void VyGenerujBonusGamesList()
         {
-            float totalWin = LastPrototype.GetParameter(1000);
+            float totalWin = LastPrototype.GetParameter(PrototypeConsts.FEATURE_MULTIPLIER);
             float totalWinAbs = Mathf.Abs(totalWin);
             
 
@@ -1628,7 +1628,7 @@ public class HuntersEngine : LevelEngine
             {
                 // Parameter 1008 is cleared, then set to 1 on any loser that shows a column of
                 // three identical symbols.
-                prototypesList[i].RemoveParameter(1008);
+                prototypesList[i].RemoveParameter(PrototypeConsts.NICE_LOOSE);
                 NaplnValceDebug(i, false);
                 InitValce(true);
                 foreach (var valecScript in Cylinders)
@@ -1636,7 +1636,7 @@ public class HuntersEngine : LevelEngine
                     if (valecScript._rotateItemsTypes[1] == valecScript._rotateItemsTypes[2] && 
                         valecScript._rotateItemsTypes[2] == valecScript._rotateItemsTypes[3])
                     {
-                        prototypesList[i].SetParameter(1008,1f);
+                        prototypesList[i].SetParameter(PrototypeConsts.NICE_LOOSE,1f);
                     }
                 }
             }

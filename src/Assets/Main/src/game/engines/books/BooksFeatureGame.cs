@@ -137,7 +137,7 @@ namespace Assets.Main.src.game.engines.books
 				// the plan already computed.
 				if (!IsActive)
 				{
-					float totalMultiplier = prototype.GetParameter(1000);
+					float totalMultiplier = prototype.GetParameter(PrototypeConsts.FEATURE_MULTIPLIER);
 					// The triggering spin's own line win is subtracted so the round pays only the
 					// remainder.
 					m_DesiredMultiplier = totalMultiplier - prototype.BetWinMultiplier;

@@ -409,7 +409,7 @@ namespace Assets.Main.src.game.engines.huntersV2
                 // that started the bonus. It is split evenly across the winning bonus entries
                 // still left plus one. For example, a budget of 60 with two winning entries left
                 // gives 60 / 3 = 20 for this spin.
-                float maxProcentDirtyWinCelkovo = Mathf.Abs(LastPrototype.GetParameter(1000));
+                float maxProcentDirtyWinCelkovo = Mathf.Abs(LastPrototype.GetParameter(PrototypeConsts.FEATURE_MULTIPLIER));
                 float maxProcentDirtyWin = maxProcentDirtyWinCelkovo;
                 var pocetFgVyher = (float)(_bonusGamesPrototypesList.Count(x => x.IsWin) + 1);
                 maxProcentDirtyWin /= pocetFgVyher;
@@ -586,7 +586,7 @@ namespace Assets.Main.src.game.engines.huntersV2
 
         void VyGenerujBonusGamesList()
         {
-            float maxProcentDirtyWin = Mathf.Abs(LastPrototype.GetParameter(1000));
+            float maxProcentDirtyWin = Mathf.Abs(LastPrototype.GetParameter(PrototypeConsts.FEATURE_MULTIPLIER));
             // Budget tiers set the range of win prototypes and how many of the ten bonus spins
             // win. For example, a budget of 50 falls under 60, so two entries win with multipliers
             // from 1 to 4.
@@ -1679,7 +1679,7 @@ namespace Assets.Main.src.game.engines.huntersV2
             {
                 // Parameter 1008 is cleared first and set again only for grids where some reel
                 // shows three equal symbols.
-                vyhryDirty[j].RemoveParameter(1008);
+                vyhryDirty[j].RemoveParameter(PrototypeConsts.NICE_LOOSE);
 
                 NaplnValceDebug(j, false);
 
@@ -1688,7 +1688,7 @@ namespace Assets.Main.src.game.engines.huntersV2
                 {
                     if (valecScript._rotateItemsTypes[1] == valecScript._rotateItemsTypes[2] && valecScript._rotateItemsTypes[2] == valecScript._rotateItemsTypes[3])
                     {
-                        vyhryDirty[j].SetParameter(1008, 1);
+                        vyhryDirty[j].SetParameter(PrototypeConsts.NICE_LOOSE, 1);
                     }
                 }
 
@@ -1699,7 +1699,7 @@ namespace Assets.Main.src.game.engines.huntersV2
         public void DajPeknuPrehru()
         {
             var vyhryDirty = WinPrototypes.Instance.SlotsData[LevelScreenView.Instance._CurrentSlotsDefinition._LevelPrefabId].LosePrototypes;
-            var vyhryFiltered = vyhryDirty.Where(x => x.GetParameter(1008) > 0).ToList();
+            var vyhryFiltered = vyhryDirty.Where(x => x.GetParameter(PrototypeConsts.NICE_LOOSE) > 0).ToList();
             var index = vyhryDirty.IndexOf(vyhryFiltered[Random.Range(0, vyhryFiltered.Count)]);
 
             NaplnValceDebug(index, false);
@@ -1848,7 +1848,7 @@ namespace Assets.Main.src.game.engines.huntersV2
                     {
                         return null;
                     }
-                    prototype.SetParameter(1002, 1);
+                    prototype.SetParameter(PrototypeConsts.IS_FEATURE_GAME, 1);
                 }
                 if (kombinacia._wildCount >= 5)
                 {

@@ -1163,7 +1163,7 @@ namespace Assets.Main.src.game.engines.jewellery
 				.SlotsData[LevelScreenView.Instance._CurrentSlotsDefinition._LevelPrefabId].LosePrototypes;
 			for (var i = 0; i < losecombinations.Count; i++)
 			{
-				losecombinations[i].RemoveParameter(1008);
+				losecombinations[i].RemoveParameter(PrototypeConsts.NICE_LOOSE);
 				NaplnValceDebug(i, false);
 				InitValce(true);
 				foreach (var valec in Cylinders)
@@ -1171,7 +1171,7 @@ namespace Assets.Main.src.game.engines.jewellery
 					if (valec._rotateItemsTypes[1] == valec._rotateItemsTypes[2] &&
 					    valec._rotateItemsTypes[2] == valec._rotateItemsTypes[3])
 					{
-						losecombinations[i].SetParameter(1008, 1f);
+						losecombinations[i].SetParameter(PrototypeConsts.NICE_LOOSE, 1f);
 					}
 				}
 			}
@@ -1184,7 +1184,7 @@ namespace Assets.Main.src.game.engines.jewellery
 				.SlotsData[LevelScreenView.Instance._CurrentSlotsDefinition._LevelPrefabId].LosePrototypes;
 			// An empty filtered list makes Random.Range(0, 0) return 0, and indexing the empty
 			// list then throws.
-			var pekneHry = losecombinations.Where(x => x.GetParameter(1008) > 0).ToList();
+			var pekneHry = losecombinations.Where(x => x.GetParameter(PrototypeConsts.NICE_LOOSE) > 0).ToList();
 			var indexomojej = losecombinations.IndexOf(pekneHry[UnityEngine.Random.Range(0, pekneHry.Count)]);
 			NaplnValceDebug(indexomojej, false);
 			InitValce(true);
@@ -1356,13 +1356,13 @@ namespace Assets.Main.src.game.engines.jewellery
 			// and DajPeknuPrehru picks only from tagged ones.
 			if (!winCombination.IsWin)
 			{
-				winCombination.RemoveParameter(1008);
+				winCombination.RemoveParameter(PrototypeConsts.NICE_LOOSE);
 				foreach (var valec in Cylinders)
 				{
 					if (valec._rotateItemsTypes[1] == valec._rotateItemsTypes[2] &&
 					    valec._rotateItemsTypes[2] == valec._rotateItemsTypes[3])
 					{
-						winCombination.SetParameter(1008, 1f);
+						winCombination.SetParameter(PrototypeConsts.NICE_LOOSE, 1f);
 					}
 				}
 			}

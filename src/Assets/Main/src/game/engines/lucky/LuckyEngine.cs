@@ -625,7 +625,7 @@ namespace Assets.Main.src.game.engines.lucky
             // random non-scatter symbols plus new scatters, and parameter 1002 tags the prototype
             // as a feature game.
             var proto = new WinPrototypeVo { IsWin = true };
-            proto.SetParameter(1002, 1);//feature game
+            proto.SetParameter(PrototypeConsts.IS_FEATURE_GAME, 1);//feature game
             for (var i = 0; i < 20; i++)
             {
                 // GetRandomTypeNonScatter keeps scatters out of the base fill. Only the placement

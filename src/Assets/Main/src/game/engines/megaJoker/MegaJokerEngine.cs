@@ -416,14 +416,14 @@ namespace Assets.Main.src.game.engines.megaJoker
             if (LevelEngineBoss.Instance.TestZadelFeatureGame)
             {
                 List<WinPrototypeVo> winsIsFeatureGame = SlotData.WinPrototypes
-                    .Where(x => x.GetParameter(1002) > 0).ToList();
+                    .Where(x => x.GetParameter(PrototypeConsts.IS_FEATURE_GAME) > 0).ToList();
                 if (winsIsFeatureGame.Count > 0)
                 {
                     // In feature-game test mode, parameter 1002 marks a prototype with a bonus.
                     // Parameter 1000 is set to 50 here and later passed to the mini-game popup.
                     winProto = winsIsFeatureGame[UnityEngine.Random.Range(0, winsIsFeatureGame.Count)];
                     if (winProto != null)
-                        winProto.SetParameter(1000, 50);
+                        winProto.SetParameter(PrototypeConsts.FEATURE_MULTIPLIER, 50);
                 }
 
                 if (winProto == null)
@@ -972,7 +972,7 @@ namespace Assets.Main.src.game.engines.megaJoker
         {
             ScreenHolder.Instance.ShowScreen<MiniGameMegaJokerPopupView>(popup =>
             {
-                popup.SetParams((int) LastPrototype.GetParameter(1000));
+                popup.SetParams((int) LastPrototype.GetParameter(PrototypeConsts.FEATURE_MULTIPLIER));
             });
         }
 
@@ -1162,7 +1162,7 @@ namespace Assets.Main.src.game.engines.megaJoker
                         return;
                     }
 
-                    proto.SetParameter(1002, 1);
+                    proto.SetParameter(PrototypeConsts.IS_FEATURE_GAME, 1);
                 }
             }
 

@@ -2491,7 +2491,7 @@ namespace Assets.Main.src.game.engines.sizzlingJackpot
             for (int i = 0; i < _prehry.Count; i++)
             {
                 //musim vymazat staré parametre aby mi to odznacilo staré peknejsie prehry
-                _prehry[i].RemoveParameter(1008);
+                _prehry[i].RemoveParameter(PrototypeConsts.NICE_LOOSE);
                 NaplnValceDebug(i, false);
 
                 InitValce(true);
@@ -2506,7 +2506,7 @@ namespace Assets.Main.src.game.engines.sizzlingJackpot
                         && valec._rotateItemsTypes[2] == valec._rotateItemsTypes[3]
                     )
                     {
-                        _prehry[i].SetParameter(1008, 1f);
+                        _prehry[i].SetParameter(PrototypeConsts.NICE_LOOSE, 1f);
                     }
                 }
             }
@@ -2516,7 +2516,7 @@ namespace Assets.Main.src.game.engines.sizzlingJackpot
         public void DajPeknuPrehru()
         {
             List<WinPrototypeVo> _prehry = WinPrototypes.Instance.SlotsData[LevelScreenView.Instance._CurrentSlotsDefinition._LevelPrefabId].LosePrototypes;
-            List<WinPrototypeVo> _vybraneprehry = _prehry.Where(x => x.GetParameter(1008) > 0).ToList();
+            List<WinPrototypeVo> _vybraneprehry = _prehry.Where(x => x.GetParameter(PrototypeConsts.NICE_LOOSE) > 0).ToList();
 
             // Throws if no lose prototype carries the 1008 mark, because the range is then empty.
             var index = _prehry.IndexOf(_vybraneprehry[Random.Range(0, _vybraneprehry.Count)]);
@@ -2708,7 +2708,7 @@ namespace Assets.Main.src.game.engines.sizzlingJackpot
 
             if (!winPrototypeVo.IsWin)
             {
-                winPrototypeVo.RemoveParameter(1008);
+                winPrototypeVo.RemoveParameter(PrototypeConsts.NICE_LOOSE);
 
                 foreach (ValecScript valec in Cylinders)
                 {
@@ -2716,7 +2716,7 @@ namespace Assets.Main.src.game.engines.sizzlingJackpot
                         && valec._rotateItemsTypes[2] == valec._rotateItemsTypes[3]
                     )
                     {
-                        winPrototypeVo.SetParameter(1008, 1f);
+                        winPrototypeVo.SetParameter(PrototypeConsts.NICE_LOOSE, 1f);
                     }
                 }
             }
