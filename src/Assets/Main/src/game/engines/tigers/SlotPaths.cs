@@ -1,3 +1,5 @@
+using Assets.Main.src.app;
+
 namespace Assets.Main.src.game.engines.tigers
 {
     /// <summary>
@@ -6,7 +8,7 @@ namespace Assets.Main.src.game.engines.tigers
     /// </summary>
     public static class SlotPaths
     {
-        public const string TIGERS = "Levels/Tigers";
+        public const string TIGERS = Prefabs.LevelTigers;
 
         public const int BONUS_PATH_NUMBER = -1;
         public const int TIGER_EYE_PATH_NUMBER = -2;
