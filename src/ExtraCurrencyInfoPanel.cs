@@ -111,7 +111,7 @@ public class ExtraCurrencyInfoPanel : MonoBehaviour
 
         // Index 2 of a 5-bet list gives 2/4 = 0.5. If the list has one entry, max is 0 and the
         // division gives NaN or infinity, which the next check replaces with 1.
-        float value = (float)((double)lastBetIndex / (double)max);
+        float value = (float)(lastBetIndex / (double)max);
         if (IsProgressOverride() || max == 0)
         {
             value = 1;

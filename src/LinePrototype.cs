@@ -21,7 +21,7 @@ public class LinePrototype : MonoBehaviour
 
     public void Normal()
     {
-        _Image.color = ColorHelper.UIntToColor((uint)4294967295);
+        _Image.color = ColorHelper.UIntToColor(4294967295);
     }
 
     public void ReadyToDeploy()

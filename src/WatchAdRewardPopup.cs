@@ -79,7 +79,7 @@ public class WatchAdRewardPopup : ScreenView
 		string gameProductId = actualShopProductList[0].GameProductId;
 		// One tenth of the first shop product's credits, rounded to two significant digits, e.g.
 		// 123,456 becomes 12,345.6 and then 12,000.
-		double num = (double)PurchaseHelper.GetCreditsValueByGameProductId(gameProductId,
+		double num = PurchaseHelper.GetCreditsValueByGameProductId(gameProductId,
 			true) / 10.0;
 		return (long)MathHelper.RoundToSignificantDigits(num, 2);
 	}

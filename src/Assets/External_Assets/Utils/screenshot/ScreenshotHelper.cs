@@ -27,7 +27,7 @@ namespace Assets.External_Assets.Utils.screenshot {
         }
         
         public static Sprite TakeScreenshot(int widthSize = 200, int blurRadius = 2, int blurIterations = 2) {
-            float aspectRatio = (float)Screen.height / (float)Screen.width;
+            float aspectRatio = Screen.height / (float)Screen.width;
             int width = widthSize;
             int height = (int)(width * aspectRatio);
             RenderTexture renderTexture = new RenderTexture(width, height, 24, RenderTextureFormat.Default);

@@ -1571,7 +1571,7 @@ namespace Assets.Main.src.app
 						// sum(price × course) of fixed entries). Example: two unfixed entries
 						// priced 10 and 20, nothing fixed, average course 5. That gives 10 / 500 ×
 						// (5 × 30 − 0) = 3.
-						currentCourseExtraCurr = (long)((double)eConomy._ExtraCurrency1 / (double)(sumExtraCurrenciesPower) *
+						currentCourseExtraCurr = (long)(eConomy._ExtraCurrency1 / (double)(sumExtraCurrenciesPower) *
 						 (CityHelper.GetAverageCourse() * sumExtraCurriencies - sumProductExtraCurrienciesWithCourse));
 
 						    // The anchor is capped at the average course times 1.1, rounded. With

@@ -854,7 +854,7 @@ namespace Assets.Main.src.app.components
 
                     // Gap between the actual balance and the line's value at step i + 1. In the
                     // 100, 110, 130 example the gaps are 110 - 115 = -5 and 130 - 130 = 0.
-                    double deltaDif = (double)val - (differenceMean*(i+1) + firstVal);
+                    double deltaDif = val - (differenceMean*(i+1) + firstVal);
 
                     currDifference += deltaDif;
 

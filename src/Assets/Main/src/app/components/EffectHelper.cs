@@ -40,7 +40,7 @@ namespace Assets.Main.src.app.components {
             for (int i = 1; i <= maxCoin; i++) {
                 // Coins come from the pool and are returned through _destroy when their sequence
                 // completes.
-                PoolableItemGO poolableItemGO = (PoolableItemGO)ObjectFactoryGO._getNewObject("Prefabs/CoinPoolableOld");
+                PoolableItemGO poolableItemGO = ObjectFactoryGO._getNewObject("Prefabs/CoinPoolableOld");
                 GameObject gameObject = poolableItemGO.gameObject;
                 gameObject.SetActive(true);
                 gameObject.transform.localPosition = startPosition;
@@ -111,7 +111,7 @@ namespace Assets.Main.src.app.components {
 
                 CallBackManager.Instance.AddCallBack(time, delegate () {
 
-                    PoolableItemGO poolableItemGO = (PoolableItemGO)ObjectFactoryGO._getNewObject("Prefabs/CoinPoolable");
+                    PoolableItemGO poolableItemGO = ObjectFactoryGO._getNewObject("Prefabs/CoinPoolable");
                     poolableItemGO.gameObject.transform.SetParent(this.transform, false);
                     poolableItemGO.GetComponent<MoveFromCircle>().Init(startPosition, endPosition, initScale);
                     poolableItemGO.GetComponent<MoveFromCircle>().SIGNAL_COMPLETED.AddOnce(delegate () {
@@ -173,7 +173,7 @@ namespace Assets.Main.src.app.components {
 
                 CallBackManager.Instance.AddCallBack(time, delegate () {
 
-                    PoolableItemGO poolableItemGO = (PoolableItemGO)ObjectFactoryGO._getNewObject("Prefabs/CoinPoolableSine");
+                    PoolableItemGO poolableItemGO = ObjectFactoryGO._getNewObject("Prefabs/CoinPoolableSine");
                     poolableItemGO.gameObject.transform.SetParent(this.transform, false);
                     poolableItemGO.GetComponent<MoveWithSine>().Init(startPosition, endPosition, initScale);
                     poolableItemGO.GetComponent<MoveWithSine>().SIGNAL_COMPLETED.AddOnce(delegate () {
@@ -196,7 +196,7 @@ namespace Assets.Main.src.app.components {
 
             SoundManager.PlaySFX(SoundModel.Instance.CommonSounds.CoinsPick);
 
-            long value = (long)(currentCoin / (numCoins));
+            long value = currentCoin / (numCoins);
             for (int i = 1; i <= numCoins; i++) {
                 long currencyCount;
 
@@ -210,7 +210,7 @@ namespace Assets.Main.src.app.components {
 
                 CallBackManager.Instance.AddCallBack(time1, delegate () {
 
-                    PoolableItemGO poolableItemGO = (PoolableItemGO)ObjectFactoryGO._getNewObject("Prefabs/CoinPoolableSine");
+                    PoolableItemGO poolableItemGO = ObjectFactoryGO._getNewObject("Prefabs/CoinPoolableSine");
                     poolableItemGO.gameObject.transform.SetParent(this.transform, false);
                     poolableItemGO.GetComponent<MoveWithSine>().Init(startPosition, endPosition, 1, randomType ? Randomizer.RandomObject(new int[] { 0, 1, 2 }) : 1);
                     poolableItemGO.GetComponent<MoveWithSine>().SIGNAL_COMPLETED.AddOnce(delegate () {

@@ -51,7 +51,7 @@ namespace Assets.Main.src.app.model
             // -0.00002 and b = 0.12, so a bank at 3000 saves 6% of each bet.
             var actualPercent = k * GetCreditsInPiggy() + b;
             
-            var calculatedCredits = (long)((float) betCredits * actualPercent);
+            var calculatedCredits = (long)(betCredits * actualPercent);
             // Trims the addition so the balance lands exactly on the scaled cap. On a full bank
             // this makes the addition zero or negative, which sends it to the else branch.
             if (calculatedCredits + UserModel.Instance.UserProfileVo.CreditsInPiggyBank > usedPiggy.CapCredits * levelInterval)

@@ -464,7 +464,7 @@ namespace Assets.Main.src.app.model
 
         public static float GetLevelProgress()
         {
-            float progress = (float)UserModel.Instance.UserProfileVo.ExperienceCurrentLevel / (float)GetExperienceNeedForNextLevel(GetPlayerLevel());
+            float progress = UserModel.Instance.UserProfileVo.ExperienceCurrentLevel / (float)GetExperienceNeedForNextLevel(GetPlayerLevel());
             return progress;
         }
 
@@ -792,7 +792,7 @@ namespace Assets.Main.src.app.model
             if (chosenWheel != null && products.Count > 0)
             {
                 moneyPerWheelSpin = PurchaseHelper.GetCreditsValueByGameProductId(products[0]);
-                moneyPerWheelSpin = (long)((float)moneyPerWheelSpin * chosenWheel._BaseCreditsMultiplicator);
+                moneyPerWheelSpin = (long)(moneyPerWheelSpin * chosenWheel._BaseCreditsMultiplicator);
                 moneyPerWheelSpin = (long)MathHelper.RoundToSignificantDigits(moneyPerWheelSpin, 2);
             }
             else

@@ -375,7 +375,7 @@ namespace Assets.Main.src.app.model
 					multipliedValue =  (long) (UserModel.Instance.UserProfileVo.CreditBestDealMaxAchieved * gameProductVo.PercBonus);
 					return multipliedValue;		
 				case ProductCategoryIds.CATEGORY_PIGGY: 
-					multipliedValue =  (long)PiggyBankHelper.GetCreditsInPiggy(); 
+					multipliedValue =  PiggyBankHelper.GetCreditsInPiggy(); 
 					return multipliedValue;		
 				default:
 					levelProgressIntervalVoList = null;

@@ -47,18 +47,18 @@ namespace Assets.Main.src.app.utils{
                 float angle01;
                 if (_OrientationLeft)
                 {
-                    angle01 = ((float)j) / ((float)_Total);
+                    angle01 = j / ((float)_Total);
                 }
                 else
                 {
                     // Counts the other way round. j = 0 gives 1, a full turn, which is the same
                     // spot as j = 0 on the left.
-                    angle01 = ((float)_Total - j) / ((float)_Total);
+                    angle01 = ((float)_Total - j) / _Total;
                 }
 
                 // Degrees to radians using 3.14 as pi (3.14 / 180), the same pi used in the sine
                 // and cosine below.
-                float angleCoof = ((float)_ShiftAngle * 0.017444445f);
+                float angleCoof = (_ShiftAngle * 0.017444445f);
                 angleCoof *= -1;
                 float x = Mathf.Cos(angle01 * 3.14f * 2 + angleCoof);
                 x *= _Radius;

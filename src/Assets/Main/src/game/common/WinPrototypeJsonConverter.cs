@@ -52,7 +52,7 @@ namespace Assets.Main.src.game.common
             //load object
             if (reader.TokenType == JsonToken.Null)
                 return null;
-            JObject jObject = (JObject)JObject.Load(reader);
+            JObject jObject = JObject.Load(reader);
 
             //get type name
             string typeName = (string)jObject["Type"];

@@ -55,7 +55,7 @@ namespace Assets.Main.src.app.components.ride
             {
                 // Ratio of active days to all days since the first session. Example: 6 active and
                 // 4 non-active give 0.6.
-                playerActivity = (float)(statsVo.DaysActive) / (float)(statsVo.DaysActive + statsVo.DaysNonActive);
+                playerActivity = statsVo.DaysActive / (float)(statsVo.DaysActive + statsVo.DaysNonActive);
             }
             else
             {
@@ -81,7 +81,7 @@ namespace Assets.Main.src.app.components.ride
             }
 
             // Only entries equal to 1 count as active.
-            float playerActivityLastWeek = (float)overallDays.Count(x => x == 1) / (float)overallDays.Count;
+            float playerActivityLastWeek = overallDays.Count(x => x == 1) / (float)overallDays.Count;
 
             statsVo.PlayerActivity = playerActivity;
             statsVo.PlayerActivityLastWeek = playerActivityLastWeek;
@@ -99,9 +99,9 @@ namespace Assets.Main.src.app.components.ride
             string timeStampMaxId = "timeStampMaxId";
             string timeStampFirstId = "timeStampFirstId";
             string timeStampLastSpin = "timeStampLastSpin";
-            int timeGameSessionMin = (int)(60 * 60);
-            int timeGameSessionSpinMin = (int)(60 * 30);
-            int timeGameSessionMax = (int)(60 * 60 * 2);
+            int timeGameSessionMin = 60 * 60;
+            int timeGameSessionSpinMin = 60 * 30;
+            int timeGameSessionMax = 60 * 60 * 2;
 
             if (!TimeManager.Instance.IsTimeStampExist(timeStampMinId))
             {

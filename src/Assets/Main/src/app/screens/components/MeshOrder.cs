@@ -13,7 +13,7 @@ namespace Assets.Main.src.app.screens.components
 
 	    void Start () 
         {
-            Renderer renderer = (Renderer)gameObject.GetComponent<Renderer>();
+            Renderer renderer = gameObject.GetComponent<Renderer>();
 
             // Objects without a Renderer are left unchanged.
             if (renderer != null)
@@ -23,7 +23,7 @@ namespace Assets.Main.src.app.screens.components
 	    }
         void Update()
         {
-            Renderer renderer = (Renderer)gameObject.GetComponent<Renderer>();
+            Renderer renderer = gameObject.GetComponent<Renderer>();
 
             if (renderer != null)
             {

@@ -29,7 +29,7 @@ namespace Assets.Main.src.app.screens.jackpot
         {
             long targetValue = (long)JackpotManazer.Instance.GetJackpot(m_JackpotId, m_slotId, m_bet);
             // Relative gap between shown and target value. A zero target divides by zero.
-            double value = 1-(double)_JackPotText._currentNumber/(double)targetValue;
+            double value = 1-_JackPotText._currentNumber/(double)targetValue;
             // Jumps are made only when the gap is at least 10% either way. Example: 900 shown
             // against a 1000 target is 0.1.
             if(value >=0.1 || value <= -0.1)

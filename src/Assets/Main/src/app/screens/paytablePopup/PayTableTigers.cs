@@ -53,7 +53,7 @@ namespace Assets.Main.src.app.screens.paytablePopup
             {
                 // A running engine's bet wins over the level maximum; the cast drops any fraction
                 // of the engine's bet.
-                bet = (long)LevelScreenView.Instance.CurrentLevelEngine.Bet;
+                bet = LevelScreenView.Instance.CurrentLevelEngine.Bet;
             }
 
             // Multipliers are fixed per row, so a change in payouts must be made here as well;

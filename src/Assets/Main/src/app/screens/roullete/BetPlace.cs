@@ -178,7 +178,7 @@ namespace Assets.Main.src.app.screens.roullete
             totalBet -= betValue;
             RouletteEngine.Roulette.betOperations.totalBet -= betValue;
 
-            Image img = chipsConfig.chipsPool.Get((Action<Image>)null);
+            Image img = chipsConfig.chipsPool.Get(null);
             img.transform.position = transform.position + (Vector3)chipsConfig.chipAlign * chips.Count;
             img.sprite = chipsConfig.GetChipByValue(betValue).sprite;
             bets.RemoveAt(target);

@@ -1650,7 +1650,7 @@ public class HuntersEngine : LevelEngine
             _prewRandomType = GetRandomTypeNonJoker();
             const int chanceToChangeItem = 90;
             
-            for (int i = 0; i < (int) 5; i++)
+            for (int i = 0; i < 5; i++)
             {
 
                 structure.Add(GetRandomSelectedType(structure, chanceToChangeItem));
@@ -1659,7 +1659,7 @@ public class HuntersEngine : LevelEngine
 
 
             structure = new List<int>();
-            for (int i = 0; i < (int) 5; i++)
+            for (int i = 0; i < 5; i++)
             {
                 structure.Add(GetRandomSelectedType(structure, chanceToChangeItem,true));
             }
@@ -1667,21 +1667,21 @@ public class HuntersEngine : LevelEngine
             
             
             structure = new List<int>();
-            for (int i = 0; i < (int) 5; i++)
+            for (int i = 0; i < 5; i++)
             {
                 structure.Add(GetRandomSelectedType(structure, chanceToChangeItem,true));
             }
             Valec3._rotateItemsTypes = structure;
 
             structure = new List<int>();
-            for (int i = 0; i < (int) 5; i++)
+            for (int i = 0; i < 5; i++)
             {
                 structure.Add(GetRandomSelectedType(structure, chanceToChangeItem,true));
             }
             Valec4._rotateItemsTypes = structure;
 
             structure = new List<int>();
-            for (int i = 0; i < (int) 5; i++)
+            for (int i = 0; i < 5; i++)
             {
                 structure.Add(GetRandomSelectedType(structure, chanceToChangeItem));
             }

@@ -883,7 +883,7 @@ namespace Assets.Main.src.game.engines.Social {
                     if (HasUserPlayedTournament(tournamentType)) {
                         int realPlayer = tournaments[tournamentType].players.FindIndex(p => p.IsRealPlayer());
                         int total = tournaments[tournamentType].GetTotalPlayers();
-                        SaveFinalPosition(tournamentType, (float)realPlayer / (float)total);
+                        SaveFinalPosition(tournamentType, realPlayer / (float)total);
                         TrackFinished(tournamentType);
                     }
 
@@ -1128,8 +1128,8 @@ namespace Assets.Main.src.game.engines.Social {
             int[] count = new int[total];
 
             count[(int)EPlayerGroup.SOLID] = PlayerGroups[EPlayerGroup.SOLID].Count;
-            count[(int)EPlayerGroup.COMPETITION] = Mathf.RoundToInt((float)(totalPlayers - 1 - count[(int)EPlayerGroup.SOLID]) * difficulty);
-            count[(int)EPlayerGroup.AFK] = Mathf.RoundToInt((float)(totalPlayers - 1 - count[(int)EPlayerGroup.SOLID] - count[(int)EPlayerGroup.COMPETITION]) / 2f);
+            count[(int)EPlayerGroup.COMPETITION] = Mathf.RoundToInt((totalPlayers - 1 - count[(int)EPlayerGroup.SOLID]) * difficulty);
+            count[(int)EPlayerGroup.AFK] = Mathf.RoundToInt((totalPlayers - 1 - count[(int)EPlayerGroup.SOLID] - count[(int)EPlayerGroup.COMPETITION]) / 2f);
             count[(int)EPlayerGroup.VATA] = totalPlayers - 1 - count[(int)EPlayerGroup.SOLID] - count[(int)EPlayerGroup.COMPETITION] - count[(int)EPlayerGroup.AFK];
 
             for (int g = 0; g < total; g++) {
@@ -1362,7 +1362,7 @@ namespace Assets.Main.src.game.engines.Social {
                 var player = current.players.First(p => p.IsRealPlayer());
                 var orig = current.players.First().GetValue();
                 TimeManager.Instance.CreateTimer(timerId, 64f);
-                player.SetValue((long)((float)orig * 1.2f));
+                player.SetValue((long)(orig * 1.2f));
             }
         }
 

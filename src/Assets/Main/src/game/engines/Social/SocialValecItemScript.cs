@@ -250,7 +250,7 @@ namespace Assets.Main.src.game.engines.Social
         /// </summary>
         private void NahradJokera(int type)
         {
-            if (_type == (int)SocialSymbols.Joker)
+            if (_type == SocialSymbols.Joker)
             {
                 switch (type)
                 {

@@ -120,7 +120,7 @@ namespace Assets.Main.src.game.engines.Social
         {
             // Each player's total bet adds a share to the pool; summed as float, so large totals
             // lose precision before the cast.
-            long total = (long)players.Sum(p => (float) p.GetTotalBet() * SocialManager.Instance().GetJackpotPercentPerPlayer());
+            long total = (long)players.Sum(p => p.GetTotalBet() * SocialManager.Instance().GetJackpotPercentPerPlayer());
 
             long sum = total + initialJackpot;
             // roundTo 0 returns the exact sum; otherwise it is rounded to that many significant

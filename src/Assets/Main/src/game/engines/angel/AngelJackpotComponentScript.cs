@@ -106,7 +106,7 @@ namespace Assets.Main.src.game.engines.angel
             var minBet = ProfileHelper.BetInfo.MinBet;
             // Rounds the jackpot to a whole multiple of the minimum bet, e.g. 1234 with minBet 100
             // gives 12.34, rounded to 12, for a payout of 1200.
-            var round = Mathf.Round((float)reward / (float)minBet);
+            var round = Mathf.Round(reward / (float)minBet);
             reward = (long)round * minBet;
             
             AnalyticsWrapper.TrackAngelJackpot(reward);

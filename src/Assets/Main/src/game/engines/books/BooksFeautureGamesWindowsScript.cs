@@ -85,10 +85,10 @@ namespace Assets.Main.src.game.engines.books
  */
     public virtual void RenderBackground()
     {
-      if ((UnityEngine.Object) Background != (UnityEngine.Object) null)
+      if (Background != null)
       {
         Background.sprite = ScreenshotHelper.TakeScreenshot(200, 2, 2);
-        if ((UnityEngine.Object) m_ShaderedMaterial == (UnityEngine.Object) null)
+        if (m_ShaderedMaterial == null)
         {
           // The tint material is fetched once and reused for every later background.
           m_ShaderedMaterial = Assets.External_Assets.DORDELIX.core.SharedMST.Instance.MATERIAL_BASIC_TINT;
@@ -307,11 +307,11 @@ namespace Assets.Main.src.game.engines.books
       KnihyWindow.SetActive(false);
       MoreSpinsWindows.SetActive(false);
       FinalWinWindow.SetActive(false);
-      if ((UnityEngine.Object) Background == (UnityEngine.Object) null)
+      if (Background == null)
         return;
       // The screenshot sprite and its texture are created per show, so both are destroyed here to
       // free them.
-      if ((UnityEngine.Object) Background.sprite != (UnityEngine.Object) null)
+      if (Background.sprite != null)
       {
         UnityEngine.Object.Destroy(Background.sprite.texture);
         UnityEngine.Object.Destroy(Background.sprite);

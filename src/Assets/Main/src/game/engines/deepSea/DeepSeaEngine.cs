@@ -528,7 +528,7 @@ namespace Assets.Main.src.game.engines.deepSea
                 {
                     // Win is Bet times multiplier, doubled in the bonus round, truncated to whole
                     // coins per line. Example: Bet 100, multiplier 0.5, feature spin gives 100.
-                    TotalWin += (long)(Bet * (double)(decimal)winLine._betWinMultiplier * (double)FEATURE_GAME_MULTIPLIER);
+                    TotalWin += (long)(Bet * (double)(decimal)winLine._betWinMultiplier * FEATURE_GAME_MULTIPLIER);
                     TotalWinMultiplier += winLine._betWinMultiplier * FEATURE_GAME_MULTIPLIER;
                 }
                 else
@@ -895,7 +895,7 @@ namespace Assets.Main.src.game.engines.deepSea
             {
                 if (IsFeatureSpin)
                 {
-                    CurrentWin += (long)(Bet * (double)(decimal)winLine._betWinMultiplier * (double)FEATURE_GAME_MULTIPLIER);
+                    CurrentWin += (long)(Bet * (double)(decimal)winLine._betWinMultiplier * FEATURE_GAME_MULTIPLIER);
                 }
                 else
                 {

@@ -62,11 +62,11 @@ namespace Assets.Main.src.game.engines.devil
 			}
 			// Only the capped amount feeds the jackpot; the fraction comes from
 			// DEVIL_KOEF_Z_BANKROTU_DO_JACKPOTU.
-			long jackpotIncrease = (long)((float)bankrotCreditsFromBet * AllDefinitions.DevilSlot.DEVIL_KOEF_Z_BANKROTU_DO_JACKPOTU);
+			long jackpotIncrease = (long)(bankrotCreditsFromBet * AllDefinitions.DevilSlot.DEVIL_KOEF_Z_BANKROTU_DO_JACKPOTU);
 			float animationDuration = 3.5f;
 			// The flying coins show 70% of the increase, so the counter lands below the true
 			// jackpot until the final refresh sets the saved value.
-			long animatedCoins = (long)((double)jackpotIncrease * 0.7);
+			long animatedCoins = (long)(jackpotIncrease * 0.7);
 			ProfileHelper.AddSoftCurrency(-bankrotCreditsFromBet, string.Empty, false, animationDuration);
 			// Back button and input stay blocked until the coin effect's completion callback turns
 			// them back on.
@@ -151,24 +151,24 @@ namespace Assets.Main.src.game.engines.devil
 			long devilTotalBankrotCoins = UserModel.Instance.UserProfileVo.DevilTotalBankrotCoins;
 			// Expected loss = (RTP gap − bet share) / (1 + loss share) × total bets − loss share /
 			// (1 + loss share) × past losses, so it shrinks as past losses grow.
-			float expectedBankrot = (rtpDifference - AllDefinitions.DevilSlot.DEVIL_KOEF_Z_BETU_DO_JACKPOTU) / (1f + AllDefinitions.DevilSlot.DEVIL_KOEF_Z_BANKROTU_DO_JACKPOTU) * (float)devilTotalBetCoins - AllDefinitions.DevilSlot.DEVIL_KOEF_Z_BANKROTU_DO_JACKPOTU / (1f + AllDefinitions.DevilSlot.DEVIL_KOEF_Z_BANKROTU_DO_JACKPOTU) * (float)devilTotalBankrotCoins;
+			float expectedBankrot = (rtpDifference - AllDefinitions.DevilSlot.DEVIL_KOEF_Z_BETU_DO_JACKPOTU) / (1f + AllDefinitions.DevilSlot.DEVIL_KOEF_Z_BANKROTU_DO_JACKPOTU) * devilTotalBetCoins - AllDefinitions.DevilSlot.DEVIL_KOEF_Z_BANKROTU_DO_JACKPOTU / (1f + AllDefinitions.DevilSlot.DEVIL_KOEF_Z_BANKROTU_DO_JACKPOTU) * devilTotalBankrotCoins;
 			int devilHpMax = AllDefinitions.DevilSlot.DEVIL_SLOT_DEVIL_HP_MAX;
 			int devilHPCurrent = UserModel.Instance.UserProfileVo.DevilHPCurrent;
 			// Spread factor = slope × HP + offset equals 1 at HP 1 and DEVIL_ROZPTYL_BANKROTU at
 			// full HP; e.g. spread 1.5 with max HP 5 gives slope 0.125, and at HP 5 the band is
 			// 0.5×–1.5× the expected loss.
-			float hpSlope = (AllDefinitions.DevilSlot.DEVIL_ROZPTYL_BANKROTU - 1f) / (float)(devilHpMax - 1);
+			float hpSlope = (AllDefinitions.DevilSlot.DEVIL_ROZPTYL_BANKROTU - 1f) / (devilHpMax - 1);
 			float hpOffset = 1f - hpSlope;
-			long rangeMin = (long)(expectedBankrot * (2f - (hpSlope * (float)devilHPCurrent + hpOffset)));
-			long rangeMax = (long)(expectedBankrot * (hpSlope * (float)devilHPCurrent + hpOffset));
-			long betMin = (long)(AllDefinitions.DevilSlot.DEVIL_MIN_BANKROT_BET_MULTIPLIER * (float)bet);
-			long betMax = (long)(AllDefinitions.DevilSlot.DEVIL_MAX_BANKROT_BET_MULTIPLIER * (float)bet);
+			long rangeMin = (long)(expectedBankrot * (2f - (hpSlope * devilHPCurrent + hpOffset)));
+			long rangeMax = (long)(expectedBankrot * (hpSlope * devilHPCurrent + hpOffset));
+			long betMin = (long)(AllDefinitions.DevilSlot.DEVIL_MIN_BANKROT_BET_MULTIPLIER * bet);
+			long betMax = (long)(AllDefinitions.DevilSlot.DEVIL_MAX_BANKROT_BET_MULTIPLIER * bet);
 			long intervalIntersectionMin = this.GetIntervalIntersectionMin(betMin, betMax, rangeMin, rangeMax);
 			long intervalIntersectionMax = this.GetIntervalIntersectionMax(betMin, betMax, rangeMin, rangeMax);
 			bankrotCredits = Randomizer.LongRandom(intervalIntersectionMin, intervalIntersectionMax);
 			long minBet = ProfileHelper.BetInfo.MinBet;
 			// E.g. 1234 credits with a minimum bet of 100 rounds to 12 units, so 1200.
-			float minBetUnits = Mathf.Round((float)bankrotCredits / (float)minBet);
+			float minBetUnits = Mathf.Round(bankrotCredits / (float)minBet);
 			long roundedCredits = (long)minBetUnits * minBet;
 			return roundedCredits;
 		}
@@ -237,10 +237,10 @@ namespace Assets.Main.src.game.engines.devil
 			// Linear in HP: at HP 1 the share is (2 − k) × bet share and at full HP it is k × bet
 			// share, where k is DEVIL_KOEF_NELINEARNEHO_ZBIERANIA; with k = 1 every HP gets the
 			// same share.
-			float hpSlope = 2f * AllDefinitions.DevilSlot.DEVIL_KOEF_Z_BETU_DO_JACKPOTU * ((1f - AllDefinitions.DevilSlot.DEVIL_KOEF_NELINEARNEHO_ZBIERANIA) / (float)(1 - devilHpMax));
-			float hpOffset = AllDefinitions.DevilSlot.DEVIL_KOEF_NELINEARNEHO_ZBIERANIA * AllDefinitions.DevilSlot.DEVIL_KOEF_Z_BETU_DO_JACKPOTU - (float)devilHpMax / (float)(1 - devilHpMax) * (1f - AllDefinitions.DevilSlot.DEVIL_KOEF_NELINEARNEHO_ZBIERANIA) * 2f * AllDefinitions.DevilSlot.DEVIL_KOEF_Z_BETU_DO_JACKPOTU;
-			float multiplier = hpSlope * (float)devilHPCurrent + hpOffset;
-			coins = (long)Mathf.Round((float)bet * multiplier);
+			float hpSlope = 2f * AllDefinitions.DevilSlot.DEVIL_KOEF_Z_BETU_DO_JACKPOTU * ((1f - AllDefinitions.DevilSlot.DEVIL_KOEF_NELINEARNEHO_ZBIERANIA) / (1 - devilHpMax));
+			float hpOffset = AllDefinitions.DevilSlot.DEVIL_KOEF_NELINEARNEHO_ZBIERANIA * AllDefinitions.DevilSlot.DEVIL_KOEF_Z_BETU_DO_JACKPOTU - devilHpMax / (float)(1 - devilHpMax) * (1f - AllDefinitions.DevilSlot.DEVIL_KOEF_NELINEARNEHO_ZBIERANIA) * 2f * AllDefinitions.DevilSlot.DEVIL_KOEF_Z_BETU_DO_JACKPOTU;
+			float multiplier = hpSlope * devilHPCurrent + hpOffset;
+			coins = (long)Mathf.Round(bet * multiplier);
 			return coins;
 		}
 

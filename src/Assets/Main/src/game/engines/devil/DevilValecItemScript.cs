@@ -128,7 +128,7 @@ namespace Assets.Main.src.game.engines.devil
 			this.SetIsDisabled(false);
 			// Raises all the cell's layers by 10 so winning cells draw over the others.
 			this.SetLayer(10);
-			float delay = (float)itemOrder / 3f;
+			float delay = itemOrder / 3f;
 			CallBackManager.Instance.AddCallBack(delay, new Action(this.AnimateWithDelay), 0);
 		}
 

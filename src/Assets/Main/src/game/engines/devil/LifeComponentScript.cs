@@ -95,7 +95,7 @@ namespace Assets.Main.src.game.engines.devil
 						}
 						// The fade waits 1 second when FirstSet is true and 4 otherwise, and the
 						// icon is deactivated as the fade begins.
-						image.DOColor(this.WhiteNotAlpha, 1.5f).SetId(base.gameObject.name).SetDelay((float)((!FirstSet) ? 4 : 1)).OnStart(delegate
+						image.DOColor(this.WhiteNotAlpha, 1.5f).SetId(base.gameObject.name).SetDelay((!FirstSet) ? 4 : 1).OnStart(delegate
 						{
 							bool animatorPresent = matAnim != null;
 							if (animatorPresent)

@@ -1022,7 +1022,7 @@ namespace Assets.Main.src.game.engines.huntersV2
                 {
                     if (valec._valecItems[i]._type == 12)
                     {
-                        scatter._items.Add(valec._valecItems[i] as IValecItemScript as HuntersV2ValecItemScript);
+                        scatter._items.Add(valec._valecItems[i] as HuntersV2ValecItemScript);
                     }
                 }
             }

@@ -115,7 +115,7 @@ namespace Assets.Main.src.game.engines.jewellery
             this._tweenSequence.InsertCallback(delay, () => { this.Ramcek.SetActive(true); });
             // Every item plays the grid sound at its own delay, so a line of 4 plays it four
             // times.
-            this._tweenSequence.InsertCallback(delay, () => SoundManager.PlaySFX(((SoundModel) SoundModel.Instance).SlotMultiplay.Multiplay81AnimGrid));
+            this._tweenSequence.InsertCallback(delay, () => SoundManager.PlaySFX(SoundModel.Instance.SlotMultiplay.Multiplay81AnimGrid));
 
             if (type == JewellerySymbols.Bonus)
             {                
@@ -137,38 +137,38 @@ namespace Assets.Main.src.game.engines.jewellery
                     // have their own.
                     if(type == 1 || type == 2 || type == 3 || type == 4)
                     {
-                        SoundManager.PlaySFX(((SoundModel)SoundModel.Instance).SlotMultiplay.MultiplaySlivkyPomaranceCitronCeresna3);
+                        SoundManager.PlaySFX(SoundModel.Instance.SlotMultiplay.MultiplaySlivkyPomaranceCitronCeresna3);
                     }
                     else if (type == 5 || type == 6)
                     {
-                        SoundManager.PlaySFX(((SoundModel)SoundModel.Instance).SlotMultiplay.MultiplayMelonHrozno3);
+                        SoundManager.PlaySFX(SoundModel.Instance.SlotMultiplay.MultiplayMelonHrozno3);
                     }
                     else if (type == 7)
                     {
-                        SoundManager.PlaySFX(((SoundModel)SoundModel.Instance).SlotMultiplay.MultiplaySedma3);
+                        SoundManager.PlaySFX(SoundModel.Instance.SlotMultiplay.MultiplaySedma3);
                     }
                     else if (type == 8)
                     {
-                        SoundManager.PlaySFX(((SoundModel)SoundModel.Instance).SlotBooksOfRa.BooksKnihyUniverzal345);
+                        SoundManager.PlaySFX(SoundModel.Instance.SlotBooksOfRa.BooksKnihyUniverzal345);
                     }                                        
                 }
                 else if((itemsCount) == 4)
                 {
                     if (type == 1 || type == 2 || type == 3 || type == 4)
                     {
-                        SoundManager.PlaySFX(((SoundModel)SoundModel.Instance).SlotMultiplay.MultiplaySlivkyPomaranceCitronCeresna4);
+                        SoundManager.PlaySFX(SoundModel.Instance.SlotMultiplay.MultiplaySlivkyPomaranceCitronCeresna4);
                     }
                     else if (type == 5 || type == 6)
                     {
-                        SoundManager.PlaySFX(((SoundModel)SoundModel.Instance).SlotMultiplay.MultiplayMelonHrozno4);
+                        SoundManager.PlaySFX(SoundModel.Instance.SlotMultiplay.MultiplayMelonHrozno4);
                     }
                     else if (type == 7)
                     {
-                        SoundManager.PlaySFX(((SoundModel)SoundModel.Instance).SlotMultiplay.MultiplaySedma4);
+                        SoundManager.PlaySFX(SoundModel.Instance.SlotMultiplay.MultiplaySedma4);
                     }
                     else if (type == 8)
                     {
-                        SoundManager.PlaySFX(((SoundModel)SoundModel.Instance).SlotBooksOfRa.BooksKnihyUniverzal345);
+                        SoundManager.PlaySFX(SoundModel.Instance.SlotBooksOfRa.BooksKnihyUniverzal345);
                     }                   
                 }
             }

@@ -151,15 +151,15 @@ namespace Assets.Main.src.game.engines.jokerStrong
             this.SpinSequence = DOTween.Sequence();
             this.SpinSequence.SetId(TweensId);
             float num1 = num + 0.8f;
-            this.SpinSequence.InsertCallback(( float ) num1, (TweenCallback) (() => this.Valec1.Stop()));
+            this.SpinSequence.InsertCallback(( float ) num1, () => this.Valec1.Stop());
             float num2 = num1 + 0.2f;
-            this.SpinSequence.InsertCallback(( float ) num2, (TweenCallback) (() => this.Valec2.Stop()));
+            this.SpinSequence.InsertCallback(( float ) num2, () => this.Valec2.Stop());
             float num3 = num2 + 0.2f;
-            this.SpinSequence.InsertCallback(( float ) num3, (TweenCallback) (() => this.Valec3.Stop()));
+            this.SpinSequence.InsertCallback(( float ) num3, () => this.Valec3.Stop());
             float num4 = num3 + 0.2f;
-            this.SpinSequence.InsertCallback(( float ) num4, (TweenCallback) (() => this.Valec4.Stop()));
+            this.SpinSequence.InsertCallback(( float ) num4, () => this.Valec4.Stop());
             float num5 = num4 + 0.2f;
-            this.SpinSequence.InsertCallback(( float ) num5, (TweenCallback) (() => this.Valec5.Stop()));
+            this.SpinSequence.InsertCallback(( float ) num5, () => this.Valec5.Stop());
             return true;
         }
 
@@ -172,35 +172,35 @@ namespace Assets.Main.src.game.engines.jokerStrong
             this.OnValecSpinComplete(valec);
             // Each branch returns early. Only the last reel falls through to OnSpinComplete, so
             // win counting waits for Valec5 to finish.
-            if (( Object ) valec == ( Object ) this.Valec1)
+            if (valec == this.Valec1)
             {
                 if ((this.LastPrototype.SymbolTypes[0] == 8) || (this.LastPrototype.SymbolTypes[1] == 8) ||
                     (this.LastPrototype.SymbolTypes[2] == 8))
                     SoundManager.PlaySFX(SoundModel.Instance.SlotJoker.JokerPlus2PadolJoker);
                 return;
             }
-            if ((Object) valec == (Object) this.Valec2)
+            if (valec == this.Valec2)
             {
                 if ((this.LastPrototype.SymbolTypes[3] == 8) || (this.LastPrototype.SymbolTypes[4] == 8) ||
                     (this.LastPrototype.SymbolTypes[5] == 8))
                     SoundManager.PlaySFX(SoundModel.Instance.SlotJoker.JokerPlus2PadolJoker);
                 return;
             }
-            if ((Object) valec == (Object) this.Valec3)
+            if (valec == this.Valec3)
             {
                 if ((this.LastPrototype.SymbolTypes[6] == 8) || (this.LastPrototype.SymbolTypes[7] == 8) ||
                     (this.LastPrototype.SymbolTypes[8] == 8))
                     SoundManager.PlaySFX(SoundModel.Instance.SlotJoker.JokerPlus2PadolJoker);
                 return;
             }
-            if ((Object) valec == (Object) this.Valec4)
+            if (valec == this.Valec4)
             {
                 if ((this.LastPrototype.SymbolTypes[9] == 8) || (this.LastPrototype.SymbolTypes[10] == 8) ||
                      (this.LastPrototype.SymbolTypes[11] == 8))
                     SoundManager.PlaySFX(SoundModel.Instance.SlotJoker.JokerPlus2PadolJoker);
                 return;
             }
-            if ((Object) valec != (Object) this.Valec5)
+            if (valec != this.Valec5)
                 return;
             if ((this.LastPrototype.SymbolTypes[12] == 8) || (this.LastPrototype.SymbolTypes[13] == 8) || (this.LastPrototype.SymbolTypes[14] == 8))
                 SoundManager.PlaySFX(SoundModel.Instance.SlotJoker.JokerPlus2PadolJoker);
@@ -316,8 +316,8 @@ namespace Assets.Main.src.game.engines.jokerStrong
                 if (wantedMulitpliers.IndexOf(wantedMultiplier) == -1)
                 {
                     wantedMultiplier = wantedMulitpliers[0];
-                    string str = string.Join(";", wantedMulitpliers.Select<float, string>((System.Func<float, string>) (x => x.ToString())).ToArray<string>());
-                    Debug.LogError((object) (LevelScreenView.Instance._CurrentSlotsDefinition._LevelPrefabId + " nema taky nasoobok definovany! su definovane tieto:" + str));
+                    string str = string.Join(";", wantedMulitpliers.Select<float, string>(x => x.ToString()).ToArray<string>());
+                    Debug.LogError(LevelScreenView.Instance._CurrentSlotsDefinition._LevelPrefabId + " nema taky nasoobok definovany! su definovane tieto:" + str);
                 }
                 bonusPrototype = WinPrototypes.Instance.GetRandomByWinMultiplier(wantedMultiplier, "Levels/JokerStrong");
             }
@@ -906,7 +906,7 @@ namespace Assets.Main.src.game.engines.jokerStrong
                     animTime += 1.5f;
                 if (this._vyherneKombinacie[index]._lineNumber == -3)
                     flag = true;
-                this.WinAnimationSequence.InsertCallback(num1, (TweenCallback) (() => this.AnimateWinLine(lineOrder, animTime)));
+                this.WinAnimationSequence.InsertCallback(num1, () => this.AnimateWinLine(lineOrder, animTime));
                 float num2 = num1 + 0.8f;
                 if (this._vyherneKombinacie[index]._jokerCount > 0)
                     num2 += 0.7f;
@@ -916,7 +916,7 @@ namespace Assets.Main.src.game.engines.jokerStrong
                     ++num2;
                 if (this._vyherneKombinacie[index]._symbolType == 7)
                     num2 += 5f;
-                if ((( double ) this._vyherneKombinacie[index]._items.Count == 1.0) && (this._vyherneKombinacie[index]._lineNumber == -3))
+                if ((this._vyherneKombinacie[index]._items.Count == 1.0) && (this._vyherneKombinacie[index]._lineNumber == -3))
                     num2 += 0.5f;
                 num1 = num2;
             }
@@ -925,11 +925,11 @@ namespace Assets.Main.src.game.engines.jokerStrong
             {
                 // After a feature the final window ends the sequence.
                 // ShowPanelEndBonusGameComplete then calls ShowWinCombinationsComplete.
-                this.WinAnimationSequence.InsertCallback(num3, (TweenCallback) (() => this.JokerStrongFGWindow.ShowFinalWinWindow(this.TotalWin)));
+                this.WinAnimationSequence.InsertCallback(num3, () => this.JokerStrongFGWindow.ShowFinalWinWindow(this.TotalWin));
                 this.OnWin.Dispatch(new LevelEngine.WinInfo(this.TotalWin, this.TotalWinMultiplier, LevelEngine.WinInfo.Type.Feature));
             }
             else
-                this.WinAnimationSequence.InsertCallback(num3, (TweenCallback )(() => this.ShowWinCombinationsComplete()));
+                this.WinAnimationSequence.InsertCallback(num3, () => this.ShowWinCombinationsComplete());
         }
 
         /// <summary>

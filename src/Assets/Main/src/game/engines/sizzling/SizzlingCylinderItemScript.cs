@@ -111,7 +111,7 @@ namespace Assets.Main.src.game.engines.sizzling
 				// Every repeat computes the same start time, so with Repeats above 1 the callbacks
 				// all fire together rather than one after another; the offset staggers items along
 				// the line, e.g. Delay 0.1 and itemOrder 3 starts at 0.3s.
-				float time = animSettingsFinal.Delay * (float)itemOrder;
+				float time = animSettingsFinal.Delay * itemOrder;
 				_tweenSequence.InsertCallback(time, delegate
 				{
 					Animate(animSettingsFinal, DefaultCylinderItem.AllowedAnimType.All);

@@ -248,7 +248,7 @@ namespace Assets.Main.src.app.screens.cityBuilder.custom
 						// Scales each building's coin count down proportionally so the total stays
 						// near 70. For example, 20 coins out of 140 in total becomes 20 * 70 / 140
 						// = 10. Truncation can reduce a small share to 0 coins.
-						coinsCount = (long)(coinsCount * ((double)costPCMaxMax / (double)coinsCountCollectMax));
+						coinsCount = (long)(coinsCount * (costPCMaxMax / (double)coinsCountCollectMax));
 					}
 
 					EffectHelper.Instance.AddSoftCurrencyAnimated(

@@ -123,7 +123,7 @@ namespace Assets.Main.src.app.screens.cityBuilder.view
 
                 // Screen height cancels out, so the top limit is always half of _DefaultResolution
                 // minus the offset. With 540 and 25 that is 270 - 25 = 245 world units.
-                float scale = (float)_DefaultResolution / (float)Screen.height;
+                float scale = _DefaultResolution / (float)Screen.height;
 
             if (_TopBorder)
             {

@@ -26,7 +26,7 @@ namespace Assets.Main.src.app.screens.roullete.quest.system
         /// <summary>
         /// When RequiredCount is 0 this divides by zero and gives NaN or infinity.
         /// </summary>
-        public float Progress => (float) CurrentCount / (float) RequiredCount;
+        public float Progress => CurrentCount / (float) RequiredCount;
 
         protected void Process(long increase)
         {
