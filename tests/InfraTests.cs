@@ -166,15 +166,15 @@ public class InfraTests
 		int commonInits = 0;
 		pool.SetCommonInitFunctions(x => commonInits++);
 
-		Image first = pool.Get((Action<Image>)null);
+		Image first = pool.Get();
 		Image second = pool.Get(table.transform, x => x.color = Color.red);
-		Image third = pool.Get((Action<Image>)null);
+		Image third = pool.Get();
 		Assert.Equal(4, new[] { first, second, third, prefab }.Distinct().Count());
 		Assert.Equal(Color.red, second.color);
 
 		pool.Release(second);
 		Assert.False(second.gameObject.activeSelf);
-		Assert.Same(second, pool.Get((Action<Image>)null));
+		Assert.Same(second, pool.Get());
 		Assert.Equal(4, commonInits);
 	}
 

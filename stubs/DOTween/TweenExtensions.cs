@@ -99,8 +99,7 @@ namespace DG.Tweening
         public static float Elapsed(this Tween t, bool includeLoops = true)
         {
             if (t == null || !t.active) return 0f;
-            int loop;
-            return includeLoops ? t.fullPosition : t.LoopPosition(t.fullPosition, out loop);
+            return includeLoops ? t.fullPosition : t.LoopPosition(t.fullPosition, out _);
         }
 
         public static float Duration(this Tween t, bool includeLoops = true)
