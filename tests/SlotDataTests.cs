@@ -48,7 +48,7 @@ namespace Tests
                         Find(level, "loss" + (lastSpin ? " on the last spin" : ""), () =>
                         {
                             var loss = WinPrototypes.Instance.GetRandomLoosePrototype(level, lastSpin);
-                            return loss.IsWin || (lastSpin && LastSpinLevels.Contains(level) && loss.GetParameter(1008) <= 0f) ? null : loss;
+                            return loss.IsWin || (lastSpin && LastSpinLevels.Contains(level) && loss.GetParameter(PrototypeConsts.NICE_LOOSE) <= 0f) ? null : loss;
                         }, missing);
                     }
                 }
