@@ -5,13 +5,12 @@ using Assets.Main.src.app.screens.roullete;
 using Assets.Main.src.game.engines;
 using Assets.Main.src.game.engines.tigers;
 using DG.Tweening;
+using GameHost;
 using UnityEngine;
 using Xunit;
 
 public class SlotTests : IDisposable
 {
-    const float Frame = 1f / 30f;
-
     public SlotTests() { EngineLoop.Reset(); }
 
     public void Dispose() { EngineLoop.Reset(); }
@@ -37,7 +36,7 @@ public class SlotTests : IDisposable
 
     static void Run(float seconds)
     {
-        for (float t = 0; t < seconds; t += Frame) EngineLoop.RunFrame(Frame);
+        for (float t = 0; t < seconds; t += Program.FRAME) EngineLoop.RunFrame(Program.FRAME);
     }
 
     [Fact]
