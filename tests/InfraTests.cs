@@ -12,7 +12,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Rules of the game's own infrastructure classes (issue 6) that jobs rest on.
+// Rules of the game's own infrastructure classes that jobs rest on.
 public class InfraTests
 {
 	[Fact]

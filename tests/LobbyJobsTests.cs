@@ -31,7 +31,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Jobs 7-16: saving, remote config, connectivity, focus, the lobby and the shared slot flow.</summary>
+    /// <summary>Saving, remote config, connectivity, focus, the lobby and the shared slot flow.</summary>
     public class LobbyJobsTests : IDisposable
     {
         public void Dispose()

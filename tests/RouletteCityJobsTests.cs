@@ -25,7 +25,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 40-48: roulette (bets, spin and pay-out, quests) and the city builder.
+    // Roulette (bets, spin and pay-out, quests) and the city builder.
     public class RouletteCityJobsTests
     {
         /// <summary>Runs INPUT on the loop as a tap does, rethrows what it throws, then runs a frame.</summary>

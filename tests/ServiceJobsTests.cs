@@ -36,7 +36,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Jobs 63-75 (ads, analytics, notifications, options, log-out, exit, codes, popups, debug) and 82-83, through the started game.</summary>
+	/// <summary>The services (ads, analytics, notifications, options, log-out, exit, codes, popups, debug) and other jobs, through the started game.</summary>
 	public class ServiceJobsTests : IDisposable
 	{
 		/// <summary>Each test is a new run of the app: listeners that destroyed objects of an earlier test left on static

@@ -19,7 +19,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Jobs that the outside services' stand-ins let a player reach (issue 15): the device's identity, Remote Config,
+	/// <summary>Jobs that the outside services' stand-ins let a player reach: the device's identity, Remote Config,
 	/// installed apps, the notifications switch and the coupon server.</summary>
 	public class StandInJobsTests : IDisposable
 	{

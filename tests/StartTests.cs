@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The start (issue 8): a first run reaches the main menu and saves a new profile; a restart loads it.</summary>
+    /// <summary>The start: a first run reaches the main menu and saves a new profile; a restart loads it.</summary>
     public class StartTests : IDisposable
     {
         public void Dispose() { EngineLoop.Reset(); }

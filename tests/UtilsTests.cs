@@ -11,7 +11,7 @@ using Assets.External_Assets.Utils.time.timeoutManager;
 using UnityEngine;
 using Xunit;
 
-// Caller jobs of the first utilities (JOBS 76-81): storage, serializers, Randomizer, StringHelper,
+// Caller jobs of the first utilities: storage, serializers, Randomizer, StringHelper,
 // timeout and callback timers, through the real classes.
 public class UtilsTests
 {
