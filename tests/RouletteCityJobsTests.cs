@@ -63,7 +63,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job40_PlaceBets()
+        public void Roulette_PlaceBets()
         {
             GameBoot.StartToMainMenu();
             var roulette = OpenRoulette();
@@ -91,7 +91,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job41_SpinAndPayOut()
+        public void Roulette_SpinAndPayOut()
         {
             GameBoot.StartToMainMenu();
             var roulette = OpenRoulette();
@@ -129,7 +129,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job42_RouletteQuests()
+        public void Roulette_Quests()
         {
             GameBoot.StartToMainMenu();
             UserModel.Instance.UserProfileVo.PlayerLevel = 12;
@@ -170,7 +170,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job43_OpenCity()
+        public void City_Open()
         {
             GameBoot.StartToMainMenu();
             var city = OpenCity();
@@ -193,7 +193,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job44_BuyAndPlaceBuilding()
+        public void City_BuyAndPlaceBuilding()
         {
             GameBoot.StartToMainMenu();
             UserModel.Instance.UserProfileVo.PlayerLevel = 16;
@@ -252,7 +252,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job45_RepairAndUpgradeBuilding()
+        public void City_RepairAndUpgradeBuilding()
         {
             GameBoot.StartToMainMenu();
             UserModel.Instance.UserProfileVo.PlayerLevel = 16;
@@ -290,7 +290,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job46_SellBuilding()
+        public void City_SellBuilding()
         {
             GameBoot.StartToMainMenu();
             var city = OpenCity();
@@ -327,7 +327,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job47_CollectBuildingIncome()
+        public void City_CollectBuildingIncome()
         {
             GameBoot.StartToMainMenu();
             var city = OpenCity();
@@ -355,7 +355,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job48_BuildingInfoAndCityStatus()
+        public void City_BuildingInfoAndCityStatus()
         {
             GameBoot.StartToMainMenu();
             var city = OpenCity();
