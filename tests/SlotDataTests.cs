@@ -75,8 +75,7 @@ namespace Tests
         static void Find(string level, string what, Func<WinPrototypeVo> pick, List<string> missing)
         {
             WinPrototypeVo found = null;
-            // Tigers' loss pick throws when no loss fits the eye counter.
-            var log = GameBoot.Capture(() => { try { found = pick(); } catch (ArgumentOutOfRangeException) { } });
+            var log = GameBoot.Capture(() => found = pick());
             if (found == null || found.SymbolTypes.Count == 0 || log.Contains("nemam")) missing.Add(level + " " + what + (level == Prefabs.LevelTigers ? " eye counter " + UserModel.Instance.UserProfileVo.TigersEyeNextCounter : ""));
         }
     }
