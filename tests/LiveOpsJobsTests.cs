@@ -168,13 +168,8 @@ namespace Tests
 		public void ARenewedTournamentsBackgroundUpdateStartsItsPlayersFromTheFirstStep()
 		{
 			GameBoot.StartToMainMenu();
-			// Two days before the Social event's end, so the renewed tournament runs its whole length.
-			SetClock(new DateTime(2040, 1, 6, 8, 0, 0));
-			var social = SocialManager.Instance();
+			var social = RenewTheJuniorTournament();
 			var junior = SocialDefinitions.ETournamentType.JUNIOR;
-			TimeManager.Instance.RemoveTimer(social.GetTargetTimerId(junior));
-			social.ResetIfFinishedAndClaimed(junior, false);
-			Assert.True(TimeManager.Instance.IsRunning(social.GetTargetTimerId(junior)));
 			// The selection's background tick simulates what has elapsed of the new tournament: nothing yet.
 			social.UpdateTournament(junior, true);
 			Assert.All(social.GetTournaments()[junior].players, p => Assert.InRange(p.GetStep(), 0, 1));
@@ -185,23 +180,28 @@ namespace Tests
 		{
 			GameBoot.StartToMainMenu();
 			GameBoot.RunUntil(() => false, 2f);
-			GameBoot.Click("MenuButton");
-			Assert.True(GameBoot.RunUntil(GameBoot.IsShown<OptionsPopupView>, 3f), Program.Screen());
+			ServiceJobsTests.ClickThrough("MenuButton", GameBoot.IsShown<OptionsPopupView>);
 			GameBoot.Click("FacebookButton");
 			Assert.True(GameBoot.RunUntil(() => !UserModel.Instance.UserProfileVo.IsAnonymous, 20f), Program.Screen());
 			GameBoot.RunUntil(() => false, 2f);
-			GameBoot.Click("FacebookButton");
-			Assert.True(GameBoot.RunUntil(GameBoot.IsShown<LogOutPopupView>, 3f), Program.Screen());
+			ServiceJobsTests.ClickThrough("FacebookButton", GameBoot.IsShown<LogOutPopupView>);
 			GameBoot.Click("YesButton");
 			Assert.True(GameBoot.RunUntil(() => UserModel.Instance.UserProfileVo.IsAnonymous && !GameBoot.IsShown<LogOutPopupView>(), 20f), Program.Screen());
 
 			// The anonymous session's profile has no tournament history yet.
+			RenewTheJuniorTournament();
+		}
+
+		/// <summary>Ends the junior tournament two days before the Social event's end, so the one the game renews runs its whole length.</summary>
+		static SocialManager RenewTheJuniorTournament()
+		{
 			SetClock(new DateTime(2040, 1, 6, 8, 0, 0));
 			var social = SocialManager.Instance();
 			var junior = SocialDefinitions.ETournamentType.JUNIOR;
 			TimeManager.Instance.RemoveTimer(social.GetTargetTimerId(junior));
 			social.ResetIfFinishedAndClaimed(junior, false);
 			Assert.True(TimeManager.Instance.IsRunning(social.GetTargetTimerId(junior)));
+			return social;
 		}
 
 		/// <summary>Runs frames of game time in step with the wall clock, which the tournaments' ticks follow.</summary>

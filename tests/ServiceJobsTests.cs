@@ -48,7 +48,7 @@ namespace Tests
 			return GameBoot.Field<AdsPriority>(adKind, "m_AdsPriority").LastInfo;
 		}
 
-		static void ClickThrough(string button, Func<bool> shown)
+		internal static void ClickThrough(string button, Func<bool> shown)
 		{
 			GameBoot.Click(button);
 			Assert.True(GameBoot.RunUntil(shown, 3f), GameHost.Program.Screen());

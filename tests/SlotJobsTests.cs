@@ -221,6 +221,16 @@ namespace Tests
             Assert.Equal(credits - 50 + 50 * 200, ProfileHelper.GetSoftCurrency());
         }
 
+        /// <summary>Opens the gamble on the win shown and waits until its first card is dealt.</summary>
+        static DoubleWinCardsPopup OpenGamble()
+        {
+            GameBoot.Click("RiskButton/RiskButton");
+            Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<DoubleWinCardsPopup>(), 2f));
+            var popup = ScreenHolder.Instance.GetScreenById<DoubleWinCardsPopup>().Screen as DoubleWinCardsPopup;
+            Assert.True(GameBoot.RunUntil(() => popup.CardsList[0]._isBlinking, 3f)); // the first card is dealt
+            return popup;
+        }
+
         [Fact]
         public void GambleOnRedDoublesTheWinWhenTheCardIsRedAndLosesItOtherwise()
         {
@@ -228,10 +238,7 @@ namespace Tests
             long credits = ProfileHelper.GetSoftCurrency();
             Spin(engine, Sizzling(1), 4f);
             Assert.Equal(50, engine.CurrentWin);
-            GameBoot.Click("RiskButton/RiskButton");
-            Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<DoubleWinCardsPopup>(), 2f));
-            var popup = ScreenHolder.Instance.GetScreenById<DoubleWinCardsPopup>().Screen as DoubleWinCardsPopup;
-            Assert.True(GameBoot.RunUntil(() => popup.CardsList[0]._isBlinking, 3f)); // the first card is dealt
+            var popup = OpenGamble();
             int counter = GameModel.Instance._GameState.DoubleUpCounter;
             GameBoot.Click("RedButton");
             Program.Wait(1f);
@@ -253,10 +260,7 @@ namespace Tests
             long credits = ProfileHelper.GetSoftCurrency();
             Spin(engine, Sizzling(1), 4f);
             Assert.Equal(50, engine.CurrentWin);
-            GameBoot.Click("RiskButton/RiskButton");
-            Assert.True(GameBoot.RunUntil(() => GameBoot.IsShown<DoubleWinCardsPopup>(), 2f));
-            var popup = ScreenHolder.Instance.GetScreenById<DoubleWinCardsPopup>().Screen as DoubleWinCardsPopup;
-            Assert.True(GameBoot.RunUntil(() => popup.CardsList[0]._isBlinking, 3f)); // the first card is dealt
+            var popup = OpenGamble();
             LevelEngineBoss.Instance.RISK_ALWAYS_WIN = true; // the simulator's switch: every guess is right
             GameBoot.Click("RedButton");
             Program.Wait(1f);
