@@ -169,11 +169,11 @@ public class UtilsTests
 	}
 
 	[Fact]
-	public void TimeManager_AnExpiryListenerMayRemoveATimerExpiringWithItsOwn()
+	public void TimeManager_AnExpiryListenerMayRemoveAnotherTimerExpiringWithItsOwnOrItself()
 	{
 		Tests.GameBoot.StartToMainMenu();
 		var timers = TimeManager.Instance;
-		int third = 0, later = 0;
+		int third = 0, later = 0, once = 0, next = 0;
 		timers.CreateTimer("first", 1f);
 		timers.CreateTimer("second", 1f);
 		timers.CreateTimer("third", 1f);
@@ -186,14 +186,8 @@ public class UtilsTests
 
 		Assert.Equal(1, third);
 		Assert.Equal(1, later);
-	}
 
-	[Fact]
-	public void TimeManager_AnExpiryListenerThatRemovesItselfLetsTheNextOneRun()
-	{
-		Tests.GameBoot.StartToMainMenu();
-		var timers = TimeManager.Instance;
-		int once = 0, next = 0;
+		// A listener that removes itself lets the one after it run.
 		Action<TimerInfoVO> first = null;
 		first = _ => { once++; timers.RemoveSignalExpired("bonus", first); };
 		timers.CreateTimer("bonus", 1f);
