@@ -372,7 +372,8 @@ namespace Tests
 			Assert.Equal(coins + 3000, ProfileHelper.GetSoftCurrency());
 			Assert.Contains(UserModel.Instance.UserProfileVo.ProductsOwnedList, p => p.GameProductId == "AdsFreeServiceKey");
 			Assert.Equal(7, UserModel.Instance.UserProfileVo.PlayerLevel);
-			Assert.True(GameBoot.RunUntil(() => !GameBoot.IsShown<ServiceKeyView>() && !GameBoot.IsShown<OptionsPopupView>(), 1f));
+			// The coupon closes the code popup once, whatever its item count: the options it was opened from are back.
+			Assert.True(GameBoot.RunUntil(() => !GameBoot.IsShown<ServiceKeyView>() && GameBoot.IsShown<OptionsPopupView>(), 1f));
 		}
 
 		[Fact]

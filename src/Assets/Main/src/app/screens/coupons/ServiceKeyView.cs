@@ -343,9 +343,9 @@ namespace Assets.Main.src.app.screens.coupons
                         UserModel.Instance.UserProfileVo.Save();
                         UserModel.Instance.SaveUserProfile();
                     }
-
-                    ScreenHolder.Instance.CloseLastPopup();
                 }
+
+                ScreenHolder.Instance.CloseLastPopup();
             }
         }
     }
