@@ -166,6 +166,21 @@ public class UtilsTests
 		EngineLoop.RunFrame(1.5f);
 		engine.Update();
 		Assert.Equal(0, removed);
+
+		// A repeat is removed with the handle that Add gave, after it has run: while it waits for the next update, and after.
+		int waiting = 0, queued = 0;
+		TimeoutElement first = engine.Add(1f, () => waiting++, 5), second = engine.Add(1f, () => queued++, 5);
+		EngineLoop.RunFrame(1.5f);
+		engine.Update();
+		engine.Remove(first);
+		engine.Update();
+		engine.Remove(second);
+		for (int i = 0; i < 8; i++)
+		{
+			EngineLoop.RunFrame(0.5f);
+			engine.Update();
+		}
+		Assert.Equal((1, 1), (waiting, queued));
 	}
 
 	[Fact]

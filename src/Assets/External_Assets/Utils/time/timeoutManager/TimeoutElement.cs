@@ -6,7 +6,7 @@ using UnityEngine;
 namespace Assets.External_Assets.Utils.time.timeoutManager
 {
     /// <summary>
-    /// A struct, so it is copied; the engine finds and removes it by comparing all its fields.
+    /// A struct, so it is copied; the engine finds and removes it by its callback and delay.
     /// </summary>
     public struct TimeoutElement
     {

@@ -38,9 +38,14 @@ namespace Assets.External_Assets.Utils.time.timeoutManager
             return timeout;
         }
 
+        /// <summary>
+        /// A repeat counts down and moves its time in the stored copy, and waits in m_Wait until the
+        /// next Update, so the handle that Add returned is found by its callback and delay.
+        /// </summary>
         public void Remove(TimeoutElement timeoutElement)
         {
-            m_sortedList.Remove(timeoutElement);
+            Predicate<TimeoutElement> sameTimeout = x => x._CallBack == timeoutElement._CallBack && x._Delay == timeoutElement._Delay;
+            if (!m_sortedList.Remove(m_sortedList.Find(sameTimeout))) m_Wait.Remove(m_Wait.Find(sameTimeout));
         }
 
         /// <summary>
