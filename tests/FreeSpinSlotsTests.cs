@@ -119,5 +119,29 @@ namespace Tests
             // Only the trigger took a bet; the end window paid what the trigger and the free spins showed.
             Assert.Equal(before - engine.Bet + won, ProfileHelper.GetSoftCurrency());
         }
+
+        [Theory]
+        [InlineData(SlotsFactory.SlotDefHunters, Prefabs.LevelHunters, -20f)]
+        [InlineData(SlotsFactory.SlotDefHuntersV2, Prefabs.LevelHuntersV2, -300f)]
+        public void ALineWinOnTheLastFreeSpinRespinsAndEndsTheFreeGameOnceTheReelsStop(string slotId, string level, float trigger)
+        {
+            GameBoot.StartToMainMenu();
+            var engine = GameBoot.OpenFromTile(slotId);
+            LevelEngineBoss.Instance.WinPrototype = WinPrototypes.Instance.GetRandomByWinMultiplier(trigger, level);
+            EngineLoop.RunInput(engine.SpinButtonClick);
+            // The last free spin gets a line win from the level's data, through the game's debug switch; its winners start a re-spin.
+            var lineWin = WinPrototypes.Instance.SlotsData[level].WinPrototypes.First(p => p.BetWinMultiplier > 0 && !p.SymbolTypes.Contains(12));
+            LevelEngineBoss.Instance.WinPrototype = null;
+            var freeSpins = engine.GetType().GetProperty("_featureSpins");
+            engine.OnSpinStart.AddListener(type => LevelEngineBoss.Instance.WinPrototype = (int)freeSpins.GetValue(engine) == 1 ? lineWin : LevelEngineBoss.Instance.WinPrototype);
+            int ends = 0, turning = 0;
+            engine.OnFeatureEnd.AddListener(() => { ends++; turning += engine.Cylinders().Count(c => GameBoot.Field<bool>(c, "_isRotating")); });
+            try
+            {
+                var (_, games, _) = PlayFreeGame(engine, "ButtonCollectSpin", "ButtonCollectWin");
+                Assert.Equal((games, 0), (ends, turning));
+            }
+            finally { LevelEngineBoss.Instance.WinPrototype = null; }
+        }
     }
 }

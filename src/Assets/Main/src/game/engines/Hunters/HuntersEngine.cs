@@ -242,6 +242,8 @@ public class HuntersEngine : LevelEngine
         {
             RefreshTimeScale(false);
             CalculateWin();
+            // A re-spin started from CalculateWin is still turning; its own stop completes the spin.
+            if (_pocetVyhernychItemov > 0) return;
             IsSpinning = false;
             RefreshButtons();
             

@@ -235,6 +235,8 @@ namespace Assets.Main.src.game.engines.huntersV2
         {
             RefreshTimeScale(false);
             CalculateWin();
+            // A re-spin started from CalculateWin is still turning; its own stop completes the spin.
+            if (_pocetVyhernychItemov > 0) return;
 
             IsSpinning = false;
             RefreshButtons();
