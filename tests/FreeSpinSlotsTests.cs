@@ -133,7 +133,7 @@ namespace Tests
             var lineWin = WinPrototypes.Instance.SlotsData[level].WinPrototypes.First(p => p.BetWinMultiplier > 0 && !p.SymbolTypes.Contains(12));
             LevelEngineBoss.Instance.WinPrototype = null;
             var freeSpins = engine.GetType().GetProperty("_featureSpins");
-            engine.OnSpinStart.AddListener(type => LevelEngineBoss.Instance.WinPrototype = (int)freeSpins.GetValue(engine) == 1 ? lineWin : LevelEngineBoss.Instance.WinPrototype);
+            engine.OnSpinStart.AddListener(type => { if ((int)freeSpins.GetValue(engine) == 1) LevelEngineBoss.Instance.WinPrototype = lineWin; });
             int ends = 0, turning = 0;
             engine.OnFeatureEnd.AddListener(() => { ends++; turning += engine.Cylinders().Count(c => GameBoot.Field<bool>(c, "_isRotating")); });
             try
